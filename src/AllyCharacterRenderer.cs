@@ -1,0 +1,9 @@
+namespace ObmeRix
+{
+    /// <summary>
+    /// Adds no behaviour; all rendering comes from CharacterRenderer.
+    /// </summary>
+    public class AllyCharacterRenderer : CharacterRenderer
+    {
+    }
+}

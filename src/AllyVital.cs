@@ -1,0 +1,17 @@
+using Cinemachine;
+using Sirenix.OdinInspector;
+using UnityEngine;
+
+using ObmeRix.Data;
+using ObmeRix.UserInterface;
+using ObmeRix.UserInterface.ControlCommand;
+using ObmeRix.Setting;
+
+namespace ObmeRix {
+    /// <summary>
+    /// Adds nothing to Vital; all behaviour is inherited.
+    /// </summary>
+    public class AllyVital : Vital {
+
+    }
+}

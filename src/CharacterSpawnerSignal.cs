@@ -1,0 +1,15 @@
+using BeldeRen;
+
+namespace ObmeRix
+{
+    public class CharacterSpawnerSignal : TimelineSignal
+    {
+        public CharacterSpawner Spawner;
+
+        public void Spawn()
+        {
+            // With no spawner assigned, this signal does nothing.
+            Spawner?.StartSpawnCharacter();
+        }
+    }
+}

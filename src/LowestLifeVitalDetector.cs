@@ -1,0 +1,16 @@
+namespace ObmeRix
+{
+    /// <summary>
+    /// Only supplies the comparer; a new instance is created on every get.
+    /// </summary>
+    public class LowestLifeVitalDetector : IVitalDetector
+    {
+        public override VitalComparer Comparer
+        {
+            get
+            {
+                return new LowestLifeVitalComparer();
+            }
+        }
+    }
+}

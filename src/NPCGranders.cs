@@ -1,0 +1,9 @@
+namespace ObmeRix
+{
+    /// <summary>
+    /// Adds nothing to NPC.
+    /// </summary>
+    public class NPCGranders : NPC
+    {
+    }
+}

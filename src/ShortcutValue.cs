@@ -1,0 +1,16 @@
+using UnityEngine;
+
+namespace ObmeRix
+{
+    /// <summary>
+    /// Nothing here ties NameString to Name, so a copy of this struct keeps whatever pair was set.
+    /// </summary>
+    public struct ShortcutValue
+    {
+        public ActionNames Name;
+        public string NameString;
+
+        [Space]
+        public string TextString;
+    }
+}

@@ -1,0 +1,9 @@
+namespace ObmeRix.UserInterface
+{
+    /// <summary>
+    /// Uses the UIFilterGroup behaviour unchanged.
+    /// </summary>
+    public class UIRunewordCategoryGroup : UIFilterGroup
+    {
+    }
+}

@@ -1,0 +1,17 @@
+namespace ObmeRix
+{
+    /// <summary>
+    /// None is 0; Life is 1 and Resource is 6 in declaration order.
+    /// </summary>
+    public enum VitalResourceTypes
+    {
+        None,
+
+        Life,
+        Barrier,
+        Mana,
+        Berserk,
+        Energy,
+        Resource
+    }
+}
