@@ -1,0 +1,25 @@
+// Stand-in for Cinemachine.CameraState (Cinemachine package): the camera pose and lens a virtual camera
+// computes in one update. Extensions move the result through PositionCorrection.
+using UnityEngine;
+
+namespace Cinemachine
+{
+    public struct CameraState
+    {
+        public LensSettings Lens;
+        public Vector3 ReferenceUp;
+        public Vector3 RawPosition;
+        public Quaternion RawOrientation;
+        public Vector3 PositionCorrection;
+
+        public Vector3 FinalPosition
+        {
+            get { return RawPosition + PositionCorrection; }
+        }
+
+        public Quaternion FinalOrientation
+        {
+            get { return RawOrientation; }
+        }
+    }
+}

@@ -1,0 +1,33 @@
+// Stand-in for Cinemachine.CinemachineImpulseSource (Cinemachine package): generates camera impulses (shakes)
+// that virtual cameras with a CinemachineImpulseListener feel as a displacement.
+using UnityEngine;
+
+namespace Cinemachine
+{
+    public class CinemachineImpulseSource : MonoBehaviour
+    {
+        /// <summary>Direction and strength of an impulse made by GenerateImpulse().</summary>
+        public Vector3 m_DefaultVelocity = Vector3.down;
+
+        public void GenerateImpulse()
+        {
+            GenerateImpulse(m_DefaultVelocity);
+        }
+
+        public void GenerateImpulse(float force)
+        {
+            GenerateImpulse(m_DefaultVelocity * force);
+        }
+
+        public void GenerateImpulse(Vector3 velocity)
+        {
+            GenerateImpulseAt(transform.position, velocity);
+        }
+
+        /// <summary>The stand-in's impulses reach every listener at full strength, wherever they are.</summary>
+        public void GenerateImpulseAt(Vector3 position, Vector3 velocity)
+        {
+            CinemachineImpulseManager.AddImpulse(velocity);
+        }
+    }
+}

@@ -1,0 +1,13 @@
+// Stand-in for DG.Tweening.LoopType (DOTween plugin): how a looping tween starts its next cycle.
+namespace DG.Tweening
+{
+    public enum LoopType
+    {
+        /// <summary>Each loop starts again from the start value.</summary>
+        Restart,
+        /// <summary>Loops play forward, then backward, and so on.</summary>
+        Yoyo,
+        /// <summary>Each loop adds the start-to-end difference to the end value of the previous one.</summary>
+        Incremental,
+    }
+}

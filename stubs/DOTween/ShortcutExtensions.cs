@@ -1,0 +1,85 @@
+// Stand-in for DG.Tweening.ShortcutExtensions (DOTween plugin): tweens made straight from a Transform (move,
+// scale, punch, jump) with the Transform as target, and DOKill by target. Punch and local moves work on
+// localPosition / localScale, the others on world position, as DOTween does.
+using System;
+using UnityEngine;
+
+namespace DG.Tweening
+{
+    public static class ShortcutExtensions
+    {
+        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        {
+            return DOTween.To(() => target.position, x => target.position = Snap(x, snapping), endValue, duration).SetTarget(target);
+        }
+
+        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
+        {
+            return DOTween.To(() => target.position.x, x =>
+            {
+                Vector3 p = target.position;
+                p.x = snapping ? (float)Math.Round(x) : x;
+                target.position = p;
+            }, endValue, duration).SetTarget(target);
+        }
+
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        {
+            return DOTween.To(() => target.position.y, y =>
+            {
+                Vector3 p = target.position;
+                p.y = snapping ? (float)Math.Round(y) : y;
+                target.position = p;
+            }, endValue, duration).SetTarget(target);
+        }
+
+        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
+        {
+            return DOTween.To(() => target.localPosition, x => target.localPosition = Snap(x, snapping), endValue, duration).SetTarget(target);
+        }
+
+        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
+        {
+            return DOTween.To(() => target.localScale, x => target.localScale = x, endValue, duration).SetTarget(target);
+        }
+
+        public static Tweener DOScale(this Transform target, float endValue, float duration)
+        {
+            return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
+        }
+
+        /// <summary>Punches localPosition toward localPosition + punch and back.</summary>
+        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f, bool snapping = false)
+        {
+            return DOTween.Register(new PunchTweener(() => target.localPosition, x => target.localPosition = Snap(x, snapping), punch, duration, vibrato, elasticity)).SetTarget(target);
+        }
+
+        /// <summary>Punches localScale toward localScale + punch and back.</summary>
+        public static Tweener DOPunchScale(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f)
+        {
+            return DOTween.Register(new PunchTweener(() => target.localScale, x => target.localScale = x, punch, duration, vibrato, elasticity)).SetTarget(target);
+        }
+
+        /// <summary>Moves localPosition to endValue while jumping numJumps times jumpPower high.</summary>
+        public static Sequence DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        {
+            JumpTweener jump = new JumpTweener(() => target.localPosition, x => target.localPosition = Snap(x, snapping), endValue, jumpPower, numJumps, duration);
+            return DOTween.Sequence().Insert(0f, jump).SetTarget(target);
+        }
+
+        /// <summary>Kills every tween with this target. Returns how many.</summary>
+        public static int DOKill(this Component target, bool complete = false)
+        {
+            return DOTween.Kill(target, complete);
+        }
+
+        private static Vector3 Snap(Vector3 value, bool snapping)
+        {
+            if (!snapping)
+            {
+                return value;
+            }
+            return new Vector3((float)Math.Round(value.x), (float)Math.Round(value.y), (float)Math.Round(value.z));
+        }
+    }
+}

@@ -1,0 +1,232 @@
+// Stand-in for DG.Tweening.Tween (DOTween plugin): the base of every tween and sequence. It keeps the play
+// state (delay, loops, ease, play/pause, complete, killed) and moves its own time each frame when the
+// TweenManager ticks it from UnityEngine.Engine.AfterUpdate. Subclasses capture their start values when
+// the tween first starts (after its delay) and apply the eased ratio of the current loop.
+using System;
+
+namespace DG.Tweening
+{
+    public abstract class Tween
+    {
+        /// <summary>Speed of this tween; 2 plays it twice as fast.</summary>
+        public float timeScale = 1f;
+        public object id;
+        /// <summary>The object the tween animates (set by shortcuts and SetTarget). A destroyed
+        /// UnityEngine.Object target kills the tween.</summary>
+        public object target;
+
+        public TweenCallback onStart;
+        public TweenCallback onUpdate;
+        public TweenCallback onComplete;
+        public TweenCallback onKill;
+
+        internal float duration;
+        internal float delay;
+        internal int loops = 1;
+        internal LoopType loopType;
+        internal Ease easeType;
+        internal bool isIndependentUpdate;
+        internal bool autoKill;
+        internal bool isRelative;
+
+        internal bool active = true;
+        internal bool isPlaying = true;
+        internal bool isComplete;
+        internal bool isSequenced;
+
+        private bool _startupDone;
+        private bool _startFired;
+        private float _elapsedDelay;
+        private float _elapsed;
+
+        protected Tween()
+        {
+            easeType = DOTween.defaultEaseType;
+            autoKill = DOTween.defaultAutoKill;
+            loopType = DOTween.defaultLoopType;
+        }
+
+        /// <summary>Length of the played part with all loops (infinite loops: PositiveInfinity).</summary>
+        internal float FullDuration
+        {
+            get { return loops < 0 ? float.PositiveInfinity : duration * loops; }
+        }
+
+        internal bool TargetDestroyed
+        {
+            get
+            {
+                UnityEngine.Object unityTarget = target as UnityEngine.Object;
+                return !ReferenceEquals(unityTarget, null) && unityTarget == null;
+            }
+        }
+
+        /// <summary>Captures the start values; called once, when the tween starts after its delay.</summary>
+        protected abstract void Startup();
+
+        /// <summary>Applies the eased ratio (0 = start, 1 = end) of the loop with index loopIndex.</summary>
+        protected abstract void Apply(float easedRatio, int loopIndex);
+
+        internal void EnsureStartup()
+        {
+            if (!_startupDone)
+            {
+                _startupDone = true;
+                Startup();
+            }
+        }
+
+        /// <summary>Advances the tween by deltaTime seconds (already chosen scaled or unscaled).</summary>
+        internal void Tick(float deltaTime)
+        {
+            if (!active || !isPlaying || isComplete)
+            {
+                return;
+            }
+
+            deltaTime *= timeScale;
+            if (_elapsedDelay < delay)
+            {
+                _elapsedDelay += deltaTime;
+                if (_elapsedDelay < delay)
+                {
+                    return;
+                }
+                deltaTime = _elapsedDelay - delay;
+                _elapsedDelay = delay;
+            }
+
+            EnsureStartup();
+            if (!_startFired)
+            {
+                _startFired = true;
+                Invoke(onStart);
+            }
+
+            bool finished = Goto(_elapsed + deltaTime);
+            Invoke(onUpdate);
+            if (finished)
+            {
+                Finish();
+            }
+        }
+
+        /// <summary>Moves to the given time of the played part (without delay) and applies the value.
+        /// Returns true when that time is at or past the end of the last loop.</summary>
+        internal bool Goto(float time)
+        {
+            bool finished = false;
+            int loopIndex;
+            float position;
+
+            if (time < 0f)
+            {
+                time = 0f;
+            }
+
+            if (loops >= 0 && time >= FullDuration)
+            {
+                finished = true;
+                time = FullDuration;
+                loopIndex = loops > 0 ? loops - 1 : 0;
+                position = duration;
+            }
+            else if (duration <= 0f)
+            {
+                loopIndex = 0;
+                position = 0f;
+            }
+            else
+            {
+                loopIndex = (int)(time / duration);
+                position = time - loopIndex * duration;
+            }
+            _elapsed = time;
+
+            if (loopType == LoopType.Yoyo && (loopIndex % 2) == 1)
+            {
+                position = duration - position;
+            }
+
+            float ratio = duration > 0f ? EaseManager.Evaluate(easeType, position, duration) : (position > 0f || finished ? 1f : 0f);
+            if (duration <= 0f && loopType == LoopType.Yoyo && (loopIndex % 2) == 1)
+            {
+                ratio = 0f;
+            }
+            Apply(ratio, loopType == LoopType.Incremental ? loopIndex : 0);
+            return finished;
+        }
+
+        internal void Finish()
+        {
+            isComplete = true;
+            isPlaying = false;
+            Invoke(onComplete);
+            if (autoKill && !isSequenced)
+            {
+                Kill();
+            }
+        }
+
+        /// <summary>Jumps to the end (if it has one) and fires onComplete, once.</summary>
+        internal void CompleteNow()
+        {
+            if (!active || isComplete || loops < 0)
+            {
+                return;
+            }
+            EnsureStartup();
+            Goto(FullDuration);
+            Finish();
+        }
+
+        internal void Kill()
+        {
+            if (!active)
+            {
+                return;
+            }
+            active = false;
+            isPlaying = false;
+            TweenManager.Remove(this);
+            Invoke(onKill);
+        }
+
+        /// <summary>Back to the start (values re-applied) and playing again.</summary>
+        internal void Rewind(bool includeDelay)
+        {
+            if (!active)
+            {
+                return;
+            }
+            if (includeDelay)
+            {
+                _elapsedDelay = 0f;
+            }
+            isComplete = false;
+            if (_startupDone)
+            {
+                Goto(0f);
+            }
+            _elapsed = 0f;
+        }
+
+        /// <summary>Runs a callback the way DOTween's safe mode does: an exception in it is logged and
+        /// does not stop the other tweens.</summary>
+        internal static void Invoke(TweenCallback callback)
+        {
+            if (callback == null)
+            {
+                return;
+            }
+            try
+            {
+                callback();
+            }
+            catch (Exception e)
+            {
+                UnityEngine.Debug.LogWarning("DOTween: an error inside a tween callback was taken care of: " + e);
+            }
+        }
+    }
+}

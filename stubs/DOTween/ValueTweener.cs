@@ -1,0 +1,40 @@
+// Stand-in for DG.Tweening.Core.TweenerCore<T1, T2, TPlugOptions> (DOTween plugin), kept internal: the tweener
+// made by DOTween.To and the shortcuts. It reads the start value through the getter when the tween starts,
+// then writes start + (end - start) * ratio through the setter (ratio past 1 for Incremental loops).
+using System;
+using DG.Tweening.Core;
+
+namespace DG.Tweening
+{
+    internal sealed class ValueTweener<T> : Tweener
+    {
+        private readonly DOGetter<T> _getter;
+        private readonly DOSetter<T> _setter;
+        private readonly Func<T, T, float, T> _lerpUnclamped;
+        private readonly Func<T, T, T> _add;
+        private readonly T _endValue;
+        private T _from;
+        private T _to;
+
+        public ValueTweener(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerpUnclamped, Func<T, T, T> add)
+        {
+            _getter = getter;
+            _setter = setter;
+            _endValue = endValue;
+            _lerpUnclamped = lerpUnclamped;
+            _add = add;
+            this.duration = duration;
+        }
+
+        protected override void Startup()
+        {
+            _from = _getter();
+            _to = isRelative ? _add(_from, _endValue) : _endValue;
+        }
+
+        protected override void Apply(float easedRatio, int loopIndex)
+        {
+            _setter(_lerpUnclamped(_from, _to, easedRatio + loopIndex));
+        }
+    }
+}

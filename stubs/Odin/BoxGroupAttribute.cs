@@ -1,0 +1,19 @@
+// Stand-in for Sirenix.OdinInspector.BoxGroupAttribute (Odin Inspector plugin): draws members in a labelled
+// box in the inspector. Inspector-only metadata.
+using System;
+
+namespace Sirenix.OdinInspector
+{
+    [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
+    public class BoxGroupAttribute : PropertyGroupAttribute
+    {
+        public bool ShowLabel;
+        public bool CenterLabel;
+
+        public BoxGroupAttribute(string group, bool showLabel = true, bool centerLabel = false, float order = 0f) : base(group, order)
+        {
+            ShowLabel = showLabel;
+            CenterLabel = centerLabel;
+        }
+    }
+}

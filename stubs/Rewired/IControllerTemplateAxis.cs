@@ -1,0 +1,8 @@
+// Stand-in for Rewired.IControllerTemplateAxis (Rewired input plugin): an axis element of a controller template.
+namespace Rewired
+{
+    public interface IControllerTemplateAxis : IControllerTemplateElement
+    {
+        float value { get; }
+    }
+}

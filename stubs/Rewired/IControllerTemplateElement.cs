@@ -1,0 +1,9 @@
+// Stand-in for Rewired.IControllerTemplateElement (Rewired input plugin): one element of a controller template.
+namespace Rewired
+{
+    public interface IControllerTemplateElement
+    {
+        int id { get; }
+        string name { get; }
+    }
+}

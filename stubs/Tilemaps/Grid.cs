@@ -1,0 +1,43 @@
+// Stand-in for UnityEngine.Grid (Unity engine): the grid whose cell size and gap the Tilemaps under it use.
+namespace UnityEngine
+{
+    public class Grid : GridLayout
+    {
+        [SerializeField]
+        private Vector3 m_CellSize = new Vector3(1f, 1f, 0f);
+        [SerializeField]
+        private Vector3 m_CellGap = Vector3.zero;
+
+        public new Vector3 cellSize
+        {
+            get { return m_CellSize; }
+            set { m_CellSize = value; }
+        }
+
+        public new Vector3 cellGap
+        {
+            get { return m_CellGap; }
+            set { m_CellGap = value; }
+        }
+
+        internal override Vector3 LayoutCellSize
+        {
+            get { return m_CellSize; }
+        }
+
+        internal override Vector3 LayoutCellGap
+        {
+            get { return m_CellGap; }
+        }
+
+        public Vector3 GetCellCenterLocal(Vector3Int position)
+        {
+            return CellToLocalInterpolated(new Vector3(position.x + 0.5f, position.y + 0.5f, position.z));
+        }
+
+        public Vector3 GetCellCenterWorld(Vector3Int position)
+        {
+            return LocalToWorld(GetCellCenterLocal(position));
+        }
+    }
+}

@@ -1,0 +1,232 @@
+// Stand-in for UnityEngine.Playables.PlayableDirector (Unity engine): plays a PlayableAsset against Time. While
+// playing (and active and enabled) its time grows by deltaTime after each frame's Update; at the asset's
+// duration it holds (stays playing at the end), loops, or stops, by extrapolationMode. Keeps the bindings of the
+// asset's outputs. played/paused/stopped are raised as in Unity. Tracks are not evaluated (no clips here).
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.Playables
+{
+    public class PlayableDirector : Behaviour
+    {
+        private static readonly HashSet<PlayableDirector> s_Playing = new HashSet<PlayableDirector>();
+
+        [SerializeField]
+        private PlayableAsset m_PlayableAsset;
+        [SerializeField]
+        private DirectorWrapMode m_WrapMode = DirectorWrapMode.Hold;
+        [SerializeField]
+        private bool m_PlayOnAwake = true;
+        [SerializeField]
+        private double m_InitialTime;
+
+        private readonly Dictionary<Object, Object> m_Bindings = new Dictionary<Object, Object>();
+        [NonSerialized]
+        private PlayState m_State = PlayState.Paused;
+        [NonSerialized]
+        private bool m_HasGraph;
+        [NonSerialized]
+        private double m_Time;
+
+        public event Action<PlayableDirector> played;
+        public event Action<PlayableDirector> paused;
+        public event Action<PlayableDirector> stopped;
+
+        static PlayableDirector()
+        {
+            Engine.AfterUpdate += UpdateAll;
+        }
+
+        public PlayableAsset playableAsset
+        {
+            get { return m_PlayableAsset; }
+            set
+            {
+                if (!ReferenceEquals(m_PlayableAsset, value) && m_HasGraph)
+                {
+                    Stop();
+                }
+                m_PlayableAsset = value;
+            }
+        }
+
+        public DirectorWrapMode extrapolationMode
+        {
+            get { return m_WrapMode; }
+            set { m_WrapMode = value; }
+        }
+
+        public bool playOnAwake
+        {
+            get { return m_PlayOnAwake; }
+            set { m_PlayOnAwake = value; }
+        }
+
+        public double initialTime
+        {
+            get { return m_InitialTime; }
+            set { m_InitialTime = value; }
+        }
+
+        public PlayState state
+        {
+            get { return m_State; }
+        }
+
+        public double time
+        {
+            get { return m_Time; }
+            set { m_Time = value; }
+        }
+
+        public double duration
+        {
+            get { return m_PlayableAsset != null ? m_PlayableAsset.duration : 0.0; }
+        }
+
+        // --- [ playback ] ---
+
+        public void Play()
+        {
+            if (m_PlayableAsset == null || m_State == PlayState.Playing)
+            {
+                return;
+            }
+            if (!m_HasGraph)
+            {
+                m_HasGraph = true;
+                m_Time = m_InitialTime;
+            }
+            m_State = PlayState.Playing;
+            s_Playing.Add(this);
+            played?.Invoke(this);
+        }
+
+        public void Play(PlayableAsset asset)
+        {
+            playableAsset = asset;
+            Play();
+        }
+
+        public void Play(PlayableAsset asset, DirectorWrapMode mode)
+        {
+            extrapolationMode = mode;
+            Play(asset);
+        }
+
+        public void Pause()
+        {
+            if (m_State != PlayState.Playing)
+            {
+                return;
+            }
+            m_State = PlayState.Paused;
+            s_Playing.Remove(this);
+            paused?.Invoke(this);
+        }
+
+        public void Resume()
+        {
+            if (m_HasGraph && m_State == PlayState.Paused)
+            {
+                m_State = PlayState.Playing;
+                s_Playing.Add(this);
+                played?.Invoke(this);
+            }
+        }
+
+        // Ends playback and goes back to initialTime.
+        public void Stop()
+        {
+            bool wasRunning = m_HasGraph;
+            m_HasGraph = false;
+            m_State = PlayState.Paused;
+            m_Time = m_InitialTime;
+            s_Playing.Remove(this);
+            if (wasRunning)
+            {
+                stopped?.Invoke(this);
+            }
+        }
+
+        public void Evaluate()
+        {
+            // Tracks hold no clips here; there is nothing to apply at the current time.
+        }
+
+        public void RebuildGraph()
+        {
+            m_HasGraph = m_PlayableAsset != null;
+        }
+
+        // --- [ bindings ] ---
+
+        public void SetGenericBinding(Object key, Object value)
+        {
+            if (key == null)
+            {
+                return;
+            }
+            m_Bindings[key] = value;
+        }
+
+        public Object GetGenericBinding(Object key)
+        {
+            Object value;
+            return key != null && m_Bindings.TryGetValue(key, out value) ? value : null;
+        }
+
+        public void ClearGenericBinding(Object key)
+        {
+            if (key != null)
+            {
+                m_Bindings.Remove(key);
+            }
+        }
+
+        // --- [ update ] ---
+
+        private static void UpdateAll()
+        {
+            foreach (PlayableDirector director in new List<PlayableDirector>(s_Playing))
+            {
+                if (director == null)
+                {
+                    s_Playing.Remove(director);
+                    continue;
+                }
+                if (director.isActiveAndEnabled)
+                {
+                    director.Tick(Time.deltaTime);
+                }
+            }
+        }
+
+        private void Tick(float deltaTime)
+        {
+            if (m_State != PlayState.Playing)
+            {
+                s_Playing.Remove(this);
+                return;
+            }
+            m_Time += deltaTime;
+            double end = duration;
+            if (m_Time < end)
+            {
+                return;
+            }
+            switch (m_WrapMode)
+            {
+                case DirectorWrapMode.Loop:
+                    m_Time = end > 0.0 ? m_Time % end : 0.0;
+                    break;
+                case DirectorWrapMode.None:
+                    Stop();
+                    break;
+                default:
+                    m_Time = end;
+                    break;
+            }
+        }
+    }
+}

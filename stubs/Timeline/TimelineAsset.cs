@@ -1,0 +1,87 @@
+// Stand-in for UnityEngine.Timeline.TimelineAsset (Unity Timeline): a list of tracks and a duration. The stand-in
+// tracks hold no clips, so a timeline lasts fixedDuration when durationMode is FixedLength and 0 otherwise.
+using System.Collections.Generic;
+using UnityEngine.Playables;
+
+namespace UnityEngine.Timeline
+{
+    public class TimelineAsset : PlayableAsset
+    {
+        public enum DurationMode
+        {
+            BasedOnClips = 0,
+            FixedLength = 1,
+        }
+
+        [SerializeField]
+        private List<TrackAsset> m_Tracks = new List<TrackAsset>();
+        [SerializeField]
+        private DurationMode m_DurationMode = DurationMode.BasedOnClips;
+        [SerializeField]
+        private double m_FixedDuration;
+
+        public DurationMode durationMode
+        {
+            get { return m_DurationMode; }
+            set { m_DurationMode = value; }
+        }
+
+        public double fixedDuration
+        {
+            get { return m_FixedDuration; }
+            set { m_FixedDuration = value < 0.0 ? 0.0 : value; }
+        }
+
+        public override double duration
+        {
+            get { return m_DurationMode == DurationMode.FixedLength ? m_FixedDuration : 0.0; }
+        }
+
+        public int outputTrackCount
+        {
+            get { return m_Tracks.Count; }
+        }
+
+        public IEnumerable<TrackAsset> GetOutputTracks()
+        {
+            return new List<TrackAsset>(m_Tracks);
+        }
+
+        public TrackAsset GetOutputTrack(int index)
+        {
+            return m_Tracks[index];
+        }
+
+        public T CreateTrack<T>(TrackAsset parent, string name) where T : TrackAsset, new()
+        {
+            T track = ScriptableObject.CreateInstance<T>();
+            track.name = name;
+            track.timelineAsset = this;
+            m_Tracks.Add(track);
+            return track;
+        }
+
+        public T CreateTrack<T>(string name) where T : TrackAsset, new()
+        {
+            return CreateTrack<T>(null, name);
+        }
+
+        public bool DeleteTrack(TrackAsset track)
+        {
+            return m_Tracks.Remove(track);
+        }
+
+        public override IEnumerable<PlayableBinding> outputs
+        {
+            get
+            {
+                var bindings = new List<PlayableBinding>();
+                foreach (TrackAsset track in m_Tracks)
+                {
+                    bindings.AddRange(track.outputs);
+                }
+                return bindings;
+            }
+        }
+    }
+}

@@ -1,0 +1,180 @@
+// Stand-in for UnityEngine.EventSystems.EventSystem (Unity UI package): holds the selected object
+// (sending Deselect / Select through ExecuteEvents) and raycasts through every active raycaster.
+// No input module is run: pointer and submit events are sent with ExecuteEvents by the caller.
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+    public class EventSystem : UIBehaviour
+    {
+        private static readonly List<EventSystem> m_EventSystems = new List<EventSystem>();
+
+        private GameObject m_CurrentSelected;
+        private bool m_SelectionGuard;
+        private BaseEventData m_DummyData;
+
+        public static EventSystem current
+        {
+            get { return m_EventSystems.Count > 0 ? m_EventSystems[0] : null; }
+            set
+            {
+                int index = m_EventSystems.IndexOf(value);
+                if (index > 0)
+                {
+                    m_EventSystems.RemoveAt(index);
+                    m_EventSystems.Insert(0, value);
+                }
+                else if (index < 0 && value != null)
+                {
+                    m_EventSystems.Insert(0, value);
+                }
+            }
+        }
+
+        public GameObject currentSelectedGameObject
+        {
+            get { return m_CurrentSelected; }
+        }
+
+        public bool alreadySelecting
+        {
+            get { return m_SelectionGuard; }
+        }
+
+        private BaseEventData baseEventDataCache
+        {
+            get
+            {
+                if (m_DummyData == null)
+                {
+                    m_DummyData = new BaseEventData(this);
+                }
+
+                return m_DummyData;
+            }
+        }
+
+        /// <summary>
+        /// Deselects the old object and selects the new one. Selecting again from inside a
+        /// select / deselect handler is refused, as in Unity.
+        /// </summary>
+        public void SetSelectedGameObject(GameObject selected, BaseEventData pointer)
+        {
+            if (m_SelectionGuard)
+            {
+                Debug.LogError("Attempting to select " + selected + " while already selecting an object.");
+                return;
+            }
+
+            m_SelectionGuard = true;
+            if (selected == m_CurrentSelected)
+            {
+                m_SelectionGuard = false;
+                return;
+            }
+
+            ExecuteEvents.Execute(m_CurrentSelected, pointer, ExecuteEvents.deselectHandler);
+            m_CurrentSelected = selected;
+            ExecuteEvents.Execute(m_CurrentSelected, pointer, ExecuteEvents.selectHandler);
+            m_SelectionGuard = false;
+        }
+
+        public void SetSelectedGameObject(GameObject selected)
+        {
+            SetSelectedGameObject(selected, baseEventDataCache);
+        }
+
+        /// <summary>
+        /// Asks every enabled raycaster and sorts the hits front-most first.
+        /// </summary>
+        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
+        {
+            raycastResults.Clear();
+            var raycasters = new List<BaseRaycaster>(BaseRaycaster.s_Raycasters);
+            for (int i = 0; i < raycasters.Count; ++i)
+            {
+                BaseRaycaster module = raycasters[i];
+                if (module == null || !module.IsActive())
+                {
+                    continue;
+                }
+
+                module.Raycast(eventData, raycastResults);
+            }
+
+            raycastResults.Sort(RaycastComparer);
+        }
+
+        /// <summary>
+        /// Whether the mouse pointer is over any raycast target.
+        /// </summary>
+        public bool IsPointerOverGameObject()
+        {
+            return IsPointerOverGameObject(-1);
+        }
+
+        public bool IsPointerOverGameObject(int pointerId)
+        {
+            var eventData = new PointerEventData(this);
+            eventData.pointerId = pointerId;
+            Vector3 mouse = Input.mousePosition;
+            eventData.position = new Vector2(mouse.x, mouse.y);
+            var results = new List<RaycastResult>();
+            RaycastAll(eventData, results);
+            return results.Count > 0;
+        }
+
+        private static int RaycastComparer(RaycastResult lhs, RaycastResult rhs)
+        {
+            if (lhs.module != rhs.module)
+            {
+                if (lhs.module.sortOrderPriority != rhs.module.sortOrderPriority)
+                {
+                    return rhs.module.sortOrderPriority.CompareTo(lhs.module.sortOrderPriority);
+                }
+
+                if (lhs.module.renderOrderPriority != rhs.module.renderOrderPriority)
+                {
+                    return rhs.module.renderOrderPriority.CompareTo(lhs.module.renderOrderPriority);
+                }
+            }
+
+            if (lhs.sortingOrder != rhs.sortingOrder)
+            {
+                return rhs.sortingOrder.CompareTo(lhs.sortingOrder);
+            }
+
+            if (lhs.depth != rhs.depth)
+            {
+                return rhs.depth.CompareTo(lhs.depth);
+            }
+
+            if (lhs.distance != rhs.distance)
+            {
+                return lhs.distance.CompareTo(rhs.distance);
+            }
+
+            return lhs.index.CompareTo(rhs.index);
+        }
+
+        protected override void OnEnable()
+        {
+            base.OnEnable();
+            if (!m_EventSystems.Contains(this))
+            {
+                m_EventSystems.Add(this);
+            }
+        }
+
+        protected override void OnDisable()
+        {
+            m_EventSystems.Remove(this);
+            base.OnDisable();
+        }
+
+        public override string ToString()
+        {
+            return "<b>Selected:</b>" + currentSelectedGameObject;
+        }
+    }
+}

@@ -1,0 +1,337 @@
+// Stand-in for UnityEngine.EventSystems.ExecuteEvents (Unity UI package): sends an event to the
+// handler components of a GameObject. Each static functor calls the interface method, so
+// Execute(button, data, ExecuteEvents.pointerClickHandler) is how a test or the start clicks a UI
+// element.
+using System;
+using System.Collections.Generic;
+
+namespace UnityEngine.EventSystems
+{
+    public static class ExecuteEvents
+    {
+        public delegate void EventFunction<T1>(T1 handler, BaseEventData eventData);
+
+        public static T ValidateEventData<T>(BaseEventData data) where T : class
+        {
+            if ((data as T) == null)
+            {
+                throw new ArgumentException(string.Format("Invalid type: {0} passed to event expecting {1}", data == null ? "null" : data.GetType().ToString(), typeof(T)));
+            }
+
+            return data as T;
+        }
+
+        // --- [ Handler functors ] ---
+        private static readonly EventFunction<IPointerEnterHandler> s_PointerEnterHandler = Execute;
+        private static readonly EventFunction<IPointerExitHandler> s_PointerExitHandler = Execute;
+        private static readonly EventFunction<IPointerDownHandler> s_PointerDownHandler = Execute;
+        private static readonly EventFunction<IPointerUpHandler> s_PointerUpHandler = Execute;
+        private static readonly EventFunction<IPointerClickHandler> s_PointerClickHandler = Execute;
+        private static readonly EventFunction<IInitializePotentialDragHandler> s_InitializePotentialDragHandler = Execute;
+        private static readonly EventFunction<IBeginDragHandler> s_BeginDragHandler = Execute;
+        private static readonly EventFunction<IDragHandler> s_DragHandler = Execute;
+        private static readonly EventFunction<IEndDragHandler> s_EndDragHandler = Execute;
+        private static readonly EventFunction<IDropHandler> s_DropHandler = Execute;
+        private static readonly EventFunction<IScrollHandler> s_ScrollHandler = Execute;
+        private static readonly EventFunction<IUpdateSelectedHandler> s_UpdateSelectedHandler = Execute;
+        private static readonly EventFunction<ISelectHandler> s_SelectHandler = Execute;
+        private static readonly EventFunction<IDeselectHandler> s_DeselectHandler = Execute;
+        private static readonly EventFunction<IMoveHandler> s_MoveHandler = Execute;
+        private static readonly EventFunction<ISubmitHandler> s_SubmitHandler = Execute;
+        private static readonly EventFunction<ICancelHandler> s_CancelHandler = Execute;
+
+        private static void Execute(IPointerEnterHandler handler, BaseEventData eventData)
+        {
+            handler.OnPointerEnter(ValidateEventData<PointerEventData>(eventData));
+        }
+
+        private static void Execute(IPointerExitHandler handler, BaseEventData eventData)
+        {
+            handler.OnPointerExit(ValidateEventData<PointerEventData>(eventData));
+        }
+
+        private static void Execute(IPointerDownHandler handler, BaseEventData eventData)
+        {
+            handler.OnPointerDown(ValidateEventData<PointerEventData>(eventData));
+        }
+
+        private static void Execute(IPointerUpHandler handler, BaseEventData eventData)
+        {
+            handler.OnPointerUp(ValidateEventData<PointerEventData>(eventData));
+        }
+
+        private static void Execute(IPointerClickHandler handler, BaseEventData eventData)
+        {
+            handler.OnPointerClick(ValidateEventData<PointerEventData>(eventData));
+        }
+
+        private static void Execute(IInitializePotentialDragHandler handler, BaseEventData eventData)
+        {
+            handler.OnInitializePotentialDrag(ValidateEventData<PointerEventData>(eventData));
+        }
+
+        private static void Execute(IBeginDragHandler handler, BaseEventData eventData)
+        {
+            handler.OnBeginDrag(ValidateEventData<PointerEventData>(eventData));
+        }
+
+        private static void Execute(IDragHandler handler, BaseEventData eventData)
+        {
+            handler.OnDrag(ValidateEventData<PointerEventData>(eventData));
+        }
+
+        private static void Execute(IEndDragHandler handler, BaseEventData eventData)
+        {
+            handler.OnEndDrag(ValidateEventData<PointerEventData>(eventData));
+        }
+
+        private static void Execute(IDropHandler handler, BaseEventData eventData)
+        {
+            handler.OnDrop(ValidateEventData<PointerEventData>(eventData));
+        }
+
+        private static void Execute(IScrollHandler handler, BaseEventData eventData)
+        {
+            handler.OnScroll(ValidateEventData<PointerEventData>(eventData));
+        }
+
+        private static void Execute(IUpdateSelectedHandler handler, BaseEventData eventData)
+        {
+            handler.OnUpdateSelected(eventData);
+        }
+
+        private static void Execute(ISelectHandler handler, BaseEventData eventData)
+        {
+            handler.OnSelect(eventData);
+        }
+
+        private static void Execute(IDeselectHandler handler, BaseEventData eventData)
+        {
+            handler.OnDeselect(eventData);
+        }
+
+        private static void Execute(IMoveHandler handler, BaseEventData eventData)
+        {
+            handler.OnMove(ValidateEventData<AxisEventData>(eventData));
+        }
+
+        private static void Execute(ISubmitHandler handler, BaseEventData eventData)
+        {
+            handler.OnSubmit(eventData);
+        }
+
+        private static void Execute(ICancelHandler handler, BaseEventData eventData)
+        {
+            handler.OnCancel(eventData);
+        }
+
+        public static EventFunction<IPointerEnterHandler> pointerEnterHandler
+        {
+            get { return s_PointerEnterHandler; }
+        }
+
+        public static EventFunction<IPointerExitHandler> pointerExitHandler
+        {
+            get { return s_PointerExitHandler; }
+        }
+
+        public static EventFunction<IPointerDownHandler> pointerDownHandler
+        {
+            get { return s_PointerDownHandler; }
+        }
+
+        public static EventFunction<IPointerUpHandler> pointerUpHandler
+        {
+            get { return s_PointerUpHandler; }
+        }
+
+        public static EventFunction<IPointerClickHandler> pointerClickHandler
+        {
+            get { return s_PointerClickHandler; }
+        }
+
+        public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag
+        {
+            get { return s_InitializePotentialDragHandler; }
+        }
+
+        public static EventFunction<IBeginDragHandler> beginDragHandler
+        {
+            get { return s_BeginDragHandler; }
+        }
+
+        public static EventFunction<IDragHandler> dragHandler
+        {
+            get { return s_DragHandler; }
+        }
+
+        public static EventFunction<IEndDragHandler> endDragHandler
+        {
+            get { return s_EndDragHandler; }
+        }
+
+        public static EventFunction<IDropHandler> dropHandler
+        {
+            get { return s_DropHandler; }
+        }
+
+        public static EventFunction<IScrollHandler> scrollHandler
+        {
+            get { return s_ScrollHandler; }
+        }
+
+        public static EventFunction<IUpdateSelectedHandler> updateSelectedHandler
+        {
+            get { return s_UpdateSelectedHandler; }
+        }
+
+        public static EventFunction<ISelectHandler> selectHandler
+        {
+            get { return s_SelectHandler; }
+        }
+
+        public static EventFunction<IDeselectHandler> deselectHandler
+        {
+            get { return s_DeselectHandler; }
+        }
+
+        public static EventFunction<IMoveHandler> moveHandler
+        {
+            get { return s_MoveHandler; }
+        }
+
+        public static EventFunction<ISubmitHandler> submitHandler
+        {
+            get { return s_SubmitHandler; }
+        }
+
+        public static EventFunction<ICancelHandler> cancelHandler
+        {
+            get { return s_CancelHandler; }
+        }
+
+        // --- [ Sending ] ---
+
+        /// <summary>
+        /// Calls the functor on every component of target that implements T (a Behaviour only
+        /// while active and enabled). A handler that throws is logged and the others still run.
+        /// Returns whether any handler was found.
+        /// </summary>
+        public static bool Execute<T>(GameObject target, BaseEventData eventData, EventFunction<T> functor) where T : IEventSystemHandler
+        {
+            var handlers = new List<IEventSystemHandler>();
+            GetEventList<T>(target, handlers);
+            for (int i = 0; i < handlers.Count; i++)
+            {
+                T arg;
+                try
+                {
+                    arg = (T)handlers[i];
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(new Exception(string.Format("Type {0} expected {1} received.", typeof(T).Name, handlers[i].GetType().Name), e));
+                    continue;
+                }
+
+                try
+                {
+                    functor(arg, eventData);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+
+            return handlers.Count > 0;
+        }
+
+        /// <summary>
+        /// Sends to the first object from root upwards that handles T, and returns it.
+        /// </summary>
+        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
+        {
+            if (root == null)
+            {
+                return null;
+            }
+
+            Transform t = root.transform;
+            while (t != null)
+            {
+                if (Execute(t.gameObject, eventData, callbackFunction))
+                {
+                    return t.gameObject;
+                }
+
+                t = t.parent;
+            }
+
+            return null;
+        }
+
+        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
+        {
+            var handlers = new List<IEventSystemHandler>();
+            GetEventList<T>(go, handlers);
+            return handlers.Count > 0;
+        }
+
+        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
+        {
+            if (root == null)
+            {
+                return null;
+            }
+
+            Transform t = root.transform;
+            while (t != null)
+            {
+                if (CanHandleEvent<T>(t.gameObject))
+                {
+                    return t.gameObject;
+                }
+
+                t = t.parent;
+            }
+
+            return null;
+        }
+
+        private static bool ShouldSendToComponent<T>(Component component) where T : IEventSystemHandler
+        {
+            if (!(component is T))
+            {
+                return false;
+            }
+
+            var behaviour = component as Behaviour;
+            if (behaviour != null)
+            {
+                return behaviour.isActiveAndEnabled;
+            }
+
+            return true;
+        }
+
+        private static void GetEventList<T>(GameObject go, IList<IEventSystemHandler> results) where T : IEventSystemHandler
+        {
+            if (go == null || !go.activeInHierarchy)
+            {
+                return;
+            }
+
+            Component[] components = go.GetComponents<Component>();
+            for (int i = 0; i < components.Length; i++)
+            {
+                if (!ShouldSendToComponent<T>(components[i]))
+                {
+                    continue;
+                }
+
+                results.Add(components[i] as IEventSystemHandler);
+            }
+        }
+    }
+}

@@ -1,0 +1,17 @@
+// Stand-in for UnityEngine.TextAnchor (Unity engine): the nine alignments, row by row from the upper
+// left; UI layout groups use it for childAlignment (value % 3 = column, value / 3 = row).
+namespace UnityEngine
+{
+    public enum TextAnchor
+    {
+        UpperLeft = 0,
+        UpperCenter = 1,
+        UpperRight = 2,
+        MiddleLeft = 3,
+        MiddleCenter = 4,
+        MiddleRight = 5,
+        LowerLeft = 6,
+        LowerCenter = 7,
+        LowerRight = 8
+    }
+}

@@ -1,0 +1,64 @@
+// Stand-in for UnityEngine.UI.Mask (Unity UI package): clips its children to its rect; here that
+// means a raycast outside the mask's rect does not hit the graphics under it (nothing is drawn).
+using UnityEngine.EventSystems;
+
+namespace UnityEngine.UI
+{
+    [DisallowMultipleComponent]
+    [RequireComponent(typeof(RectTransform))]
+    public class Mask : UIBehaviour, ICanvasRaycastFilter
+    {
+        [SerializeField]
+        private bool m_ShowMaskGraphic = true;
+
+        private RectTransform m_RectTransform;
+        private Graphic m_Graphic;
+
+        public RectTransform rectTransform
+        {
+            get
+            {
+                if (m_RectTransform == null)
+                {
+                    m_RectTransform = GetComponent<RectTransform>();
+                }
+
+                return m_RectTransform;
+            }
+        }
+
+        public bool showMaskGraphic
+        {
+            get { return m_ShowMaskGraphic; }
+            set { m_ShowMaskGraphic = value; }
+        }
+
+        public Graphic graphic
+        {
+            get
+            {
+                if (m_Graphic == null)
+                {
+                    m_Graphic = GetComponent<Graphic>();
+                }
+
+                return m_Graphic;
+            }
+        }
+
+        public virtual bool MaskEnabled()
+        {
+            return IsActive() && graphic != null;
+        }
+
+        public virtual bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)
+        {
+            if (!isActiveAndEnabled)
+            {
+                return true;
+            }
+
+            return RectTransformUtility.RectangleContainsScreenPoint(rectTransform, sp, eventCamera);
+        }
+    }
+}

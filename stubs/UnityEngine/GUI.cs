@@ -1,0 +1,358 @@
+// Stand-in for Unity's immediate-mode GUI (Unity engine): GUI, GUILayout, GUIContent, GUIStyle, GUIStyleState,
+// GUISkin and GUILayoutOption, as the developer GUI calls them. Nothing is drawn or laid out; each control
+// returns what a user did: GUI.Click(text) makes the next Button with that text return true once, flips the next
+// Toggle with that text, or selects that entry in the next SelectionGrid. Other controls return their input
+// value unchanged.
+using System.Collections.Generic;
+
+namespace UnityEngine
+{
+    public class GUIContent
+    {
+        public GUIContent()
+        {
+            text = "";
+        }
+
+        public GUIContent(string text)
+        {
+            this.text = text;
+        }
+
+        public GUIContent(string text, Texture image)
+        {
+            this.text = text;
+            this.image = image;
+        }
+
+        public GUIContent(Texture image)
+        {
+            text = "";
+            this.image = image;
+        }
+
+        public string text { get; set; }
+        public Texture image { get; set; }
+        public string tooltip { get; set; } = "";
+    }
+
+    public class GUIStyleState
+    {
+        public Color textColor { get; set; } = Color.black;
+        public Texture2D background { get; set; }
+    }
+
+    public class GUIStyle
+    {
+        public GUIStyle()
+        {
+            name = "";
+        }
+
+        public GUIStyle(GUIStyle other)
+        {
+            name = other.name;
+            richText = other.richText;
+            fontSize = other.fontSize;
+            wordWrap = other.wordWrap;
+            normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };
+        }
+
+        public static GUIStyle none => new GUIStyle();
+
+        public string name { get; set; }
+        public bool richText { get; set; }
+        public int fontSize { get; set; }
+        public bool wordWrap { get; set; }
+        public GUIStyleState normal { get; set; } = new GUIStyleState();
+
+        // A style named by a string is looked up in the current skin, as in Unity.
+        public static implicit operator GUIStyle(string str)
+        {
+            return GUI.skin.Find(str) ?? new GUIStyle { name = str };
+        }
+    }
+
+    public sealed class GUISkin : ScriptableObject
+    {
+        public GUIStyle box { get; set; } = new GUIStyle { name = "box" };
+        public GUIStyle button { get; set; } = new GUIStyle { name = "button" };
+        public GUIStyle label { get; set; } = new GUIStyle { name = "label" };
+        public GUIStyle toggle { get; set; } = new GUIStyle { name = "toggle" };
+        public GUIStyle textField { get; set; } = new GUIStyle { name = "textfield" };
+        public GUIStyle window { get; set; } = new GUIStyle { name = "window" };
+        public GUIStyle horizontalSlider { get; set; } = new GUIStyle { name = "horizontalslider" };
+        public GUIStyle scrollView { get; set; } = new GUIStyle { name = "scrollview" };
+
+        public GUIStyle FindStyle(string styleName)
+        {
+            return Find(styleName);
+        }
+
+        internal GUIStyle Find(string styleName)
+        {
+            foreach (GUIStyle style in new[] { box, button, label, toggle, textField, window, horizontalSlider, scrollView })
+            {
+                if (string.Equals(style.name, styleName, System.StringComparison.OrdinalIgnoreCase))
+                {
+                    return style;
+                }
+            }
+            return null;
+        }
+    }
+
+    public sealed class GUILayoutOption
+    {
+        internal enum Type
+        {
+            FixedWidth,
+            FixedHeight,
+            MinWidth,
+            MaxWidth,
+            MinHeight,
+            MaxHeight,
+            StretchWidth,
+            StretchHeight,
+        }
+
+        internal readonly Type type;
+        internal readonly object value;
+
+        internal GUILayoutOption(Type type, object value)
+        {
+            this.type = type;
+            this.value = value;
+        }
+    }
+
+    public class GUI
+    {
+        private static readonly List<string> s_PendingClicks = new List<string>();
+        private static GUISkin s_Skin;
+
+        public static GUISkin skin
+        {
+            get
+            {
+                if (s_Skin is null)
+                {
+                    s_Skin = ScriptableObject.CreateInstance<GUISkin>();
+                    s_Skin.name = "Default";
+                }
+                return s_Skin;
+            }
+            set => s_Skin = value;
+        }
+
+        // --- [ stand-in feed ] ---
+        public static void Click(string buttonText)
+        {
+            s_PendingClicks.Add(buttonText);
+        }
+
+        // True once for a pending click on that text.
+        internal static bool TakeClick(string text)
+        {
+            if (text == null)
+            {
+                return false;
+            }
+            int index = s_PendingClicks.IndexOf(text);
+            if (index < 0)
+            {
+                return false;
+            }
+            s_PendingClicks.RemoveAt(index);
+            return true;
+        }
+
+        internal static void ResetState()
+        {
+            s_PendingClicks.Clear();
+        }
+
+        // --- [ controls ] ---
+        public static bool Button(Rect position, string text)
+        {
+            return TakeClick(text);
+        }
+
+        public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords)
+        {
+        }
+
+    }
+
+    public class GUILayout
+    {
+        // --- [ options ] ---
+        public static GUILayoutOption Width(float width) => new GUILayoutOption(GUILayoutOption.Type.FixedWidth, width);
+        public static GUILayoutOption Height(float height) => new GUILayoutOption(GUILayoutOption.Type.FixedHeight, height);
+        public static GUILayoutOption MinWidth(float minWidth) => new GUILayoutOption(GUILayoutOption.Type.MinWidth, minWidth);
+        public static GUILayoutOption MaxWidth(float maxWidth) => new GUILayoutOption(GUILayoutOption.Type.MaxWidth, maxWidth);
+        public static GUILayoutOption MinHeight(float minHeight) => new GUILayoutOption(GUILayoutOption.Type.MinHeight, minHeight);
+        public static GUILayoutOption MaxHeight(float maxHeight) => new GUILayoutOption(GUILayoutOption.Type.MaxHeight, maxHeight);
+        public static GUILayoutOption ExpandWidth(bool expand) => new GUILayoutOption(GUILayoutOption.Type.StretchWidth, expand ? 1 : 0);
+        public static GUILayoutOption ExpandHeight(bool expand) => new GUILayoutOption(GUILayoutOption.Type.StretchHeight, expand ? 1 : 0);
+
+        // --- [ groups ] ---
+        public static void BeginHorizontal(params GUILayoutOption[] options)
+        {
+        }
+
+        public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options)
+        {
+        }
+
+        public static void BeginHorizontal(string text, GUIStyle style, params GUILayoutOption[] options)
+        {
+        }
+
+        public static void EndHorizontal()
+        {
+        }
+
+        public static void BeginVertical(params GUILayoutOption[] options)
+        {
+        }
+
+        public static void BeginVertical(GUIStyle style, params GUILayoutOption[] options)
+        {
+        }
+
+        public static void BeginVertical(string text, GUIStyle style, params GUILayoutOption[] options)
+        {
+        }
+
+        public static void EndVertical()
+        {
+        }
+
+        public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
+        {
+            return scrollPosition;
+        }
+
+        public static Vector2 BeginScrollView(Vector2 scrollPosition, bool alwaysShowHorizontal, bool alwaysShowVertical, params GUILayoutOption[] options)
+        {
+            return scrollPosition;
+        }
+
+        public static void EndScrollView()
+        {
+        }
+
+        public static void Space(float pixels)
+        {
+        }
+
+        public static void FlexibleSpace()
+        {
+        }
+
+        // --- [ controls ] ---
+        public static void Label(string text, params GUILayoutOption[] options)
+        {
+        }
+
+        public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
+        {
+        }
+
+        public static void Label(GUIContent content, params GUILayoutOption[] options)
+        {
+        }
+
+        public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
+        {
+        }
+
+        public static void Box(string text, params GUILayoutOption[] options)
+        {
+        }
+
+        public static void Box(GUIContent content, params GUILayoutOption[] options)
+        {
+        }
+
+        public static void Box(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
+        {
+        }
+
+        public static bool Button(string text, params GUILayoutOption[] options)
+        {
+            return GUI.TakeClick(text);
+        }
+
+        public static bool Button(string text, GUIStyle style, params GUILayoutOption[] options)
+        {
+            return GUI.TakeClick(text);
+        }
+
+        public static bool Button(GUIContent content, params GUILayoutOption[] options)
+        {
+            return GUI.TakeClick(content?.text);
+        }
+
+        public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
+        {
+            return GUI.TakeClick(content?.text);
+        }
+
+        public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
+        {
+            return GUI.TakeClick(text) ? !value : value;
+        }
+
+        public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options)
+        {
+            return GUI.TakeClick(text) ? !value : value;
+        }
+
+        public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options)
+        {
+            return GUI.TakeClick(content?.text) ? !value : value;
+        }
+
+        public static string TextField(string text, params GUILayoutOption[] options)
+        {
+            return text;
+        }
+
+        public static string TextField(string text, int maxLength, params GUILayoutOption[] options)
+        {
+            return text;
+        }
+
+        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options)
+        {
+            return text;
+        }
+
+        public static float HorizontalSlider(float value, float leftValue, float rightValue, params GUILayoutOption[] options)
+        {
+            return value;
+        }
+
+        public static int SelectionGrid(int selected, string[] texts, int xCount, params GUILayoutOption[] options)
+        {
+            if (texts != null)
+            {
+                for (int i = 0; i < texts.Length; i++)
+                {
+                    if (GUI.TakeClick(texts[i]))
+                    {
+                        return i;
+                    }
+                }
+            }
+            return selected;
+        }
+
+        public static int SelectionGrid(int selected, string[] texts, int xCount, GUIStyle style, params GUILayoutOption[] options)
+        {
+            return SelectionGrid(selected, texts, xCount, options);
+        }
+    }
+}

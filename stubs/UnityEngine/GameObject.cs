@@ -1,0 +1,394 @@
+// Stand-in for UnityEngine.GameObject (Unity engine): a named node with an active flag, tag, layer, a Transform
+// and components. AddComponent runs Awake (and OnEnable) at once when the object is active; activation changes
+// run OnEnable/OnDisable down the hierarchy; Find*, GetComponent* and SendMessage behave as in Unity.
+using System;
+using System.Collections.Generic;
+using UnityEngine.SceneManagement;
+
+namespace UnityEngine
+{
+    public sealed class GameObject : Object
+    {
+        [NonSerialized] internal readonly List<Component> m_Components = new List<Component>();
+        [NonSerialized] internal Transform m_Transform;
+        [NonSerialized] internal bool m_ActiveSelf = true;
+        // True while the object counts as active for the life cycle (Awake/OnEnable have been run for it).
+        [NonSerialized] internal bool m_ActiveCached;
+        // Set once Destroy has started on the object; it is never activated again.
+        [NonSerialized] internal bool m_Dying;
+        // Scene handle of a root object; children use their root's.
+        [NonSerialized] internal int m_Scene;
+        [NonSerialized] private string m_Name;
+        [NonSerialized] private string m_Tag = "Untagged";
+        [NonSerialized] private int m_Layer;
+
+        public GameObject() : this("New Game Object")
+        {
+        }
+
+        public GameObject(string name) : this(name, null)
+        {
+        }
+
+        public GameObject(string name, params Type[] components)
+        {
+            m_Name = name;
+            bool wantsRect = false;
+            if (components != null)
+            {
+                foreach (Type t in components)
+                {
+                    if (t == typeof(RectTransform))
+                    {
+                        wantsRect = true;
+                    }
+                }
+            }
+            m_Transform = wantsRect ? new RectTransform() : new Transform();
+            m_Transform.m_GameObject = this;
+            m_Components.Add(m_Transform);
+            World.Register(this);
+            World.RefreshActiveState(this);
+            if (components != null)
+            {
+                foreach (Type t in components)
+                {
+                    if (t != typeof(Transform) && t != typeof(RectTransform))
+                    {
+                        AddComponent(t);
+                    }
+                }
+            }
+        }
+
+        internal override string GetName()
+        {
+            return m_Name;
+        }
+
+        internal override void SetName(string value)
+        {
+            m_Name = value;
+        }
+
+        public Transform transform => m_Transform;
+        public GameObject gameObject => this;
+
+        public bool activeSelf => m_ActiveSelf;
+
+        public bool activeInHierarchy
+        {
+            get
+            {
+                if (m_Destroyed || !m_ActiveSelf)
+                {
+                    return false;
+                }
+                Transform parent = m_Transform.m_Parent;
+                return parent is null || parent.m_GameObject.activeInHierarchy;
+            }
+        }
+
+        public bool isStatic { get; set; }
+
+        public void SetActive(bool value)
+        {
+            if (m_Destroyed || m_ActiveSelf == value)
+            {
+                return;
+            }
+            m_ActiveSelf = value;
+            World.RefreshActiveState(this);
+        }
+
+        public string tag
+        {
+            get => m_Tag;
+            set => m_Tag = value ?? "Untagged";
+        }
+
+        public bool CompareTag(string tag)
+        {
+            return m_Tag == tag;
+        }
+
+        public int layer
+        {
+            get => m_Layer;
+            set
+            {
+                if (value < 0 || value > 31)
+                {
+                    Debug.LogError("A game object can only be in one layer. The layer needs to be in the range [0...31]");
+                    return;
+                }
+                m_Layer = value;
+            }
+        }
+
+        public Scene scene
+        {
+            get
+            {
+                Transform t = m_Transform;
+                while (!(t.m_Parent is null))
+                {
+                    t = t.m_Parent;
+                }
+                return new Scene(t.m_GameObject.m_Scene);
+            }
+        }
+
+        // --- [ components ] ---
+        public T AddComponent<T>() where T : Component
+        {
+            return (T)AddComponent(typeof(T));
+        }
+
+        public Component AddComponent(Type componentType)
+        {
+            return World.AddComponent(this, componentType);
+        }
+
+        public T GetComponent<T>()
+        {
+            foreach (Component c in m_Components)
+            {
+                if (c is T found && c.IsAlive)
+                {
+                    return found;
+                }
+            }
+            return default(T);
+        }
+
+        public Component GetComponent(Type type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (type.IsInstanceOfType(c) && c.IsAlive)
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public Component GetComponent(string type)
+        {
+            foreach (Component c in m_Components)
+            {
+                if (c.IsAlive && (c.GetType().Name == type || c.GetType().FullName == type))
+                {
+                    return c;
+                }
+            }
+            return null;
+        }
+
+        public bool TryGetComponent<T>(out T component)
+        {
+            component = GetComponent<T>();
+            return component != null;
+        }
+
+        public bool TryGetComponent(Type type, out Component component)
+        {
+            component = GetComponent(type);
+            return !(component is null);
+        }
+
+        public T[] GetComponents<T>()
+        {
+            List<T> result = new List<T>();
+            GetComponents(result);
+            return result.ToArray();
+        }
+
+        public void GetComponents<T>(List<T> results)
+        {
+            results.Clear();
+            foreach (Component c in m_Components)
+            {
+                if (c is T found && c.IsAlive)
+                {
+                    results.Add(found);
+                }
+            }
+        }
+
+        public Component[] GetComponents(Type type)
+        {
+            List<Component> result = new List<Component>();
+            GetComponents(type, result);
+            return result.ToArray();
+        }
+
+        public void GetComponents(Type type, List<Component> results)
+        {
+            results.Clear();
+            foreach (Component c in m_Components)
+            {
+                if (type.IsInstanceOfType(c) && c.IsAlive)
+                {
+                    results.Add(c);
+                }
+            }
+        }
+
+        public T GetComponentInChildren<T>()
+        {
+            return GetComponentInChildren<T>(false);
+        }
+
+        public T GetComponentInChildren<T>(bool includeInactive)
+        {
+            return (T)(object)World.FindInChildren(this, typeof(T), includeInactive);
+        }
+
+        public Component GetComponentInChildren(Type type)
+        {
+            return World.FindInChildren(this, type, false);
+        }
+
+        public Component GetComponentInChildren(Type type, bool includeInactive)
+        {
+            return World.FindInChildren(this, type, includeInactive);
+        }
+
+        public T[] GetComponentsInChildren<T>()
+        {
+            return GetComponentsInChildren<T>(false);
+        }
+
+        public T[] GetComponentsInChildren<T>(bool includeInactive)
+        {
+            List<T> result = new List<T>();
+            GetComponentsInChildren(includeInactive, result);
+            return result.ToArray();
+        }
+
+        public void GetComponentsInChildren<T>(List<T> results)
+        {
+            GetComponentsInChildren(false, results);
+        }
+
+        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
+        {
+            results.Clear();
+            List<Component> found = new List<Component>();
+            World.CollectInChildren(this, typeof(T), includeInactive, found);
+            foreach (Component c in found)
+            {
+                results.Add((T)(object)c);
+            }
+        }
+
+        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+        {
+            List<Component> found = new List<Component>();
+            World.CollectInChildren(this, type, includeInactive, found);
+            return found.ToArray();
+        }
+
+        public T GetComponentInParent<T>()
+        {
+            return GetComponentInParent<T>(false);
+        }
+
+        public T GetComponentInParent<T>(bool includeInactive)
+        {
+            return (T)(object)World.FindInParent(this, typeof(T), includeInactive);
+        }
+
+        public Component GetComponentInParent(Type type)
+        {
+            return World.FindInParent(this, type, false);
+        }
+
+        public Component GetComponentInParent(Type type, bool includeInactive)
+        {
+            return World.FindInParent(this, type, includeInactive);
+        }
+
+        public T[] GetComponentsInParent<T>()
+        {
+            return GetComponentsInParent<T>(false);
+        }
+
+        public T[] GetComponentsInParent<T>(bool includeInactive)
+        {
+            List<T> result = new List<T>();
+            GetComponentsInParent(includeInactive, result);
+            return result.ToArray();
+        }
+
+        public void GetComponentsInParent<T>(bool includeInactive, List<T> results)
+        {
+            results.Clear();
+            List<Component> found = new List<Component>();
+            World.CollectInParent(this, typeof(T), includeInactive, found);
+            foreach (Component c in found)
+            {
+                results.Add((T)(object)c);
+            }
+        }
+
+        // --- [ messages ] ---
+        public void SendMessage(string methodName)
+        {
+            World.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, object value)
+        {
+            World.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);
+        }
+
+        public void SendMessage(string methodName, SendMessageOptions options)
+        {
+            World.SendMessage(this, methodName, null, false, options);
+        }
+
+        public void SendMessage(string methodName, object value, SendMessageOptions options)
+        {
+            World.SendMessage(this, methodName, value, true, options);
+        }
+
+        // --- [ find ] ---
+        public static GameObject Find(string name)
+        {
+            return World.FindGameObject(name);
+        }
+
+        public static GameObject FindWithTag(string tag)
+        {
+            return FindGameObjectWithTag(tag);
+        }
+
+        public static GameObject FindGameObjectWithTag(string tag)
+        {
+            foreach (GameObject go in World.AllGameObjects())
+            {
+                if (go.activeInHierarchy && go.CompareTag(tag))
+                {
+                    return go;
+                }
+            }
+            return null;
+        }
+
+        public static GameObject[] FindGameObjectsWithTag(string tag)
+        {
+            List<GameObject> result = new List<GameObject>();
+            foreach (GameObject go in World.AllGameObjects())
+            {
+                if (go.activeInHierarchy && go.CompareTag(tag))
+                {
+                    result.Add(go);
+                }
+            }
+            return result.ToArray();
+        }
+    }
+}

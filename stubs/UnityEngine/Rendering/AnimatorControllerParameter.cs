@@ -1,0 +1,18 @@
+// Stand-in for UnityEngine.AnimatorControllerParameter (Unity engine): one parameter of an animator, as listed by
+// Animator.parameters.
+namespace UnityEngine
+{
+    public class AnimatorControllerParameter
+    {
+        public string name { get; set; } = "";
+        public AnimatorControllerParameterType type { get; set; }
+        public float defaultFloat { get; set; }
+        public int defaultInt { get; set; }
+        public bool defaultBool { get; set; }
+
+        public int nameHash
+        {
+            get { return Animator.StringToHash(name); }
+        }
+    }
+}

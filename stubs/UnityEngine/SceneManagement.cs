@@ -1,0 +1,261 @@
+// Stand-in for UnityEngine.SceneManagement (Unity engine): SceneManager, Scene and LoadSceneMode. A scene is the
+// builder that the start registered with Engine.RegisterScene (build index = registration order). LoadScene(name)
+// called inside a frame takes effect at the start of the next frame; called outside a frame (the start program, a
+// test) it takes effect at once. LoadSceneAsync always takes effect at the next frame start and completes its
+// AsyncOperation then (held while allowSceneActivation is false). A Single load destroys every root object that is
+// not DontDestroyOnLoad, makes the new scene active and runs its builder; Additive runs the builder only.
+// An unregistered name logs an error and loads nothing, as Unity does for a scene missing from the build.
+using System;
+using System.Collections.Generic;
+using UnityEngine.Events;
+
+namespace UnityEngine.SceneManagement
+{
+    public enum LoadSceneMode
+    {
+        Single = 0,
+        Additive = 1,
+    }
+
+    public struct Scene : IEquatable<Scene>
+    {
+        private readonly int m_Handle;
+
+        internal Scene(int handle)
+        {
+            m_Handle = handle;
+        }
+
+        public int handle => m_Handle;
+        public string name => SceneManager.Record(m_Handle)?.Name;
+        public int buildIndex => SceneManager.Record(m_Handle)?.BuildIndex ?? -1;
+        public bool isLoaded => SceneManager.Record(m_Handle)?.Loaded ?? false;
+
+        public bool IsValid()
+        {
+            return SceneManager.Record(m_Handle) != null;
+        }
+
+        public GameObject[] GetRootGameObjects()
+        {
+            return World.RootsOfScene(m_Handle).ToArray();
+        }
+
+        public static bool operator ==(Scene lhs, Scene rhs) => lhs.m_Handle == rhs.m_Handle;
+        public static bool operator !=(Scene lhs, Scene rhs) => lhs.m_Handle != rhs.m_Handle;
+        public bool Equals(Scene other) => m_Handle == other.m_Handle;
+        public override bool Equals(object other) => other is Scene s && s.m_Handle == m_Handle;
+        public override int GetHashCode() => m_Handle;
+    }
+
+    public class SceneManager
+    {
+        internal sealed class SceneRecord
+        {
+            public string Name;
+            public int BuildIndex;
+            public bool Loaded;
+        }
+
+        private sealed class PendingLoad
+        {
+            public string Name;
+            public LoadSceneMode Mode;
+            public AsyncOperation Operation;
+        }
+
+        internal const int DontDestroyOnLoadHandle = 1;
+        private const int kFirstSceneHandle = 2;
+
+        private static readonly Dictionary<string, Action> s_Builders = new Dictionary<string, Action>();
+        private static readonly List<string> s_BuildOrder = new List<string>();
+        private static readonly Dictionary<int, SceneRecord> s_Scenes = new Dictionary<int, SceneRecord>();
+        private static readonly List<PendingLoad> s_Pending = new List<PendingLoad>();
+        private static int s_NextHandle = kFirstSceneHandle;
+        private static int s_ActiveHandle;
+        private static int s_BuildingHandle;
+
+        public static event UnityAction<Scene, LoadSceneMode> sceneLoaded;
+
+        public static Scene GetActiveScene()
+        {
+            EnsureInitialScene();
+            return new Scene(s_ActiveHandle);
+        }
+
+        public static void LoadScene(string sceneName)
+        {
+            LoadScene(sceneName, LoadSceneMode.Single);
+        }
+
+        public static void LoadScene(string sceneName, LoadSceneMode mode)
+        {
+            if (!CheckRegistered(sceneName))
+            {
+                return;
+            }
+            if (Engine.InFrame)
+            {
+                s_Pending.Add(new PendingLoad { Name = sceneName, Mode = mode });
+            }
+            else
+            {
+                PerformLoad(sceneName, mode);
+            }
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName)
+        {
+            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
+        }
+
+        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
+        {
+            if (!CheckRegistered(sceneName))
+            {
+                return null;
+            }
+            AsyncOperation operation = new AsyncOperation();
+            s_Pending.Add(new PendingLoad { Name = sceneName, Mode = mode, Operation = operation });
+            return operation;
+        }
+
+        // --- [ stand-in internals ] ---
+        internal static SceneRecord Record(int handle)
+        {
+            EnsureInitialScene();
+            return s_Scenes.TryGetValue(handle, out SceneRecord record) ? record : null;
+        }
+
+        // The scene a new GameObject belongs to.
+        internal static int CreationHandle
+        {
+            get
+            {
+                EnsureInitialScene();
+                return s_BuildingHandle != 0 ? s_BuildingHandle : s_ActiveHandle;
+            }
+        }
+
+        internal static void Register(string sceneName, Action build)
+        {
+            if (!s_Builders.ContainsKey(sceneName))
+            {
+                s_BuildOrder.Add(sceneName);
+            }
+            s_Builders[sceneName] = build;
+        }
+
+        // Frame start: runs the loads requested since the last frame.
+        internal static void ProcessPendingLoads()
+        {
+            if (s_Pending.Count == 0)
+            {
+                return;
+            }
+            PendingLoad[] pending = s_Pending.ToArray();
+            s_Pending.Clear();
+            foreach (PendingLoad load in pending)
+            {
+                if (load.Operation != null && !load.Operation.allowSceneActivation)
+                {
+                    load.Operation.progress = 0.9f;
+                    s_Pending.Add(load);
+                    continue;
+                }
+                PerformLoad(load.Name, load.Mode);
+                load.Operation?.Complete();
+            }
+        }
+
+        internal static void ResetState()
+        {
+            s_Pending.Clear();
+            s_Scenes.Clear();
+            s_NextHandle = kFirstSceneHandle;
+            s_ActiveHandle = 0;
+            s_BuildingHandle = 0;
+        }
+
+        private static void EnsureInitialScene()
+        {
+            if (s_ActiveHandle != 0)
+            {
+                return;
+            }
+            s_Scenes[DontDestroyOnLoadHandle] = new SceneRecord { Name = "DontDestroyOnLoad", BuildIndex = -1, Loaded = true };
+            s_ActiveHandle = s_NextHandle++;
+            s_Scenes[s_ActiveHandle] = new SceneRecord { Name = "", BuildIndex = -1, Loaded = true };
+        }
+
+        private static bool CheckRegistered(string sceneName)
+        {
+            if (sceneName != null && s_Builders.ContainsKey(sceneName))
+            {
+                return true;
+            }
+            Debug.LogError("Scene '" + sceneName + "' couldn't be loaded because it has not been added to the build settings or the AssetBundle has not been loaded.");
+            return false;
+        }
+
+        private static void PerformLoad(string sceneName, LoadSceneMode mode)
+        {
+            EnsureInitialScene();
+            if (mode == LoadSceneMode.Single)
+            {
+                foreach (KeyValuePair<int, SceneRecord> pair in new List<KeyValuePair<int, SceneRecord>>(s_Scenes))
+                {
+                    if (pair.Key == DontDestroyOnLoadHandle || !pair.Value.Loaded)
+                    {
+                        continue;
+                    }
+                    World.DestroyScene(pair.Key);
+                    pair.Value.Loaded = false;
+                }
+            }
+
+            int handle = s_NextHandle++;
+            s_Scenes[handle] = new SceneRecord { Name = sceneName, BuildIndex = s_BuildOrder.IndexOf(sceneName), Loaded = true };
+            Scene scene = new Scene(handle);
+            if (mode == LoadSceneMode.Single)
+            {
+                s_ActiveHandle = handle;
+                Time.MarkLevelLoad();
+            }
+
+            s_BuildingHandle = handle;
+            try
+            {
+                s_Builders[sceneName]?.Invoke();
+            }
+            catch (Exception e)
+            {
+                Debug.LogException(e);
+            }
+            finally
+            {
+                s_BuildingHandle = 0;
+            }
+            Raise(sceneLoaded, scene, mode);
+        }
+
+        private static void Raise(UnityAction<Scene, LoadSceneMode> handlers, Scene scene, LoadSceneMode mode)
+        {
+            if (handlers == null)
+            {
+                return;
+            }
+            foreach (UnityAction<Scene, LoadSceneMode> handler in handlers.GetInvocationList())
+            {
+                try
+                {
+                    handler(scene, mode);
+                }
+                catch (Exception e)
+                {
+                    Debug.LogException(e);
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,54 @@
+// Stand-in for UnityEngine.Vector4 (Unity engine): four floats (TextMeshPro margins), with equality and
+// the conversion from Vector3.
+using System;
+using System.Globalization;
+
+namespace UnityEngine
+{
+    [Serializable]
+    public struct Vector4 : IEquatable<Vector4>
+    {
+        public float x;
+        public float y;
+        public float z;
+        public float w;
+
+        public Vector4(float x, float y, float z, float w)
+        {
+            this.x = x;
+            this.y = y;
+            this.z = z;
+            this.w = w;
+        }
+
+        public static Vector4 zero => new Vector4(0f, 0f, 0f, 0f);
+        public static Vector4 one => new Vector4(1f, 1f, 1f, 1f);
+
+        public static Vector4 operator +(Vector4 a, Vector4 b) => new Vector4(a.x + b.x, a.y + b.y, a.z + b.z, a.w + b.w);
+        public static Vector4 operator -(Vector4 a, Vector4 b) => new Vector4(a.x - b.x, a.y - b.y, a.z - b.z, a.w - b.w);
+        public static Vector4 operator *(Vector4 a, float d) => new Vector4(a.x * d, a.y * d, a.z * d, a.w * d);
+
+        public static bool operator ==(Vector4 lhs, Vector4 rhs)
+        {
+            float dx = lhs.x - rhs.x;
+            float dy = lhs.y - rhs.y;
+            float dz = lhs.z - rhs.z;
+            float dw = lhs.w - rhs.w;
+            return dx * dx + dy * dy + dz * dz + dw * dw < 9.99999944E-11f;
+        }
+
+        public static bool operator !=(Vector4 lhs, Vector4 rhs) => !(lhs == rhs);
+        public static implicit operator Vector4(Vector3 v) => new Vector4(v.x, v.y, v.z, 0f);
+        public static implicit operator Vector3(Vector4 v) => new Vector3(v.x, v.y, v.z);
+
+        public bool Equals(Vector4 other) => x == other.x && y == other.y && z == other.z && w == other.w;
+        public override bool Equals(object other) => other is Vector4 v && Equals(v);
+        public override int GetHashCode() => x.GetHashCode() ^ (y.GetHashCode() << 2) ^ (z.GetHashCode() >> 2) ^ (w.GetHashCode() >> 1);
+
+        public override string ToString()
+        {
+            CultureInfo c = CultureInfo.InvariantCulture;
+            return "(" + x.ToString("F2", c) + ", " + y.ToString("F2", c) + ", " + z.ToString("F2", c) + ", " + w.ToString("F2", c) + ")";
+        }
+    }
+}
