@@ -4,7 +4,6 @@ using UnityEngine;
 
 using ObmeRix.Data;
 using ObmeRix.UserInterface;
-using ObmeRix.UserInterface.ControlCommand;
 using ObmeRix.Setting;
 
 namespace ObmeRix {

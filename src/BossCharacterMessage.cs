@@ -5,7 +5,6 @@ namespace ObmeRix
     using ObmeRix.Resource;
     using ObmeRix.UserInterface;
     using BeldeRen;
-    using BeldeRen.Events;
     using UnityEngine.Events;
 
     /// <summary>

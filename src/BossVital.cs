@@ -4,7 +4,6 @@ using ObmeRix.Data;
 using ObmeRix.Resource;
 using ObmeRix.Setting;
 using ObmeRix.UserInterface;
-using ObmeRix.UserInterface.ControlCommand;
 using UnityEngine;
 
 using BeldeRen;

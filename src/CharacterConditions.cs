@@ -13,5 +13,7 @@ namespace ObmeRix
         Stunned = 5,            // 기절
         Grabbed = 6,            // 붙잡힌 상태
         Snared = 7,             // 구속
+
+        DisableOnDying = 8,
     }
 }

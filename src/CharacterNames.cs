@@ -169,6 +169,10 @@ namespace ObmeRix
         // 기타
 
         Scarecrow = 9999,           // 허수아비
+
+        Baldur = 10000,
+        PlayerSwordsman = 10001,
+        PlayerFootman = 10002,
     }
 
 

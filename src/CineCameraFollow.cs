@@ -3,7 +3,6 @@ using UnityEngine;
 using DG.Tweening;
 
 using BeldeRen;
-using TSCore;
 using ObmeRix.UserInterface;
 using ObmeRix.Data;
 using ObmeRix.Stage;

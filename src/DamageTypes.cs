@@ -82,5 +82,12 @@ namespace ObmeRix
 
         /// <summary>[정확히] 쿨타임 감소량</summary>
         CooldownTimeReduction,
+
+        PhysicalOverTime,
+        Frost,
+        FrostOverTime,
+        Electric,
+        ElectricOverTime,
+        PercentHp,
     }
 }

@@ -8,6 +8,7 @@ using BeldeRen;
 using ObmeRix.Develop;
 using UnityEngine;
 using UnityEngine.Events;
+using ObmeRix.Resource;
 
 namespace ObmeRix
 {

@@ -65,6 +65,35 @@ namespace ObmeRix
             _messages.Add(consoleMessage);
         }
 
+
+        /// <summary>
+        /// Lists the collected messages oldest first, errors and exceptions in red and warnings
+        /// in yellow.
+        /// </summary>
+        private void ShowConsole()
+        {
+            GUILayout.BeginVertical("Box");
+            {
+                for (int i = 0; i < _messages.Count; i++)
+                {
+                    switch (_messages[i].type)
+                    {
+                        case LogType.Error:
+                        case LogType.Exception:
+                        case LogType.Assert:
+                            TSGUIEx.ContentLabel(Data, _messages[i].message, Color.red);
+                            break;
+                        case LogType.Warning:
+                            TSGUIEx.ContentLabel(Data, _messages[i].message, Color.yellow);
+                            break;
+                        default:
+                            TSGUIEx.ContentLabel(Data, _messages[i].message);
+                            break;
+                    }
+                }
+            }
+            GUILayout.EndVertical();
+        }
         #endregion
 
         #region Log

@@ -21,5 +21,8 @@ namespace ObmeRix
         Rune,           // 룬
         Potion,         // 물약
         Core,           // 코어
+
+        BronzeCoin,
+        SilverCoin,
     }
 }

@@ -123,7 +123,7 @@ namespace ObmeRix
 				{
                     // An essence with no NPC fits any group; an NPC-bound essence only fits a
                     // group linked to that NPC.
-                    if (essenceData.NPC == NPCName.None || (LinkedNPC != null && essenceData.NPC == LinkedNPC.NPCName))
+                    if (essenceData.NPC == NPCNames.None || (LinkedNPC != null && essenceData.NPC == LinkedNPC.NPCName))
                     {
 						Essences[essenceIndex].Setup(essenceData.Name);
 						CharacterInfo.ItemCandidates.RegisterEssenceInCamp(essenceIndex, essenceData.Name);

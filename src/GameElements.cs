@@ -16,5 +16,11 @@ namespace ObmeRix
         Darkness,
         Holy,
         Bleed,
+
+        Frost,
+        Magic,
+        Water,
+        Earth,
+        Wind,
     }
 }

@@ -16,5 +16,7 @@ namespace ObmeRix
         Interaction,
         Character,
         Vital,
+
+        None,
     }
 }

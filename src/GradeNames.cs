@@ -11,5 +11,9 @@ namespace ObmeRix
         Magic,  //< 파랑
         Rare,   //< 노랑
         Legendary,  //< 빨강
+
+        Epic,
+        Expert,
+        Special,
     }
 }

@@ -623,6 +623,17 @@ namespace ObmeRix
         Bloodlust,
 
         // - 고통의 역류
-        ThornsOfAgony
+        ThornsOfAgony,
+
+        Edge,
+        Ground,
+        Wall,
+        FrostBullet,
+        FrostBulletExplosion,
+        FrostSlashBullet,
+        WeaponAttack_Slash,
+        WeaponAttack_Pierce,
+        WeaponAttack_Blunt,
+        WeaponAttack_Magic,
     }
 }

@@ -65,7 +65,7 @@ namespace ObmeRix
             // quest stays incomplete.
             if (takeItem == true)
             {
-                Item item = Data.Game.VItemGenerator.CreateItem(ItemName);
+                Data.VItem item = Data.Game.VItemGenerator.CreateItem(ItemName);
                 UserInterface.UIInventoryHandler.TakeItem(item);
                 if (UIManager.Instance != null)
                 {

@@ -12,5 +12,7 @@ namespace ObmeRix
         EquipRelicSlot,
         StoreSlot,
         StorageSlot,
+
+        Player,
     }
 }

@@ -34,5 +34,13 @@ namespace ObmeRix
 
         // 정수
         Essence,
+
+        GreatSword,
+        ThrustSword,
+        Shield,
+        OneSetOfClothes,
+        CloakOfFurs,
+        WarArmor,
+        MightyArmor,
     }
 }

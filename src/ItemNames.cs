@@ -51,6 +51,9 @@ namespace ObmeRix {
 
         Refill,
         Essence,
+
+        OneHandedWeapon,
+        TwoHandedWeapon,
     }
 
     /// <summary>
@@ -97,6 +100,9 @@ namespace ObmeRix {
         ByType,
         Sub,
         Unique,
+
+        Additional,
+        Potential,
     }
 
     /// <summary>
@@ -728,5 +734,11 @@ namespace ObmeRix {
         /// </summary>
         ETC = 9000,
         CenserOfOblivion,
+
+        East,
+        ElderWeb,
+        Necronomicon,
+        Succubus,
+        ThinChannel,
     }
 }

@@ -5,7 +5,6 @@ using UnityEngine;
 using UnityEngine.Events;
 
 using BeldeRen;
-using BeldeRen.Collections;
 
 namespace ObmeRix
 {

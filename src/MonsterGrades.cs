@@ -10,5 +10,8 @@ namespace ObmeRix {
         Unique,
 
         Boss,
+
+        Blue,
+        Red,
     }
 }

@@ -6,7 +6,6 @@ using System.Collections;
 using DG.Tweening;
 
 using BeldeRen;
-using TSCore;
 using ObmeRix.UserInterface;
 using ObmeRix.Data;
 using Rewired;

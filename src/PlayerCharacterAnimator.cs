@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using BeldeRen;
-using BeldeRen.Collections;
 using ObmeRix.Data;
 
 namespace ObmeRix

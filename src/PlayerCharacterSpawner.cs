@@ -6,7 +6,6 @@ using ObmeRix.Data.Game;
 using ObmeRix.Resource;
 using ObmeRix.UserInterface;
 using BeldeRen;
-using BeldeRen.Data;
 using UnityEngine;
 
 namespace ObmeRix

@@ -245,7 +245,7 @@ namespace ObmeRix
             }
             else if (AreaDestination != 0)
             {
-                Stage.StageNames stageName = ProfileInfo.Stage.FindStageName(AreaDestination);
+                Stage.StageNames stageName = ProfileInfo.Stage.FindStageName(AreaDestination, 0);
                 if (stageName != 0)
                 {
                     MoveToNextStage(stageName);

@@ -4,6 +4,7 @@ namespace ObmeRix
     using ObmeRix.Feedbacks;
     using BeldeRen;
     using UnityEngine;
+    using ObmeRix.Audio;
 
     /// <summary>
     /// Area that turns on when the player touches it, and later spawns the portal back out.
@@ -157,7 +158,7 @@ namespace ObmeRix
                 return;
             }
 
-            IngamePortalObject portalObject = Resource.ResourcesManager.SpawnPortal(transform, PlayerPosition, PortalSpawnOffset);
+            Teleporter portalObject = Resource.ResourcesManager.SpawnPortal(transform, PlayerPosition, PortalSpawnOffset);
             portalObject.TeleportPoint.position = TeleportPoint.position;
         }
     }

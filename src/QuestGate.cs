@@ -65,7 +65,7 @@ namespace ObmeRix
 			Name = ObjectName;
 
 			ItemName.ConvertTo(ItemNameString, false);
-			UseItemNames.ConvertTo(UseItemNamesAsString);
+			TSEnumEx.ConvertTo(ref UseItemNames, UseItemNamesAsString);
 			CompleteQuestName.ConvertTo(CompleteQuestNameAsString, false);
 			ObjectName.ConvertTo(ObjectNameString, false);
 			AreaName.ConvertTo(AreaNameString, false);

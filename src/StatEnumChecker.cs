@@ -44,5 +44,21 @@ namespace ObmeRix
             }
             return false;
         }
+
+        /// <summary>
+        /// The max- and current-percent costs; fixed costs are not percents.
+        /// </summary>
+        public static bool IsPercent(this VitalConsumeTypes key)
+        {
+            switch (key)
+            {
+                case VitalConsumeTypes.MaxLifePercent:
+                case VitalConsumeTypes.MaxResourcePercent:
+                case VitalConsumeTypes.CurrentLifePercent:
+                case VitalConsumeTypes.CurrentResourcePercent:
+                    return true;
+            }
+            return false;
+        }
     }
 }

@@ -16,5 +16,7 @@ namespace ObmeRix
         /// </summary>
         Once,               // NOTE: 1회만 해금 - 수치가 중첩이 되더라도 비율계수만 올라가고 능력치는 1번만 오른다
         DiminishingReturns, // 감소
+
+        PercentPoint,
     }
 }

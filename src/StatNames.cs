@@ -378,5 +378,16 @@ namespace ObmeRix
         IncreaseDamageOfJolted,        // 명중상태 피해량 증가
         LockUseGold,
         #endregion Relic
+
+        PhysicalReduce = 22_000,
+        MagicalReduce,
+        FireReduce,
+        ElectricReduce,
+        FrostReduce,
+        BurningChanceReduce,
+        PoisoningChanceReduce,
+        BleedingChanceReduce,
+        JoltedChanceReduce,
+        TotalChancesReduce,
     }
 }

@@ -914,7 +914,7 @@ namespace ObmeRix
 		//	[피해계산 함수] 아머(방어력) 영향으로 계산된 피해 감소
 		//	피해 감소량 = 방어력 / (방어력 + 451)
 		//=============================================================================
-		public float CalculateDamageReductionFromArmor(bool isMagical, TSCharacter attacker = null)
+		public float CalculateDamageReductionFromArmor(bool isMagical = false, TSCharacter attacker = null)
 		{
 			Data.GameDefineAsset gameDefineAsset = Data.ScriptableDataManager.GetGameDefine();
 			float armor = FindCalculateValue(StatNames.Armor);

@@ -2,7 +2,6 @@ namespace ObmeRix
 {
     using System.Collections.Generic;
     using BeldeRen;
-    using BeldeRen.Events;
     using UnityEngine;
     using UnityEngine.Events;
 

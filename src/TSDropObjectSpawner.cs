@@ -480,7 +480,7 @@ namespace ObmeRix
             // is always re-read.
             var runeDeck = new BeldeRen.Deck<RuneNames>();
 
-            List<RuneNames> dataList = Data.JsonDataManager.GetRuneNames(MonsterName, ProfileInfo.Difficulty);
+            RuneNames[] dataList = Data.JsonDataManager.GetRuneNames(MonsterName, ProfileInfo.Difficulty);
 
             runeDeck.AddRange(dataList);  // 특정 몬스터가 드랍할 수 있는 모든 종류의 이름
 

@@ -99,233 +99,233 @@ namespace ObmeRix {
                 // list. The property and the list always refer to one object, and state changes
                 // made through either are seen by the other.
                 _buttonList = new List<TSInputButton> {
-                    JumpButton = new TSInputButton(
+                    (JumpButton = new TSInputButton(
                         "Jump",
                         JumpButtonDown,
                         JumpButtonPressed,
-                        JumpButtonUp),
-                    AttackButton = new TSInputButton(
+                        JumpButtonUp)),
+                    (AttackButton = new TSInputButton(
                         "Attack",
                         AttackButtonDown,
                         AttackButtonPressed,
-                        AttackButtonUp),
-                    SubAttackButton = new TSInputButton(
+                        AttackButtonUp)),
+                    (SubAttackButton = new TSInputButton(
                         "SubAttack",
                         SubAttackButtonDown,
                         SubAttackButtonPressed,
-                        SubAttackButtonUp),
-                    Cast1Button = new TSInputButton(
+                        SubAttackButtonUp)),
+                    (Cast1Button = new TSInputButton(
                         "Cast1",
                         Cast1ButtonDown,
                         Cast1ButtonPressed,
-                        Cast1ButtonUp),
-                    Cast2Button = new TSInputButton(
+                        Cast1ButtonUp)),
+                    (Cast2Button = new TSInputButton(
                         "Cast2",
                         Cast2ButtonDown,
                         Cast2ButtonPressed,
-                        Cast2ButtonUp),
-                    Cast3Button = new TSInputButton(
+                        Cast2ButtonUp)),
+                    (Cast3Button = new TSInputButton(
                         "Cast3",
                         Cast3ButtonDown,
                         Cast3ButtonPressed,
-                        Cast3ButtonUp),
-                    Cast4Button = new TSInputButton(
+                        Cast3ButtonUp)),
+                    (Cast4Button = new TSInputButton(
                         "Cast4",
                         Cast4ButtonDown,
                         Cast4ButtonPressed,
-                        Cast4ButtonUp),
-                    Potion1Button = new TSInputButton(
+                        Cast4ButtonUp)),
+                    (Potion1Button = new TSInputButton(
                         "Potion1",
                         Potion1ButtonDown,
                         Potion1ButtonPressed,
-                        Potion1ButtonUp),
-                    InteractButton = new TSInputButton(
+                        Potion1ButtonUp)),
+                    (InteractButton = new TSInputButton(
                         "Interact",
                         InteractButtonDown,
                         InteractButtonPressed,
-                        InteractButtonUp),
-                    OrderInteractButton = new TSInputButton(
+                        InteractButtonUp)),
+                    (OrderInteractButton = new TSInputButton(
                         "OrderInteract",
                         OrderInteractButtonDown,
                         OrderInteractButtonPressed,
-                        OrderInteractButtonUp),
-                    PopupSkillButton = new TSInputButton(
+                        OrderInteractButtonUp)),
+                    (PopupSkillButton = new TSInputButton(
                         "PopupSkill",
                         PopupSkillButtonDown,
                         PopupSkillButtonPressed,
-                        PopupSkillButtonUp),
+                        PopupSkillButtonUp)),
 
-                    PopupInventoryButton = new TSInputButton(
+                    (PopupInventoryButton = new TSInputButton(
                         "PopupInventory",
                         PopupInventoryButtonDown,
                         PopupInventoryButtonPressed,
-                        PopupInventoryButtonUp),
+                        PopupInventoryButtonUp)),
 
-                    PopupItemButton = new TSInputButton(
+                    (PopupItemButton = new TSInputButton(
                         "PopupItem",
                         PopupItemButtonDown,
                         PopupItemButtonPressed,
-                        PopupItemButtonUp),
+                        PopupItemButtonUp)),
 
-                    UISubmitButton = new TSInputButton(
+                    (UISubmitButton = new TSInputButton(
                         "UISubmit",
                         SubmitButtonDown,
                         SubmitButtonPressed,
-                        SubmitButtonUp),
-                    UISubmit2Button = new TSInputButton(
+                        SubmitButtonUp)),
+                    (UISubmit2Button = new TSInputButton(
                         "UISubmit2",
                         Submit2ButtonDown,
                         Submit2ButtonPressed,
-                        Submit2ButtonUp),
-                    UISubmitClickButton = new TSInputButton(
+                        Submit2ButtonUp)),
+                    (UISubmitClickButton = new TSInputButton(
                         "UISubmitClick",
                         SubmitClickButtonDown,
                         SubmitClickButtonPressed,
-                        SubmitClickButtonUp),
-                    UIMoveUpButton = new TSInputButton(
+                        SubmitClickButtonUp)),
+                    (UIMoveUpButton = new TSInputButton(
                         "UIMoveUp",
                         MoveUpButtonDown,
                         MoveUpButtonPressed,
-                        MoveUpButtonUp),
+                        MoveUpButtonUp)),
 
-                    UIMoveDownButton = new TSInputButton(
+                    (UIMoveDownButton = new TSInputButton(
                         "UIMoveDown",
                         MoveDownButtonDown,
                         MoveDownButtonPressed,
-                        MoveDownButtonUp),
+                        MoveDownButtonUp)),
 
-                    UIMoveLeftButton = new TSInputButton(
+                    (UIMoveLeftButton = new TSInputButton(
                         "UIMoveLeft",
                         MoveLeftButtonDown,
                         MoveLeftButtonPressed,
-                        MoveLeftButtonUp),
+                        MoveLeftButtonUp)),
 
-                    UIMoveRightButton = new TSInputButton(
+                    (UIMoveRightButton = new TSInputButton(
                         "UIMoveRight",
                         MoveRightButtonDown,
                         MoveRightButtonPressed,
-                        MoveRightButtonUp),
-                    UICancelButton = new TSInputButton(
+                        MoveRightButtonUp)),
+                    (UICancelButton = new TSInputButton(
                         "UICancel",
                         CancelButtonDown,
                         CancelButtonPressed,
-                        CancelButtonUp),
-                    ControlButton = new TSInputButton(
+                        CancelButtonUp)),
+                    (ControlButton = new TSInputButton(
                         "Control",
                         ControlButtonDown,
                         ControlButtonPressed,
-                        ControlButtonUp),
-                    AlternativeButton = new TSInputButton(
+                        ControlButtonUp)),
+                    (AlternativeButton = new TSInputButton(
                         "Alternative",
                         AlternativeButtonDown,
                         AlternativeButtonPressed,
-                        AlternativeButtonUp),
-                    ShiftButton = new TSInputButton(
+                        AlternativeButtonUp)),
+                    (ShiftButton = new TSInputButton(
                         "Shift",
                         ShiftButtonDown,
                         ShiftButtonPressed,
-                        ShiftButtonUp),
-                    UIHighPreviousButton = new TSInputButton(
+                        ShiftButtonUp)),
+                    (UIHighPreviousButton = new TSInputButton(
                         "UIHighPrevious",
                         UIHighPreviousButtonDown,
                         UIHighPreviousButtonPressed,
-                        UIHighPreviousButtonUp),
-                    UIHighNextButton = new TSInputButton(
+                        UIHighPreviousButtonUp)),
+                    (UIHighNextButton = new TSInputButton(
                         "UIHighNext",
                         UIHighNextButtonDown,
                         UIHighNextButtonPressed,
-                        UIHighNextButtonUp),
-                    UILowPreviousButton = new TSInputButton(
+                        UIHighNextButtonUp)),
+                    (UILowPreviousButton = new TSInputButton(
                         "UILowPrevious",
                         UILowPreviousButtonDown,
                         UILowPreviousButtonPressed,
-                        UILowPreviousButtonUp),
-                    UILowNextButton = new TSInputButton(
+                        UILowPreviousButtonUp)),
+                    (UILowNextButton = new TSInputButton(
                         "UILowNext",
                         UILowNextButtonDown,
                         UILowNextButtonPressed,
-                        UILowNextButtonUp),
-                    SpawnUICursorButton = new TSInputButton(
+                        UILowNextButtonUp)),
+                    (SpawnUICursorButton = new TSInputButton(
                         "SpawnUICursor",
                         SpawnUICursorButtonDown,
                         SpawnUICursorButtonPressed,
-                        SpawnUICursorButtonUp),
-                    SettingButton = new TSInputButton(
+                        SpawnUICursorButtonUp)),
+                    (SettingButton = new TSInputButton(
                         "Setting",
                         SettingButtonDown,
                         SettingButtonPressed,
-                        SettingButtonUp),
+                        SettingButtonUp)),
 
-                    EquipButton = new TSInputButton(
-                        "Equip", null, null, null),
+                    (EquipButton = new TSInputButton(
+                        "Equip", null, null, null)),
 
-                    UseButton = new TSInputButton(
-                        "Use", null, null, null),
+                    (UseButton = new TSInputButton(
+                        "Use", null, null, null)),
 
-                    DiscardButton = new TSInputButton(
-                        "Discard", null, null, null),
+                    (DiscardButton = new TSInputButton(
+                        "Discard", null, null, null)),
 
-                    RangeButton = new TSInputButton(
+                    (RangeButton = new TSInputButton(
                         "Range",
                         RangeButtonDown,
                         RangeButtonPressed,
-                        RangeButtonUp),
+                        RangeButtonUp)),
 
-                    ComparisonButton = new TSInputButton(
+                    (ComparisonButton = new TSInputButton(
                         "Comparison",
                         ComparisonButtonDown,
                         ComparisonButtonPressed,
-                        ComparisonButtonUp),
+                        ComparisonButtonUp)),
 
-                    SortingButton = new TSInputButton(
+                    (SortingButton = new TSInputButton(
                         "Sorting",
                         SortingButtonDown,
                         SortingButtonPressed,
-                        SortingButtonUp),
+                        SortingButtonUp)),
 
-                    OpenBookButton = new TSInputButton(
+                    (OpenBookButton = new TSInputButton(
                         "OpenBook",
                         OpenBookButtonDown,
                         OpenBookButtonPressed,
-                        OpenBookButtonUp),
+                        OpenBookButtonUp)),
 
-                    ResetSkillButton = new TSInputButton(
+                    (ResetSkillButton = new TSInputButton(
                         "ResetSkill",
                         ResetSkillButtonDown,
                         ResetSkillButtonPressed,
-                        ResetSkillButtonUp),
+                        ResetSkillButtonUp)),
 
-                    ResetAllSkillButton = new TSInputButton(
+                    (ResetAllSkillButton = new TSInputButton(
                         "ResetAllSkill",
                         ResetAllSkillButtonDown,
                         ResetAllSkillButtonPressed,
-                        ResetAllSkillButtonUp),
+                        ResetAllSkillButtonUp)),
 
-                    KeyBindingButton = new TSInputButton(
+                    (KeyBindingButton = new TSInputButton(
                         "KeyBinding",
                         KeyBindingButtonDown,
                         KeyBindingButtonPressed,
-                        KeyBindingButtonUp),
-                    WorldDifficultyButton = new TSInputButton(
+                        KeyBindingButtonUp)),
+                    (WorldDifficultyButton = new TSInputButton(
                         "WorldDifficulty",
                         WorldDifficultyButtonDown,
                         WorldDifficultyButtonPressed,
-                        WorldDifficultyButtonUp),
-                    UIDepthUpButton = new TSInputButton(
+                        WorldDifficultyButtonUp)),
+                    (UIDepthUpButton = new TSInputButton(
                         "UIDepthUp",
                         UIDepthUpButtonDown,
                         UIDepthUpButtonPressed,
-                        UIDepthUpButtonUp),
-                    UIDepthDownButton = new TSInputButton(
+                        UIDepthUpButtonUp)),
+                    (UIDepthDownButton = new TSInputButton(
                         "UIDepthDown",
                         UIDepthDownButtonDown,
                         UIDepthDownButtonPressed,
-                        UIDepthDownButtonUp),
-                    UIPauseButton = new TSInputButton(
+                        UIDepthDownButtonUp)),
+                    (UIPauseButton = new TSInputButton(
                         "UIPause",
                         UIPauseButtonDown,
                         UIPauseButtonPressed,
-                        UIPauseButtonUp) };
+                        UIPauseButtonUp)) };
             }
         }
 

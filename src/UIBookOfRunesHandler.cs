@@ -1,5 +1,6 @@
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
+using BeldeRen;
 
 namespace ObmeRix
 {

@@ -9,5 +9,8 @@ namespace ObmeRix
         Unlearnable,        // 습득불가
         Learnable,          // 습득가능
         AllLearned,         // 전부 습득
+
+        None,
+        Learned,
     }
 }

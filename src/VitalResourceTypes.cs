@@ -12,6 +12,12 @@ namespace ObmeRix
         Mana,
         Berserk,
         Energy,
-        Resource
+        Resource,
+
+        Resource1,
+        Resource2,
+        Resource3,
+        Resource4,
+        SkillPoint,
     }
 }

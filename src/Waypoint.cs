@@ -1,6 +1,7 @@
 using ObmeRix.UserInterface;
 using BeldeRen;
 using UnityEngine;
+using ObmeRix.Stage;
 namespace ObmeRix
 {
     /// <summary>

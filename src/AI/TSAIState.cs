@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using BeldeRen;
-using TSPlugIns;
 using UnityEngine;
 
 namespace ObmeRix.AI

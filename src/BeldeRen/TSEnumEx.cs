@@ -147,7 +147,7 @@ namespace BeldeRen
             return result;
         }
 
-        public static bool ConvertTo<TEnum>(ref TEnum name, string nameString, bool ignoreLog = false) where TEnum : struct
+        public static bool ConvertTo<TEnum>(ref this TEnum name, string nameString, bool ignoreLog = false) where TEnum : struct
         {
             // Empty or "None" counts as success and leaves name untouched. A failed parse also
             // leaves the caller's previous value in place.
@@ -295,6 +295,14 @@ namespace BeldeRen
 
             // 없는 경우 첫 번째 값을 반환합니다.
             return enumValues[0];
+        }
+
+        /// <summary>
+        /// True for the member valued 0, the None of the name enums.
+        /// </summary>
+        public static bool IsNone<TEnum>(this TEnum name) where TEnum : struct, Enum
+        {
+            return EqualityComparer<TEnum>.Default.Equals(name, default(TEnum));
         }
     }
 }

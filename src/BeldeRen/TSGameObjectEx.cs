@@ -27,5 +27,46 @@ namespace BeldeRen
 
             return obj.AddComponent<T>();
         }
+
+        // --- [ Find ] ---
+
+        public static T FindComponent<T>(this GameObject gameObject, string name)
+        {
+            return gameObject != null ? TSComponentEx.FindComponent<T>(gameObject.transform, name) : default(T);
+        }
+
+        public static T[] FindComponentsInChildren<T>(this GameObject gameObject, string name)
+        {
+            return gameObject != null ? TSComponentEx.FindComponentsInChildren<T>(gameObject.transform, name) : new T[0];
+        }
+
+        public static T FindFirstParentComponent<T>(this GameObject gameObject)
+        {
+            return gameObject != null ? TSComponentEx.FindFirstParentComponent<T>(gameObject.transform) : default(T);
+        }
+
+        /// <summary>
+        /// GetComponent under the name the callers use for a lookup that allocates nothing.
+        /// </summary>
+        public static T GetComponentNoAlloc<T>(this GameObject gameObject)
+        {
+            return gameObject != null ? gameObject.GetComponent<T>() : default(T);
+        }
+
+        public static string GetHierarchyName(this GameObject gameObject)
+        {
+            return gameObject != null ? TSComponentEx.GetHierarchyName(gameObject.transform) : string.Empty;
+        }
+
+        /// <summary>
+        /// Sets the layer of this object only; children keep theirs.
+        /// </summary>
+        public static void SetLayer(this GameObject gameObject, int layer)
+        {
+            if (gameObject != null)
+            {
+                gameObject.layer = layer;
+            }
+        }
     }
 }

@@ -1,3 +1,4 @@
+using DG.Tweening;
 using System;
 using ObmeRix;
 using ObmeRix.Resource;
@@ -51,11 +52,16 @@ namespace BeldeRen
         /// Unlike the other helpers, neither SetSprite overload checks image for null, only the
         /// sprite.
         /// </summary>
-        public static void SetSprite(this Image image, Sprite sprite, bool useNativeSize = false)
+        public static void SetSprite(this Image image, Sprite sprite, bool useNativeSize = false, bool? preserveAspect = null)
         {
             if (sprite != null)
             {
                 image.sprite = sprite;
+                // Set only when given, so other callers keep the image's own setting.
+                if (preserveAspect.HasValue)
+                {
+                    image.preserveAspect = preserveAspect.Value;
+                }
                 if (useNativeSize)
                 {
                     image.SetNativeSize();
@@ -153,6 +159,27 @@ namespace BeldeRen
                 image.material.SetColor("_HitEffectColor", color);
                 image.material.SetFloat("_HitEffectBlend", blend);
             }
+        }
+
+        /// <summary>
+        /// Tweens the alpha to endAlpha over duration seconds after delay seconds.
+        /// </summary>
+        public static Tweener FadeIn(this Image image, float endAlpha, float duration, float delay)
+        {
+            if (image == null)
+            {
+                return null;
+            }
+            return image.DOFade(endAlpha, duration).SetDelay(delay);
+        }
+
+        public static Tweener FadeOut(this Image image, float endAlpha, float duration, float delay)
+        {
+            if (image == null)
+            {
+                return null;
+            }
+            return image.DOFade(endAlpha, duration).SetDelay(delay);
         }
     }
 }

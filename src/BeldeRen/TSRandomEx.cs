@@ -36,7 +36,7 @@ namespace BeldeRen
             return new Vector2(x, y);
         }
 
-        public static Vector3 GetVector3Value(Vector2 size)
+        public static Vector3 GetVector3Value(this Vector2 size)
         {
             float x = IsZero(size.x) ? 0 : Range(-size.x, size.x);
             float y = IsZero(size.y) ? 0 : Range(-size.y, size.y);

@@ -86,7 +86,7 @@ namespace BeldeRen
         {
             for (int i = 0; i < statNames.Length; i++)
             {
-                if (statNames[i] == StatNames.NONE)
+                if (statNames[i] == StatNames.None)
                 {
                     return;
                 }

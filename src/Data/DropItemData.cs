@@ -4,7 +4,6 @@ using ObmeRix.Data;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using BeldeRen;
-using BeldeRen.LZ;
 using Sirenix.OdinInspector;
 
 namespace ObmeRix.Data

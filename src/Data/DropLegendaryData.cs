@@ -3,7 +3,6 @@ using ObmeRix.Data;
 using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using BeldeRen;
-using BeldeRen.LZ;
 using Sirenix.OdinInspector;
 
 namespace ObmeRix.Data

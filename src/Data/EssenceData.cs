@@ -4,7 +4,6 @@ using System.Text;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Sirenix.OdinInspector;
 using BeldeRen;
-using BeldeRen.LZ;
 
 namespace ObmeRix.Data
 {

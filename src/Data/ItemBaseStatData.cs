@@ -1,6 +1,5 @@
 using System;
 using Sirenix.OdinInspector;
-using BeldeRen.LZ;
 using BeldeRen;
 
 namespace ObmeRix.Data

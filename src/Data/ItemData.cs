@@ -6,7 +6,6 @@ using UnityEngine;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Sirenix.OdinInspector;
 using BeldeRen;
-using BeldeRen.Mathmatics;
 
 namespace ObmeRix.Data
 {

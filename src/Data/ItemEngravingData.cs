@@ -1,6 +1,5 @@
 using UnityEngine;
 
-using BeldeRen.LZ;
 using BeldeRen;
 
 namespace ObmeRix.Data

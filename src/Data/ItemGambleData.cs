@@ -1,9 +1,7 @@
 using System;
 using UnityEngine;
 
-using BeldeRen.LZ;
 using BeldeRen;
-using BeldeRen.Logging;
 
 namespace ObmeRix.Data
 {

@@ -1,7 +1,6 @@
 using System;
 using UnityEngine;
 
-using BeldeRen.LZ;
 using BeldeRen;
 
 namespace ObmeRix.Data

@@ -2,7 +2,6 @@ using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 using Sirenix.OdinInspector;
 using BeldeRen;
-using BeldeRen.LZ;
 
 namespace ObmeRix.Data
 {

@@ -1,7 +1,6 @@
 using System;
 using CodeStage.AntiCheat.ObscuredTypes;
 using BeldeRen;
-using BeldeRen.LZ;
 
 namespace ObmeRix.Data
 {

@@ -1,7 +1,6 @@
 using System.Text;
 using Sirenix.OdinInspector;
 using BeldeRen;
-using BeldeRen.LZ;
 using UnityEngine;
 namespace ObmeRix.Data
 {

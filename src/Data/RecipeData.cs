@@ -1,6 +1,5 @@
 using CodeStage.AntiCheat.ObscuredTypes;
 using BeldeRen;
-using BeldeRen.LZ;
 
 namespace ObmeRix.Data
 {

@@ -52,7 +52,7 @@ namespace ObmeRix.Data
         }
 
         // <함수-설정/갱신>
-        public void AddElixir(ElixirData elixirData, int price)
+        public void AddElixir(ElixirData elixirData, int price = 0)
         {
             // The previous elixir's stats and skill come off first, before the new data is
             // checked, so two elixirs' bonuses don't stack.

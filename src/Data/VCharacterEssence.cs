@@ -155,7 +155,7 @@ namespace ObmeRix.Data
             for (int i = 0; i < essenceData.Stats.Length; i++)
             {
                 // The first None ends the stat list. Entries after it are ignored.
-                if (essenceData.Stats[i] == StatTypes.None)
+                if (essenceData.Stats[i] == StatNames.None)
                 {
                     break;
                 }

@@ -27,7 +27,7 @@ namespace ObmeRix.Data
         }
 
         // <함수-설정/갱신>
-        public void AddFood(FoodData foodData, int price)
+        public void AddFood(FoodData foodData, int price = 0)
         {
             // The old food's stats come off before the new data is checked, so bonuses from two
             // foods never stack.

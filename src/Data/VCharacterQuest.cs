@@ -78,5 +78,18 @@ namespace ObmeRix.Data
 
             return false;
         }
+
+        /// <summary>
+        /// Shows the quest's completion line ("QuestNames_&lt;quest&gt;_Soliloquy") as the
+        /// character's soliloquy; a quest without one shows nothing.
+        /// </summary>
+        private void SpawnQuestSoliloquy(string questName)
+        {
+            string content = StringGetter.GetString("QuestNames_" + questName + "_Soliloquy");
+            if (!string.IsNullOrEmpty(content) && XStaticBehaiour<UserInterface.UIManager>.Instance != null)
+            {
+                XStaticBehaiour<UserInterface.UIManager>.Instance.SpawnSoliloquy(content);
+            }
+        }
     }
 }

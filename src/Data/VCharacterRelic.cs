@@ -947,7 +947,7 @@ namespace ObmeRix.Data
         /// <summary>
         /// 유물 조화 갯수를 추가합니다.
         /// </summary>
-        public void AddSynergyCount(RelicSynergyNames synergyName, int addCount)
+        public void AddSynergyCount(RelicSynergyNames synergyName, int addCount = 1)
         {
             RelicSynergyData relicSynergyData = JsonDataManager.FindRelicSynergyDataClone(synergyName);
 

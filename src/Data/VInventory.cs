@@ -6,7 +6,6 @@ using ObmeRix.Data.Game;
 using ObmeRix.Setting;
 using ObmeRix.UserInterface;
 using BeldeRen;
-using BeldeRen.ConfigTable;
 using UnityEngine;
 
 namespace ObmeRix.Data

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using BeldeRen;
 using UnityEngine;
+using ObmeRix.Data.Game;
 
 namespace ObmeRix.Data
 {

@@ -7,7 +7,6 @@ using ObmeRix.UserInterface;
 using Sirenix.OdinInspector;
 using ObmeRix.Feedbacks;
 using BeldeRen;
-using BeldeRen.Feedbacks;
 using UnityEngine;
 using UnityEngine.Events;
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using BeldeRen;
 using UnityEngine;
 using UnityEngine.Events;
+using ObmeRix.Audio;
 
 namespace ObmeRix.Projectiles
 {

@@ -39,5 +39,10 @@ namespace ObmeRix.Stage
         /// IngameBoss is the last member, value 8.
         /// </summary>
         IngameBoss,
+
+        Talmevia,
+        Edmea,
+        Chiron,
+        RootOfTulev,
     }
 }

@@ -200,7 +200,7 @@ private void DeleteEmptyTileBases()
             foreach (var position in bounds.allPositionsWithin)
             {
                 // 위치의 충돌체 타입이 스프라이트인지 확인합니다.
-                if (map.GetColliderType(position) == Tile.ColliderType.Sprite)
+                if (map.GetColliderType(position) == UnityEngine.Tilemaps.Tile.ColliderType.Sprite)
                 {
                     // 해당 위치의 타일을 가져옵니다.
                     TileBase tileBase = map.GetTile(position);

@@ -3,6 +3,7 @@ using ObmeRix.Data.Game;
 using ObmeRix.Resource;
 using BeldeRen;
 using UnityEngine;
+using Sirenix.OdinInspector;
 
 namespace ObmeRix.UserInterface {
     /// <summary>

@@ -33,5 +33,7 @@ namespace ObmeRix.UserInterface
         WayPoint,       // 아이콘 - 모닥불
         Range,          // 플레이어, 몬스터
         Arrow,          // 플레이어, 몬스터
+
+        Boss,
     }
 }

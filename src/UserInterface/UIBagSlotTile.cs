@@ -3,10 +3,10 @@ using Rewired;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using BeldeRen;
-using BeldeRen.UIComponent;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;
+using System.Collections.Generic;
 
 namespace ObmeRix.UserInterface
 {

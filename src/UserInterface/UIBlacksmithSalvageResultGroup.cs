@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using ObmeRix.Resource;
-using ObmeRix.Scroll;
 using BeldeRen;
 using UnityEngine;
 

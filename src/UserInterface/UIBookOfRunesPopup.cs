@@ -12,7 +12,6 @@ using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using ObmeRix.UserInterface;
 using BeldeRen;
-using BeldeRen.UI;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.Events;

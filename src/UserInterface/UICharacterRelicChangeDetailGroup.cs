@@ -2,7 +2,6 @@ using Rewired;
 using System.Collections.Generic;
 using TMPro;
 using BeldeRen;
-using BeldeRen.UI;
 using ObmeRix.Data;
 using ObmeRix.Resource;
 using UnityEngine;

@@ -7,7 +7,6 @@ using System.Linq;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using BeldeRen;
-using BeldeRen.UI;
 using UnityEngine;
 using UnityEngine.UI;
 

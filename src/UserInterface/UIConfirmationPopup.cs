@@ -8,7 +8,6 @@ using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using ObmeRix.Setting;
 using BeldeRen;
-using BeldeRen.UserInterface;
 
 namespace ObmeRix.UserInterface {
     /// <summary>

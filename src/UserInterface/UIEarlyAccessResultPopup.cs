@@ -1,7 +1,6 @@
 using ObmeRix.Setting;
 using TMPro;
 using BeldeRen;
-using BeldeRen.UserInterface;
 using UnityEngine;
 
 namespace ObmeRix.UserInterface {

@@ -1,4 +1,5 @@
 using ObmeRix.Data;
+using BeldeRen;
 
 namespace ObmeRix.UserInterface
 {

@@ -2,6 +2,7 @@ using ObmeRix.Data;
 using BeldeRen;
 using UnityEngine;
 using UnityEngine.UI;
+using Sirenix.OdinInspector;
 
 namespace ObmeRix.UserInterface
 {

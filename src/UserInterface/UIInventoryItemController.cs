@@ -369,7 +369,7 @@ namespace ObmeRix.UserInterface
 
         private void SetEquipedItem(VItem itemInfo)
         {
-            VItemData sourceData = JsonDataManager.FindItemDataClone(itemInfo.Name);
+            ItemData sourceData = JsonDataManager.FindItemDataClone(itemInfo.Name);
             // Items whose first equipment slot type is None are never shown on an equipment tile.
             if (sourceData.EquipmentSlotTypes[0] == EquipmentSlotTypes.None)
             {

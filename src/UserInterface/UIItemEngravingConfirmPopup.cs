@@ -5,7 +5,6 @@ using ObmeRix.Data;
 using ObmeRix.Resource;
 using ObmeRix.Setting;
 using BeldeRen;
-using BeldeRen.UserInterface;
 using UnityEngine;
 
 namespace ObmeRix.UserInterface {

@@ -6,7 +6,6 @@ using Lean.Pool;
 using ObmeRix.Data;
 using ObmeRix.Resource;
 using BeldeRen;
-using BeldeRen.UserInterface;
 using UnityEngine;
 using UnityEngine.EventSystems;
 

@@ -299,7 +299,7 @@ namespace ObmeRix.UserInterface
 
         //====================================================
 
-        public void SpawnItemMessage(ItemNames itemName, UnityEngine.Events.UnityAction onDespawn)
+        public void SpawnItemMessage(ItemNames itemName, UnityEngine.Events.UnityAction onDespawn = null)
         {
             DespawnItemMessage();
 

@@ -99,7 +99,7 @@ namespace ObmeRix.UserInterface
         /// A null or empty key maps to TID 0, so several keyless icons of the same name count as
         /// duplicates and only the first is created.
         /// </summary>
-        public UIMinimapIcon Add(MinimapObjectNames name, string key, Transform targetPoint, Vector2 offset)
+        public UIMinimapIcon Add(MinimapObjectNames name, string key, Transform targetPoint, Vector2 offset = default)
         {
             if (Controller != null)
             {

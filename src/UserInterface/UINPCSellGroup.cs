@@ -2,7 +2,6 @@ using UnityEngine;
 using BeldeRen;
 using ObmeRix.Data.Game;
 using ObmeRix.Data;
-using ObmeRix.Data.Controller;
 
 namespace ObmeRix.UserInterface
 {

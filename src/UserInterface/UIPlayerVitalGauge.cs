@@ -3,6 +3,7 @@ using ObmeRix.UserInterface;
 using BeldeRen;
 using UnityEngine;
 using UnityEngine.UI;
+using Sirenix.OdinInspector;
 
 namespace ObmeRix.UserInterface
 {

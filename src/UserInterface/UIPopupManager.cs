@@ -1024,7 +1024,7 @@ namespace ObmeRix.UserInterface {
         }
 
         /// <summary> 첫 번째 윈도우창 팝업  창 팝업 생성 / Scene Hierarchy에 생성 / 생성할 팝업창 이름을 인수로 제공 </summary>
-        public UIPopup SpawnWindowFirstPopup(UIPopupNames popupName, UnityAction<bool> despawnCallback) {
+        public UIPopup SpawnWindowFirstPopup(UIPopupNames popupName, UnityAction<bool> despawnCallback = null) {
             if (WindowFirstPopup != null) {
                 DespawnWindowFirstPopup();
             }
@@ -1095,7 +1095,7 @@ namespace ObmeRix.UserInterface {
         }
 
         /// <summary> 닫을 수 없는 팝업 생성 / Scene Hierarchy에 생성 / 생성할 팝업창 이름을 인수로 제공 </summary>
-        public UIPopup SpawnUnclosablePopup(UIPopupNames popupName, UnityAction<bool> despawnCallback) {
+        public UIPopup SpawnUnclosablePopup(UIPopupNames popupName, UnityAction<bool> despawnCallback = null) {
             if (UnclosablePopup != null) {
                 DespawnUnclosablePopup();
             }

@@ -85,5 +85,8 @@ namespace ObmeRix.UserInterface
 
         Credits,            // 크레딧
 
+        Undefined,
+        ConsumablesShop,
+        ExchangeShop,
     }
 }

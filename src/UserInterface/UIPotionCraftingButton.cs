@@ -1,6 +1,5 @@
 using TMPro;
 using BeldeRen;
-using BeldeRen.UI;
 using ObmeRix.Audio;
 using ObmeRix.Data.Game;
 using UnityEngine;

@@ -1,6 +1,5 @@
 using TMPro;
 using BeldeRen;
-using BeldeRen.UI;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using UnityEngine.UI;

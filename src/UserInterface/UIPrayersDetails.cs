@@ -69,7 +69,7 @@ namespace ObmeRix.UserInterface {
 			}
 		}
 
-		public void Setup(PrayersData prayersData, bool isIngame) {
+		public void Setup(PrayersData prayersData, bool isIngame = false) {
 			XCanvasGroup.FadeIn(0.3f, 0.0f);
 			_prayersData = prayersData;
 

@@ -1,6 +1,7 @@
 using ObmeRix.Data;
 using BeldeRen;
 using UnityEngine.UI;
+using Sirenix.OdinInspector;
 
 namespace ObmeRix.UserInterface
 {

@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.UI;
 
 using BeldeRen;
-using BeldeRen.UI;
 using ObmeRix;
 using ObmeRix.Data;
 

@@ -1,7 +1,6 @@
 using UnityEngine;
 
 using BeldeRen;
-using BeldeRen.UI;
 using ObmeRix;
 using ObmeRix.Data;
 using ObmeRix.Feedbacks;

@@ -3,6 +3,7 @@ using TMPro;
 using BeldeRen;
 using UnityEngine;
 using UnityEngine.UI;
+using Sirenix.OdinInspector;
 
 namespace ObmeRix.UserInterface
 {

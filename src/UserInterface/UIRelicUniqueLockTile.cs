@@ -4,7 +4,6 @@ using UnityEngine;
 using UnityEngine.Events;
 using UnityEngine.UI;
 
-using BeldeRen.UI;
 using ObmeRix;
 
 namespace ObmeRix.UserInterface

@@ -2,7 +2,6 @@ using UnityEngine;
 using UnityEngine.UI;
 using BeldeRen;
 using ObmeRix.Data;
-using ObmeRix.Data.Controller;
 using ObmeRix.Audio;
 
 namespace ObmeRix.UserInterface

@@ -73,7 +73,7 @@ namespace ObmeRix.UserInterface {
 
 		private bool TryPadShortcut() {
 			// 팝업이 모두 닫혀있음
-			if (XStaticBehaiour<UIManager>.Instance.PopupManager.LeftPopupName == TSPopupNames.None) {
+			if (XStaticBehaiour<UIManager>.Instance.PopupManager.LeftPopupName == UIPopupNames.None) {
 				return false;
 			}
 			// 패드가 아님

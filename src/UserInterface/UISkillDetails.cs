@@ -141,7 +141,7 @@ namespace ObmeRix.UserInterface
                 RefreshElements();
                 // The layout is rebuilt one frame later, after the new texts and active states
                 // have been applied.
-                XCanvasGroup.FadeIn(fadeInTime: 0.3f, fadeInDelay: 0.1f);
+                XCanvasGroup.FadeIn(0.3f, 0.1f);
                 CoroutineNextFrame(RefreshRebuild);
             }
             else

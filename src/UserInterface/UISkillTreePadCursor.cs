@@ -6,6 +6,7 @@ using BeldeRen;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
+using PlayerWindowNames = ObmeRix.UserInterface.UIPopupNames;
 
 namespace ObmeRix.UserInterface
 {

@@ -45,7 +45,7 @@ namespace ObmeRix.UserInterface
         /// along. Outside the game, each value is multiplied by the count. The fade starts even
         /// when the data is invalid.
         /// </summary>
-        public void Setup(SoulGemNames soulGemName, bool isIngame)
+        public void Setup(SoulGemNames soulGemName, bool isIngame = false)
         {
             XCanvasGroup.FadeIn(0.3f, 0);
             _soulGemData = JsonDataManager.FindSoulGemDataClone(soulGemName);
@@ -92,7 +92,7 @@ namespace ObmeRix.UserInterface
             // game, a value of 2 with 3 gems is shown as 6.
             for (int i = 0; i < _soulGemData.Stats.Length; i++)
             {
-                if (_soulGemData.Stats[i] == OptionNames.None)
+                if (_soulGemData.Stats[i] == StatNames.None)
                 {
                     break;
                 }

@@ -33,7 +33,7 @@ namespace ObmeRix.UserInterface
         /// </summary>
         public void Setup(StateEffects stateEffect)
         {
-            XCanvasGroup.FadeIn(fadeInTime: 0.3f, fadeInDelay: 0.1f);
+            XCanvasGroup.FadeIn(0.3f, 0.1f);
 
             SetNameText(stateEffect);
             SetDescriptionText(stateEffect);

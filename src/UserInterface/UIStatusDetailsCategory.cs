@@ -136,7 +136,7 @@ namespace ObmeRix.UserInterface
 			StatNames[] statNames = GetStatsInOptionAttribute();
 			int currentIndex = GetChildIndex<TSUIPointerEvent>(ElementGroup.gameObject, this);
 
-			Player player = Singleton<CharacterManager>.Instance.Player;
+			PlayerCharacter player = Singleton<CharacterManager>.Instance.Player;
 			// Every row is inserted at currentIndex + 1, so spawning in reverse order leaves the
 			// rows in data order below the header.
 			for (int i = statNames.Length - 1; i >= 0; i--)

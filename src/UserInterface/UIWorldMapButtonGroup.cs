@@ -5,7 +5,6 @@ using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using ObmeRix.Stage;
 using BeldeRen;
-using BeldeRen.Data;
 using UnityEngine;
 
 namespace ObmeRix.UserInterface

@@ -26,7 +26,7 @@ namespace ObmeRix.UserInterface
         public void LogicUpdate()
         {
             // Reacts on release of Cast1Button, only when something calls LogicUpdate.
-            if (Singleton<TSInputManager>.Instance.Cast1Button.CheckState(global::ButtonStates.ButtonUp))
+            if (Singleton<TSInputManager>.Instance.Cast1Button.CheckState(ButtonStates.ButtonUp))
             {
                 RefreshTracking();
             }

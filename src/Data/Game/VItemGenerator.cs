@@ -75,13 +75,13 @@ namespace ObmeRix.Data.Game
         /// The caller chooses the level and grade, so the table row is used only for slot data and
         /// to check the name is valid.
         /// </summary>
-        public static VItem CreateEquipment(ItemNames itemName, int itemLevel, GradeNames gradeName)
+        public static VEquipment CreateEquipment(ItemNames itemName, int itemLevel, GradeNames gradeName)
         {
             ItemData itemData = JsonDataManager.FindItemDataClone(itemName);
             if (DataValidator.IsValid(itemData))
             {
                 Log.Info(LogTags.Item, "새로운 장비 아이템(" + EnumStringEx.ToLogString(itemName) + ") 생성을 시작합니다.");
-                VItem item = new VItem(itemName);
+                VEquipment item = new VEquipment(itemName);
                 item.SetGrade(gradeName);
                 item.SetLevel(itemLevel);
                 item.SetToggleSlot(itemData);

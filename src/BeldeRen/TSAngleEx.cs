@@ -1,0 +1,21 @@
+using UnityEngine;
+
+namespace BeldeRen
+{
+    public static class TSAngleEx
+    {
+        /// <summary>
+        /// Angle in degrees of the direction from one point to another on the x-y plane,
+        /// counter-clockwise from +x: -180..180, or 0..360 when is360 is true.
+        /// </summary>
+        public static float ToAngle(Vector3 from, Vector3 to, bool is360)
+        {
+            float angle = Mathf.Atan2(to.y - from.y, to.x - from.x) * Mathf.Rad2Deg;
+            if (is360 && angle < 0f)
+            {
+                angle += 360f;
+            }
+            return angle;
+        }
+    }
+}

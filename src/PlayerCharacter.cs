@@ -1,0 +1,122 @@
+using BeldeRen;
+using UnityEngine;
+
+namespace ObmeRix
+{
+    /// <summary>
+    /// 플레이어 캐릭터. 입력을 받으며, 초기화하면 CharacterManager의 플레이어로 등록됩니다.
+    /// 레벨은 선택된 캐릭터 정보(VCharacter)를 따르고, 기본 능력치는 캐릭터 데이터의 레벨별 값입니다.
+    /// </summary>
+    public class PlayerCharacter : TSCharacter
+    {
+        public override bool IsPlayer
+        {
+            get { return true; }
+        }
+
+        public override void Initialization()
+        {
+            SetupLevel();
+
+            base.Initialization();
+
+            Singleton<CharacterManager>.Instance.RegisterPlayer(this);
+        }
+
+        /// <summary> 선택된 캐릭터 정보의 레벨을 씁니다. 정보가 없으면 지금 레벨을 둡니다. </summary>
+        public override void SetupLevel()
+        {
+            if (CharacterInfo != null)
+            {
+                Level = Mathf.Max(1, CharacterInfo.Level);
+            }
+
+            base.SetupLevel();
+        }
+
+        protected override void RefreshGameLayer()
+        {
+            base.RefreshGameLayer();
+
+            Camp = CharacterCamps.Player;
+            Layer = TSLayers.Player;
+            TargetMask = GameLayerMasks.Monster;
+        }
+
+        public override void AddCharacterStats()
+        {
+            base.AddCharacterStats();
+
+            AddLevelStats();
+        }
+
+        /// <summary>
+        /// 캐릭터 데이터의 기본 능력치에 레벨마다 성장치를 더한 값을 더합니다.
+        /// 이 컴포넌트를 출처로 더하므로 레벨이 바뀌면 출처로 지우고 다시 더할 수 있습니다.
+        /// </summary>
+        private void AddLevelStats()
+        {
+            if (Stat == null || !DataValidator.IsValid(DataCharacter))
+            {
+                return;
+            }
+
+            for (int i = 0; i < DataCharacter.Stats.Length; i++)
+            {
+                if (DataCharacter.Stats[i] == StatNames.None)
+                {
+                    continue;
+                }
+
+                float value = DataCharacter.StatValues[i].GetValueByLevel(DataCharacter.GrowStatValues[i], Level);
+                if (!value.IsZero())
+                {
+                    Stat.Add(DataCharacter.Stats[i], value, this);
+                }
+            }
+        }
+
+        private void RemoveLevelStats()
+        {
+            if (Stat == null || !DataValidator.IsValid(DataCharacter))
+            {
+                return;
+            }
+
+            for (int i = 0; i < DataCharacter.Stats.Length; i++)
+            {
+                if (DataCharacter.Stats[i] != StatNames.None)
+                {
+                    Stat.Remove(DataCharacter.Stats[i], this);
+                }
+            }
+        }
+
+        /// <summary> 캐릭터 정보의 레벨이 오르면 불립니다. 레벨별 기본 능력치를 새 레벨 값으로 바꿉니다. </summary>
+        public void OnLevelup()
+        {
+            RefreshLevelStats();
+        }
+
+        /// <summary> 캐릭터 정보의 레벨이 내려가면 불립니다. 레벨별 기본 능력치를 새 레벨 값으로 바꿉니다. </summary>
+        public void OnLevelDown()
+        {
+            RefreshLevelStats();
+        }
+
+        private void RefreshLevelStats()
+        {
+            RemoveLevelStats();
+            SetupLevel();
+            LogInfo("레벨({0})에 따른 기본 능력치를 다시 설정합니다.", Level);
+            AddLevelStats();
+        }
+
+        protected override void OnDeath()
+        {
+            base.OnDeath();
+
+            GlobalEvent.Send(GlobalEventType.PLAYER_CHARACTER_DEATH);
+        }
+    }
+}

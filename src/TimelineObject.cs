@@ -1,0 +1,53 @@
+using BeldeRen;
+using UnityEngine;
+using UnityEngine.Playables;
+
+namespace ObmeRix
+{
+    /// <summary>
+    /// One cutscene under a TimelineGroup: its name and the director that plays it.
+    /// </summary>
+    public class TimelineObject : XBehaviour
+    {
+        public TimeLineNames Name;
+        public string NameString;
+        public PlayableDirector TimelineDirector;
+
+        public float Duration => TimelineDirector != null ? (float)TimelineDirector.duration : 0f;
+
+        public override void AutoGetComponents()
+        {
+            TimelineDirector = GetComponent<PlayableDirector>();
+        }
+
+        public override void AutoSetting()
+        {
+            if (Name != TimeLineNames.None)
+            {
+                NameString = Name.ToString();
+            }
+        }
+
+        /// <summary>
+        /// Refuses when there is no director or the cutscene is already playing, so a second
+        /// request never restarts it.
+        /// </summary>
+        public bool TryPlay()
+        {
+            if (TimelineDirector == null)
+            {
+                Log.Warning("타임라인을 재생할 수 없습니다. 디렉터가 없습니다. {0}", Name);
+                return false;
+            }
+
+            return TimelineDirector.state != PlayState.Playing;
+        }
+
+        public void Play()
+        {
+            Log.Info("타임라인을 재생합니다. {0}", Name);
+            TimelineDirector.time = 0;
+            TimelineDirector.Play();
+        }
+    }
+}
