@@ -6,7 +6,7 @@ namespace ObmeRix
 {
     /// <summary>
     /// 능력치 하나. 기본값(BaseValue)에 수정자(StatModifier)들을 Order 순서대로 적용한 결과가 Value입니다.
-    /// Flat과 Use는 더하고, PercentAdd는 이어지는 것끼리 합한 비율을 한 번에 곱하고, PercentMult는 각각 곱하고,
+    /// Flat, Use와 PercentPoint(%p)는 더하고, PercentAdd는 이어지는 것끼리 합한 비율을 한 번에 곱하고, PercentMult는 각각 곱하고,
     /// DiminishingReturns는 1 - (1 - a)(1 - b)... 로 겹친 값을 더합니다. (Once는 StatSystem이 저장하지 않습니다.)
     /// </summary>
     [Serializable]
@@ -136,6 +136,7 @@ namespace ObmeRix
                 {
                     case StatModType.Flat:
                     case StatModType.Use:
+                    case StatModType.PercentPoint:
                     case StatModType.None:
                         finalValue += modifier.Value;
                         break;

@@ -51,7 +51,8 @@ namespace ObmeRix
         /// The boot, in the order each step needs the ones before it: the log levels and the
         /// system ids first; the data sheets before the data assets, whose load steps read them;
         /// the settings once the strings exist (the language picks the text); the entry-point
-        /// prefs; and last the save file, whose profiles rebuild themselves from the data.
+        /// prefs and the cursor; and last the save file, whose profiles rebuild themselves from
+        /// the data.
         /// </summary>
         protected override void OnApplicationStart()
         {
@@ -65,6 +66,9 @@ namespace ObmeRix
 
             Singleton<GameSetting>.Instance.Setup();
             GamePrefs.ClearOnEntryPoint();
+            // The cursor starts in its normal state: the popups' cancel and the item slots act
+            // only on a normal cursor, and the cursor image is named after the state.
+            Singleton<CursorManager>.Instance.SetCursor(CursorStates.Normal);
 
             data = GameData.Load();
         }

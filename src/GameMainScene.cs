@@ -1,6 +1,7 @@
 using ObmeRix.Data.Game;
 using ObmeRix.Resource;
 using ObmeRix.Stage;
+using ObmeRix.UserInterface;
 using BeldeRen;
 
 namespace ObmeRix
@@ -9,7 +10,8 @@ namespace ObmeRix
     /// 게임의 Main이 될 씬입니다.
     /// The play scene. On entering it spawns the stage the selected profile is at (the stage
     /// prefab is named after the StageNames member) and hands it to the GameManager. Moving to
-    /// another stage reloads the scene; moving to the title saves and leaves for the title scene.
+    /// another stage reloads the scene; moving to the title saves and leaves for the title scene;
+    /// the player's death ends the run.
     /// </summary>
     public class GameMainScene : XScene
     {
@@ -41,6 +43,7 @@ namespace ObmeRix
 
             GlobalEvent.Register(GlobalEventType.MOVE_TO_STAGE, OnMoveToStage);
             GlobalEvent.Register(GlobalEventType.MOVE_TO_TITLE, OnMoveToTitle);
+            GlobalEvent.Register(GlobalEventType.PLAYER_CHARACTER_DEATH, OnPlayerCharacterDeath);
         }
 
         /// <summary>
@@ -52,6 +55,7 @@ namespace ObmeRix
 
             GlobalEvent.Unregister(GlobalEventType.MOVE_TO_STAGE, OnMoveToStage);
             GlobalEvent.Unregister(GlobalEventType.MOVE_TO_TITLE, OnMoveToTitle);
+            GlobalEvent.Unregister(GlobalEventType.PLAYER_CHARACTER_DEATH, OnPlayerCharacterDeath);
         }
 
         /// <summary>
@@ -94,7 +98,18 @@ namespace ObmeRix
         }
 
         /// <summary>
-        /// Pause, death and the demo exit send this. The save is written before leaving, so the
+        /// The player's death ends the run: the profile's in-game data is cleared, which rebuilds
+        /// the route from the resurrection map, and the death popup (which cannot be closed)
+        /// shows; when it is done it sends MOVE_TO_STAGE, which reloads the scene into that map.
+        /// </summary>
+        private void OnPlayerCharacterDeath()
+        {
+            GameApp.Instance.data.ClearIngameData();
+            XStaticBehaiour<UIManager>.Instance.PopupManager.SpawnUnclosablePopup(UIPopupNames.Death);
+        }
+
+        /// <summary>
+        /// Pause and the demo exit send this. The save is written before leaving, so the
         /// title shows the profile as it is now.
         /// </summary>
         private void OnMoveToTitle()

@@ -281,6 +281,9 @@ namespace ObmeRix {
         Amulet9,
         Amulet10,
 
+        // Bound read by ItemNameChecker: every name below it is equipment.
+        East,
+
         // 전리품
         Relic = 4000,
         AsceticsVow,
@@ -590,6 +593,9 @@ namespace ObmeRix {
 
         VambracesofRiposte,     // 적에게 피해를 입힐 시 경험치 획득
 
+        // Bound read by ItemNameChecker: the potions lie between ThinChannel and ElderWeb.
+        ThinChannel,
+
         /// <summary>
         /// Potions run from Cracked at 6301 to Perfect at 6310.
         /// </summary>
@@ -604,6 +610,9 @@ namespace ObmeRix {
         MajorHealingPotion,
         MasterHealingPotion,
         PerfectHealingPotion,
+
+        // Bound read by ItemNameChecker: the soul gems lie between ElderWeb and Succubus.
+        ElderWeb,
 
         /// <summary>
         /// Basic gems take 6401 to 6411 and Advanced gems 6412 to 6422. Dexterity and Intelligence
@@ -635,6 +644,9 @@ namespace ObmeRix {
         AdvancedSoulGemOfCoreSkill,
         AdvancedSoulGemOfMasterySkill,
 
+        // Bound read by ItemNameChecker: ends the soul gems.
+        Succubus,
+
         // 재화
         Currency = 6500,
         RubyKey,
@@ -653,6 +665,9 @@ namespace ObmeRix {
         AdvancedBeastStake,     // 고급 굽기
         AdvancedFishBake,       // 고급 굽기
         FruitPie,
+
+        // Bound read by ItemNameChecker: every name above it is legendary.
+        Necronomicon,
 
         // 전설(Legendary_Common) (8000)
         Legendary_Common = 8000,
@@ -734,11 +749,5 @@ namespace ObmeRix {
         /// </summary>
         ETC = 9000,
         CenserOfOblivion,
-
-        East,
-        ElderWeb,
-        Necronomicon,
-        Succubus,
-        ThinChannel,
     }
 }

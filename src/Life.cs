@@ -104,7 +104,10 @@ namespace ObmeRix
 
             if (Owner != null && Owner.Stat != null)
             {
-                Max = Mathf.Round(Owner.Stat.FindCalculateValue(StatNames.Life));
+                // Vitality's life (LifeByMainAttribute) is fixed life like Life, so the rate and
+                // the amplification scale both, as armor's rate scales its strength part.
+                float fixedLife = Owner.Stat.FindValue(StatNames.Life) + Owner.Stat.FindValue(StatNames.LifeByMainAttribute);
+                Max = Mathf.Round(fixedLife * Owner.Stat.FindValue(StatNames.LifeRate) * Owner.Stat.FindValue(StatNames.LifeAmplification));
             }
             else
             {

@@ -21,6 +21,10 @@ namespace ObmeRix
             base.Initialization();
 
             Singleton<CharacterManager>.Instance.RegisterPlayer(this);
+
+            // The worn equipment adds its stats to the registered player, so this follows the
+            // registration; the stats were cleared above, so nothing is added twice.
+            ProfileInfo?.Inventory.RefreshEquipedItemStats(Name);
         }
 
         /// <summary> 선택된 캐릭터 정보의 레벨을 씁니다. 정보가 없으면 지금 레벨을 둡니다. </summary>

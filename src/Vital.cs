@@ -305,7 +305,23 @@ namespace ObmeRix
             }
 
             Life.TakeDamage(damageResult, damage);
+            SpawnDamageVFX(damageResult);
             RefreshLifeGauge();
+        }
+
+        /// <summary>
+        /// The hit effect the calculator picked for this result, at the struck collider.
+        /// </summary>
+        private void SpawnDamageVFX(DamageResult damageResult)
+        {
+            if (damageResult.DamageVFXPrefab == null)
+            {
+                return;
+            }
+
+            Collider2D hitCollider = damageResult.TargetVitalCollider != null ? damageResult.TargetVitalCollider : Collider;
+            Vector3 hitPosition = hitCollider != null ? hitCollider.bounds.center : position;
+            VFXManager.Spawn(damageResult.DamageVFXPrefab, hitPosition);
         }
 
         public void Heal(int value)

@@ -54,6 +54,7 @@ namespace Start
             }
 
             RegisterScenes();
+            SceneManager.sceneLoaded += (scene, mode) => Console.WriteLine("[Start] scene " + scene.name);
 
             GameApp.Create();
             SceneManager.LoadScene(firstScene);
@@ -65,7 +66,10 @@ namespace Start
 
         // --- [ Scenes ] ---
 
-        private static void RegisterScenes()
+        /// <summary>
+        /// Also called by the tests, which load the game's scenes as the start does.
+        /// </summary>
+        public static void RegisterScenes()
         {
             Engine.RegisterScene("GameEarlyAccess", () =>
             {

@@ -60,8 +60,15 @@ namespace ObmeRix.Develop
 
         //=====================================================
 
+        /// <summary>
+        /// While shown, draws the window at _windowRect with ShowWindow as its contents.
+        /// </summary>
         private void OnGUI()
         {
+            if (IsShow)
+            {
+                _windowRect = GUILayout.Window(TID, _windowRect, ShowWindow, string.Empty);
+            }
         }
 
         /// <summary>

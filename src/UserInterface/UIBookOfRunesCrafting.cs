@@ -248,9 +248,9 @@ namespace ObmeRix.UserInterface
 				ItemSlot.AssignedItemInfo.UpgradeRuneword(_runewordData.Name);
 				VItem								itemInfo;
 
+				// Only a worn item gives its stats; a bag item gets them when it is equipped.
 				switch( ItemSlot.AssignedItemInfo.AssingedSlot ) {
 					case ItemAssingedSlots.EquipmentSlot:
-					case ItemAssingedSlots.BagSlot:
 						ProfileInfo.Inventory.ApplyItemDataToCharacter(ItemSlot.AssignedItemInfo);
 						break;
 				}

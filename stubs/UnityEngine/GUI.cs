@@ -128,6 +128,8 @@ namespace UnityEngine
 
     public class GUI
     {
+        public delegate void WindowFunction(int id);
+
         private static readonly List<string> s_PendingClicks = new List<string>();
         private static GUISkin s_Skin;
 
@@ -186,6 +188,14 @@ namespace UnityEngine
 
     public class GUILayout
     {
+        // --- [ windows ] ---
+        // The window's contents are drawn by its function at once; nothing moves the window.
+        public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options)
+        {
+            func?.Invoke(id);
+            return screenRect;
+        }
+
         // --- [ options ] ---
         public static GUILayoutOption Width(float width) => new GUILayoutOption(GUILayoutOption.Type.FixedWidth, width);
         public static GUILayoutOption Height(float height) => new GUILayoutOption(GUILayoutOption.Type.FixedHeight, height);

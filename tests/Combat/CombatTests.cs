@@ -1,0 +1,78 @@
+using NUnit.Framework;
+using ObmeRix.Data;
+using UnityEngine;
+
+namespace ObmeRix.Tests
+{
+    public class CombatTests : GameTest
+    {
+        /// <summary>
+        /// The sword swing's animation event switches on the WeaponAttack1 area; the skeleton in
+        /// reach takes the damage DamageCalculator computes from both sides' stats (attack 40,
+        /// reduced by its armor 5 as 5 / (5 + 451)) once per swing, and the second swing, which
+        /// empties its 60 life, reaches its death handling. Each hit shows the hitmark's hit effect.
+        /// </summary>
+        [Test]
+        public void PlayerAttackDamagesAndKillsMonster()
+        {
+            CombatScene.StartGame();
+            GameObject hitEffect = new GameObject("fx_hit");
+            hitEffect.SetActive(false);
+            hitEffect.AddComponent<VFX>().Duration = 0.5f;
+            ScriptableDataManager.FindHitmark(HitmarkNames.WeaponAttack1).Data.DamageVFXPrefabs = new[] { hitEffect };
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f);
+            player.Stat.Add(StatNames.PhysicalAttack, 40f);
+            CombatScene.AddAttackArea(player, HitmarkNames.WeaponAttack1, new Vector2(1f, 1f), new Vector2(1.5f, 1f));
+            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1.5f);
+            CharacterAttackAnimationEvent swing = player.GetComponentInChildren<CharacterAttackAnimationEvent>();
+            Engine.Frames(3);
+            Assert.AreEqual(60f, monster.MaxLife);
+
+            swing.CallAttackAnimationEvent("WeaponAttack1");
+            Engine.Frames(5);
+            swing.CallStopAttackAnimationEvent("WeaponAttack1");
+
+            Assert.AreEqual(60f - 40f * (1f - 5f / 456f), monster.CurrentLife, 0.01f);
+            Assert.IsTrue(monster.IsAlive);
+            Assert.AreEqual(1, Object.FindObjectsOfType<VFX>().Length, "the hitmark's hit effect");
+
+            swing.CallAttackAnimationEvent("WeaponAttack1");
+            Engine.Frames(5);
+
+            Assert.AreEqual(0f, monster.CurrentLife);
+            Assert.IsFalse(monster.IsAlive);
+            Assert.AreEqual(CharacterConditions.Dead, monster.ConditionState.CurrentState);
+            Assert.AreEqual(1, GameApp.GetSelectedProfile().Statistics.KilledMonsters["SkeletonWarrior"]);
+        }
+
+        /// <summary>
+        /// The frost arrow's animation event launches the projectile; it flies toward the
+        /// skeleton, hits it with its cold hitmark (magic attack 30, half the armor reduction for
+        /// a magical hit) and despawns.
+        /// </summary>
+        [Test]
+        public void ProjectileFliesAndHitsMonster()
+        {
+            CombatScene.StartGame();
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f);
+            player.Stat.Add(StatNames.MagicAttack, 30f);
+            float magicAttack = player.Stat.FindValue(StatNames.MagicAttack);
+            GameObject arrow = CombatScene.BuildLinearProjectilePrefab(ProjectileNames.FrostArrow, HitmarkNames.FrostArrow, 100f, SoundNames.Damage_Physical);
+            CombatScene.AddLauncher(player, HitmarkNames.FrostArrow, arrow);
+            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 6f);
+            Engine.Frames(3);
+
+            player.GetComponentInChildren<CharacterAttackAnimationEvent>().CallAttackAnimationEvent("FrostArrow");
+            Projectiles.Projectile flying = Object.FindObjectOfType<Projectiles.Projectile>();
+            Engine.RunFor(0.2f);
+
+            Assert.Greater(flying.position.x, 1.5f, "moved toward the skeleton");
+            Assert.AreEqual(60f, monster.CurrentLife, "not reached yet");
+
+            Engine.RunFor(1f);
+
+            Assert.AreEqual(60f - magicAttack * (1f - 0.5f * 5f / 456f), monster.CurrentLife, 0.01f);
+            Assert.IsFalse(flying.gameObject.activeSelf, "despawned after the hit");
+        }
+    }
+}

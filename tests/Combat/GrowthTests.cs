@@ -1,0 +1,84 @@
+using NUnit.Framework;
+using ObmeRix.Data;
+using UnityEngine;
+
+namespace ObmeRix.Tests
+{
+    public class GrowthTests : GameTest
+    {
+        /// <summary>
+        /// Killing a level 1 skeleton gives its 10 EXP, which reaches the level 1 threshold of the
+        /// ExperiencePlayer sheet: the character rises to level 2 with the surplus kept, gains a
+        /// skill point and the player's level stats are renewed.
+        /// </summary>
+        [Test]
+        public void KillExperienceLevelsUpCharacter()
+        {
+            CombatScene.StartGame();
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f);
+            player.Stat.Add(StatNames.PhysicalAttack, 100f);
+            CombatScene.AddAttackArea(player, HitmarkNames.WeaponAttack1, new Vector2(1f, 1f), new Vector2(1.5f, 1f));
+            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1.5f);
+            VCharacter info = GameApp.GetSelectedCharacter();
+            int points = info.Skill.GetTotalRemainingPoint();
+            float maxLife = player.MaxLife;
+            Engine.Frames(3);
+
+            player.GetComponentInChildren<CharacterAttackAnimationEvent>().CallAttackAnimationEvent("WeaponAttack1");
+            Engine.Frames(5);
+
+            Assert.IsFalse(monster.IsAlive);
+            Assert.AreEqual(2, info.Level);
+            Assert.AreEqual(0, info.Experience);
+            Assert.AreEqual(points + 1, info.Skill.GetTotalRemainingPoint());
+            Assert.AreEqual(2, player.Level);
+            Assert.Greater(player.MaxLife, maxLife);
+        }
+
+        /// <summary>
+        /// A learned skill brings its passive, which listens for a potion being taken: equipping
+        /// a new potion fires it, its buff adds 20 Life for its 10 seconds and the Life drops back
+        /// when the buff ends.
+        /// </summary>
+        [Test]
+        public void PassiveOnTakePotionBuffsLifeForItsDuration()
+        {
+            CombatScene.StartGame();
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f);
+            Engine.Frames(2);
+            float maxLife = player.MaxLife;
+
+            GameApp.GetSelectedCharacter().Skill.Learn(JsonDataManager.FindSkillDataClone(SkillNames.SatiationIncreaseLife));
+            Engine.Frames(2);
+            Assert.AreEqual(maxLife, player.MaxLife, "the passive waits for its trigger");
+
+            GameApp.GetSelectedProfile().Potion.SetPotion1Name(PotionNames.LowQualityHealingPotion);
+            Engine.Frames(2);
+
+            Assert.IsTrue(player.Buff.ContainsKey(BuffNames.SatiationIncreaseLife));
+            Assert.AreEqual(maxLife + 20f, player.MaxLife);
+
+            Engine.RunFor(9f);
+            Assert.AreEqual(maxLife + 20f, player.MaxLife);
+
+            Engine.RunFor(1.5f);
+            Assert.IsFalse(player.Buff.ContainsKey(BuffNames.SatiationIncreaseLife));
+            Assert.AreEqual(maxLife, player.MaxLife);
+        }
+
+        /// <summary>
+        /// Vitality turns into life through LifeByVIT (1 a point) and raises the maximum life.
+        /// </summary>
+        [Test]
+        public void VitalityRaisesMaxLife()
+        {
+            CombatScene.StartGame();
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f);
+            float maxLife = player.MaxLife;
+
+            player.Stat.Add(StatNames.Vitality, 10f);
+
+            Assert.AreEqual(maxLife + 10f, player.MaxLife);
+        }
+    }
+}

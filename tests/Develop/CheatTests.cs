@@ -1,0 +1,77 @@
+using NUnit.Framework;
+using ObmeRix.Data;
+using ObmeRix.Data.Game;
+using ObmeRix.Setting;
+using UnityEngine;
+
+namespace ObmeRix.Tests
+{
+    /// <summary>
+    /// D2: the cheat flags the developer GUI's Cheat tab sets are honoured where the game reads
+    /// them. The flags are never stored, so each test turns them off again.
+    /// </summary>
+    public class CheatTests : GameTest
+    {
+        private GameCheat Cheat => Singleton<GameSetting>.Instance.Cheat;
+
+        [TearDown]
+        public void TurnCheatsOff()
+        {
+            Singleton<GameSetting>.Instance.Cheat = new GameCheat();
+        }
+
+        /// <summary> A skeleton's swing far above the player's life leaves it at 1 life. </summary>
+        [Test]
+        public void NotDeadKeepsPlayerAliveThroughLethalHit()
+        {
+            DevelopScene.StartGame();
+            PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
+            MonsterCharacter monster = DevelopScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1f, HitmarkNames.SkeletonWarriorAttack);
+            monster.Stat.Add(StatNames.PhysicalAttack, 10000f);
+            Engine.Frames(3);
+            Cheat.NotDead = true;
+
+            DevelopScene.Swing(monster, HitmarkNames.SkeletonWarriorAttack);
+
+            Assert.AreEqual(1f, player.CurrentLife);
+            Assert.IsTrue(player.IsAlive);
+        }
+
+        /// <summary>
+        /// The sword of fire rests 3 s after a cast; with NoCooldownTime the player casts it again
+        /// at once, the way CharacterHandleSkill tries and casts a bound skill.
+        /// </summary>
+        [Test]
+        public void NoCooldownTimeLetsTheSkillBeCastAgainAtOnce()
+        {
+            DevelopScene.StartGame().GetSelectedCharacter().Skill.Learn(JsonDataManager.FindSkillDataClone(SkillNames.SwordOfFire));
+            PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
+            Engine.Frames(3);
+            Cheat.NoCooldownTime = true;
+
+            Assert.IsTrue(player.Skill.TryCast(SkillNames.SwordOfFire, true));
+            player.Skill.DoCast(SkillNames.SwordOfFire);
+            Engine.Frame();
+
+            Assert.IsFalse(player.Skill.Find(SkillNames.SwordOfFire).IsCooldown);
+            Assert.IsTrue(player.Skill.TryCast(SkillNames.SwordOfFire, true));
+        }
+
+        /// <summary>
+        /// The cheat keys stay off as the code sets them: GameCheater switches its input off and
+        /// hides itself, so Left Shift + G gives no gold.
+        /// </summary>
+        [Test]
+        public void CheatKeysStayOff()
+        {
+            VProfile profile = DevelopScene.StartGame();
+            GameCheater cheater = new GameObject("GameCheater").AddComponent<GameCheater>();
+            Input.SetKey(KeyCode.LeftShift, true);
+            Input.PressKey(KeyCode.G);
+            Engine.Frames(3);
+
+            Assert.IsFalse(cheater.gameObject.activeSelf);
+            Assert.AreEqual(0, profile.Currency.Find(CurrencyNames.Gold));
+        }
+    }
+}

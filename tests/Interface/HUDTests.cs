@@ -1,0 +1,51 @@
+using NUnit.Framework;
+using ObmeRix.Data.Game;
+using ObmeRix.UserInterface;
+using UnityEngine;
+
+namespace ObmeRix.Tests
+{
+    /// <summary>
+    /// P24: once the player spawns, the HUD's gauges show its life and mana as they change, and
+    /// the currency counters follow the currency events.
+    /// </summary>
+    public class HUDTests : GameTest
+    {
+        [Test]
+        public void PlayerPanelFollowsLifeManaAndCurrency()
+        {
+            GameApp.Instance.data.CreateProfile(0);
+            GameApp.Instance.data.SelectProfile(0);
+            VProfile profile = GameApp.GetSelectedProfile();
+            profile.AddAndSelectCharacter(CharacterNames.MagicSwordman);
+
+            new GameObject("GameManager").AddComponent<GameManager>();
+            UIManager ui = UIScreens.BuildUIManager();
+            UIScreens.BuildHUD(ui);
+            PlayerCharacter player = UIScreens.BuildPlayer(CharacterNames.MagicSwordman);
+            // The stage's spawner takes the player already there and announces the spawn.
+            new GameObject("PlayerCharacterSpawner").AddComponent<PlayerCharacterSpawner>().SpawnCharacterOnStart = true;
+            Engine.Frames(3);
+
+            HUDPlayerCharacter hud = ui.HUDPlayerCharacter;
+            Vital vital = player.MyVital;
+            Assert.AreSame(vital, hud.LifeGauge.LinkedVital);
+            Assert.Greater(vital.MaxResource, 0f);
+
+            UIScreens.Hit(vital, 30f);
+            vital.Mana.UseCurrentValue(40);
+
+            Assert.AreEqual(vital.MaxLife - 30f, vital.CurrentLife);
+            Assert.AreEqual((vital.MaxLife - 30f) + "/" + vital.MaxLife, hud.LifeGauge.ValueText.text);
+            Assert.AreEqual(vital.LifeRate, hud.LifeGauge.FrontImage.fillAmount, 0.0001f);
+            Assert.AreEqual((vital.MaxResource - 40f) + "/" + vital.MaxResource, hud.ResourceGauge.ValueText.text);
+            Assert.AreEqual(vital.ResourceRate, hud.ResourceGauge.FrontValue, 0.0001f);
+
+            UIPlayerCurrency currency = Object.FindObjectOfType<UIPlayerCurrency>();
+            profile.Currency.Add(CurrencyNames.Gold, 1250);
+            Assert.AreEqual("1,250", currency.GoldText.text);
+            profile.Currency.Use(CurrencyNames.Gold, 250);
+            Assert.AreEqual("1,000", currency.GoldText.text);
+        }
+    }
+}

@@ -1,0 +1,294 @@
+using System.Collections.Generic;
+using BeldeRen;
+using ObmeRix.Data;
+using ObmeRix.UserInterface;
+using UnityEngine;
+using UnityEngine.Events;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+namespace ObmeRix.Tests
+{
+    /// <summary>
+    /// Builds the UI objects that the scenes' prefabs hold, from their components, and sets the
+    /// fields the editor would (AutoGetComponents, serialized lists and events). A component whose
+    /// Awake reads its fields gets them while its object is inactive, as a prefab wakes with its
+    /// fields already set.
+    /// </summary>
+    internal static class UIScreens
+    {
+        /// <summary>
+        /// The UI root: canvases (HUD, Popup, Details), the popup manager with its select
+        /// controller, the details and gauge managers.
+        /// </summary>
+        public static UIManager BuildUIManager()
+        {
+            GameObject root = new GameObject("UIManager");
+            UIManager uiManager = root.AddComponent<UIManager>();
+
+            foreach (CanvasOrderNames orderName in new[] { CanvasOrderNames.HUD, CanvasOrderNames.Popup, CanvasOrderNames.Details })
+            {
+                CanvasOrder canvas = Child(root, orderName + " Canvas").AddComponent<CanvasOrder>();
+                canvas.gameObject.AddComponent<Canvas>();
+                canvas.OrderName = orderName;
+                canvas.AutoGetComponents();
+            }
+
+            GameObject popup = Child(root, "Popup Manager");
+            popup.AddComponent<CanvasGroup>();
+            popup.AddComponent<UIPopupSelectController>();
+            popup.AddComponent<UIPopupManager>().AutoGetComponents();
+            Child(root, "Details Manager").AddComponent<UIDetailsManager>();
+            Child(root, "Gauge Manager").AddComponent<UIGaugeManager>();
+
+            // The canvas manager collects its canvases when it wakes.
+            root.AddComponent<UICanvasManager>();
+            uiManager.AutoGetComponents();
+            return uiManager;
+        }
+
+        /// <summary>
+        /// The title menu: the controller, its "Title Canvas" and the toggle group with one
+        /// toggle per entry (Profile, Option, Credits, Quit), each clickable and hoverable.
+        /// </summary>
+        public static GameTitleController BuildTitle(GameTitleScene titleScene)
+        {
+            GameObject root = new GameObject("Title Controller");
+            GameObject canvas = Child(root, "Title Canvas");
+            canvas.AddComponent<CanvasGroup>();
+            canvas.AddComponent<UICanvasGroupFader>().AutoGetComponents();
+
+            UIToggleGroup group = Child(canvas, "Toggles").AddComponent<UIToggleGroup>();
+            group.ToggleList = new List<UIToggle>();
+            group.OnSelectEvent = new UnityEvent<UIToggle>();
+            group.OnExecuteEvent = new UnityEvent<UIToggle>();
+            foreach (string entry in new[] { "Profile", "Option", "Credits", "Quit" })
+            {
+                GameObject toggleObject = Child(group.gameObject, entry + " Toggle");
+                toggleObject.SetActive(false);
+                toggleObject.AddComponent<UISelectable>();
+                toggleObject.AddComponent<UIClickable>();
+                toggleObject.AddComponent<UIToggle>().AutoGetComponents();
+                toggleObject.SetActive(true);
+            }
+            group.AutoGetComponents();
+
+            // The controller hooks the group when it wakes.
+            root.SetActive(false);
+            GameTitleController controller = root.AddComponent<GameTitleController>();
+            controller.TitleScene = titleScene;
+            controller.TitleCanvas = canvas.GetComponent<UICanvasGroupFader>();
+            controller.TitleToggleGroup = group;
+            root.SetActive(true);
+            return controller;
+        }
+
+        /// <summary>
+        /// The HUD under the UI root: the player's panel with its skill row and its life, barrier
+        /// and resource gauges, the currency counters and the remaining-monster counter.
+        /// </summary>
+        public static void BuildHUD(UIManager uiManager)
+        {
+            GameObject hudCanvas = uiManager.GetCanvas(CanvasOrderNames.HUD).gameObject;
+            GameObject hud = Child(hudCanvas, "HUD Player Character");
+            hud.SetActive(false);
+            HUDPlayerCharacter player = hud.AddComponent<HUDPlayerCharacter>();
+            GameObject rect = Child(hud, "Rect");
+            Child(rect, "#Skills").AddComponent<HUDSkillCommand>().AutoGetComponents();
+            GameObject gauges = Child(rect, "#Gauge");
+            PlayerGauge(gauges, "Life Gauge", VitalResourceTypes.Life);
+            PlayerGauge(gauges, "Barrier Gauge", VitalResourceTypes.Barrier);
+            PlayerGauge(gauges, "Resource Gauge", VitalResourceTypes.None);
+            player.AutoGetComponents();
+            hud.SetActive(true);
+
+            GameObject currency = Child(hudCanvas, "Currency");
+            foreach (string name in new[] { "Gold Text", "MagicStone Text", "MysteryKey Text" })
+            {
+                Child(currency, name).AddComponent<TMPro.TextMeshProUGUI>();
+            }
+            currency.AddComponent<UIPlayerCurrency>().AutoGetComponents();
+
+            uiManager.AutoGetComponents();
+        }
+
+        /// <summary>
+        /// A gauge of the player's panel: front and back images, the value text and the line and
+        /// fill animations of its "Value Group".
+        /// </summary>
+        private static UIPlayerVitalGauge PlayerGauge(GameObject parent, string name, VitalResourceTypes resourceType)
+        {
+            GameObject gaugeObject = Child(parent, name);
+            GameObject group = Child(gaugeObject, "Value Group");
+            foreach (string part in new[] { "Line Image", "Fillamount Value Image", "Back Line Image", "Back Fillamount Value Image" })
+            {
+                GameObject partObject = Child(group, part);
+                Child(partObject, "Animation Image").AddComponent<Image>();
+                partObject.AddComponent<UIPlayerVitalGaugeAnimation>().AutoGetComponents();
+            }
+
+            UIPlayerVitalGauge gauge = gaugeObject.AddComponent<UIPlayerVitalGauge>();
+            gauge.ResourceType = resourceType;
+            gauge.AutoGetComponents();
+            gauge.FrontImage = Child(gaugeObject, "Front Image").AddComponent<Image>();
+            gauge.BackImage = Child(gaugeObject, "Back Image").AddComponent<Image>();
+            gauge.ValueText = Child(gaugeObject, "Value Text").AddComponent<TMPro.TextMeshProUGUI>();
+            return gauge;
+        }
+
+        /// <summary>
+        /// The pause menu (UIPausePopup prefab): its main buttons, the hidden "#Option" group with
+        /// its back button and the hidden exit confirmation with yes and no.
+        /// </summary>
+        public static UIPausePopup BuildPausePopup()
+        {
+            GameObject root = new GameObject("UIPausePopup");
+            root.SetActive(false);
+            UIPausePopup popup = root.AddComponent<UIPausePopup>();
+            popup.Name = UIPopupNames.Pause;
+
+            GameObject rect = Child(root, "Rect");
+            GameObject buttons = Child(rect, "#Buttons");
+            foreach (string name in new[] { "Continue Button", "GameOption Button", "GiveUp Button", "Exit Button" })
+            {
+                Button<TSUIPointerEventButton>(buttons, name);
+            }
+            Button<TSUIPointerEventButton>(Child(rect, "#Option"), "Back Button");
+            GameObject confirmButtons = Child(Child(rect, "#Confirm"), "#Buttons");
+            Button<TSUIPointerEventButton>(confirmButtons, "Yes Button");
+            Button<TSUIPointerEventButton>(confirmButtons, "No Button");
+
+            popup.AutoGetComponents();
+            popup.BackButton = root.transform.Find("Rect/#Option/Back Button").GetComponent<TSUIPointerEventButton>();
+            root.SetActive(true);
+            return popup;
+        }
+
+        /// <summary>
+        /// The options panel (UIGameOptionPopup prefab): one button per option under
+        /// "Rect/#Option", grouped as audio, language, video and play.
+        /// </summary>
+        public static UIGameOptionPopup BuildOptionPopup()
+        {
+            GameObject root = new GameObject("UIGameOptionPopup");
+            root.SetActive(false);
+            UIGameOptionPopup popup = root.AddComponent<UIGameOptionPopup>();
+            popup.Name = UIPopupNames.GameOption;
+
+            GameObject option = Child(Child(root, "Rect"), "#Option");
+            Button<TSUIPointerEventButton>(option, "Back Button");
+            string[][] groups =
+            {
+                new[] { "#Audio", "Master Volume Button", "Music Volume Button", "Ambience Volume Button", "SFX Volume Button" },
+                new[] { "#Language", "Language Button" },
+                new[] { "#Video", "VSync Button" },
+                new[] { "#Play", "Camera Shake Button", "Vibration Button", "Tutorial Button", "Damage Text Button",
+                    "State Effect Text Button", "Monster Gauge Button", "Monster Gauge Text Button", "Item Option Range Button" },
+            };
+            foreach (string[] group in groups)
+            {
+                GameObject groupObject = Child(option, group[0]);
+                for (int i = 1; i < group.Length; i++)
+                {
+                    Button<TSUIPointerEventButton>(groupObject, group[i]);
+                }
+            }
+
+            popup.AutoGetComponents();
+            root.SetActive(true);
+            return popup;
+        }
+
+        /// <summary>
+        /// A pause-menu style button: the pointer element with a name text (and its text mesh).
+        /// </summary>
+        public static T Button<T>(GameObject parent, string name) where T : TSUIPointerEvent
+        {
+            GameObject buttonObject = Child(parent, name);
+            buttonObject.AddComponent<UISelectable>();
+            buttonObject.AddComponent<UIClickable>();
+            T button = buttonObject.AddComponent<T>();
+
+            GameObject textObject = Child(buttonObject, "Name Text");
+            textObject.AddComponent<TMPro.TextMeshProUGUI>();
+            UILocalizedText text = textObject.AddComponent<UILocalizedText>();
+            text.AutoGetComponents();
+            if (button is TSUIPointerEventButton eventButton)
+            {
+                eventButton.NameText = text;
+            }
+            return button;
+        }
+
+        /// <summary>
+        /// The player prefab's parts that the vital needs: the systems on the root and the hit box
+        /// with its life and mana on "Vital"; woken with its fields set and initialized as the
+        /// spawner does.
+        /// </summary>
+        public static PlayerCharacter BuildPlayer(CharacterNames characterName)
+        {
+            GameObject root = new GameObject("PlayerCharacter");
+            root.SetActive(false);
+            PlayerCharacter player = root.AddComponent<PlayerCharacter>();
+            player.Name = characterName;
+            root.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
+            root.AddComponent<TSPhysicsController>().AutoGetComponents();
+            root.AddComponent<StatSystem>().Owner = player;
+            root.AddComponent<BuffSystem>();
+            root.AddComponent<SkillSystem>().Owner = player;
+            root.AddComponent<AttackSystem>();
+
+            GameObject vital = new GameObject("Vital");
+            vital.transform.SetParent(root.transform, false);
+            vital.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
+            vital.AddComponent<Life>();
+            vital.AddComponent<PlayerMana>();
+            vital.AddComponent<PlayerVital>();
+
+            player.AutoGetComponents();
+            root.SetActive(true);
+            player.Initialization();
+            return player;
+        }
+
+        /// <summary>
+        /// A hit of value points of physical damage on the vital, as an attack computes it.
+        /// </summary>
+        public static void Hit(Vital vital, float value)
+        {
+            DamageResult damage = new DamageResult();
+            damage.Asset = new Data.DamageAssetData();
+            damage.Asset.DamageType = DamageTypes.Physical;
+            damage.DamageValue = value;
+            damage.TargetVital = vital;
+            vital.TakeDamage(damage);
+        }
+
+        /// <summary>
+        /// A UI object (with a RectTransform) under parent.
+        /// </summary>
+        public static GameObject Child(GameObject parent, string name)
+        {
+            GameObject child = new GameObject(name, typeof(RectTransform));
+            child.transform.SetParent(parent.transform, false);
+            return child;
+        }
+
+        /// <summary>
+        /// A left click on the object, as the event system sends it.
+        /// </summary>
+        public static void Click(Component target)
+        {
+            PointerEventData eventData = new PointerEventData(EventSystem.current);
+            eventData.button = PointerEventData.InputButton.Left;
+            ExecuteEvents.Execute(target.gameObject, eventData, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(target.gameObject, eventData, ExecuteEvents.pointerUpHandler);
+            ExecuteEvents.Execute(target.gameObject, eventData, ExecuteEvents.pointerClickHandler);
+        }
+
+        public static void Hover(Component target)
+        {
+            ExecuteEvents.Execute(target.gameObject, new PointerEventData(EventSystem.current), ExecuteEvents.pointerEnterHandler);
+        }
+    }
+}

@@ -1,0 +1,61 @@
+using NUnit.Framework;
+using ObmeRix.Data;
+using ObmeRix.Data.Game;
+using ObmeRix.UserInterface;
+using UnityEngine;
+
+namespace ObmeRix.Tests
+{
+    /// <summary>
+    /// P11: an item equipped into its slot adds its stats to the player's StatSystem and takes
+    /// them back when unequipped; a discarded item leaves the inventory; the save keeps the
+    /// equipment and its stats for the next boot.
+    /// </summary>
+    public class EquipmentTests : GameTest
+    {
+        [Test]
+        public void EquippedHelmetAddsArmorAndIsKeptBySave()
+        {
+            VProfile profile = ItemsScene.StartGame(CharacterNames.MagicSwordman);
+            ItemsScene.BuildHUD();
+            PlayerCharacter player = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
+            Engine.Frames(2);
+            float armor = player.Stat.FindValue(StatNames.Armor);
+
+            // Into the bag, then onto the helmet slot as the equipment tile does.
+            VItem helmet = VItemGenerator.CreateEquipment(ItemNames.Helmet1, 1, GradeNames.Normal);
+            profile.Inventory.AddItem(helmet);
+            Assert.IsTrue(profile.Inventory.CheckEquipable(helmet.Name, CharacterNames.MagicSwordman, EquipmentSlotTypes.Helmet));
+            profile.Inventory.Equip(CharacterNames.MagicSwordman, EquipmentSlotTypes.Helmet, helmet);
+            Assert.AreEqual(helmet, profile.Inventory.FindEquiped(EquipmentSlotTypes.Helmet));
+            Assert.AreEqual(armor + 8f, player.Stat.FindValue(StatNames.Armor));
+
+            profile.Inventory.Unequip((SID)helmet.SID);
+            Assert.IsNull(profile.Inventory.FindEquiped(EquipmentSlotTypes.Helmet));
+            Assert.AreEqual(armor, player.Stat.FindValue(StatNames.Armor));
+
+            profile.Inventory.Equip(CharacterNames.MagicSwordman, EquipmentSlotTypes.Helmet, helmet);
+
+            // The discard key on a bag item throws it to the ground, out of the inventory.
+            VItem sword = VItemGenerator.CreateEquipment(ItemNames.OneHandedSword2, 1, GradeNames.Normal);
+            UIInventoryHandler.TakeItem(sword);
+            Assert.AreEqual(sword, profile.Inventory.FindItem(sword.SID));
+            UIInventoryHandler.ThrowGroundItem(sword);
+            Assert.IsNull(profile.Inventory.FindItem(sword.SID));
+            GameApp.Instance.SaveGameData();
+
+            // Second boot: the saved helmet is still worn, the discarded sword gone, and the new
+            // player wears the helmet's armor.
+            Engine.Reset();
+            GameApp.Create();
+            VProfile loaded = ItemsScene.ContinueGame();
+            ItemsScene.BuildHUD();
+            VItem loadedHelmet = loaded.Inventory.FindEquiped(EquipmentSlotTypes.Helmet);
+            Assert.AreEqual(helmet.SID, loadedHelmet.SID);
+            Assert.IsNull(loaded.Inventory.FindItem(sword.SID));
+            PlayerCharacter loadedPlayer = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
+            Engine.Frames(2);
+            Assert.AreEqual(armor + 8f, loadedPlayer.Stat.FindValue(StatNames.Armor));
+        }
+    }
+}

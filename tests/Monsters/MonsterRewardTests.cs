@@ -1,0 +1,79 @@
+using NUnit.Framework;
+using ObmeRix.Data;
+using ObmeRix.Stage;
+using UnityEngine;
+
+namespace ObmeRix.Tests
+{
+    public class MonsterRewardTests : GameTest
+    {
+        private PlayerCharacter _player;
+        private MonsterCharacter _monster;
+
+        /// <summary>
+        /// In the Gallatin cave (treasure class 3) a skeleton comes in at level 3; the player's kill
+        /// is counted at once, and the monster's experience for level 3 arrives after the loot delay.
+        /// </summary>
+        [Test]
+        public void PlayerKillCountsAndGivesExperienceAfterDelay()
+        {
+            SpawnInCave();
+
+            Assert.AreEqual(3, _monster.Level);
+            Assert.AreEqual(140f, _monster.MaxLife, "level 3 life from the CharacterStat sheet");
+
+            Assert.IsTrue(MonsterScene.StrikeToDeath(_player, _monster, HitmarkNames.WeaponAttack1));
+            Assert.AreEqual(1, GameApp.GetSelectedProfile().Statistics.GetKillCount(CharacterNames.SkeletonWarrior));
+            Assert.AreEqual(0, GameApp.GetSelectedCharacter().Experience, "experience waits for the loot delay");
+
+            Engine.RunFor(1.2f);
+            VCharacter character = GameApp.GetSelectedCharacter();
+            int gained = character.Experience + (character.Level > 1 ? JsonDataManager.FindPlayerNextExp(1) : 0);
+            Assert.AreEqual(30, gained, "the ExperienceMonster row of treasure class 3 (a level-up keeps the surplus)");
+        }
+
+        /// <summary>
+        /// No reward without a living player killer: a monster that dies by itself (as monsters
+        /// do when their boss falls) gives nothing, and a player who dies before the delay ends
+        /// keeps the kill but gets no experience.
+        /// </summary>
+        [Test]
+        public void NoExperienceWithoutLivingPlayerKiller()
+        {
+            SpawnInCave();
+            _monster.MyVital.Life.Suicide();
+            Engine.RunFor(1.2f);
+            Assert.AreEqual(0, GameApp.GetSelectedProfile().Statistics.GetKillCount(CharacterNames.SkeletonWarrior));
+            Assert.AreEqual(0, GameApp.GetSelectedCharacter().Experience);
+
+            MonsterCharacter second = SpawnSkeleton(4f);
+            Assert.IsTrue(MonsterScene.StrikeToDeath(_player, second, HitmarkNames.WeaponAttack1));
+            _player.MyVital.Life.Suicide();
+            Engine.RunFor(1.2f);
+            Assert.AreEqual(1, GameApp.GetSelectedProfile().Statistics.GetKillCount(CharacterNames.SkeletonWarrior));
+            Assert.AreEqual(0, GameApp.GetSelectedCharacter().Experience);
+        }
+
+        /// <summary> The run is in the Gallatin cave, whose stage is the game manager's; the player stands next to a skeleton. </summary>
+        private void SpawnInCave()
+        {
+            MonsterScene.StartGame();
+            GameApp.GetSelectedProfile().Stage.CurrentAreaName = AreaNames.GallatinCave;
+            GameApp.Instance.gameManager.SetStage(new GameObject("Stage").AddComponent<StageSystem>());
+            _player = MonsterScene.SpawnPlayer(0f);
+            _monster = SpawnSkeleton(2f);
+        }
+
+        /// <summary> A skeleton with its drop spawner and loot delays, as its prefab holds them. </summary>
+        private static MonsterCharacter SpawnSkeleton(float x)
+        {
+            MonsterCharacter monster = MonsterScene.BuildMonster<MonsterCharacter>(CharacterNames.SkeletonWarrior, x, HitmarkNames.SkeletonWarriorAttack);
+            monster.LootItemDelayTime = 0.5f;
+            monster.LootEXPDelayTime = 1f;
+            MonsterScene.Child(monster.gameObject, "DropObjectSpawner").AddComponent<TSDropObjectSpawner>().Name = DropSpawnerNames.Monster;
+            monster.AutoGetComponents();
+            MonsterScene.Spawn(monster);
+            return monster;
+        }
+    }
+}

@@ -1,0 +1,92 @@
+using BeldeRen;
+using NUnit.Framework;
+using ObmeRix.Data;
+using ObmeRix.UserInterface;
+using Rewired;
+using UnityEngine;
+
+namespace ObmeRix.Tests
+{
+    /// <summary>
+    /// P18: the Potion1 input drinks the equipped potion, which heals and uses one charge; food
+    /// bought from a known recipe of the camp's cook lasts its stages; an elixir bought after
+    /// another replaces it.
+    /// </summary>
+    public class PotionFoodElixirTests : TradeTest
+    {
+        [Test]
+        public void Potion1Input_DrinksPotion_HealsAndUsesOneCharge()
+        {
+            StartProfile();
+            PlayerCharacter player = SpawnPlayer();
+            Engine.Frames(2);
+            float maxLife = player.MaxLife;
+            Assert.Greater(maxLife, 0f);
+            player.MyVital.Life.SetCurrentValueByPercentage(0.5f);
+            int charges = Profile.Potion.Potion1Count;
+
+            ReInput.players.GetPlayer(0).PressButton("Potion1");
+            Engine.RunFor(2.5f);
+
+            // CrackedHealingPotion: 20 at once, then 10% of max life over 2 seconds.
+            Assert.AreEqual(charges - 1, Profile.Potion.Potion1Count);
+            Assert.AreEqual(Mathf.Min(maxLife, maxLife * 0.6f + 20f), player.CurrentLife, 1f);
+        }
+
+        [Test]
+        public void FoodFromKnownRecipe_LastsItsStages_ElixirReplacesTheHeldOne()
+        {
+            StartProfile();
+            PlayerCharacter player = SpawnPlayer();
+            float strength = player.Stat.FindValue(StatNames.Strength);
+            float dexterity = player.Stat.FindValue(StatNames.Dexterity);
+            Profile.Currency.Add(CurrencyNames.Gold, 100);
+
+            // The cook Bertio knows one recipe: a meat skewer for 20 gold lasting two stages.
+            NPC cook = BuildInteractionObject<NPC>("Bertio");
+            cook.NPCName = NPCNames.Bertio;
+            cook.Initialization();
+            SellingFood food = BuildInteractionObject<SellingFood>("SellingFood");
+            food.RerollNPC = cook;
+            food.Initialization();
+
+            Assert.IsTrue(Character.Recipe.Contains(RecipeNames.MeatSkewer));
+            Assert.AreEqual(20, food.Price);
+            Assert.IsTrue(food.TryOperate());
+            food.Operate();
+
+            Assert.AreEqual(80, Profile.Currency.Find(CurrencyNames.Gold));
+            Assert.AreEqual(2, Character.Food.GetDurationStage(FoodNames.MeatSkewer));
+            Assert.AreEqual(strength + 3f, player.Stat.FindValue(StatNames.Strength), 0.001f);
+
+            // A cleared battle stage counts one stage down.
+            Character.Food.RefreshDurationStage();
+            Assert.AreEqual(1, Character.Food.GetDurationStage(FoodNames.MeatSkewer));
+            Character.Food.RefreshDurationStage();
+            Assert.IsNull(Character.Food.EatingFood);
+
+            // The alchemist Lippa sells one of two elixirs at a time; a reroll shows the other.
+            NPC alchemist = BuildInteractionObject<NPC>("Lippa");
+            alchemist.NPCName = NPCNames.Lippa;
+            alchemist.Initialization();
+            ElixirForSale elixir = BuildInteractionObject<ElixirForSale>("ElixirForSale");
+            elixir.RerollNPC = alchemist;
+            elixir.Initialization();
+            Engine.Frame();
+
+            Assert.IsTrue(elixir.TryOperate());
+            elixir.Operate();
+            ElixirNames first = Character.Elixir.EatingElixir.Name;
+            GlobalEvent<int>.Send(GlobalEventType.NPC_INTERACTION_ELIXIR_REROLL, 5);
+            Assert.IsTrue(elixir.TryOperate());
+            elixir.Operate();
+
+            ElixirNames second = Character.Elixir.EatingElixir.Name;
+            Assert.AreNotEqual(first, second);
+            Assert.AreEqual(100 - 20 - 30 - 5 - 30, Profile.Currency.Find(CurrencyNames.Gold));
+            bool will = second == ElixirNames.ElixirOfWill;
+            Assert.AreEqual(strength + 3f + (will ? 5f : 0f), player.Stat.FindValue(StatNames.Strength), 0.001f);
+            Assert.AreEqual(dexterity + (will ? 0f : 5f), player.Stat.FindValue(StatNames.Dexterity), 0.001f);
+        }
+    }
+}

@@ -1,0 +1,58 @@
+using BeldeRen;
+using NUnit.Framework;
+using ObmeRix.Data;
+
+namespace ObmeRix.Tests
+{
+    /// <summary>
+    /// P16: relics taken through the relic collection manager fill the character's slots; two
+    /// Vulnerability relics complete the synergy's first step and teach its skill; with all nine
+    /// slots full a new relic is refused, and the swap the change popup offers replaces one.
+    /// </summary>
+    public class RelicTests : TradeTest
+    {
+        [Test]
+        public void TakeRelics_SecondCompletesSynergy_FullSlotsAskForSwap()
+        {
+            StartProfile();
+            SpawnPlayer();
+            RelicCollectionManager relics = Singleton<RelicCollectionManager>.Instance;
+
+            Assert.IsTrue(relics.TryTakeRelic(RelicNames.AsceticsVow));
+            Assert.AreEqual(RelicNames.AsceticsVow, Character.Relic.MyRelics[0].Name);
+            Assert.AreEqual(1, Character.Relic.GetSynergyCount(RelicSynergyNames.Vulnerability));
+            Assert.IsFalse(Character.Skill.Contains(SkillNames.VulnerabilityBaseSkillToVulnerable));
+
+            Assert.IsTrue(relics.TryTakeRelic(RelicNames.DwarfKingsWhetstone));
+            Assert.AreEqual(2, Character.Relic.GetSynergyCount(RelicSynergyNames.Vulnerability));
+            Assert.IsTrue(Character.Skill.Contains(SkillNames.VulnerabilityBaseSkillToVulnerable));
+            Assert.IsFalse(Character.Skill.Contains(SkillNames.VulnerabilityDamageAmplification));
+            Assert.IsFalse(relics.TryTakeRelic(RelicNames.AsceticsVow), "the same relic twice");
+
+            RelicNames[] fillers =
+            {
+                RelicNames.WyvernsWingLeather, RelicNames.ShadowBladeFragment, RelicNames.SpectorsHand,
+                RelicNames.AmplifyingGrimoire, RelicNames.FerociousFlames, RelicNames.FrigidCrystals,
+                RelicNames.PunishersLightningShards,
+            };
+            foreach (RelicNames filler in fillers)
+            {
+                Assert.IsTrue(relics.TryTakeRelic(filler));
+            }
+
+            Assert.AreEqual(-1, Character.Relic.GetDropableCharacterRelicSlotIndex());
+            Assert.IsFalse(relics.TryTakeRelic(RelicNames.ChaliceOfSilence));
+            Assert.IsNull(Character.Relic.Find(RelicNames.ChaliceOfSilence));
+
+            // The change popup previews the new relic; the chosen slot swaps it in.
+            Character.Relic.SetPreview(RelicNames.ChaliceOfSilence);
+            VRelic whetstone = Character.Relic.Find(RelicNames.DwarfKingsWhetstone);
+            relics.SwapRelic(whetstone, Character.Relic.PreviewRelicName);
+
+            Assert.AreEqual(RelicNames.ChaliceOfSilence, Character.Relic.MyRelics[1].Name);
+            Assert.IsNull(Character.Relic.Find(RelicNames.DwarfKingsWhetstone));
+            Assert.AreEqual(1, Character.Relic.GetSynergyCount(RelicSynergyNames.Vulnerability));
+            Assert.IsFalse(Character.Skill.Contains(SkillNames.VulnerabilityBaseSkillToVulnerable));
+        }
+    }
+}

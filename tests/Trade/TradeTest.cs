@@ -1,0 +1,163 @@
+using BeldeRen;
+using ObmeRix.Data;
+using ObmeRix.Data.Game;
+using ObmeRix.UserInterface;
+using UnityEngine;
+using UnityEngine.EventSystems;
+
+namespace ObmeRix.Tests
+{
+    /// <summary>
+    /// Shared setup for the trade tests: a new profile in slot 0 with one selected character, and
+    /// the UI manager with the popup and details managers that the trade screens call into (no
+    /// scene builds them; their prefabs are not written, so spawns return null).
+    /// </summary>
+    public abstract class TradeTest : GameTest
+    {
+        protected VProfile Profile
+        {
+            get { return GameApp.GetSelectedProfile(); }
+        }
+
+        protected VCharacter Character
+        {
+            get { return GameApp.GetSelectedCharacter(); }
+        }
+
+        protected void StartProfile(CharacterNames characterName = CharacterNames.MagicSwordman)
+        {
+            GameApp.Instance.data.CreateProfile(0);
+            GameApp.Instance.data.SelectProfile(0);
+            Profile.AddAndSelectCharacter(characterName);
+            BuildUIManager();
+        }
+
+        /// <summary>
+        /// The selected character's player, assembled as its prefab would be (the GameManager
+        /// first, whose Awake resets the character manager) and initialised as the stage does.
+        /// </summary>
+        protected PlayerCharacter SpawnPlayer()
+        {
+            new GameObject("GameManager").AddComponent<GameManager>();
+
+            GameObject gameObject = new GameObject("Player");
+            gameObject.SetActive(false);
+            PlayerCharacter player = gameObject.AddComponent<PlayerCharacter>();
+            player.Name = Character.Name;
+            gameObject.AddComponent<StatSystem>();
+            gameObject.AddComponent<BuffSystem>();
+            gameObject.AddComponent<SkillSystem>();
+            gameObject.AddComponent<AttackSystem>();
+            gameObject.AddComponent<Vital>();
+            gameObject.AddComponent<Life>();
+            GameObject model = new GameObject("Model");
+            model.transform.SetParent(gameObject.transform);
+            model.AddComponent<Animator>();
+            model.AddComponent<CharacterAnimator>();
+            gameObject.AddComponent<TSCharacterHorizontalMovement>();
+            GameObject potionFeedbacks = new GameObject("Potion Feedbacks");
+            potionFeedbacks.transform.SetParent(gameObject.transform);
+            gameObject.AddComponent<CharacterConsumePotion>().ApplyFeedbacks = potionFeedbacks.AddComponent<Feedbacks.TSFeedbacks>();
+            gameObject.SetActive(true);
+            player.Initialization();
+            return player;
+        }
+
+        /// <summary>
+        /// An interaction object as its prefab holds it: the component on the root and its sprite
+        /// on a child named "Renderer".
+        /// </summary>
+        protected static T BuildInteractionObject<T>(string name, Transform parent = null) where T : InteractionObject
+        {
+            GameObject gameObject = new GameObject(name);
+            if (parent != null)
+            {
+                gameObject.transform.SetParent(parent);
+            }
+            SpriteRenderer renderer = new GameObject("Renderer").AddComponent<SpriteRenderer>();
+            renderer.transform.SetParent(gameObject.transform);
+            renderer.sharedMaterial = new Material(Shader.Find("Sprites/Default"));
+            T interactionObject = gameObject.AddComponent<T>();
+            interactionObject.Renderer = renderer;
+            return interactionObject;
+        }
+
+        /// <summary>
+        /// Adds a T on a new object at the given path below the parent ("Name Layout/Name Text"),
+        /// as the screen's prefab holds it; a text gets its TextMeshPro first.
+        /// </summary>
+        protected static T AddChild<T>(Component parent, string path) where T : Component
+        {
+            Transform current = parent.transform;
+            foreach (string part in path.Split('/'))
+            {
+                Transform next = current.Find(part);
+                if (next == null)
+                {
+                    next = new GameObject(part).transform;
+                    next.SetParent(current);
+                }
+                current = next;
+            }
+
+            if (typeof(T) == typeof(UILocalizedText))
+            {
+                current.gameObject.AddComponent<TMPro.TextMeshProUGUI>();
+                UILocalizedText text = current.gameObject.AddComponent<UILocalizedText>();
+                text.AutoGetComponents();
+                return text as T;
+            }
+            return current.gameObject.AddComponent<T>();
+        }
+
+        /// <summary>
+        /// A right click on a screen element, as the event system sends it.
+        /// </summary>
+        protected static void RightClick(Component target)
+        {
+            PointerEventData eventData = new PointerEventData(EventSystem.current);
+            eventData.button = PointerEventData.InputButton.Right;
+            ExecuteEvents.Execute(target.gameObject, eventData, ExecuteEvents.pointerClickHandler);
+        }
+
+        private static void BuildUIManager()
+        {
+            GameObject root = new GameObject("UIManager");
+            foreach (CanvasOrderNames orderName in System.Enum.GetValues(typeof(CanvasOrderNames)))
+            {
+                if (orderName == CanvasOrderNames.None)
+                {
+                    continue;
+                }
+
+                GameObject canvas = new GameObject(orderName + " Canvas");
+                canvas.transform.SetParent(root.transform);
+                canvas.AddComponent<Canvas>();
+                CanvasOrder order;
+                if (orderName == CanvasOrderNames.Notice)
+                {
+                    NoticeCanvasOrder notice = canvas.AddComponent<NoticeCanvasOrder>();
+                    notice.EventMessageRect = new GameObject("#EventMessage").AddComponent<RectTransform>();
+                    notice.EventMessageRect.SetParent(canvas.transform);
+                    order = notice;
+                }
+                else
+                {
+                    order = canvas.AddComponent<CanvasOrder>();
+                }
+                order.OrderName = orderName;
+            }
+            root.AddComponent<UICanvasManager>();
+
+            UIManager uiManager = root.AddComponent<UIManager>();
+            GameObject popups = new GameObject("UIPopupManager");
+            popups.transform.SetParent(uiManager.transform);
+            popups.AddComponent<UIPopupSelectController>();
+            popups.AddComponent<UIPopupManager>().AutoGetComponents();
+            GameObject details = new GameObject("UIDetailsManager");
+            details.transform.SetParent(uiManager.transform);
+            details.AddComponent<UIDetailsManager>();
+            uiManager.AutoGetComponents();
+        }
+    }
+}

@@ -1,0 +1,72 @@
+using NUnit.Framework;
+using ObmeRix.Data;
+using ObmeRix.Data.Game;
+using UnityEngine;
+
+namespace ObmeRix.Tests
+{
+    /// <summary>
+    /// P19: a quest gate takes the items it asks for, completes its quest and opens; the quest
+    /// stays completed in the save.
+    /// </summary>
+    public class QuestGateTests : GameTest
+    {
+        private const ItemNames MARK = ItemNames.BlackFalconMercenariesMark;
+        private const QuestNames QUEST = QuestNames.BlackFalconMercenariesMark;
+
+        private VProfile _profile;
+
+        [SetUp]
+        public void BuildScene()
+        {
+            _profile = WorldScene.StartGame();
+            WorldScene.BuildUI();
+        }
+
+        /// <summary> The gate as the stage prefab holds it, initialized as the stage does. </summary>
+        private static QuestGate BuildGate()
+        {
+            GameObject gateObject = new GameObject("Quest Gate");
+            gateObject.AddComponent<BoxCollider2D>().isTrigger = true;
+            QuestGate gate = gateObject.AddComponent<QuestGate>();
+            gate.ItemName = MARK;
+            gate.CompleteQuestName = QUEST;
+            gate.UseLockOnStart = true;
+            gate.AutoGetComponents();
+            gate.Initialization();
+            return gate;
+        }
+
+        /// <summary> What the player's interaction does with the nearest object. </summary>
+        private static void Interact(InteractionObject interaction)
+        {
+            if (interaction.TryOperate())
+            {
+                interaction.Operate();
+            }
+        }
+
+        [Test]
+        public void GateTakesTheMarkCompletesItsQuestAndTheQuestIsStillCompletedAfterTheNextBoot()
+        {
+            _profile.Inventory.AddItem(VItemGenerator.CreateItem(MARK));
+            _profile.Inventory.AddItem(VItemGenerator.CreateItem(MARK));
+            QuestGate gate = BuildGate();
+            Assert.IsTrue(gate.IsLocked);
+
+            Interact(gate);
+
+            Assert.IsFalse(_profile.Inventory.Contains(MARK));
+            Assert.IsTrue(_profile.Quest.IsCompleted(QUEST));
+            Assert.IsFalse(gate.IsLocked);
+
+            GameApp.Instance.SaveGameData();
+            Engine.Reset();
+            GameApp.Create();
+
+            VProfile loaded = GameApp.GetSelectedProfile();
+            Assert.IsTrue(loaded.Quest.IsCompleted(QUEST));
+            Assert.IsFalse(BuildGate().IsLocked);
+        }
+    }
+}

@@ -1,0 +1,168 @@
+using System.Collections.Generic;
+using BeldeRen;
+using NUnit.Framework;
+using ObmeRix.Data;
+using ObmeRix.Data.Game;
+using ObmeRix.Equipment;
+using ObmeRix.Stage;
+using ObmeRix.UserInterface;
+using UnityEngine;
+using UnityEngine.SceneManagement;
+
+namespace ObmeRix.Tests
+{
+    /// <summary>
+    /// P22: a run's route over the areas, moving on through the stages, completing a stage, the
+    /// difficulty boss, and death.
+    /// </summary>
+    public class StageRunTests : GameTest
+    {
+        private VProfile _profile;
+
+        [SetUp]
+        public void StartGame()
+        {
+            Start.Program.RegisterScenes();
+            _profile = WorldScene.NewProfile();
+        }
+
+        /// <summary> The lobby's Play button: a new run and the main scene. </summary>
+        private void PlayFromLobby()
+        {
+            SceneManager.LoadScene("GameLobby");
+            Engine.Frames(2);
+            GlobalEvent.Send(GlobalEventType.CHANGE_GAME_MAIN_SCENE);
+            Engine.RunFor(0.5f);
+        }
+
+        private static List<StageNames> StagesOf(VArea area)
+        {
+            List<StageNames> stages = new List<StageNames>();
+            for (int i = 0; i < area.StageNameStrings.Count; i++)
+            {
+                stages.Add(area.FindAt(i));
+            }
+            return stages;
+        }
+
+        [Test]
+        public void NewRunFromTheLobbyBuildsItsRouteOverTheAreasFromTheResurrectionMap()
+        {
+            PlayFromLobby();
+
+            Assert.AreEqual("GameMain", SceneManager.GetActiveScene().name);
+            VCharacterStage route = _profile.Stage;
+            Assert.AreEqual(StageNames.SourceOfSuccession, route.CurrentStageName);
+            Assert.AreEqual(StageMoveTypes.Death, route.MoveType);
+            Assert.AreEqual(MapTypes.OutgameResurrection, route.MapType);
+
+            Assert.AreEqual(9, route.Areas.Count);
+            Assert.AreEqual(AreaNames.Cliffshire, route.Areas[0].AreaName);
+            Assert.AreEqual(AreaNames.GallatinForest, route.Areas[1].AreaName);
+            Assert.AreEqual(AreaNames.DarknessGraveyard, route.Areas[8].AreaName);
+            CollectionAssert.AreEqual(new[] { StageNames.SourceOfSuccession }, StagesOf(route.Areas[0]));
+            // The opening and second picks of the forest come first, then its later stages.
+            CollectionAssert.AreEqual(new[] { StageNames.GallatinForest1, StageNames.GallatinForest2, StageNames.GallatinForest_Camp },
+                StagesOf(route.Areas[1]));
+            Assert.AreEqual(StageNames.GallatinForest1, route.GetNextStageName());
+        }
+
+        [Test]
+        public void LeavingTheStageByItsExitMovesToTheNextStageAndTheMainSceneReloadsIntoIt()
+        {
+            PlayFromLobby();
+            GameMainScene firstScene = Object.FindObjectOfType<GameMainScene>();
+            WorldScene.BuildUI();
+            WorldScene.BuildCameraRig();
+            WorldScene.BuildFloor(-5f, 20f);
+            PlayerCharacter player = WorldScene.BuildPlayer(Vector3.zero);
+
+            // The stage's objects: its player spawner and its exit to the next stage.
+            GameObject stage = new GameObject(StageNames.SourceOfSuccession.ToString());
+            PlayerCharacterSpawner spawner = WorldScene.Child(stage, "PlayerCharacterSpawner").AddComponent<PlayerCharacterSpawner>();
+            WorldScene.AddExit(stage, 10f, Milestone.Destinations.Next);
+            Engine.Frames(2);
+            // What the stage does once spawned: the spawner places the player, whose spawn wakes
+            // the stage's trigger areas.
+            spawner.Initialize();
+            Engine.RunFor(0.2f);
+
+            player.transform.position = new Vector3(10f, 0f, 0f);
+            Engine.RunFor(0.5f);
+
+            Assert.AreEqual(StageNames.GallatinForest1, _profile.Stage.CurrentStageName);
+            Assert.AreEqual(StageNames.SourceOfSuccession, _profile.Stage.PrevStageName);
+            Assert.AreEqual(StageMoveTypes.Run, _profile.Stage.MoveType);
+            // Entering the forest's first stage counts one more try at the run.
+            Assert.AreEqual(1, _profile.Statistics.ChallengeCount);
+            GameMainScene reloaded = Object.FindObjectOfType<GameMainScene>();
+            Assert.IsNotNull(reloaded);
+            Assert.AreNotSame(firstScene, reloaded);
+            Assert.AreEqual("GameMain", SceneManager.GetActiveScene().name);
+        }
+    
+        [Test]
+        public void KillingTheDifficultyBossCompletesItsStageWhichSavesTheNextDifficultyUnlocked()
+        {
+            new GameObject("GameManager").AddComponent<GameManager>();
+            _profile.Stage.Initialize(false);
+            _profile.Stage.MoveToNextStage(StageNames.TempleOfLight_Boss);
+            WorldScene.BuildUI();
+            WorldScene.BuildCameraRig();
+            WorldScene.BuildFloor(-5f, 20f);
+            StageSystem prefab = WorldScene.BuildStagePrefab(StageNames.TempleOfLight_Boss);
+            prefab.UseForceRegisterCompleteEvent = true;
+            WorldScene.AddBoss(prefab, CharacterNames.Rilmozog, 4f);
+
+            StageSystem stage = WorldScene.SpawnStage(prefab);
+            Engine.Frames(2);
+            PlayerCharacter player = WorldScene.BuildPlayer(Vector3.zero);
+            Engine.RunFor(0.2f);
+            // The boss area starts the boss when the player walks in.
+            BossCharacterSpawner spawner = stage.GetComponentInChildren<BossCharacterSpawner>();
+            spawner.StartSpawnCharacter();
+            Engine.RunFor(0.2f);
+
+            // A strong swordman, so the fight is short.
+            player.Stat.Add(StatNames.PhysicalAttack, 1000f, player);
+            WorldScene.StrikeToDeath(player, spawner.BossCharacter, HitmarkNames.WeaponAttack1);
+            Engine.RunFor(0.5f);
+
+            Assert.IsFalse(spawner.BossCharacter.IsAlive);
+            Assert.AreEqual(DifficultyLevels.Nightmare, _profile.MaxDifficulty);
+            VProfile saved = GameData.Load().GetSelectedProfile();
+            Assert.AreEqual(DifficultyLevels.Nightmare, saved.MaxDifficulty);
+            Assert.AreEqual(StageNames.TempleOfLight_Boss, saved.Stage.CurrentStageName);
+        }
+    
+        [Test]
+        public void DeathEndsTheRunWithAFreshRouteFromTheResurrectionMapWhichTheDeathPopupReloadsInto()
+        {
+            PlayFromLobby();
+            // On to the forest, whose first stage is cleared.
+            _profile.Stage.MoveToNextStage();
+            _profile.Stage.SetStageProgress(StageProgress.Completed);
+            WorldScene.BuildUI();
+            WorldScene.BuildFloor(-5f, 20f);
+            PlayerCharacter player = WorldScene.BuildPlayer(Vector3.zero);
+            GameMainScene firstScene = Object.FindObjectOfType<GameMainScene>();
+
+            player.MyVital.Life.Suicide();
+            Engine.Frames(2);
+
+            Assert.AreEqual(StageNames.SourceOfSuccession, _profile.Stage.CurrentStageName);
+            Assert.AreEqual(StageMoveTypes.Death, _profile.Stage.MoveType);
+            Assert.AreEqual(MapTypes.OutgameResurrection, _profile.Stage.MapType);
+            Assert.AreEqual(StageProgress.None, _profile.Stage.Stages.Find(x => x.StageName == StageNames.GallatinForest1).Progress);
+
+            // The death popup, as the popup manager opens it, moves on after its delay.
+            UIDeathPopup popup = new GameObject("UIDeathPopup").AddComponent<UIDeathPopup>();
+            popup.DelayTimeForMoveToTitle = 1f;
+            popup.Open();
+            Engine.RunFor(1.5f);
+
+            Assert.AreNotSame(firstScene, Object.FindObjectOfType<GameMainScene>());
+            Assert.AreEqual(StageNames.SourceOfSuccession, _profile.Stage.CurrentStageName);
+        }
+    }
+}
