@@ -1,3 +1,4 @@
+using System.Collections;
 using BeldeRen;
 using UnityEngine;
 using UnityEngine.Playables;
@@ -5,7 +6,9 @@ using UnityEngine.Playables;
 namespace ObmeRix
 {
     /// <summary>
-    /// One cutscene under a TimelineGroup: its name and the director that plays it.
+    /// One cutscene under a TimelineGroup: its name and the director that plays it. When it has
+    /// played its whole length it sends TIMELINE_COMPLETED with its name, which the boss spawner
+    /// waiting for its intro, the cinematic objects and the shrines listen for.
     /// </summary>
     public class TimelineObject : XBehaviour
     {
@@ -48,6 +51,15 @@ namespace ObmeRix
             Log.Info("타임라인을 재생합니다. {0}", Name);
             TimelineDirector.time = 0;
             TimelineDirector.Play();
+            StartXCoroutine(ProcessComplete());
+        }
+
+        private IEnumerator ProcessComplete()
+        {
+            yield return new WaitForSeconds(Duration);
+
+            Log.Info("타임라인 재생을 완료합니다. {0}", Name);
+            GlobalEvent<TimeLineNames>.Send(GlobalEventType.TIMELINE_COMPLETED, Name);
         }
     }
 }

@@ -100,7 +100,7 @@ namespace ObmeRix.Tests
             Assert.AreNotSame(firstScene, reloaded);
             Assert.AreEqual("GameMain", SceneManager.GetActiveScene().name);
         }
-    
+
         [Test]
         public void KillingTheDifficultyBossCompletesItsStageWhichSavesTheNextDifficultyUnlocked()
         {
@@ -112,8 +112,10 @@ namespace ObmeRix.Tests
             WorldScene.BuildFloor(-5f, 20f);
             StageSystem prefab = WorldScene.BuildStagePrefab(StageNames.TempleOfLight_Boss);
             prefab.UseForceRegisterCompleteEvent = true;
-            WorldScene.AddBoss(prefab, CharacterNames.Rilmozog, 4f);
+            WorldScene.AddBoss(prefab.gameObject, CharacterNames.Rilmozog, 4f);
 
+            // As in the main scene, the stage is spawned before the player stands in it, and it
+            // waits for the player before it sets itself up.
             StageSystem stage = WorldScene.SpawnStage(prefab);
             Engine.Frames(2);
             PlayerCharacter player = WorldScene.BuildPlayer(Vector3.zero);
@@ -134,7 +136,7 @@ namespace ObmeRix.Tests
             Assert.AreEqual(DifficultyLevels.Nightmare, saved.MaxDifficulty);
             Assert.AreEqual(StageNames.TempleOfLight_Boss, saved.Stage.CurrentStageName);
         }
-    
+
         [Test]
         public void DeathEndsTheRunWithAFreshRouteFromTheResurrectionMapWhichTheDeathPopupReloadsInto()
         {

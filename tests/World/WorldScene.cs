@@ -34,8 +34,8 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The UI root: the canvas manager with the HUD, Ingame, Popup and Notice canvases, the popup
-        /// manager and the gauge manager.
+        /// The UI root: the canvas manager with the HUD, Ingame, Popup and Notice canvases, the
+        /// popup manager, the gauge manager and the cinematic bars.
         /// </summary>
         public static UIManager BuildUI()
         {
@@ -53,12 +53,17 @@ namespace ObmeRix.Tests
             GameObject popup = Child(root, "Popup Manager");
             popup.AddComponent<CanvasGroup>();
             popup.AddComponent<UIPopupSelectController>();
-            popup.AddComponent<UIPopupManager>().AutoGetComponents();
+            UIPopupManager popupManager = popup.AddComponent<UIPopupManager>();
             Child(root, "Gauge Manager").AddComponent<UIGaugeManager>();
+            UICinematicBar cinematicBar = Child(root, "UICinematicBar").AddComponent<UICinematicBar>();
+            Child(cinematicBar.gameObject, "Top Bar").AddComponent<RectTransform>();
+            Child(cinematicBar.gameObject, "Bottom Bar").AddComponent<RectTransform>();
+            cinematicBar.AutoGetComponents();
 
             // The canvas manager collects its canvases when it wakes.
             root.AddComponent<UICanvasManager>();
             root.SetActive(true);
+            popupManager.AutoGetComponents();
             uiManager.AutoGetComponents();
             return uiManager;
         }
@@ -95,9 +100,11 @@ namespace ObmeRix.Tests
             playerCamera.gameObject.AddComponent<CinemachineImpulseListener>();
             VirtualCamera(cinemachine, "Cinemachine Virtual Event Camera", 5);
 
+            // The controller reads its main camera when it wakes; the manager finds its parts
+            // among the awake ones.
             controller.AutoGetComponents();
-            manager.AutoGetComponents();
             root.SetActive(true);
+            manager.AutoGetComponents();
             return manager;
         }
 
@@ -159,12 +166,12 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// A boss of the stage prefab, standing at x under the boss spawner that the stage's boss
-        /// area starts: body, parts (boss vital on "Vital", animator on "Model") and its attack.
+        /// A boss of the stage, standing at local x under the boss spawner that starts it: body and
+        /// parts (boss vital on "Vital", animator on "Model").
         /// </summary>
-        public static BossCharacterSpawner AddBoss(StageSystem stage, CharacterNames bossName, float x)
+        public static BossCharacterSpawner AddBoss(GameObject stage, CharacterNames bossName, float x)
         {
-            GameObject spawnerObject = Child(stage.gameObject, "BossCharacterSpawner");
+            GameObject spawnerObject = Child(stage, "BossCharacterSpawner");
             spawnerObject.transform.localPosition = new Vector3(x, 0f, 0f);
             BossCharacterSpawner spawner = spawnerObject.AddComponent<BossCharacterSpawner>();
             spawner.Name = bossName;
@@ -271,6 +278,54 @@ namespace ObmeRix.Tests
             milestone.AutoGetComponents();
             exit.SetActive(true);
             return milestone;
+        }
+
+        /// <summary>
+        /// An NPC as the stage prefab holds it: its collider and, on "Renderer", the sprite and
+        /// the animator (set in the inspector, which NPC's own lookup leaves to it).
+        /// </summary>
+        public static NPC BuildNpc(NPCNames npcName, Vector3 position)
+        {
+            GameObject root = new GameObject(npcName.ToString());
+            root.SetActive(false);
+            root.transform.position = position;
+            BoxCollider2D collider = root.AddComponent<BoxCollider2D>();
+            collider.isTrigger = true;
+            NPC npc = root.AddComponent<NPC>();
+            npc.NPCName = npcName;
+            npc.AutoSetting();
+            GameObject renderer = Child(root, "Renderer");
+            npc.Collider = collider;
+            npc.Renderer = renderer.AddComponent<SpriteRenderer>();
+            npc.Animator = renderer.AddComponent<Animator>();
+            // A serialized event is never null in a prefab.
+            npc.OnDespawnDialoguePopupEvent = new UnityEngine.Events.UnityEvent();
+            root.SetActive(true);
+            return npc;
+        }
+
+        /// <summary>
+        /// The dialogue popup screen as its prefab holds it: the portrait's name and class texts
+        /// and the typing text of the line, woken with those fields set.
+        /// </summary>
+        public static UIDialoguePopup BuildDialoguePopup()
+        {
+            GameObject root = new GameObject("UIDialoguePopup");
+            root.SetActive(false);
+            root.AddComponent<RectTransform>();
+            UIDialoguePopup popup = root.AddComponent<UIDialoguePopup>();
+            GameObject portrait = Child(Child(root, "Rect"), "UIDialoguePortrait");
+            Child(portrait, "Name Text").AddComponent<TMPro.TextMeshProUGUI>();
+            Child(portrait, "Class Text").AddComponent<TMPro.TextMeshProUGUI>();
+            GameObject line = Child(root, "Typing Text");
+            line.AddComponent<TMPro.TextMeshProUGUI>();
+            UITypingText typingText = line.AddComponent<UITypingText>();
+            typingText.AutoGetComponents();
+            popup.AutoGetComponents();
+            // The editor's lookup sees the inactive prefab's children too.
+            popup.TypingText = typingText;
+            root.SetActive(true);
+            return popup;
         }
 
         /// <summary>
