@@ -22,11 +22,6 @@ namespace ObmeRix
         private readonly List<BuffEntity> _buffs = new List<BuffEntity>();
         private readonly Dictionary<BuffNames, float> _restEndTimes = new Dictionary<BuffNames, float>();
 
-        public IReadOnlyList<BuffEntity> Buffs
-        {
-            get { return _buffs; }
-        }
-
         private bool IsPlayer
         {
             get { return Owner != null && Owner.IsPlayer; }
@@ -139,14 +134,6 @@ namespace ObmeRix
                 RemoveHUDItem(buff);
                 ProfileInfo?.Statistics.UnregisterBuff(buff.Name);
                 GlobalEvent<BuffNames>.Send(GlobalEventType.PLAYER_CHARACTER_REMOVE_BUFF, buff.Name);
-            }
-        }
-
-        public void Clear()
-        {
-            for (int i = _buffs.Count - 1; i >= 0; i--)
-            {
-                Remove(_buffs[i]);
             }
         }
 

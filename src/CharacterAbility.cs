@@ -1,4 +1,3 @@
-using System;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using ObmeRix.Feedbacks;
@@ -18,7 +17,6 @@ namespace ObmeRix
         /// <summary> 능력의 종류 </summary>
         public enum Types
         {
-            None = 0,
             HorizontalMovement, // 가로 이동
             Jump,               // 점프
             Crouch,             // 앉기

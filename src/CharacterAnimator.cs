@@ -25,7 +25,6 @@ namespace ObmeRix
         public const string ANIMATOR_INTERACT_PARAMETER_NAME = "Interact";
         public const string ANIMATOR_CONSUME_POTION_PARAMETER_NAME = "ConsumePotion";
         public const string ANIMATOR_SPECIAL_IDLE_PARAMETER_NAME = "SpecialIdle";
-        public const string ANIMATOR_DAMAGE_TYPE_PARAMETER_NAME = "DamageType";
         public const string ANIMATOR_PHASE_PARAMETER_NAME = "Phase";
         public const string ANIMATOR_MOVE_SPEED_PARAMETER_NAME = "MoveSpeed";
         public const string ANIMATOR_ATTACK_SPEED_PARAMETER_NAME = "AttackSpeed";
@@ -43,7 +42,6 @@ namespace ObmeRix
         protected int ANIMATOR_BLINK_PARAMETER_ID;
         protected int ANIMATOR_INTERACT_PARAMETER_ID;
         protected int ANIMATOR_SPECIAL_IDLE_PARAMETER_ID;
-        protected int ANIMATOR_DAMAGE_TYPE_PARAMETER_ID;
         protected int ANIMATOR_PHASE_PARAMETER_ID;
         protected int ANIMATOR_MOVE_SPEED_PARAMETER_ID;
         protected int ANIMATOR_ATTACK_SPEED_PARAMETER_ID;
@@ -82,11 +80,6 @@ namespace ObmeRix
             get { return _owner != null ? _owner.AnimatorParameters : _animatorParameters; }
         }
 
-        public Animator Animator
-        {
-            get { return _animator; }
-        }
-
         public string AttackingAnimationName
         {
             get { return _attackAnimationName; }
@@ -98,15 +91,8 @@ namespace ObmeRix
         public bool IsDashing { get; protected set; }
         public bool IsTurning { get; protected set; }
         public bool IsConsumingPotion { get; protected set; }
-        public bool IsSpawning { get; protected set; }
-        public bool IsTeleporting { get; protected set; }
         public bool IsBlockingDamageAnimationWhileAttack { get; protected set; }
         public bool IsBlockingDamageAnimationWhileCast { get; protected set; }
-
-        public SkillAnimation CurrentSkillAnimation
-        {
-            get { return _currentSkillAnimation; }
-        }
 
         #endregion
 
@@ -154,7 +140,6 @@ namespace ObmeRix
             _animator.AddAnimatorParameterIfExists(ANIMATOR_BLINK_PARAMETER_NAME, out ANIMATOR_BLINK_PARAMETER_ID, AnimatorControllerParameterType.Bool, AnimatorParameters);
             _animator.AddAnimatorParameterIfExists(ANIMATOR_INTERACT_PARAMETER_NAME, out ANIMATOR_INTERACT_PARAMETER_ID, AnimatorControllerParameterType.Bool, AnimatorParameters);
             _animator.AddAnimatorParameterIfExists(ANIMATOR_SPECIAL_IDLE_PARAMETER_NAME, out ANIMATOR_SPECIAL_IDLE_PARAMETER_ID, AnimatorControllerParameterType.Trigger, AnimatorParameters);
-            _animator.AddAnimatorParameterIfExists(ANIMATOR_DAMAGE_TYPE_PARAMETER_NAME, out ANIMATOR_DAMAGE_TYPE_PARAMETER_ID, AnimatorControllerParameterType.Float, AnimatorParameters);
             _animator.AddAnimatorParameterIfExists(ANIMATOR_PHASE_PARAMETER_NAME, out ANIMATOR_PHASE_PARAMETER_ID, AnimatorControllerParameterType.Float, AnimatorParameters);
             _animator.AddAnimatorParameterIfExists(ANIMATOR_MOVE_SPEED_PARAMETER_NAME, out ANIMATOR_MOVE_SPEED_PARAMETER_ID, AnimatorControllerParameterType.Float, AnimatorParameters);
             _animator.AddAnimatorParameterIfExists(ANIMATOR_ATTACK_SPEED_PARAMETER_NAME, out ANIMATOR_ATTACK_SPEED_PARAMETER_ID, AnimatorControllerParameterType.Float, AnimatorParameters);
@@ -172,8 +157,6 @@ namespace ObmeRix
             IsDashing = false;
             IsTurning = false;
             IsConsumingPotion = false;
-            IsSpawning = false;
-            IsTeleporting = false;
             IsBlockingDamageAnimationWhileAttack = false;
             IsBlockingDamageAnimationWhileCast = false;
             _currentSkillAnimation = null;
@@ -341,35 +324,6 @@ namespace ObmeRix
             UnlockMovementByAttack();
         }
 
-        /// <summary> 기술 애니메이션을 재생합니다. 재생하는 동안 IsCasting이 참입니다. </summary>
-        public bool PlaySkillAnimation(SkillAnimation skillAnimation)
-        {
-            if (skillAnimation == null || string.IsNullOrEmpty(skillAnimation.AnimationName))
-            {
-                return false;
-            }
-
-            if (!TSAnimatorEx.UpdateAnimatorTriggerIfExists(_animator, skillAnimation.AnimationName))
-            {
-                return false;
-            }
-
-            _currentSkillAnimation = skillAnimation;
-            IsCasting = true;
-            return true;
-        }
-
-        /// <summary> 재생 중인 기술 애니메이션을 멈춥니다. </summary>
-        public void StopSkillAnimation(SkillAnimation skillAnimation)
-        {
-            if (skillAnimation == null || _currentSkillAnimation != skillAnimation)
-            {
-                return;
-            }
-
-            OnStopSkillAnimation(skillAnimation);
-        }
-
         /// <summary> 밖에서(강제 피격 등) 재생 중인 기술 애니메이션을 끊습니다. </summary>
         public void OnStopSkillAnimationExtern()
         {
@@ -393,13 +347,6 @@ namespace ObmeRix
         public virtual void SetDamageTriggerIndex(int index)
         {
             _damageTriggerIndex = index;
-        }
-
-        /// <summary> 피격 애니메이션의 종류 (0: 보통, 1: 강한 피격) </summary>
-        public void SetDamageTypeIndex(int index)
-        {
-            _damageTypeIndex = index;
-            TSAnimatorEx.UpdateAnimatorFloat(_animator, ANIMATOR_DAMAGE_TYPE_PARAMETER_ID, index, AnimatorParameters);
         }
 
         public void SetPhaseParameter(int phase)
@@ -600,22 +547,18 @@ namespace ObmeRix
 
         protected virtual void OnAnimatorSpawnStateEnter()
         {
-            IsSpawning = true;
         }
 
         protected virtual void OnAnimatorSpawnStateExit()
         {
-            IsSpawning = false;
         }
 
         protected virtual void OnAnimatorTeleportStateEnter()
         {
-            IsTeleporting = true;
         }
 
         protected virtual void OnAnimatorTeleportStateExit()
         {
-            IsTeleporting = false;
         }
 
         /// <summary> 공격하는 동안 가로 이동을 잠글지. 기본은 모든 공격이 잠급니다. </summary>

@@ -4,13 +4,11 @@ using UnityEngine;
 namespace ObmeRix
 {
     /// <summary>
-    /// 캐릭터 모델의 스프라이트 렌더러들을 한꺼번에 보이거나 숨기고, 외곽선을 켜고 끕니다.
+    /// 캐릭터 모델의 스프라이트 렌더러들을 한꺼번에 보이거나 숨기고, 외곽선을 켭니다.
     /// </summary>
     public class CharacterRenderer : XBehaviour
     {
         public SpriteRenderer[] Renderers;
-
-        public bool IsVisible { get; private set; } = true;
 
         public override void AutoGetComponents()
         {
@@ -41,15 +39,8 @@ namespace ObmeRix
             SetOutline(true);
         }
 
-        public virtual void HideOutline()
-        {
-            SetOutline(false);
-        }
-
         private void SetRenderersEnabled(bool enabled)
         {
-            IsVisible = enabled;
-
             if (Renderers == null)
             {
                 return;

@@ -5,8 +5,6 @@ namespace ObmeRix
     /// </summary>
     public enum EStringKey
     {
-        None = 0,
-
         Pickup,     // 줍기
         Talk,       // 대화
     }

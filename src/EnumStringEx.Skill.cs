@@ -5,13 +5,11 @@ namespace ObmeRix
     public static partial class EnumStringEx
     {
         /// <summary>
-        /// The skill's description at level, with TextMeshPro styles for the UI style and in
-        /// developer-GUI colors for any other style.
+        /// The skill's description at level, with its TextMeshPro styles (the UI style).
         /// </summary>
         public static string GetSkillStateDescString(this SkillNames skillName, int level, StringStyleType style)
         {
-            string text = StringGetter.GetDescString(skillName, level);
-            return style == StringStyleType.UI ? text : StringGetter.ConvertStyleToColorString(text);
+            return StringGetter.GetDescString(skillName, level);
         }
     }
 }

@@ -1,6 +1,5 @@
 using System.Collections;
 using BeldeRen;
-using UnityEngine;
 using UnityEngine.SceneManagement;
 
 namespace ObmeRix

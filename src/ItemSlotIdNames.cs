@@ -7,8 +7,6 @@ namespace ObmeRix
     /// </summary>
     public enum ItemSlotIdNames
     {
-        None = 0,
-
         Item_Sub = 2,   // 보조 손 장비 슬롯
     }
 }

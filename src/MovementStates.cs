@@ -20,6 +20,5 @@ namespace ObmeRix
         LedgeHanging,       // 난간 매달림
         LedgeClimbing,      // 난간 오르기
         Flying,             // 비행
-        Diving,             // 강하
     }
 }

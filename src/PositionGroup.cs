@@ -10,18 +10,9 @@ namespace ObmeRix
     /// </summary>
     public class PositionGroup : XBehaviour
     {
-        public enum SelectTypes
-        {
-            Nearest,    // 기준 위치에서 가장 가까운 지점
-            Farthest,   // 기준 위치에서 가장 먼 지점
-            Random,     // 무작위 지점
-        }
-
         public BlinkNames BlinkName;
         public FVNames FVName;
         public HitmarkNames HitmarkName;
-
-        public SelectTypes SelectType = SelectTypes.Nearest;
 
         [Tooltip("지점으로 쓰는 자식 트랜스폼. 비어 있으면 직속 자식들을 씁니다.")]
         public List<Transform> Children = new List<Transform>();
@@ -71,7 +62,7 @@ namespace ObmeRix
             return Children[index].position;
         }
 
-        /// <summary> SelectType에 따라 referencePosition을 기준으로 지점 하나를 고릅니다. 지점이 없으면 그룹의 위치입니다. </summary>
+        /// <summary> referencePosition에서 가장 가까운 지점. 지점이 없으면 그룹의 위치입니다. </summary>
         public Vector3 GetPosition(Vector3 referencePosition)
         {
             if (Children == null || Children.Count == 0)
@@ -79,18 +70,12 @@ namespace ObmeRix
                 return position;
             }
 
-            if (SelectType == SelectTypes.Random)
-            {
-                return Children[TSRandomEx.Range(0, Children.Count)].position;
-            }
-
             Vector3 result = Children[0].position;
             float resultDistance = Vector2.Distance(referencePosition, result);
             for (int i = 1; i < Children.Count; i++)
             {
                 float distance = Vector2.Distance(referencePosition, Children[i].position);
-                bool isBetter = (SelectType == SelectTypes.Nearest) ? (distance < resultDistance) : (distance > resultDistance);
-                if (isBetter)
+                if (distance < resultDistance)
                 {
                     result = Children[i].position;
                     resultDistance = distance;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using ObmeRix.Data;
 using ObmeRix.Passive;
 using ObmeRix.Projectiles;
-using ObmeRix.Resource;
 using ObmeRix.Setting;
 using ObmeRix.UserInterface;
 using BeldeRen;
@@ -47,11 +46,6 @@ namespace ObmeRix
         public int MaxCount
         {
             get { return Data != null ? Mathf.Max(1, Data.MaxCount) : 1; }
-        }
-
-        public int Count
-        {
-            get { return _count; }
         }
 
         public bool IsCooldown

@@ -6,8 +6,6 @@ namespace ObmeRix
     /// </summary>
     public enum SoliloquyTypes
     {
-        None = 0,
-
         LackOfGold,                     // 골드 부족
         LackOfMagicStone,               // 마법석 부족
         LackOfPotion,                   // 물약 부족

@@ -1,13 +1,10 @@
 namespace ObmeRix
 {
     /// <summary>
-    /// How a text's style tags are written: UI keeps the TextMeshPro style tags; any other value
-    /// turns them into colour tags (the developer GUI).
+    /// How a text's style tags are written: UI keeps the TextMeshPro style tags.
     /// </summary>
     public enum StringStyleType
     {
-        None = 0,
-
         UI,     // TextMeshPro 스타일
     }
 }

@@ -122,11 +122,6 @@ namespace ObmeRix
             get { return _animatorParameters; }
         }
 
-        public CharacterAbility[] Abilities
-        {
-            get { return _abilities; }
-        }
-
         public TSCharacterHorizontalMovement HorizontalMovement { get; private set; }
 
         public TSCharacterFly Fly { get; private set; }
@@ -230,8 +225,6 @@ namespace ObmeRix
 
         /// <summary> 목표 캐릭터의 트랜스폼. 목표가 없으면 null. </summary>
         public Transform Target { get; private set; }
-
-        public CharacterCamps TargetCamp { get; private set; }
 
         /// <summary> 목표로 삼는 캐릭터 레이어. 목표 진영이 고정되어 있으면 바뀌지 않습니다. </summary>
         public LayerMask TargetMask
@@ -753,7 +746,6 @@ namespace ObmeRix
         /// <summary> 목표로 삼을 진영을 정하고 그 진영의 레이어를 목표 레이어로 씁니다. </summary>
         public void SetTargetCamp(CharacterCamps camp)
         {
-            TargetCamp = camp;
             switch (camp)
             {
                 case CharacterCamps.Player:

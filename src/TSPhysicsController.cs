@@ -20,24 +20,15 @@ namespace ObmeRix
             public bool IsCollidingRight;
             public bool IsCollidingAbove;
             public bool IsCollidingBelow;
-            public bool IsFalling;
-            public bool IsJumping;
             public bool WasGroundedLastFrame;
-            public bool WasTouchingTheCeilingLastFrame;
             public bool JustGotGrounded;
             public bool JustGotInAir;
             public bool TouchingLevelBounds;
-            public float SlopeAngle;
             public float LateralSlopeAngle;
 
             public bool IsGrounded
             {
                 get { return IsCollidingBelow; }
-            }
-
-            public bool HasCollisions
-            {
-                get { return IsCollidingLeft || IsCollidingRight || IsCollidingAbove || IsCollidingBelow; }
             }
 
             /// <summary> 이번 갱신의 충돌 정보만 지웁니다. 직전 갱신 정보(WasGroundedLastFrame 등)는 남깁니다. </summary>
@@ -47,12 +38,9 @@ namespace ObmeRix
                 IsCollidingRight = false;
                 IsCollidingAbove = false;
                 IsCollidingBelow = false;
-                IsFalling = false;
-                IsJumping = false;
                 JustGotGrounded = false;
                 JustGotInAir = false;
                 TouchingLevelBounds = false;
-                SlopeAngle = 0f;
                 LateralSlopeAngle = 0f;
             }
         }
@@ -105,7 +93,6 @@ namespace ObmeRix
 
         private Vector2 _speed;
         private Vector2 _newPosition;
-        private Vector2 _velocity;
         private bool _gravityActive = true;
         private float _gravityMultiplier = 1f;
         private float _fallSlowFactor;
@@ -145,12 +132,6 @@ namespace ObmeRix
         public Vector2 Speed
         {
             get { return _speed; }
-        }
-
-        /// <summary> 직전 물리 갱신에서 실제로 움직인 속도. </summary>
-        public Vector2 Velocity
-        {
-            get { return _velocity; }
         }
 
         public bool IsGravityActive
@@ -202,16 +183,6 @@ namespace ObmeRix
         public Vector3 BoundsBottomRightCorner
         {
             get { return ColliderCenterPosition + new Vector3(Bounds.x * 0.5f, -Bounds.y * 0.5f, 0f); }
-        }
-
-        public Vector3 BoundsTopLeftCorner
-        {
-            get { return ColliderCenterPosition + new Vector3(-Bounds.x * 0.5f, Bounds.y * 0.5f, 0f); }
-        }
-
-        public Vector3 BoundsTopRightCorner
-        {
-            get { return ColliderCenterPosition + new Vector3(Bounds.x * 0.5f, Bounds.y * 0.5f, 0f); }
         }
 
         /// <summary> 충돌체 밑면의 가운데. </summary>
@@ -278,21 +249,6 @@ namespace ObmeRix
         public virtual void SetVerticalForce(float y)
         {
             _speed.y = y;
-        }
-
-        public virtual void AddForce(Vector2 force)
-        {
-            _speed += force;
-        }
-
-        public virtual void AddHorizontalForce(float x)
-        {
-            _speed.x += x;
-        }
-
-        public virtual void AddVerticalForce(float y)
-        {
-            _speed.y += y;
         }
 
         public virtual void ResetForce()
@@ -430,15 +386,12 @@ namespace ObmeRix
             transform.position += new Vector3(_newPosition.x, _newPosition.y, 0f);
             SetRaysParameters();
 
-            _velocity = _newPosition / deltaTime;
-
             ComputeStates();
         }
 
         private void FrameInitialization()
         {
             _state.WasGroundedLastFrame = _state.IsCollidingBelow;
-            _state.WasTouchingTheCeilingLastFrame = _state.IsCollidingAbove;
             _state.Reset();
         }
 
@@ -592,7 +545,6 @@ namespace ObmeRix
             }
 
             _state.IsCollidingBelow = true;
-            _state.SlopeAngle = slopeAngle;
             _newPosition.y = -(closestDistance - _boundsExtents.y);
             if (_speed.y < 0f)
             {
@@ -637,8 +589,6 @@ namespace ObmeRix
 
         private void ComputeStates()
         {
-            _state.IsFalling = !_state.IsCollidingBelow && (_velocity.y < 0f);
-            _state.IsJumping = !_state.IsCollidingBelow && (_velocity.y > 0f);
             _state.JustGotGrounded = !_state.WasGroundedLastFrame && _state.IsCollidingBelow;
             _state.JustGotInAir = _state.WasGroundedLastFrame && !_state.IsCollidingBelow;
         }

@@ -5,7 +5,6 @@ namespace ObmeRix
 {
     /// <summary>
     /// 열거형 상태 하나와 직전 상태를 보관하는 상태 머신.
-    /// TriggerEvents가 켜져 있으면 상태가 바뀔 때마다 OnStateChange로 TSStateChangeEvent를 보냅니다.
     /// </summary>
     public class TSStateMachine<T> : TSIStateMachine where T : struct, IComparable, IConvertible, IFormattable
     {
@@ -16,9 +15,6 @@ namespace ObmeRix
 
         /// <summary> 마지막 ChangeState 직전의 상태. </summary>
         public T PreviousState { get; protected set; }
-
-        /// <summary> TriggerEvents가 켜져 있을 때 상태가 바뀌면 호출됩니다. </summary>
-        public event Action<TSStateChangeEvent<T>> OnStateChange;
 
         public TSStateMachine(bool triggerEvents)
         {
@@ -37,11 +33,6 @@ namespace ObmeRix
 
             PreviousState = CurrentState;
             CurrentState = newState;
-
-            if (TriggerEvents)
-            {
-                OnStateChange?.Invoke(new TSStateChangeEvent<T>(this));
-            }
         }
 
         /// <summary>
@@ -52,11 +43,6 @@ namespace ObmeRix
             T current = CurrentState;
             CurrentState = PreviousState;
             PreviousState = current;
-
-            if (TriggerEvents)
-            {
-                OnStateChange?.Invoke(new TSStateChangeEvent<T>(this));
-            }
         }
 
         /// <summary> 현재 상태가 state와 같으면 true. </summary>

@@ -13,7 +13,6 @@ namespace ObmeRix
     public class TimelineObject : XBehaviour
     {
         public TimeLineNames Name;
-        public string NameString;
         public PlayableDirector TimelineDirector;
 
         public float Duration => TimelineDirector != null ? (float)TimelineDirector.duration : 0f;
@@ -21,14 +20,6 @@ namespace ObmeRix
         public override void AutoGetComponents()
         {
             TimelineDirector = GetComponent<PlayableDirector>();
-        }
-
-        public override void AutoSetting()
-        {
-            if (Name != TimeLineNames.None)
-            {
-                NameString = Name.ToString();
-            }
         }
 
         /// <summary>

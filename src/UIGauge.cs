@@ -34,7 +34,6 @@ namespace ObmeRix
         public float BackValue { get; private set; }
 
         public Vital LinkedVital { get; private set; }
-        public VitalResourceTypes LinkedResourceType { get; private set; }
         public Transform FollowingTarget { get; private set; }
 
         /// <summary>
@@ -88,7 +87,6 @@ namespace ObmeRix
         {
             IsSpawned = false;
             LinkedVital = null;
-            LinkedResourceType = VitalResourceTypes.None;
             FollowingTarget = null;
 
             UIManager.Instance?.GaugeManager?.Unregister(this);
@@ -113,7 +111,6 @@ namespace ObmeRix
         public void LinkVital(Vital vital, VitalResourceTypes resourceType)
         {
             LinkedVital = vital;
-            LinkedResourceType = resourceType;
 
             if (vital != null)
             {

@@ -25,7 +25,7 @@ namespace ObmeRix
         /// <summary>
         /// The effect becomes a child of parent (it follows it), keeping the prefab's offset.
         /// </summary>
-        public static VFX Spawn(GameObject prefab, Transform parent, bool usePool = true)
+        public static VFX Spawn(GameObject prefab, Transform parent)
         {
             if (prefab == null)
             {
@@ -33,13 +33,13 @@ namespace ObmeRix
                 return null;
             }
 
-            GameObject clone = ResourcesManager.Instantiate(prefab, parent, usePool);
+            GameObject clone = ResourcesManager.Instantiate(prefab, parent, true);
             if (clone != null && parent != null)
             {
                 clone.transform.position = parent.position + prefab.transform.position;
             }
 
-            return Setup(clone, usePool);
+            return Setup(clone, true);
         }
 
         public static VFX Spawn(string prefabName, Vector3 position, bool usePool = true)
@@ -47,9 +47,9 @@ namespace ObmeRix
             return Spawn(LoadPrefab(prefabName), position, usePool);
         }
 
-        public static VFX Spawn(string prefabName, Transform parent, bool usePool = true)
+        public static VFX Spawn(string prefabName, Transform parent)
         {
-            return Spawn(LoadPrefab(prefabName), parent, usePool);
+            return Spawn(LoadPrefab(prefabName), parent);
         }
 
         private static GameObject LoadPrefab(string prefabName)

@@ -24,14 +24,14 @@ namespace ObmeRix
             return Select(Format(value, DEFAULT_DIGITS), isSelect);
         }
 
-        public static string GetValueString(this float value, int digits, bool isSelect = false)
+        public static string GetValueString(this float value, int digits)
         {
-            return Select(Format(value, digits), isSelect);
+            return Format(value, digits);
         }
 
-        public static string GetValueString(this float value, float digits, bool isSelect = false)
+        public static string GetValueString(this float value, float digits)
         {
-            return Select(Format(value, Mathf.RoundToInt(digits)), isSelect);
+            return Format(value, Mathf.RoundToInt(digits));
         }
 
         public static string GetValueString(this int value, bool isSelect = false)
@@ -82,14 +82,14 @@ namespace ObmeRix
             return Select(Format(value * 100f, DEFAULT_DIGITS) + "%", isSelect);
         }
 
-        public static string GetPercentString(this float value, int digits, bool isSelect = false)
+        public static string GetPercentString(this float value, int digits)
         {
-            return Select(Format(value * 100f, digits) + "%", isSelect);
+            return Format(value * 100f, digits) + "%";
         }
 
-        public static string GetPercentString(this float value, float digits, bool isSelect = false)
+        public static string GetPercentString(this float value, float digits)
         {
-            return GetPercentString(value, Mathf.RoundToInt(digits), isSelect);
+            return GetPercentString(value, Mathf.RoundToInt(digits));
         }
 
         // --- [ Internal ] ---

@@ -12,7 +12,7 @@ namespace ObmeRix.Audio
     /// </summary>
     public class AudioObject : XBehaviour
     {
-        public const float DEFAULT_FADE_DURATION = 1f;
+        private const float FADE_DURATION = 1f;
 
         public AudioSource Source;
 
@@ -85,41 +85,42 @@ namespace ObmeRix.Audio
         }
 
         /// <summary>
-        /// Starts the clip silent and raises it to full volume over duration seconds of real time.
+        /// Starts the clip silent and raises it to full volume over FADE_DURATION seconds of real
+        /// time.
         /// </summary>
-        public void FadeIn(float duration = DEFAULT_FADE_DURATION)
+        public void FadeIn()
         {
             Play();
             _fade = 0f;
             RefreshVolume();
 
-            StartFade(1f, duration, false);
+            StartFade(1f, false);
         }
 
         /// <summary>
-        /// Lowers the volume to silence over duration seconds of real time. With isStop the clip
-        /// stops at the end; otherwise it keeps running silent.
+        /// Lowers the volume to silence over FADE_DURATION seconds of real time. With isStop the
+        /// clip stops at the end; otherwise it keeps running silent.
         /// </summary>
-        public void FadeOut(float duration = DEFAULT_FADE_DURATION, bool isStop = false)
+        public void FadeOut(bool isStop)
         {
-            StartFade(0f, duration, isStop);
+            StartFade(0f, isStop);
         }
 
         /// <summary>
         /// Fades the playing clip out, then plays the new clip and fades it in. A silent object
         /// switches at once.
         /// </summary>
-        public void ChangeClip(AudioClip clip, float duration = DEFAULT_FADE_DURATION)
+        public void ChangeClip(AudioClip clip)
         {
             StopXCoroutine(ref _fadeCoroutine);
-            if (IsPlaying && duration > 0f)
+            if (IsPlaying)
             {
-                _fadeCoroutine = StartXCoroutine(ProcessChangeClip(clip, duration));
+                _fadeCoroutine = StartXCoroutine(ProcessChangeClip(clip));
             }
             else
             {
                 Source.clip = clip;
-                FadeIn(duration);
+                FadeIn();
             }
         }
 
@@ -156,10 +157,10 @@ namespace ObmeRix.Audio
             }
         }
 
-        private void StartFade(float target, float duration, bool isStop)
+        private void StartFade(float target, bool isStop)
         {
             StopXCoroutine(ref _fadeCoroutine);
-            _fadeCoroutine = StartXCoroutine(ProcessFade(target, duration, isStop));
+            _fadeCoroutine = StartXCoroutine(ProcessFade(target, isStop));
             if (_fadeCoroutine == null)
             {
                 // An inactive object cannot run the fade, so it takes the end value at once.
@@ -167,16 +168,16 @@ namespace ObmeRix.Audio
             }
         }
 
-        private IEnumerator ProcessFade(float target, float duration, bool isStop)
+        private IEnumerator ProcessFade(float target, bool isStop)
         {
             float start = _fade;
             float elapsed = 0f;
-            while (elapsed < duration)
+            while (elapsed < FADE_DURATION)
             {
                 yield return null;
 
                 elapsed += Time.unscaledDeltaTime;
-                _fade = Mathf.Lerp(start, target, elapsed / duration);
+                _fade = Mathf.Lerp(start, target, elapsed / FADE_DURATION);
                 RefreshVolume();
             }
 
@@ -184,12 +185,12 @@ namespace ObmeRix.Audio
             SetFadeEnd(target, isStop);
         }
 
-        private IEnumerator ProcessChangeClip(AudioClip clip, float duration)
+        private IEnumerator ProcessChangeClip(AudioClip clip)
         {
-            yield return ProcessFade(0f, duration, true);
+            yield return ProcessFade(0f, true);
 
             Source.clip = clip;
-            FadeIn(duration);
+            FadeIn();
         }
 
         private void SetFadeEnd(float target, bool isStop)

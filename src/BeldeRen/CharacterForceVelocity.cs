@@ -25,7 +25,6 @@ namespace BeldeRen
         private bool _hasLeftGround;
         private bool _isForceApplying;
         private Vector2 _currentForce;
-        private object _source;
 
         private bool _isMovementLocked;
         private bool _isFlipLocked;
@@ -78,12 +77,6 @@ namespace BeldeRen
         public FVNames CurrentForceVelocityName
         {
             get { return _isProcessing && _data != null ? _data.Name : FVNames.None; }
-        }
-
-        /// <summary> 진행 중인 강제 이동의 우선순위. 진행 중이 아니면 0. </summary>
-        public int CurrentPriority
-        {
-            get { return _isProcessing && _data != null ? _data.Priority : 0; }
         }
 
         #endregion
@@ -160,7 +153,6 @@ namespace BeldeRen
 
             _data = data.Clone();
             _data.Source = source;
-            _source = source;
             _isRight = isRight;
             _directionX = isRight ? 1f : -1f;
             if (_data.ApplyDirectionXByHorizontalInput && Mathf.Abs(_horizontalInput) >= TSInputManager.ThresholdCharacter.x)
@@ -226,7 +218,6 @@ namespace BeldeRen
             PlayAbilityStopFeedbacks();
 
             _data = null;
-            _source = null;
         }
 
         /// <summary> 진행 중인 강제 이동이 forceVelocityName일 때만 멈춥니다. </summary>

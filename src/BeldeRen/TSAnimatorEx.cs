@@ -38,9 +38,9 @@ namespace BeldeRen
             return true;
         }
 
-        public static bool UpdateAnimatorFloat(this Animator animator, int parameter, float value, ICollection<int> parameterList, bool performSanityCheck = true)
+        public static bool UpdateAnimatorFloat(this Animator animator, int parameter, float value, ICollection<int> parameterList)
         {
-            if (!CanSet(animator, parameter, parameterList, performSanityCheck))
+            if (!CanSet(animator, parameter, parameterList, true))
             {
                 return false;
             }
@@ -48,9 +48,9 @@ namespace BeldeRen
             return true;
         }
 
-        public static bool UpdateAnimatorTrigger(this Animator animator, int parameter, ICollection<int> parameterList, bool performSanityCheck = true)
+        public static bool UpdateAnimatorTrigger(this Animator animator, int parameter, ICollection<int> parameterList)
         {
-            if (!CanSet(animator, parameter, parameterList, performSanityCheck))
+            if (!CanSet(animator, parameter, parameterList, true))
             {
                 return false;
             }

@@ -92,11 +92,6 @@ namespace BeldeRen
             MovementSpeedMultiplier = multiplier;
         }
 
-        public void ResetMovementSpeedMultiplier()
-        {
-            MovementSpeedMultiplier = 1f;
-        }
-
         /// <summary> 중력을 끄고 비행 상태가 됩니다. </summary>
         public void StartFlight()
         {

@@ -1,6 +1,4 @@
-using System.Collections;
 using ObmeRix;
-using ObmeRix.Feedbacks;
 using UnityEngine;
 
 namespace BeldeRen
@@ -23,19 +21,8 @@ namespace BeldeRen
         /// </summary>
         public bool UsingFeedbackPosition;
 
-        /// <summary>
-        /// Seconds between the play request and the feedback. 0 plays at once.
-        /// </summary>
-        public float Delay;
-
-        /// <summary>
-        /// Whether the delay counts in scaled time (stops while the game is paused) or real time.
-        /// </summary>
-        public TimescaleModes Timescale = TimescaleModes.Scaled;
-
         private TSCharacter _owner;
         private bool _isOwnerSet;
-        private Coroutine _delayCoroutine;
 
         /// <summary>
         /// The character given to Initialization. Before that, the nearest parent character (null
@@ -60,9 +47,6 @@ namespace BeldeRen
             _isOwnerSet = true;
         }
 
-        /// <summary>
-        /// Plays now, or after Delay. A new delayed play replaces one still waiting.
-        /// </summary>
         public void PlayFeedback(Vector3 position, int index, float feedbacksIntensity = 1.0f)
         {
             if (!Active || !enabled)
@@ -70,49 +54,17 @@ namespace BeldeRen
                 return;
             }
 
-            if (Delay > 0f)
-            {
-                StopXCoroutine(ref _delayCoroutine);
-                _delayCoroutine = StartXCoroutine(ProcessDelayedPlay(position, index, feedbacksIntensity));
-                return;
-            }
-
             CustomPlayFeedback(position, index, feedbacksIntensity);
         }
 
-        /// <summary>
-        /// Cancels a delayed play that has not started yet, then stops the feedback.
-        /// </summary>
         public void StopFeedback(Vector3 position, float feedbacksIntensity = 1.0f)
         {
-            CancelDelayedPlay();
-
             if (!Active)
             {
                 return;
             }
 
             CustomStopFeedback(position, feedbacksIntensity);
-        }
-
-        public void CancelDelayedPlay()
-        {
-            StopXCoroutine(ref _delayCoroutine);
-        }
-
-        private IEnumerator ProcessDelayedPlay(Vector3 position, int index, float feedbacksIntensity)
-        {
-            if (Timescale == TimescaleModes.Unscaled)
-            {
-                yield return new WaitForSecondsRealtime(Delay);
-            }
-            else
-            {
-                yield return new WaitForSeconds(Delay);
-            }
-
-            _delayCoroutine = null;
-            CustomPlayFeedback(position, index, feedbacksIntensity);
         }
 
         /// <summary>

@@ -34,7 +34,7 @@ namespace BeldeRen
         /// <summary>
         /// The outline of a rectangle of the given size centred on position.
         /// </summary>
-        public static void DrawGizmoRectangle(Vector3 position, Vector2 size, Color? color = null)
+        public static void DrawGizmoRectangle(Vector3 position, Vector2 size)
         {
             Vector3 half = new Vector3(size.x * 0.5f, size.y * 0.5f, 0f);
             Vector3 leftBottom = position - half;
@@ -42,10 +42,10 @@ namespace BeldeRen
             Vector3 leftTop = new Vector3(leftBottom.x, rightTop.y, position.z);
             Vector3 rightBottom = new Vector3(rightTop.x, leftBottom.y, position.z);
 
-            DrawGizmoLine(leftBottom, leftTop, color);
-            DrawGizmoLine(leftTop, rightTop, color);
-            DrawGizmoLine(rightTop, rightBottom, color);
-            DrawGizmoLine(rightBottom, leftBottom, color);
+            DrawGizmoLine(leftBottom, leftTop);
+            DrawGizmoLine(leftTop, rightTop);
+            DrawGizmoLine(rightTop, rightBottom);
+            DrawGizmoLine(rightBottom, leftBottom);
         }
 
         /// <summary>

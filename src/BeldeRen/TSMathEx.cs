@@ -64,11 +64,6 @@ namespace BeldeRen
             return TSValueEx.SafeDivide(dividend, divisor, fallback);
         }
 
-        public static float SafeDivide(this int dividend, float divisor, float fallback = 0f)
-        {
-            return TSValueEx.SafeDivide(dividend, divisor, fallback);
-        }
-
         public static float SafeDivide01(this float dividend, float divisor, float fallback = 0f)
         {
             return TSValueEx.SafeDivide01(dividend, divisor, fallback);

@@ -54,11 +54,6 @@ namespace BeldeRen
             return (float)dividend / divisor;
         }
 
-        public static float SafeDivide(int dividend, float divisor, float fallback = 0f)
-        {
-            return SafeDivide((float)dividend, divisor, fallback);
-        }
-
         /// <summary>
         /// SafeDivide clamped to 0..1, for ratios such as current / max.
         /// </summary>

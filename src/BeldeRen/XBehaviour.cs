@@ -141,7 +141,8 @@ namespace BeldeRen
         }
 
         /// <summary>
-        /// Runs the action after delay seconds of scaled time.
+        /// Runs the action after delay seconds of scaled time; with no delay it runs at once
+        /// (StageSystem counts a spawner's character right after StartSpawn with no wait time).
         /// </summary>
         public Coroutine CoroutineNextTimer(float delay, UnityAction action)
         {
@@ -164,7 +165,10 @@ namespace BeldeRen
 
         private IEnumerator NextTimer(float delay, UnityAction action)
         {
-            yield return new WaitForSeconds(delay);
+            if (0f < delay)
+            {
+                yield return new WaitForSeconds(delay);
+            }
             action?.Invoke();
         }
 
@@ -257,9 +261,9 @@ namespace BeldeRen
         /// <summary>
         /// Parses nameString into name. On failure name is left unchanged and false is returned.
         /// </summary>
-        public bool ConvertTo<TEnum>(ref TEnum name, string nameString, bool ignoreLog = false) where TEnum : struct
+        public bool ConvertTo<TEnum>(ref TEnum name, string nameString) where TEnum : struct
         {
-            return TSEnumEx.ConvertTo(ref name, nameString, ignoreLog);
+            return TSEnumEx.ConvertTo(ref name, nameString);
         }
 
         /// <summary>

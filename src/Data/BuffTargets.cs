@@ -8,6 +8,5 @@ namespace ObmeRix.Data
         None = 0,
 
         Owner,      // 버프를 건 캐릭터 자신
-        Target,     // 공격 대상
     }
 }

@@ -9,13 +9,6 @@ namespace ObmeRix.Data
         public static class CharacterConditions
         {
             public const ObmeRix.CharacterConditions Normal = ObmeRix.CharacterConditions.Normal;
-            public const ObmeRix.CharacterConditions ControlledMovement = ObmeRix.CharacterConditions.ControlledMovement;
-            public const ObmeRix.CharacterConditions Frozen = ObmeRix.CharacterConditions.Frozen;
-            public const ObmeRix.CharacterConditions Paused = ObmeRix.CharacterConditions.Paused;
-            public const ObmeRix.CharacterConditions Dead = ObmeRix.CharacterConditions.Dead;
-            public const ObmeRix.CharacterConditions Stunned = ObmeRix.CharacterConditions.Stunned;
-            public const ObmeRix.CharacterConditions Grabbed = ObmeRix.CharacterConditions.Grabbed;
-            public const ObmeRix.CharacterConditions Snared = ObmeRix.CharacterConditions.Snared;
         }
     }
 }

@@ -12,8 +12,6 @@ namespace ObmeRix.Data
 
         public HitmarkNames Name => Data.Name;
 
-        public int TID => BitConvert.Enum32ToInt(Name);
-
         public override void OnLoadData()
         {
             base.OnLoadData();

@@ -1,7 +1,6 @@
 using System;
 
 using ObmeRix.Setting;
-using BeldeRen;
 
 namespace ObmeRix.Data
 {

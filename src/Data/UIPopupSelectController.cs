@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BeldeRen;
-using ObmeRix.UserInterface;
 
 namespace ObmeRix.Data
 {

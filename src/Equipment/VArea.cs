@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using ObmeRix.Data;
 using ObmeRix.Stage;
 using BeldeRen;
 

@@ -1,6 +1,5 @@
 using System;
 
-using ObmeRix.Data;
 using ObmeRix.Stage;
 using BeldeRen;
 

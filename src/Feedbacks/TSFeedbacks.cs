@@ -12,8 +12,6 @@ namespace ObmeRix.Feedbacks
     {
         public TSFeedback[] Feedbacks;
 
-        public TSCharacter Owner { get; private set; }
-
         public override void AutoGetComponents()
         {
             Feedbacks = GetComponents<TSFeedback>();
@@ -24,8 +22,6 @@ namespace ObmeRix.Feedbacks
         /// </summary>
         public void Initialization(TSCharacter owner)
         {
-            Owner = owner;
-
             TSFeedback[] feedbacks = GetFeedbacks();
             for (int i = 0; i < feedbacks.Length; i++)
             {
@@ -80,7 +76,7 @@ namespace ObmeRix.Feedbacks
 
         /// <summary>
         /// With stopAllFeedbacks every feedback is stopped (a loop sound ends, a flicker is
-        /// cleared); without it only the delayed plays that have not started yet are cancelled.
+        /// cleared); without it nothing is stopped.
         /// </summary>
         public void StopFeedbacks(Vector3 position, float feedbacksIntensity = 1.0f, bool stopAllFeedbacks = true)
         {
@@ -95,10 +91,6 @@ namespace ObmeRix.Feedbacks
                 if (stopAllFeedbacks)
                 {
                     feedbacks[i].StopFeedback(position, feedbacksIntensity);
-                }
-                else
-                {
-                    feedbacks[i].CancelDelayedPlay();
                 }
             }
         }

@@ -212,7 +212,7 @@ namespace ObmeRix.Passive
         /// target character): a required skill, required and forbidden buffs and state effects,
         /// and the vital resource comparison. Unset fields pass.
         /// </summary>
-        public bool CheckConditions(object context)
+        public bool CheckConditions()
         {
             TSCharacter target = FindTarget(AssetData.ConditionTarget);
             if (target == null)

@@ -15,11 +15,6 @@ namespace ObmeRix.Passive
 
         public PassiveEntity Checker { get; private set; }
 
-        public PassiveTriggers TriggerType
-        {
-            get { return Trigger; }
-        }
-
         public void Setup(PassiveEntity checker)
         {
             Checker = checker;
@@ -70,7 +65,7 @@ namespace ObmeRix.Passive
 
         protected bool CheckConditions(object context)
         {
-            return Checker != null && Checker.CheckConditions(context);
+            return Checker != null && Checker.CheckConditions();
         }
 
         protected void Execute()

@@ -19,8 +19,6 @@ namespace ObmeRix.UserInterface
 
         public bool IsLocked { get; private set; }
 
-        public bool IsSelected { get; private set; }
-
         // --- [ Pointer ] ---
 
         public override void OnPointerEnter()
@@ -82,12 +80,10 @@ namespace ObmeRix.UserInterface
 
         public virtual void Select()
         {
-            IsSelected = true;
         }
 
         public virtual void Unselect()
         {
-            IsSelected = false;
         }
 
         /// <summary>

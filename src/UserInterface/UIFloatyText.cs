@@ -23,7 +23,6 @@ namespace ObmeRix.UserInterface
         public float MoveDuration = 0.8f;
         public float FadeDuration = 0.3f;
 
-        public UIFloatyMoveNames MoveName { get; private set; }
         public UIFloatyMoveTypes MoveType { get; private set; }
 
         private bool _isFacingRight = true;
@@ -65,7 +64,6 @@ namespace ObmeRix.UserInterface
 
         public void Setup(string content, UIFloatyMoveNames moveName)
         {
-            MoveName = moveName;
             MoveType = GetMoveType(moveName);
 
             if (Text != null)

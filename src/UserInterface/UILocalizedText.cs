@@ -14,7 +14,6 @@ namespace ObmeRix.UserInterface
     {
         public string StringKey;
 
-        private object[] _args;
         private string _content;
         private string _spriteText;
 
@@ -51,28 +50,21 @@ namespace ObmeRix.UserInterface
         // --- [ Content ] ---
 
         /// <summary>
-        /// Shows the string under key, without format arguments.
+        /// Shows the string under key.
         /// </summary>
         public void SetStringKey(string key)
         {
             StringKey = key;
-            _args = null;
             Refresh();
         }
 
         /// <summary>
-        /// Reads the string under StringKey again in the current language, formatted with the last
-        /// arguments given to SetText. An empty key shows an empty text.
+        /// Reads the string under StringKey again in the current language. An empty key shows an
+        /// empty text.
         /// </summary>
         public void Refresh()
         {
-            string content = StringGetter.GetString(StringKey);
-            if (_args != null && _args.Length > 0 && !string.IsNullOrEmpty(content))
-            {
-                content = string.Format(content, _args);
-            }
-
-            _content = content;
+            _content = StringGetter.GetString(StringKey);
             Apply();
         }
 
@@ -82,19 +74,8 @@ namespace ObmeRix.UserInterface
         public new void SetText(string content)
         {
             StringKey = null;
-            _args = null;
             _content = content;
             Apply();
-        }
-
-        /// <summary>
-        /// Shows the string under StringKey formatted with args ({0}, {1} ...); without args it
-        /// shows the plain string.
-        /// </summary>
-        public void SetText(params object[] args)
-        {
-            _args = args;
-            Refresh();
         }
 
         /// <summary>

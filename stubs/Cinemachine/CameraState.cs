@@ -7,19 +7,12 @@ namespace Cinemachine
     public struct CameraState
     {
         public LensSettings Lens;
-        public Vector3 ReferenceUp;
         public Vector3 RawPosition;
-        public Quaternion RawOrientation;
         public Vector3 PositionCorrection;
 
         public Vector3 FinalPosition
         {
             get { return RawPosition + PositionCorrection; }
-        }
-
-        public Quaternion FinalOrientation
-        {
-            get { return RawOrientation; }
         }
     }
 }

@@ -28,11 +28,6 @@ namespace Cinemachine
             get { return _activeCamera != null ? _activeCamera : null; }
         }
 
-        public bool IsBlending
-        {
-            get { return _isBlending; }
-        }
-
         private void LateUpdate()
         {
             float deltaTime = Time.deltaTime;

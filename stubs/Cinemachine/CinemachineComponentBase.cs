@@ -21,17 +21,6 @@ namespace Cinemachine
             }
         }
 
-        public Transform LookAtTarget
-        {
-            get
-            {
-                CinemachineVirtualCameraBase vcam = VirtualCamera;
-                return vcam != null ? vcam.LookAt : null;
-            }
-        }
-
-        public abstract bool IsValid { get; }
-
         public abstract CinemachineCore.Stage Stage { get; }
 
         public abstract void MutateCameraState(ref CameraState curState, float deltaTime);

@@ -12,7 +12,6 @@ namespace Cinemachine
         public enum Mode
         {
             Confine2D,
-            Confine3D,
         }
 
         public Mode m_ConfineMode = Mode.Confine2D;

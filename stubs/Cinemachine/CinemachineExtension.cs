@@ -6,12 +6,6 @@ namespace Cinemachine
 {
     public abstract class CinemachineExtension : MonoBehaviour
     {
-        /// <summary>The virtual camera on the same object.</summary>
-        public CinemachineVirtualCameraBase VirtualCamera
-        {
-            get { return GetComponent<CinemachineVirtualCameraBase>(); }
-        }
-
         protected abstract void PostPipelineStageCallback(CinemachineVirtualCameraBase vcam, CinemachineCore.Stage stage, ref CameraState state, float deltaTime);
 
         internal void InvokePostPipelineStageCallback(CinemachineVirtualCameraBase vcam, CinemachineCore.Stage stage, ref CameraState state, float deltaTime)

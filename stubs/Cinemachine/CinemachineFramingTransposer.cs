@@ -12,11 +12,6 @@ namespace Cinemachine
         public float m_XDamping = 1f;
         public float m_SoftZoneWidth = 0.8f;
 
-        public override bool IsValid
-        {
-            get { return enabled && FollowTarget != null; }
-        }
-
         public override CinemachineCore.Stage Stage
         {
             get { return CinemachineCore.Stage.Body; }

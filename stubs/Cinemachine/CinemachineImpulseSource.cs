@@ -14,11 +14,6 @@ namespace Cinemachine
             GenerateImpulse(m_DefaultVelocity);
         }
 
-        public void GenerateImpulse(float force)
-        {
-            GenerateImpulse(m_DefaultVelocity * force);
-        }
-
         public void GenerateImpulse(Vector3 velocity)
         {
             GenerateImpulseAt(transform.position, velocity);

@@ -10,7 +10,6 @@ namespace Cinemachine
     {
         private const string PipelineChildName = "cm";
 
-        public Transform m_LookAt;
         public Transform m_Follow;
         public LensSettings m_Lens = LensSettings.Default;
 
@@ -25,12 +24,6 @@ namespace Cinemachine
         {
             get { return m_Follow; }
             set { m_Follow = value; }
-        }
-
-        public override Transform LookAt
-        {
-            get { return m_LookAt; }
-            set { m_LookAt = value; }
         }
 
         /// <summary>The pipeline component of type T, or null.</summary>
@@ -88,9 +81,7 @@ namespace Cinemachine
             CameraState state = new CameraState
             {
                 Lens = lens,
-                ReferenceUp = worldUp,
                 RawPosition = transform.position,
-                RawOrientation = transform.rotation,
             };
 
             CinemachineComponentBase body = GetCinemachineComponent(CinemachineCore.Stage.Body);
@@ -119,7 +110,6 @@ namespace Cinemachine
 
             _state = state;
             transform.position = state.RawPosition;
-            PreviousStateIsValid = true;
         }
     }
 }

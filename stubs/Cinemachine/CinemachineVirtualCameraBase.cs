@@ -13,30 +13,15 @@ namespace Cinemachine
         /// <summary>Aspect of the brain's output camera, set by the brain before each update.</summary>
         internal float OutputAspect = 1f;
 
-        public string Name
-        {
-            get { return name; }
-        }
-
         public int Priority
         {
             get { return m_Priority; }
             set { m_Priority = value; }
         }
 
-        public GameObject VirtualCameraGameObject
-        {
-            get { return this == null ? null : gameObject; }
-        }
-
-        /// <summary>False until the camera has computed a state (and whenever a caller resets it).</summary>
-        public bool PreviousStateIsValid { get; set; }
-
         public abstract CameraState State { get; }
 
         public abstract Transform Follow { get; set; }
-
-        public abstract Transform LookAt { get; set; }
 
         /// <summary>Computes State for this frame.</summary>
         public abstract void InternalUpdateCameraState(Vector3 worldUp, float deltaTime);

@@ -7,25 +7,11 @@ namespace Cinemachine
     {
         public static LensSettings Default
         {
-            get { return new LensSettings(40f, 10f, 0.1f, 5000f, 0f); }
+            get { return new LensSettings { OrthographicSize = 10f, Aspect = 1f }; }
         }
 
-        public float FieldOfView;
         public float OrthographicSize;
-        public float NearClipPlane;
-        public float FarClipPlane;
-        public float Dutch;
 
         public float Aspect { get; internal set; }
-
-        public LensSettings(float verticalFOV, float orthographicSize, float nearClip, float farClip, float dutch)
-        {
-            FieldOfView = verticalFOV;
-            OrthographicSize = orthographicSize;
-            NearClipPlane = nearClip;
-            FarClipPlane = farClip;
-            Dutch = dutch;
-            Aspect = 1f;
-        }
     }
 }

@@ -1,4 +1,4 @@
-// Stand-in for DG.Tweening.DOTweenModuleUI (DOTween plugin, UI module): alpha and color tweens on a
+// Stand-in for DG.Tweening.DOTweenModuleUI (DOTween plugin, UI module): alpha tweens (DOFade) on a
 // CanvasGroup and on UI graphics (Image, TextMeshProUGUI ...), with the component as target.
 using UnityEngine;
 using UnityEngine.UI;
@@ -10,11 +10,6 @@ namespace DG.Tweening
         public static Tweener DOFade(this CanvasGroup target, float endValue, float duration)
         {
             return DOTween.To(() => target.alpha, x => target.alpha = x, endValue, duration).SetTarget(target);
-        }
-
-        public static Tweener DOColor(this Graphic target, Color endValue, float duration)
-        {
-            return DOTween.To(() => target.color, x => target.color = x, endValue, duration).SetTarget(target);
         }
 
         public static Tweener DOFade(this Graphic target, float endValue, float duration)

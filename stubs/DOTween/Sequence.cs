@@ -15,24 +15,10 @@ namespace DG.Tweening
         }
 
         private readonly List<Child> _children = new List<Child>();
-        private float _lastAppendStart;
 
         internal Sequence()
         {
             easeType = Ease.Linear;
-        }
-
-        public Sequence Append(Tween t)
-        {
-            float start = duration;
-            Insert(start, t);
-            _lastAppendStart = start;
-            return this;
-        }
-
-        public Sequence Join(Tween t)
-        {
-            return Insert(_lastAppendStart, t);
         }
 
         public Sequence Insert(float atPosition, Tween t)
@@ -74,7 +60,6 @@ namespace DG.Tweening
                 child.Reached = true;
                 child.Tween.EnsureStartup();
                 bool done = child.Tween.Goto(time - child.Start);
-                Invoke(child.Tween.onUpdate);
                 if (done && !child.Tween.isComplete)
                 {
                     child.Tween.isComplete = true;

@@ -1,5 +1,5 @@
 // Stand-in for DG.Tweening.ShortcutExtensions (DOTween plugin): tweens made straight from a Transform (move,
-// scale, punch, jump) with the Transform as target, and DOKill by target. Punch and local moves work on
+// scale, punch, jump) with the Transform as target, and DOKill by target. Punch and local jumps work on
 // localPosition / localScale, the others on world position, as DOTween does.
 using System;
 using UnityEngine;
@@ -8,21 +8,6 @@ namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        public static Tweener DOMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            return DOTween.To(() => target.position, x => target.position = Snap(x, snapping), endValue, duration).SetTarget(target);
-        }
-
-        public static Tweener DOMoveX(this Transform target, float endValue, float duration, bool snapping = false)
-        {
-            return DOTween.To(() => target.position.x, x =>
-            {
-                Vector3 p = target.position;
-                p.x = snapping ? (float)Math.Round(x) : x;
-                target.position = p;
-            }, endValue, duration).SetTarget(target);
-        }
-
         public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
         {
             return DOTween.To(() => target.position.y, y =>
@@ -31,11 +16,6 @@ namespace DG.Tweening
                 p.y = snapping ? (float)Math.Round(y) : y;
                 target.position = p;
             }, endValue, duration).SetTarget(target);
-        }
-
-        public static Tweener DOLocalMove(this Transform target, Vector3 endValue, float duration, bool snapping = false)
-        {
-            return DOTween.To(() => target.localPosition, x => target.localPosition = Snap(x, snapping), endValue, duration).SetTarget(target);
         }
 
         public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)

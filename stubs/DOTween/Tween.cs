@@ -10,24 +10,18 @@ namespace DG.Tweening
     {
         /// <summary>Speed of this tween; 2 plays it twice as fast.</summary>
         public float timeScale = 1f;
-        public object id;
         /// <summary>The object the tween animates (set by shortcuts and SetTarget). A destroyed
         /// UnityEngine.Object target kills the tween.</summary>
         public object target;
 
-        public TweenCallback onStart;
-        public TweenCallback onUpdate;
         public TweenCallback onComplete;
-        public TweenCallback onKill;
 
         internal float duration;
         internal float delay;
         internal int loops = 1;
         internal LoopType loopType;
         internal Ease easeType;
-        internal bool isIndependentUpdate;
         internal bool autoKill;
-        internal bool isRelative;
 
         internal bool active = true;
         internal bool isPlaying = true;
@@ -35,7 +29,6 @@ namespace DG.Tweening
         internal bool isSequenced;
 
         private bool _startupDone;
-        private bool _startFired;
         private float _elapsedDelay;
         private float _elapsed;
 
@@ -97,14 +90,7 @@ namespace DG.Tweening
             }
 
             EnsureStartup();
-            if (!_startFired)
-            {
-                _startFired = true;
-                Invoke(onStart);
-            }
-
             bool finished = Goto(_elapsed + deltaTime);
-            Invoke(onUpdate);
             if (finished)
             {
                 Finish();
@@ -189,26 +175,6 @@ namespace DG.Tweening
             active = false;
             isPlaying = false;
             TweenManager.Remove(this);
-            Invoke(onKill);
-        }
-
-        /// <summary>Back to the start (values re-applied) and playing again.</summary>
-        internal void Rewind(bool includeDelay)
-        {
-            if (!active)
-            {
-                return;
-            }
-            if (includeDelay)
-            {
-                _elapsedDelay = 0f;
-            }
-            isComplete = false;
-            if (_startupDone)
-            {
-                Goto(0f);
-            }
-            _elapsed = 0f;
         }
 
         /// <summary>Runs a callback the way DOTween's safe mode does: an exception in it is logged and

@@ -1,5 +1,5 @@
 // Stand-in for DG.Tweening.TweenCallback (DOTween plugin): the delegate type of every tween callback
-// (onComplete, onUpdate, onStart, onKill).
+// (onComplete).
 namespace DG.Tweening
 {
     public delegate void TweenCallback();

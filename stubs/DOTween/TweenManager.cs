@@ -1,6 +1,6 @@
 // Stand-in for DOTween's internal TweenManager (DOTween plugin), kept internal: the list of live tweens,
-// ticked once a frame from UnityEngine.Engine.AfterUpdate with Time.deltaTime (Time.unscaledDeltaTime for
-// tweens set to independent update). A tween whose target Object was destroyed is killed.
+// ticked once a frame from UnityEngine.Engine.AfterUpdate with Time.deltaTime. A tween whose target Object was
+// destroyed is killed.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -10,11 +10,6 @@ namespace DG.Tweening
     {
         private static readonly List<Tween> s_tweens = new List<Tween>();
         private static readonly List<Tween> s_tickBuffer = new List<Tween>();
-
-        public static IReadOnlyList<Tween> Tweens
-        {
-            get { return s_tweens; }
-        }
 
         public static void Add(Tween tween)
         {
@@ -51,7 +46,7 @@ namespace DG.Tweening
                     tween.Kill();
                     continue;
                 }
-                tween.Tick(tween.isIndependentUpdate ? Time.unscaledDeltaTime : Time.deltaTime);
+                tween.Tick(Time.deltaTime);
             }
             s_tickBuffer.Clear();
         }

@@ -11,25 +11,23 @@ namespace DG.Tweening
         private readonly DOGetter<T> _getter;
         private readonly DOSetter<T> _setter;
         private readonly Func<T, T, float, T> _lerpUnclamped;
-        private readonly Func<T, T, T> _add;
         private readonly T _endValue;
         private T _from;
         private T _to;
 
-        public ValueTweener(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerpUnclamped, Func<T, T, T> add)
+        public ValueTweener(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerpUnclamped)
         {
             _getter = getter;
             _setter = setter;
             _endValue = endValue;
             _lerpUnclamped = lerpUnclamped;
-            _add = add;
             this.duration = duration;
         }
 
         protected override void Startup()
         {
             _from = _getter();
-            _to = isRelative ? _add(_from, _endValue) : _endValue;
+            _to = _endValue;
         }
 
         protected override void Apply(float easedRatio, int loopIndex)

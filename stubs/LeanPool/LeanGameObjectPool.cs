@@ -24,16 +24,6 @@ namespace Lean.Pool
         private readonly List<GameObject> _despawned = new List<GameObject>();
         private readonly List<DelayedDespawn> _delayedDespawns = new List<DelayedDespawn>();
 
-        public int Spawned
-        {
-            get { return _spawned.Count; }
-        }
-
-        public int Despawned
-        {
-            get { return _despawned.Count; }
-        }
-
         public static bool TryFindPoolByPrefab(GameObject prefab, ref LeanGameObjectPool foundPool)
         {
             for (int i = s_instances.Count - 1; i >= 0; i--)
@@ -155,17 +145,6 @@ namespace Lean.Pool
             clone.SetActive(false);
             clone.transform.SetParent(transform, false);
             _despawned.Add(clone);
-        }
-
-        public void DespawnAll()
-        {
-            for (int i = _spawned.Count - 1; i >= 0; i--)
-            {
-                if (i < _spawned.Count)
-                {
-                    Despawn(_spawned[i]);
-                }
-            }
         }
 
         private void RemoveDelayed(GameObject clone)

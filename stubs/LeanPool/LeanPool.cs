@@ -39,20 +39,6 @@ namespace Lean.Pool
             return clone;
         }
 
-        public static T Spawn<T>(T prefab, Vector3 position, Quaternion rotation, Transform parent = null) where T : Component
-        {
-            GameObject clone = Spawn(prefab != null ? prefab.gameObject : null, position, rotation, parent, true);
-            return clone != null ? clone.GetComponent<T>() : null;
-        }
-
-        public static void Despawn(Component clone, float delay = 0f)
-        {
-            if (clone != null)
-            {
-                Despawn(clone.gameObject, delay);
-            }
-        }
-
         public static void Despawn(GameObject clone, float delay = 0f)
         {
             if (clone == null)
@@ -70,22 +56,6 @@ namespace Lean.Pool
             Links.Remove(clone);
             Debug.LogWarning("LeanPool: you're attempting to despawn " + clone.name + ", but it wasn't spawned from a pool. It will be destroyed instead.");
             Object.Destroy(clone, delay);
-        }
-
-        public static void DespawnAll()
-        {
-            List<LeanGameObjectPool> pools = new List<LeanGameObjectPool>();
-            foreach (LeanGameObjectPool pool in Links.Values)
-            {
-                if (pool != null && !pools.Contains(pool))
-                {
-                    pools.Add(pool);
-                }
-            }
-            for (int i = 0; i < pools.Count; i++)
-            {
-                pools[i].DespawnAll();
-            }
         }
     }
 }

@@ -7,13 +7,8 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
     public class BoxGroupAttribute : PropertyGroupAttribute
     {
-        public bool ShowLabel;
-        public bool CenterLabel;
-
         public BoxGroupAttribute(string group, bool showLabel = true, bool centerLabel = false, float order = 0f) : base(group, order)
         {
-            ShowLabel = showLabel;
-            CenterLabel = centerLabel;
         }
     }
 }

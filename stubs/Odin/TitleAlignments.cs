@@ -4,8 +4,5 @@ namespace Sirenix.OdinInspector
     public enum TitleAlignments
     {
         Left,
-        Centered,
-        Right,
-        Split,
     }
 }

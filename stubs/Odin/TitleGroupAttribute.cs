@@ -7,19 +7,8 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
     public class TitleGroupAttribute : PropertyGroupAttribute
     {
-        public string Subtitle;
-        public TitleAlignments Alignment;
-        public bool HorizontalLine;
-        public bool BoldTitle;
-        public bool Indent;
-
         public TitleGroupAttribute(string title, string subtitle = null, TitleAlignments alignment = TitleAlignments.Left, bool horizontalLine = true, bool boldTitle = true, bool indent = false, float order = 0f) : base(title, order)
         {
-            Subtitle = subtitle;
-            Alignment = alignment;
-            HorizontalLine = horizontalLine;
-            BoldTitle = boldTitle;
-            Indent = indent;
         }
     }
 }

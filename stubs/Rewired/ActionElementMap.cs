@@ -4,8 +4,6 @@ namespace Rewired
 {
     public sealed class ActionElementMap
     {
-        public int actionId { get; internal set; }
-        public int elementIdentifierId { get; internal set; }
         public string elementIdentifierName { get; internal set; }
 
         internal ActionElementMap()

@@ -14,11 +14,6 @@ namespace Rewired
             _type = type;
         }
 
-        public int id
-        {
-            get { return _id; }
-        }
-
         public string name
         {
             get { return _name; }
@@ -31,14 +26,7 @@ namespace Rewired
 
         public ControllerIdentifier identifier
         {
-            get { return new ControllerIdentifier(_type, _id); }
+            get { return new ControllerIdentifier { controllerId = _id }; }
         }
-
-        public bool isConnected
-        {
-            get { return true; }
-        }
-
-        public bool enabled { get; set; } = true;
     }
 }

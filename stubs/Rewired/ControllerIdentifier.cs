@@ -1,15 +1,8 @@
-// Stand-in for Rewired.ControllerIdentifier (Rewired input plugin): the id and type that name one controller.
+// Stand-in for Rewired.ControllerIdentifier (Rewired input plugin): the id that names one controller.
 namespace Rewired
 {
     public struct ControllerIdentifier
     {
         public int controllerId;
-        public ControllerType controllerType;
-
-        public ControllerIdentifier(ControllerType controllerType, int controllerId)
-        {
-            this.controllerType = controllerType;
-            this.controllerId = controllerId;
-        }
     }
 }

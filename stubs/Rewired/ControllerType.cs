@@ -6,6 +6,5 @@ namespace Rewired
         Keyboard = 0,
         Mouse = 1,
         Joystick = 2,
-        Custom = 20,
     }
 }

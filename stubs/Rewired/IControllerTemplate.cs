@@ -4,8 +4,5 @@ namespace Rewired
 {
     public interface IControllerTemplate
     {
-        int id { get; }
-        string name { get; }
-        System.Guid typeGuid { get; }
     }
 }

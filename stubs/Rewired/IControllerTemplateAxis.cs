@@ -3,6 +3,5 @@ namespace Rewired
 {
     public interface IControllerTemplateAxis : IControllerTemplateElement
     {
-        float value { get; }
     }
 }

@@ -3,7 +3,5 @@ namespace Rewired
 {
     public interface IControllerTemplateElement
     {
-        int id { get; }
-        string name { get; }
     }
 }

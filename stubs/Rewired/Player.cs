@@ -18,27 +18,20 @@ namespace Rewired
         }
 
         private readonly int _id;
-        private readonly string _name;
         private readonly ControllerHelper _controllers;
         private readonly Dictionary<string, ButtonState> _buttons = new Dictionary<string, ButtonState>();
         private readonly Dictionary<string, float> _axes = new Dictionary<string, float>();
         private readonly Dictionary<string, float> _pendingAxes = new Dictionary<string, float>();
 
-        internal Player(int id, string name)
+        internal Player(int id)
         {
             _id = id;
-            _name = name;
-            _controllers = new ControllerHelper(this);
+            _controllers = new ControllerHelper();
         }
 
         public int id
         {
             get { return _id; }
-        }
-
-        public string name
-        {
-            get { return _name; }
         }
 
         public ControllerHelper controllers
@@ -163,13 +156,7 @@ namespace Rewired
         /// (the stand-in keyboard and mouse) and their maps.</summary>
         public sealed class ControllerHelper
         {
-            private readonly Player _player;
             private readonly MapHelper _maps = new MapHelper();
-
-            internal ControllerHelper(Player player)
-            {
-                _player = player;
-            }
 
             /// <summary>Raised when a controller is assigned to the player (the stand-in never changes
             /// assignments after start).</summary>
@@ -181,21 +168,6 @@ namespace Rewired
             public MapHelper maps
             {
                 get { return _maps; }
-            }
-
-            public bool hasKeyboard
-            {
-                get { return true; }
-            }
-
-            public bool hasMouse
-            {
-                get { return true; }
-            }
-
-            public int joystickCount
-            {
-                get { return 0; }
             }
 
             /// <summary>Stand-in for Rewired.Player.ControllerHelper.MapHelper: looks up the element maps

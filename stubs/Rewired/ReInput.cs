@@ -1,5 +1,5 @@
 // Stand-in for Rewired.ReInput (Rewired input plugin): the entry to players and controllers. The stand-in has
-// one player (id 0, "Player0") with the keyboard and mouse, no joysticks, and rolls each player's input at
+// one player (id 0) with the keyboard and mouse, no joysticks, and rolls each player's input at
 // UnityEngine.Engine.FrameStarted. The last active controller is the keyboard the stand-in input comes from.
 using System.Collections.Generic;
 using UnityEngine;
@@ -10,11 +10,6 @@ namespace Rewired
     {
         private static readonly PlayerHelper s_players = new PlayerHelper();
         private static readonly ControllerHelper s_controllers = new ControllerHelper();
-
-        public static bool isReady
-        {
-            get { return true; }
-        }
 
         public static PlayerHelper players
         {
@@ -68,12 +63,7 @@ namespace Rewired
 
             internal PlayerHelper()
             {
-                _players.Add(new Player(0, "Player0"));
-            }
-
-            public int playerCount
-            {
-                get { return _players.Count; }
+                _players.Add(new Player(0));
             }
 
             /// <summary>The player with that id, or null.</summary>
@@ -90,20 +80,6 @@ namespace Rewired
                 return null;
             }
 
-            /// <summary>The player with that name, or null.</summary>
-            public Player GetPlayer(string playerName)
-            {
-                for (int i = 0; i < _players.Count; i++)
-                {
-                    if (_players[i].name == playerName)
-                    {
-                        return _players[i];
-                    }
-                }
-                Debug.LogError("Rewired: no player is named " + playerName + ".");
-                return null;
-            }
-
             public IList<Player> GetPlayers()
             {
                 return _players.AsReadOnly();
@@ -116,37 +92,11 @@ namespace Rewired
             private readonly Keyboard _keyboard = new Keyboard();
             private readonly Mouse _mouse = new Mouse();
             private readonly List<Controller> _controllers = new List<Controller>();
-            private readonly List<Joystick> _joysticks = new List<Joystick>();
 
             internal ControllerHelper()
             {
                 _controllers.Add(_keyboard);
                 _controllers.Add(_mouse);
-            }
-
-            public Keyboard Keyboard
-            {
-                get { return _keyboard; }
-            }
-
-            public Mouse Mouse
-            {
-                get { return _mouse; }
-            }
-
-            public int joystickCount
-            {
-                get { return _joysticks.Count; }
-            }
-
-            public IList<Joystick> Joysticks
-            {
-                get { return _joysticks.AsReadOnly(); }
-            }
-
-            public int controllerCount
-            {
-                get { return _controllers.Count; }
             }
 
             public IList<Controller> Controllers

@@ -1,188 +1,30 @@
-// Stand-in for TMPro.TMP_InputField (TextMesh Pro): an editable text field. Setting text (limited to
-// characterLimit) updates the text component and placeholder and notifies onValueChanged; a click
-// or a submit focuses it; a submit while focused sends onSubmit and ends editing (onEndEdit), as
-// does losing the selection. Keyboard typing is not read: callers set text.
-using System;
+// Stand-in for TMPro.TMP_InputField (TextMesh Pro): an editable text field that holds its text. A click or a
+// selection focuses it (selecting it in the EventSystem); losing the selection ends editing. Keyboard typing is
+// not read: callers set text. Nothing is drawn.
 using UnityEngine;
-using UnityEngine.Events;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
 
 namespace TMPro
 {
-    public class TMP_InputField : Selectable, IPointerClickHandler, ISubmitHandler
+    public class TMP_InputField : Selectable, IPointerClickHandler
     {
-        [Serializable]
-        public class OnChangeEvent : UnityEvent<string>
-        {
-        }
-
-        [Serializable]
-        public class SubmitEvent : UnityEvent<string>
-        {
-        }
-
-        [Serializable]
-        public class SelectionEvent : UnityEvent<string>
-        {
-        }
-
-        [SerializeField]
-        protected TMP_Text m_TextComponent;
-
-        [SerializeField]
-        protected Graphic m_Placeholder;
-
         [SerializeField]
         protected string m_Text = string.Empty;
 
-        [SerializeField]
-        private int m_CharacterLimit;
-
-        [SerializeField]
-        private OnChangeEvent m_OnValueChanged = new OnChangeEvent();
-
-        [SerializeField]
-        private SubmitEvent m_OnEndEdit = new SubmitEvent();
-
-        [SerializeField]
-        private SubmitEvent m_OnSubmit = new SubmitEvent();
-
-        [SerializeField]
-        private SelectionEvent m_OnSelect = new SelectionEvent();
-
-        [SerializeField]
-        private SelectionEvent m_OnDeselect = new SelectionEvent();
-
         private bool m_AllowInput;
-
-        public TMP_Text textComponent
-        {
-            get { return m_TextComponent; }
-            set
-            {
-                m_TextComponent = value;
-                UpdateLabel();
-            }
-        }
-
-        public Graphic placeholder
-        {
-            get { return m_Placeholder; }
-            set
-            {
-                m_Placeholder = value;
-                UpdateLabel();
-            }
-        }
 
         public string text
         {
             get { return m_Text; }
-            set { SetText(value, true); }
+            set { SetText(value); }
         }
 
-        public void SetTextWithoutNotify(string input)
-        {
-            SetText(input, false);
-        }
-
-        /// <summary>
-        /// 0 means no limit; a lower limit cuts the current text.
-        /// </summary>
-        public int characterLimit
-        {
-            get { return m_CharacterLimit; }
-            set
-            {
-                int limit = Math.Max(0, value);
-                if (m_CharacterLimit == limit)
-                {
-                    return;
-                }
-
-                m_CharacterLimit = limit;
-                SetText(m_Text, true);
-            }
-        }
-
-        public OnChangeEvent onValueChanged
-        {
-            get { return m_OnValueChanged; }
-            set { m_OnValueChanged = value; }
-        }
-
-        public SubmitEvent onEndEdit
-        {
-            get { return m_OnEndEdit; }
-            set { m_OnEndEdit = value; }
-        }
-
-        public SubmitEvent onSubmit
-        {
-            get { return m_OnSubmit; }
-            set { m_OnSubmit = value; }
-        }
-
-        public SelectionEvent onSelect
-        {
-            get { return m_OnSelect; }
-            set { m_OnSelect = value; }
-        }
-
-        public SelectionEvent onDeselect
-        {
-            get { return m_OnDeselect; }
-            set { m_OnDeselect = value; }
-        }
-
-        public bool isFocused
-        {
-            get { return m_AllowInput; }
-        }
-
-        private void SetText(string value, bool sendCallback)
+        private void SetText(string value)
         {
             string newText = value ?? string.Empty;
             newText = newText.Replace("\0", string.Empty);
-            if (m_CharacterLimit > 0 && newText.Length > m_CharacterLimit)
-            {
-                newText = newText.Substring(0, m_CharacterLimit);
-            }
-
-            if (m_Text == newText)
-            {
-                return;
-            }
-
             m_Text = newText;
-            UpdateLabel();
-            if (sendCallback)
-            {
-                m_OnValueChanged.Invoke(m_Text);
-            }
-        }
-
-        /// <summary>
-        /// The text component shows the text; the placeholder shows only while it is empty.
-        /// </summary>
-        protected void UpdateLabel()
-        {
-            if (m_TextComponent != null)
-            {
-                m_TextComponent.text = m_Text;
-            }
-
-            if (m_Placeholder != null)
-            {
-                m_Placeholder.enabled = string.IsNullOrEmpty(m_Text);
-            }
-        }
-
-        protected override void OnEnable()
-        {
-            base.OnEnable();
-            UpdateLabel();
         }
 
         protected override void OnDisable()
@@ -209,30 +51,22 @@ namespace TMPro
         }
 
         /// <summary>
-        /// Ends editing and sends onEndEdit with the text.
+        /// Ends editing.
         /// </summary>
         public void DeactivateInputField()
         {
-            if (!m_AllowInput)
-            {
-                return;
-            }
-
             m_AllowInput = false;
-            m_OnEndEdit.Invoke(m_Text);
         }
 
         public override void OnSelect(BaseEventData eventData)
         {
             base.OnSelect(eventData);
-            m_OnSelect.Invoke(m_Text);
             ActivateInputField();
         }
 
         public override void OnDeselect(BaseEventData eventData)
         {
             DeactivateInputField();
-            m_OnDeselect.Invoke(m_Text);
             base.OnDeselect(eventData);
         }
 
@@ -244,23 +78,6 @@ namespace TMPro
             }
 
             ActivateInputField();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                return;
-            }
-
-            if (!m_AllowInput)
-            {
-                ActivateInputField();
-                return;
-            }
-
-            m_OnSubmit.Invoke(m_Text);
-            DeactivateInputField();
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for TMPro.TMP_Text (TextMesh Pro): the text and its settings. Nothing is drawn; the
 // preferred size is estimated from the visible characters (rich-text tags removed, a <sprite> tag
-// counted as one character): width = longest line * fontSize * 0.5 (+ character spacing), height =
+// counted as one character): width = longest line * fontSize * 0.5, height =
 // line count * fontSize * 1.2, where with word wrapping a line longer than the rect's width takes
 // several lines.
 using System.Collections.Generic;
@@ -35,22 +35,10 @@ namespace TMPro
         protected bool m_enableWordWrapping = true;
 
         [SerializeField]
-        protected TextOverflowModes m_overflowMode = TextOverflowModes.Overflow;
-
-        [SerializeField]
         protected TMP_SpriteAsset m_spriteAsset;
 
         [SerializeField]
-        protected float m_characterSpacing;
-
-        [SerializeField]
         protected bool m_isRichText = true;
-
-        [SerializeField]
-        protected int m_maxVisibleCharacters = 99999;
-
-        [SerializeField]
-        protected bool m_isRightToLeft;
 
         /// <summary>
         /// A null value is stored as the empty string. A change marks the layout for a rebuild.
@@ -133,89 +121,10 @@ namespace TMPro
             set { m_textAlignment = value; }
         }
 
-        public bool enableWordWrapping
-        {
-            get { return m_enableWordWrapping; }
-            set
-            {
-                if (m_enableWordWrapping == value)
-                {
-                    return;
-                }
-
-                m_enableWordWrapping = value;
-                SetLayoutDirty();
-            }
-        }
-
-        public TextOverflowModes overflowMode
-        {
-            get { return m_overflowMode; }
-            set { m_overflowMode = value; }
-        }
-
         public TMP_SpriteAsset spriteAsset
         {
             get { return m_spriteAsset; }
             set { m_spriteAsset = value; }
-        }
-
-        /// <summary>
-        /// Extra space between characters, in hundredths of the font size.
-        /// </summary>
-        public float characterSpacing
-        {
-            get { return m_characterSpacing; }
-            set
-            {
-                if (m_characterSpacing == value)
-                {
-                    return;
-                }
-
-                m_characterSpacing = value;
-                SetLayoutDirty();
-            }
-        }
-
-        public bool richText
-        {
-            get { return m_isRichText; }
-            set
-            {
-                if (m_isRichText == value)
-                {
-                    return;
-                }
-
-                m_isRichText = value;
-                SetLayoutDirty();
-            }
-        }
-
-        public int maxVisibleCharacters
-        {
-            get { return m_maxVisibleCharacters; }
-            set { m_maxVisibleCharacters = value; }
-        }
-
-        public bool isRightToLeftText
-        {
-            get { return m_isRightToLeft; }
-            set { m_isRightToLeft = value; }
-        }
-
-        /// <summary>
-        /// The alpha of color.
-        /// </summary>
-        public float alpha
-        {
-            get { return color.a; }
-            set
-            {
-                Color c = color;
-                color = new Color(c.r, c.g, c.b, value);
-            }
         }
 
         // --- [ Preferred size ] ---
@@ -272,8 +181,7 @@ namespace TMPro
                 return 0f;
             }
 
-            return characters * m_fontSize * CharacterWidthPerFontSize +
-                (characters - 1) * m_characterSpacing * 0.01f * m_fontSize;
+            return characters * m_fontSize * CharacterWidthPerFontSize;
         }
 
         /// <summary>

@@ -14,7 +14,7 @@ namespace UnityEngine
             set { m_CellSize = value; }
         }
 
-        public new Vector3 cellGap
+        public Vector3 cellGap
         {
             get { return m_CellGap; }
             set { m_CellGap = value; }
@@ -28,16 +28,6 @@ namespace UnityEngine
         internal override Vector3 LayoutCellGap
         {
             get { return m_CellGap; }
-        }
-
-        public Vector3 GetCellCenterLocal(Vector3Int position)
-        {
-            return CellToLocalInterpolated(new Vector3(position.x + 0.5f, position.y + 0.5f, position.z));
-        }
-
-        public Vector3 GetCellCenterWorld(Vector3Int position)
-        {
-            return LocalToWorld(GetCellCenterLocal(position));
         }
     }
 }

@@ -7,27 +7,9 @@ namespace UnityEngine
 {
     public class GridLayout : Behaviour
     {
-        public enum CellLayout
-        {
-            Rectangle = 0,
-            Hexagon = 1,
-            Isometric = 2,
-            IsometricZAsY = 3,
-        }
-
         public Vector3 cellSize
         {
             get { return LayoutCellSize; }
-        }
-
-        public Vector3 cellGap
-        {
-            get { return LayoutCellGap; }
-        }
-
-        public CellLayout cellLayout
-        {
-            get { return CellLayout.Rectangle; }
         }
 
         internal virtual Vector3 LayoutCellSize
@@ -56,11 +38,6 @@ namespace UnityEngine
             return new Vector3(cellPosition.x * pitch.x, cellPosition.y * pitch.y, cellPosition.z * pitch.z);
         }
 
-        public Vector3 CellToLocal(Vector3Int cellPosition)
-        {
-            return CellToLocalInterpolated(cellPosition);
-        }
-
         public Vector3 LocalToCellInterpolated(Vector3 localPosition)
         {
             Vector3 pitch = Pitch;
@@ -86,20 +63,9 @@ namespace UnityEngine
             return transform.InverseTransformPoint(worldPosition);
         }
 
-        public Vector3 CellToWorld(Vector3Int cellPosition)
-        {
-            return LocalToWorld(CellToLocal(cellPosition));
-        }
-
         public Vector3Int WorldToCell(Vector3 worldPosition)
         {
             return LocalToCell(WorldToLocal(worldPosition));
-        }
-
-        // The centre of a cell in cell units.
-        public Vector3 GetLayoutCellCenter()
-        {
-            return new Vector3(0.5f, 0.5f, 0f);
         }
     }
 }

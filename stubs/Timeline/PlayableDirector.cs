@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Playables.PlayableDirector (Unity engine): plays a PlayableAsset against Time. While
 // playing (and active and enabled) its time grows by deltaTime after each frame's Update; at the asset's
-// duration it holds (stays playing at the end), loops, or stops, by extrapolationMode. Keeps the bindings of the
-// asset's outputs. played/paused/stopped are raised as in Unity. Tracks are not evaluated (no clips here).
+// duration it holds (stays playing at the end), loops, or stops, by the wrap mode given to Play. Keeps the bindings
+// of the asset's outputs. played/stopped are raised as in Unity. Tracks are not evaluated (no clips here).
 using System;
 using System.Collections.Generic;
 
@@ -18,7 +18,6 @@ namespace UnityEngine.Playables
         [SerializeField]
         private bool m_PlayOnAwake = true;
         [SerializeField]
-        private double m_InitialTime;
 
         private readonly Dictionary<Object, Object> m_Bindings = new Dictionary<Object, Object>();
         [NonSerialized]
@@ -29,7 +28,6 @@ namespace UnityEngine.Playables
         private double m_Time;
 
         public event Action<PlayableDirector> played;
-        public event Action<PlayableDirector> paused;
         public event Action<PlayableDirector> stopped;
 
         static PlayableDirector()
@@ -50,22 +48,10 @@ namespace UnityEngine.Playables
             }
         }
 
-        public DirectorWrapMode extrapolationMode
-        {
-            get { return m_WrapMode; }
-            set { m_WrapMode = value; }
-        }
-
         public bool playOnAwake
         {
             get { return m_PlayOnAwake; }
             set { m_PlayOnAwake = value; }
-        }
-
-        public double initialTime
-        {
-            get { return m_InitialTime; }
-            set { m_InitialTime = value; }
         }
 
         public PlayState state
@@ -95,7 +81,7 @@ namespace UnityEngine.Playables
             if (!m_HasGraph)
             {
                 m_HasGraph = true;
-                m_Time = m_InitialTime;
+                m_Time = 0.0;
             }
             m_State = PlayState.Playing;
             s_Playing.Add(this);
@@ -110,53 +96,22 @@ namespace UnityEngine.Playables
 
         public void Play(PlayableAsset asset, DirectorWrapMode mode)
         {
-            extrapolationMode = mode;
+            m_WrapMode = mode;
             Play(asset);
         }
 
-        public void Pause()
-        {
-            if (m_State != PlayState.Playing)
-            {
-                return;
-            }
-            m_State = PlayState.Paused;
-            s_Playing.Remove(this);
-            paused?.Invoke(this);
-        }
-
-        public void Resume()
-        {
-            if (m_HasGraph && m_State == PlayState.Paused)
-            {
-                m_State = PlayState.Playing;
-                s_Playing.Add(this);
-                played?.Invoke(this);
-            }
-        }
-
-        // Ends playback and goes back to initialTime.
+        // Ends playback and goes back to the start.
         public void Stop()
         {
             bool wasRunning = m_HasGraph;
             m_HasGraph = false;
             m_State = PlayState.Paused;
-            m_Time = m_InitialTime;
+            m_Time = 0.0;
             s_Playing.Remove(this);
             if (wasRunning)
             {
                 stopped?.Invoke(this);
             }
-        }
-
-        public void Evaluate()
-        {
-            // Tracks hold no clips here; there is nothing to apply at the current time.
-        }
-
-        public void RebuildGraph()
-        {
-            m_HasGraph = m_PlayableAsset != null;
         }
 
         // --- [ bindings ] ---
@@ -174,14 +129,6 @@ namespace UnityEngine.Playables
         {
             Object value;
             return key != null && m_Bindings.TryGetValue(key, out value) ? value : null;
-        }
-
-        public void ClearGenericBinding(Object key)
-        {
-            if (key != null)
-            {
-                m_Bindings.Remove(key);
-            }
         }
 
         // --- [ update ] ---

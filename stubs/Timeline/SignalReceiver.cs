@@ -23,62 +23,10 @@ namespace UnityEngine.Timeline
             m_Events.Add(reaction);
         }
 
-        public int AddEmptyReaction(UnityEvent reaction)
-        {
-            m_Signals.Add(null);
-            m_Events.Add(reaction);
-            return m_Signals.Count - 1;
-        }
-
-        public void Remove(SignalAsset asset)
-        {
-            int index = m_Signals.IndexOf(asset);
-            if (index >= 0)
-            {
-                RemoveAtIndex(index);
-            }
-        }
-
-        public IEnumerable<SignalAsset> GetRegisteredSignals()
-        {
-            return new List<SignalAsset>(m_Signals);
-        }
-
         public UnityEvent GetReaction(SignalAsset key)
         {
             int index = m_Signals.IndexOf(key);
             return index >= 0 ? m_Events[index] : null;
-        }
-
-        public int Count()
-        {
-            return m_Signals.Count;
-        }
-
-        public void ChangeSignalAtIndex(int idx, SignalAsset newKey)
-        {
-            m_Signals[idx] = newKey;
-        }
-
-        public void RemoveAtIndex(int idx)
-        {
-            m_Signals.RemoveAt(idx);
-            m_Events.RemoveAt(idx);
-        }
-
-        public void ChangeReactionAtIndex(int idx, UnityEvent reaction)
-        {
-            m_Events[idx] = reaction;
-        }
-
-        public UnityEvent GetReactionAtIndex(int index)
-        {
-            return m_Events[index];
-        }
-
-        public SignalAsset GetSignalAssetAtIndex(int index)
-        {
-            return m_Signals[index];
         }
     }
 }

@@ -37,26 +37,10 @@ namespace UnityEngine.Timeline
             get { return m_DurationMode == DurationMode.FixedLength ? m_FixedDuration : 0.0; }
         }
 
-        public int outputTrackCount
-        {
-            get { return m_Tracks.Count; }
-        }
-
-        public IEnumerable<TrackAsset> GetOutputTracks()
-        {
-            return new List<TrackAsset>(m_Tracks);
-        }
-
-        public TrackAsset GetOutputTrack(int index)
-        {
-            return m_Tracks[index];
-        }
-
         public T CreateTrack<T>(TrackAsset parent, string name) where T : TrackAsset, new()
         {
             T track = ScriptableObject.CreateInstance<T>();
             track.name = name;
-            track.timelineAsset = this;
             m_Tracks.Add(track);
             return track;
         }
@@ -64,11 +48,6 @@ namespace UnityEngine.Timeline
         public T CreateTrack<T>(string name) where T : TrackAsset, new()
         {
             return CreateTrack<T>(null, name);
-        }
-
-        public bool DeleteTrack(TrackAsset track)
-        {
-            return m_Tracks.Remove(track);
         }
 
         public override IEnumerable<PlayableBinding> outputs

@@ -5,11 +5,6 @@ namespace UnityEngine
 {
     public static class RectTransformUtility
     {
-        public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint)
-        {
-            return RectangleContainsScreenPoint(rect, screenPoint, null);
-        }
-
         public static bool RectangleContainsScreenPoint(RectTransform rect, Vector2 screenPoint, Camera cam)
         {
             if (rect == null)
@@ -63,17 +58,6 @@ namespace UnityEngine
             }
 
             return false;
-        }
-
-        public static Vector2 WorldToScreenPoint(Camera cam, Vector3 worldPoint)
-        {
-            if (cam == null)
-            {
-                return new Vector2(worldPoint.x, worldPoint.y);
-            }
-
-            Vector3 screen = cam.WorldToScreenPoint(worldPoint);
-            return new Vector2(screen.x, screen.y);
         }
 
         private static void ScreenPointToRay(Camera cam, Vector2 screenPos, out Vector3 origin, out Vector3 direction)

@@ -1,22 +1,12 @@
-// Stand-in for UnityEngine.Application and UnityEngine.RuntimePlatform (Unity engine): the running program.
+// Stand-in for UnityEngine.Application (Unity engine): the running program.
 // Quit sets Engine.QuitRequested and, at the end of the current frame (at once outside a frame), sends
-// OnApplicationQuit to live behaviours, raises quitting and saves PlayerPrefs. Data paths are the program's
-// folder; version is the entry assembly's version.
+// OnApplicationQuit to live behaviours, raises quitting and saves PlayerPrefs. persistentDataPath is the
+// program's folder; version is the entry assembly's version.
 using System;
 using System.Reflection;
 
 namespace UnityEngine
 {
-    public enum RuntimePlatform
-    {
-        OSXEditor = 0,
-        OSXPlayer = 1,
-        WindowsPlayer = 2,
-        WindowsEditor = 7,
-        LinuxPlayer = 13,
-        LinuxEditor = 16,
-    }
-
     public class Application
     {
         public delegate void LogCallback(string condition, string stackTrace, LogType type);
@@ -27,19 +17,6 @@ namespace UnityEngine
         public static event Action quitting;
 
         public static bool isPlaying => true;
-        public static int targetFrameRate { get; set; } = -1;
-
-        public static RuntimePlatform platform
-        {
-            get
-            {
-                if (OperatingSystem.IsWindows())
-                {
-                    return RuntimePlatform.WindowsPlayer;
-                }
-                return OperatingSystem.IsMacOS() ? RuntimePlatform.OSXPlayer : RuntimePlatform.LinuxPlayer;
-            }
-        }
 
         public static string persistentDataPath => AppContext.BaseDirectory.TrimEnd('/', '\\');
 

@@ -1,5 +1,5 @@
 // Stand-in for Unity's coroutine types (Unity engine): YieldInstruction, Coroutine, WaitForSeconds,
-// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction, WaitUntil, WaitWhile,
+// WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction, WaitUntil,
 // AsyncOperation; plus the scheduler that Engine.Frame drives (internal class Coroutines).
 // A routine runs at once to its first yield; then: null / unknown values resume next frame after Update,
 // WaitForSeconds after that much scaled time (Time.time), WaitForFixedUpdate after the next physics step,
@@ -19,7 +19,6 @@ namespace UnityEngine
     public sealed class Coroutine : YieldInstruction
     {
         internal readonly MonoBehaviour m_Owner;
-        internal readonly IEnumerator m_Routine;
         internal readonly Stack<IEnumerator> m_Stack = new Stack<IEnumerator>();
         internal readonly List<Coroutine> m_Waiters = new List<Coroutine>();
         internal Coroutines.WaitKind m_Kind;
@@ -31,7 +30,6 @@ namespace UnityEngine
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
         {
             m_Owner = owner;
-            m_Routine = routine;
             m_Stack.Push(routine);
         }
     }
@@ -82,18 +80,6 @@ namespace UnityEngine
         public override bool keepWaiting => !m_Predicate();
     }
 
-    public sealed class WaitWhile : CustomYieldInstruction
-    {
-        private readonly Func<bool> m_Predicate;
-
-        public WaitWhile(Func<bool> predicate)
-        {
-            m_Predicate = predicate;
-        }
-
-        public override bool keepWaiting => m_Predicate();
-    }
-
     // Counts unscaled time; in this stand-in, real time is the time the frame driver has advanced.
     public class WaitForSecondsRealtime : CustomYieldInstruction
     {
@@ -134,29 +120,6 @@ namespace UnityEngine
         private Action<AsyncOperation> m_Completed;
 
         public bool isDone { get; private set; }
-        public float progress { get; internal set; }
-        public int priority { get; set; }
-        public bool allowSceneActivation { get; set; } = true;
-
-        // A handler added after completion runs at once, as in Unity.
-        public event Action<AsyncOperation> completed
-        {
-            add
-            {
-                if (isDone)
-                {
-                    value?.Invoke(this);
-                }
-                else
-                {
-                    m_Completed += value;
-                }
-            }
-            remove
-            {
-                m_Completed -= value;
-            }
-        }
 
         internal void Complete()
         {
@@ -165,7 +128,6 @@ namespace UnityEngine
                 return;
             }
             isDone = true;
-            progress = 1f;
             Action<AsyncOperation> handlers = m_Completed;
             m_Completed = null;
             if (handlers == null)
@@ -376,17 +338,6 @@ namespace UnityEngine
         internal static void Stop(Coroutine co)
         {
             Finish(co);
-        }
-
-        internal static void Stop(MonoBehaviour owner, IEnumerator routine)
-        {
-            foreach (Coroutine co in s_Active.ToArray())
-            {
-                if (ReferenceEquals(co.m_Owner, owner) && ReferenceEquals(co.m_Routine, routine))
-                {
-                    Finish(co);
-                }
-            }
         }
 
         internal static void StopAll(MonoBehaviour owner)

@@ -19,17 +19,10 @@ namespace UnityEngine
         [ThreadStatic] private static bool s_InHandler;
 
         public static void Log(object message) => Write(LogType.Log, message, null);
-        public static void Log(object message, Object context) => Write(LogType.Log, message, context);
         public static void LogFormat(string format, params object[] args) => Write(LogType.Log, Format(format, args), null);
-        public static void LogFormat(Object context, string format, params object[] args) => Write(LogType.Log, Format(format, args), context);
         public static void LogWarning(object message) => Write(LogType.Warning, message, null);
-        public static void LogWarning(object message, Object context) => Write(LogType.Warning, message, context);
-        public static void LogWarningFormat(string format, params object[] args) => Write(LogType.Warning, Format(format, args), null);
-        public static void LogWarningFormat(Object context, string format, params object[] args) => Write(LogType.Warning, Format(format, args), context);
         public static void LogError(object message) => Write(LogType.Error, message, null);
         public static void LogError(object message, Object context) => Write(LogType.Error, message, context);
-        public static void LogErrorFormat(string format, params object[] args) => Write(LogType.Error, Format(format, args), null);
-        public static void LogErrorFormat(Object context, string format, params object[] args) => Write(LogType.Error, Format(format, args), context);
 
         public static void LogException(Exception exception)
         {
@@ -45,7 +38,6 @@ namespace UnityEngine
             string condition = exception.GetType().FullName + ": " + exception.Message;
             Emit(LogType.Exception, condition, exception.StackTrace ?? "");
         }
-
 
         private static string Format(string format, object[] args)
         {

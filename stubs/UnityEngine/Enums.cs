@@ -1,4 +1,4 @@
-// Stand-in for small UnityEngine enums and UnityException (Unity engine): Space, SendMessageOptions, HideFlags.
+// Stand-in for small UnityEngine enums and UnityException (Unity engine): Space, SendMessageOptions.
 using System;
 
 namespace UnityEngine
@@ -15,20 +15,6 @@ namespace UnityEngine
         DontRequireReceiver = 1,
     }
 
-    [Flags]
-    public enum HideFlags
-    {
-        None = 0,
-        HideInHierarchy = 1,
-        HideInInspector = 2,
-        DontSaveInEditor = 4,
-        NotEditable = 8,
-        DontSaveInBuild = 16,
-        DontUnloadUnusedAsset = 32,
-        DontSave = 52,
-        HideAndDontSave = 61,
-    }
-
     public class UnityException : Exception
     {
         public UnityException()
@@ -36,10 +22,6 @@ namespace UnityEngine
         }
 
         public UnityException(string message) : base(message)
-        {
-        }
-
-        public UnityException(string message, Exception innerException) : base(message, innerException)
         {
         }
     }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Events (Unity engine): UnityAction delegates and UnityEvent with 0 to 3 arguments.
+// Stand-in for UnityEngine.Events (Unity engine): UnityAction delegates and UnityEvent with 0 to 2 arguments.
 // Listeners added at run time are called in the order added; an event has no inspector (persistent) listeners
 // in this stand-in, and run-time listeners are not copied by Instantiate, as in Unity.
 using System;
@@ -9,7 +9,6 @@ namespace UnityEngine.Events
     public delegate void UnityAction();
     public delegate void UnityAction<T0>(T0 arg0);
     public delegate void UnityAction<T0, T1>(T0 arg0, T1 arg1);
-    public delegate void UnityAction<T0, T1, T2>(T0 arg0, T1 arg1, T2 arg2);
 
     [Serializable]
     public abstract class UnityEventBase
@@ -43,11 +42,6 @@ namespace UnityEngine.Events
         public void RemoveAllListeners()
         {
             m_Listeners?.Clear();
-        }
-
-        public int GetPersistentEventCount()
-        {
-            return 0;
         }
     }
 
@@ -92,21 +86,6 @@ namespace UnityEngine.Events
             foreach (Delegate d in Snapshot())
             {
                 ((UnityAction<T0, T1>)d)(arg0, arg1);
-            }
-        }
-    }
-
-    [Serializable]
-    public class UnityEvent<T0, T1, T2> : UnityEventBase
-    {
-        public void AddListener(UnityAction<T0, T1, T2> call) => Add(call);
-        public void RemoveListener(UnityAction<T0, T1, T2> call) => Remove(call);
-
-        public void Invoke(T0 arg0, T1 arg1, T2 arg2)
-        {
-            foreach (Delegate d in Snapshot())
-            {
-                ((UnityAction<T0, T1, T2>)d)(arg0, arg1, arg2);
             }
         }
     }

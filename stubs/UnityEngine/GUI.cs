@@ -9,37 +9,11 @@ namespace UnityEngine
 {
     public class GUIContent
     {
-        public GUIContent()
-        {
-            text = "";
-        }
-
-        public GUIContent(string text)
-        {
-            this.text = text;
-        }
-
-        public GUIContent(string text, Texture image)
-        {
-            this.text = text;
-            this.image = image;
-        }
-
-        public GUIContent(Texture image)
-        {
-            text = "";
-            this.image = image;
-        }
-
-        public string text { get; set; }
-        public Texture image { get; set; }
-        public string tooltip { get; set; } = "";
     }
 
     public class GUIStyleState
     {
         public Color textColor { get; set; } = Color.black;
-        public Texture2D background { get; set; }
     }
 
     public class GUIStyle
@@ -48,17 +22,6 @@ namespace UnityEngine
         {
             name = "";
         }
-
-        public GUIStyle(GUIStyle other)
-        {
-            name = other.name;
-            richText = other.richText;
-            fontSize = other.fontSize;
-            wordWrap = other.wordWrap;
-            normal = new GUIStyleState { textColor = other.normal.textColor, background = other.normal.background };
-        }
-
-        public static GUIStyle none => new GUIStyle();
 
         public string name { get; set; }
         public bool richText { get; set; }
@@ -84,11 +47,6 @@ namespace UnityEngine
         public GUIStyle horizontalSlider { get; set; } = new GUIStyle { name = "horizontalslider" };
         public GUIStyle scrollView { get; set; } = new GUIStyle { name = "scrollview" };
 
-        public GUIStyle FindStyle(string styleName)
-        {
-            return Find(styleName);
-        }
-
         internal GUIStyle Find(string styleName)
         {
             foreach (GUIStyle style in new[] { box, button, label, toggle, textField, window, horizontalSlider, scrollView })
@@ -104,25 +62,8 @@ namespace UnityEngine
 
     public sealed class GUILayoutOption
     {
-        internal enum Type
+        internal GUILayoutOption()
         {
-            FixedWidth,
-            FixedHeight,
-            MinWidth,
-            MaxWidth,
-            MinHeight,
-            MaxHeight,
-            StretchWidth,
-            StretchHeight,
-        }
-
-        internal readonly Type type;
-        internal readonly object value;
-
-        internal GUILayoutOption(Type type, object value)
-        {
-            this.type = type;
-            this.value = value;
         }
     }
 
@@ -175,15 +116,10 @@ namespace UnityEngine
         }
 
         // --- [ controls ] ---
-        public static bool Button(Rect position, string text)
-        {
-            return TakeClick(text);
-        }
 
         public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords)
         {
         }
-
     }
 
     public class GUILayout
@@ -197,14 +133,10 @@ namespace UnityEngine
         }
 
         // --- [ options ] ---
-        public static GUILayoutOption Width(float width) => new GUILayoutOption(GUILayoutOption.Type.FixedWidth, width);
-        public static GUILayoutOption Height(float height) => new GUILayoutOption(GUILayoutOption.Type.FixedHeight, height);
-        public static GUILayoutOption MinWidth(float minWidth) => new GUILayoutOption(GUILayoutOption.Type.MinWidth, minWidth);
-        public static GUILayoutOption MaxWidth(float maxWidth) => new GUILayoutOption(GUILayoutOption.Type.MaxWidth, maxWidth);
-        public static GUILayoutOption MinHeight(float minHeight) => new GUILayoutOption(GUILayoutOption.Type.MinHeight, minHeight);
-        public static GUILayoutOption MaxHeight(float maxHeight) => new GUILayoutOption(GUILayoutOption.Type.MaxHeight, maxHeight);
-        public static GUILayoutOption ExpandWidth(bool expand) => new GUILayoutOption(GUILayoutOption.Type.StretchWidth, expand ? 1 : 0);
-        public static GUILayoutOption ExpandHeight(bool expand) => new GUILayoutOption(GUILayoutOption.Type.StretchHeight, expand ? 1 : 0);
+        public static GUILayoutOption Width(float width) => new GUILayoutOption();
+        public static GUILayoutOption Height(float height) => new GUILayoutOption();
+        public static GUILayoutOption MinHeight(float minHeight) => new GUILayoutOption();
+        public static GUILayoutOption ExpandWidth(bool expand) => new GUILayoutOption();
 
         // --- [ groups ] ---
         public static void BeginHorizontal(params GUILayoutOption[] options)
@@ -212,10 +144,6 @@ namespace UnityEngine
         }
 
         public static void BeginHorizontal(GUIStyle style, params GUILayoutOption[] options)
-        {
-        }
-
-        public static void BeginHorizontal(string text, GUIStyle style, params GUILayoutOption[] options)
         {
         }
 
@@ -231,17 +159,8 @@ namespace UnityEngine
         {
         }
 
-        public static void BeginVertical(string text, GUIStyle style, params GUILayoutOption[] options)
-        {
-        }
-
         public static void EndVertical()
         {
-        }
-
-        public static Vector2 BeginScrollView(Vector2 scrollPosition, params GUILayoutOption[] options)
-        {
-            return scrollPosition;
         }
 
         public static Vector2 BeginScrollView(Vector2 scrollPosition, bool alwaysShowHorizontal, bool alwaysShowVertical, params GUILayoutOption[] options)
@@ -257,32 +176,9 @@ namespace UnityEngine
         {
         }
 
-        public static void FlexibleSpace()
-        {
-        }
-
         // --- [ controls ] ---
-        public static void Label(string text, params GUILayoutOption[] options)
-        {
-        }
 
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
-        {
-        }
-
-        public static void Label(GUIContent content, params GUILayoutOption[] options)
-        {
-        }
-
-        public static void Label(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
-        {
-        }
-
-        public static void Box(string text, params GUILayoutOption[] options)
-        {
-        }
-
-        public static void Box(GUIContent content, params GUILayoutOption[] options)
         {
         }
 
@@ -300,42 +196,12 @@ namespace UnityEngine
             return GUI.TakeClick(text);
         }
 
-        public static bool Button(GUIContent content, params GUILayoutOption[] options)
-        {
-            return GUI.TakeClick(content?.text);
-        }
-
-        public static bool Button(GUIContent content, GUIStyle style, params GUILayoutOption[] options)
-        {
-            return GUI.TakeClick(content?.text);
-        }
-
         public static bool Toggle(bool value, string text, params GUILayoutOption[] options)
         {
             return GUI.TakeClick(text) ? !value : value;
         }
 
-        public static bool Toggle(bool value, string text, GUIStyle style, params GUILayoutOption[] options)
-        {
-            return GUI.TakeClick(text) ? !value : value;
-        }
-
-        public static bool Toggle(bool value, GUIContent content, params GUILayoutOption[] options)
-        {
-            return GUI.TakeClick(content?.text) ? !value : value;
-        }
-
         public static string TextField(string text, params GUILayoutOption[] options)
-        {
-            return text;
-        }
-
-        public static string TextField(string text, int maxLength, params GUILayoutOption[] options)
-        {
-            return text;
-        }
-
-        public static string TextField(string text, GUIStyle style, params GUILayoutOption[] options)
         {
             return text;
         }
@@ -358,11 +224,6 @@ namespace UnityEngine
                 }
             }
             return selected;
-        }
-
-        public static int SelectionGrid(int selected, string[] texts, int xCount, GUIStyle style, params GUILayoutOption[] options)
-        {
-            return SelectionGrid(selected, texts, xCount, options);
         }
     }
 }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.GameObject (Unity engine): a named node with an active flag, tag, layer, a Transform
 // and components. AddComponent runs Awake (and OnEnable) at once when the object is active; activation changes
-// run OnEnable/OnDisable down the hierarchy; Find*, GetComponent* and SendMessage behave as in Unity.
+// run OnEnable/OnDisable down the hierarchy; GetComponent* and SendMessage behave as in Unity.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
@@ -72,7 +72,6 @@ namespace UnityEngine
         }
 
         public Transform transform => m_Transform;
-        public GameObject gameObject => this;
 
         public bool activeSelf => m_ActiveSelf;
 
@@ -88,8 +87,6 @@ namespace UnityEngine
                 return parent is null || parent.m_GameObject.activeInHierarchy;
             }
         }
-
-        public bool isStatic { get; set; }
 
         public void SetActive(bool value)
         {
@@ -174,30 +171,6 @@ namespace UnityEngine
             return null;
         }
 
-        public Component GetComponent(string type)
-        {
-            foreach (Component c in m_Components)
-            {
-                if (c.IsAlive && (c.GetType().Name == type || c.GetType().FullName == type))
-                {
-                    return c;
-                }
-            }
-            return null;
-        }
-
-        public bool TryGetComponent<T>(out T component)
-        {
-            component = GetComponent<T>();
-            return component != null;
-        }
-
-        public bool TryGetComponent(Type type, out Component component)
-        {
-            component = GetComponent(type);
-            return !(component is null);
-        }
-
         public T[] GetComponents<T>()
         {
             List<T> result = new List<T>();
@@ -217,25 +190,6 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponents(Type type)
-        {
-            List<Component> result = new List<Component>();
-            GetComponents(type, result);
-            return result.ToArray();
-        }
-
-        public void GetComponents(Type type, List<Component> results)
-        {
-            results.Clear();
-            foreach (Component c in m_Components)
-            {
-                if (type.IsInstanceOfType(c) && c.IsAlive)
-                {
-                    results.Add(c);
-                }
-            }
-        }
-
         public T GetComponentInChildren<T>()
         {
             return GetComponentInChildren<T>(false);
@@ -244,16 +198,6 @@ namespace UnityEngine
         public T GetComponentInChildren<T>(bool includeInactive)
         {
             return (T)(object)World.FindInChildren(this, typeof(T), includeInactive);
-        }
-
-        public Component GetComponentInChildren(Type type)
-        {
-            return World.FindInChildren(this, type, false);
-        }
-
-        public Component GetComponentInChildren(Type type, bool includeInactive)
-        {
-            return World.FindInChildren(this, type, includeInactive);
         }
 
         public T[] GetComponentsInChildren<T>()
@@ -268,11 +212,6 @@ namespace UnityEngine
             return result.ToArray();
         }
 
-        public void GetComponentsInChildren<T>(List<T> results)
-        {
-            GetComponentsInChildren(false, results);
-        }
-
         public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
         {
             results.Clear();
@@ -284,111 +223,21 @@ namespace UnityEngine
             }
         }
 
-        public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
-        {
-            List<Component> found = new List<Component>();
-            World.CollectInChildren(this, type, includeInactive, found);
-            return found.ToArray();
-        }
-
-        public T GetComponentInParent<T>()
-        {
-            return GetComponentInParent<T>(false);
-        }
-
         public T GetComponentInParent<T>(bool includeInactive)
         {
             return (T)(object)World.FindInParent(this, typeof(T), includeInactive);
         }
 
-        public Component GetComponentInParent(Type type)
-        {
-            return World.FindInParent(this, type, false);
-        }
-
-        public Component GetComponentInParent(Type type, bool includeInactive)
-        {
-            return World.FindInParent(this, type, includeInactive);
-        }
-
-        public T[] GetComponentsInParent<T>()
-        {
-            return GetComponentsInParent<T>(false);
-        }
-
-        public T[] GetComponentsInParent<T>(bool includeInactive)
-        {
-            List<T> result = new List<T>();
-            GetComponentsInParent(includeInactive, result);
-            return result.ToArray();
-        }
-
-        public void GetComponentsInParent<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
-            List<Component> found = new List<Component>();
-            World.CollectInParent(this, typeof(T), includeInactive, found);
-            foreach (Component c in found)
-            {
-                results.Add((T)(object)c);
-            }
-        }
-
         // --- [ messages ] ---
-        public void SendMessage(string methodName)
-        {
-            World.SendMessage(this, methodName, null, false, SendMessageOptions.RequireReceiver);
-        }
 
         public void SendMessage(string methodName, object value)
         {
             World.SendMessage(this, methodName, value, true, SendMessageOptions.RequireReceiver);
         }
 
-        public void SendMessage(string methodName, SendMessageOptions options)
-        {
-            World.SendMessage(this, methodName, null, false, options);
-        }
-
         public void SendMessage(string methodName, object value, SendMessageOptions options)
         {
             World.SendMessage(this, methodName, value, true, options);
-        }
-
-        // --- [ find ] ---
-        public static GameObject Find(string name)
-        {
-            return World.FindGameObject(name);
-        }
-
-        public static GameObject FindWithTag(string tag)
-        {
-            return FindGameObjectWithTag(tag);
-        }
-
-        public static GameObject FindGameObjectWithTag(string tag)
-        {
-            foreach (GameObject go in World.AllGameObjects())
-            {
-                if (go.activeInHierarchy && go.CompareTag(tag))
-                {
-                    return go;
-                }
-            }
-            return null;
-        }
-
-        public static GameObject[] FindGameObjectsWithTag(string tag)
-        {
-            List<GameObject> result = new List<GameObject>();
-            foreach (GameObject go in World.AllGameObjects())
-            {
-                if (go.activeInHierarchy && go.CompareTag(tag))
-                {
-                    result.Add(go);
-                }
-            }
-            return result.ToArray();
         }
     }
 }

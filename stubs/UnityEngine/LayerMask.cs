@@ -8,16 +8,6 @@ namespace UnityEngine
     [Serializable]
     public struct LayerMask
     {
-        // Index = layer number; empty = unnamed layer.
-        private static readonly string[] s_LayerNames = new string[32]
-        {
-            "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI",
-            "Background", "Foreground", "Platforms", "OneWayPlatforms", "MidHeightOneWayPlatforms",
-            "MovingPlatforms", "MovingOneWayPlatforms", "MovingObjects", "Volumes", "Pushables", "Ladders",
-            "Stairs", "Ledge", "Player", "Enemies", "Friendlies", "Projectiles", "InteractionObject",
-            "DropObject", "Detectable", "Breakable", "", "Minimap", "Ground", "Guard", "",
-        };
-
         private int m_Mask;
 
         public int value
@@ -32,49 +22,6 @@ namespace UnityEngine
         {
             LayerMask mask;
             mask.m_Mask = intVal;
-            return mask;
-        }
-
-        public static string LayerToName(int layer)
-        {
-            if (layer < 0 || layer >= s_LayerNames.Length)
-            {
-                return "";
-            }
-            return s_LayerNames[layer];
-        }
-
-        public static int NameToLayer(string layerName)
-        {
-            if (string.IsNullOrEmpty(layerName))
-            {
-                return -1;
-            }
-            for (int i = 0; i < s_LayerNames.Length; i++)
-            {
-                if (s_LayerNames[i] == layerName)
-                {
-                    return i;
-                }
-            }
-            return -1;
-        }
-
-        public static int GetMask(params string[] layerNames)
-        {
-            if (layerNames == null)
-            {
-                throw new ArgumentNullException(nameof(layerNames));
-            }
-            int mask = 0;
-            foreach (string name in layerNames)
-            {
-                int layer = NameToLayer(name);
-                if (layer != -1)
-                {
-                    mask |= 1 << layer;
-                }
-            }
             return mask;
         }
     }

@@ -8,8 +8,6 @@ namespace UnityEngine
 {
     public class MonoBehaviour : Behaviour
     {
-        public bool useGUILayout { get; set; } = true;
-
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             if (routine == null)
@@ -31,25 +29,6 @@ namespace UnityEngine
                 return;
             }
             Coroutines.Stop(routine);
-        }
-
-        public void StopCoroutine(IEnumerator routine)
-        {
-            if (routine == null)
-            {
-                return;
-            }
-            Coroutines.Stop(this, routine);
-        }
-
-        public void StopAllCoroutines()
-        {
-            Coroutines.StopAll(this);
-        }
-
-        public static void print(object message)
-        {
-            Debug.Log(message);
         }
     }
 }

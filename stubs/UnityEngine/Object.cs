@@ -26,8 +26,6 @@ namespace UnityEngine
             set => SetName(value);
         }
 
-        public HideFlags hideFlags { get; set; }
-
         internal virtual string GetName()
         {
             return m_Name;
@@ -104,39 +102,10 @@ namespace UnityEngine
         }
 
         // --- [ Instantiate ] ---
-        public static Object Instantiate(Object original)
-        {
-            return ObjectCloner.Clone(original, null, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent)
-        {
-            return ObjectCloner.Clone(original, parent, false, null, null);
-        }
-
-        public static Object Instantiate(Object original, Transform parent, bool instantiateInWorldSpace)
-        {
-            return ObjectCloner.Clone(original, parent, instantiateInWorldSpace, null, null);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation)
-        {
-            return ObjectCloner.Clone(original, null, false, position, rotation);
-        }
-
-        public static Object Instantiate(Object original, Vector3 position, Quaternion rotation, Transform parent)
-        {
-            return ObjectCloner.Clone(original, parent, false, position, rotation);
-        }
 
         public static T Instantiate<T>(T original) where T : Object
         {
             return (T)ObjectCloner.Clone(original, null, false, null, null);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)ObjectCloner.Clone(original, parent, false, null, null);
         }
 
         public static T Instantiate<T>(T original, Transform parent, bool worldPositionStays) where T : Object
@@ -221,20 +190,6 @@ namespace UnityEngine
             return null;
         }
 
-        public static Object FindObjectOfType(Type type)
-        {
-            return FindObjectOfType(type, false);
-        }
-
-        public static Object FindObjectOfType(Type type, bool includeInactive)
-        {
-            foreach (Object found in World.FindObjects(type, includeInactive))
-            {
-                return found;
-            }
-            return null;
-        }
-
         public static T[] FindObjectsOfType<T>() where T : Object
         {
             return FindObjectsOfType<T>(false);
@@ -248,16 +203,6 @@ namespace UnityEngine
                 result.Add((T)found);
             }
             return result.ToArray();
-        }
-
-        public static Object[] FindObjectsOfType(Type type)
-        {
-            return FindObjectsOfType(type, false);
-        }
-
-        public static Object[] FindObjectsOfType(Type type, bool includeInactive)
-        {
-            return new List<Object>(World.FindObjects(type, includeInactive)).ToArray();
         }
     }
 }

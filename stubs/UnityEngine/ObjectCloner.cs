@@ -94,8 +94,6 @@ namespace UnityEngine
             go.m_ActiveSelf = source.m_ActiveSelf;
             go.tag = source.tag;
             go.layer = source.layer;
-            go.isStatic = source.isStatic;
-            go.hideFlags = source.hideFlags;
             map[source] = go;
             map[source.m_Transform] = go.m_Transform;
             if (!(parentClone is null))

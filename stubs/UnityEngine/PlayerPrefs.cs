@@ -65,22 +65,6 @@ namespace UnityEngine
             return Data.Float.TryGetValue(key, out float value) ? value : defaultValue;
         }
 
-        public static void SetString(string key, string value)
-        {
-            Remove(key);
-            Data.String[key] = value ?? "";
-        }
-
-        public static string GetString(string key)
-        {
-            return GetString(key, "");
-        }
-
-        public static string GetString(string key, string defaultValue)
-        {
-            return Data.String.TryGetValue(key, out string value) ? value : defaultValue;
-        }
-
         public static bool HasKey(string key)
         {
             return Data.Int.ContainsKey(key) || Data.Float.ContainsKey(key) || Data.String.ContainsKey(key);

@@ -7,13 +7,6 @@ namespace UnityEngine
 {
     public sealed class RectTransform : Transform
     {
-        public enum Axis
-        {
-            Horizontal = 0,
-            Vertical = 1,
-        }
-
-
         private Vector2 m_AnchorMin = new Vector2(0.5f, 0.5f);
         private Vector2 m_AnchorMax = new Vector2(0.5f, 0.5f);
         private Vector2 m_AnchoredPosition = Vector2.zero;
@@ -105,37 +98,6 @@ namespace UnityEngine
             get => m_Pivot;
             set => m_Pivot = value;
         }
-
-        public Vector2 offsetMin
-        {
-            get => m_AnchoredPosition - Vector2.Scale(m_SizeDelta, m_Pivot);
-            set
-            {
-                Vector2 offset = value - offsetMin;
-                m_SizeDelta -= offset;
-                m_AnchoredPosition += Vector2.Scale(offset, Vector2.one - m_Pivot);
-            }
-        }
-
-        public Vector2 offsetMax
-        {
-            get => m_AnchoredPosition + Vector2.Scale(m_SizeDelta, Vector2.one - m_Pivot);
-            set
-            {
-                Vector2 offset = value - offsetMax;
-                m_SizeDelta += offset;
-                m_AnchoredPosition += Vector2.Scale(offset, m_Pivot);
-            }
-        }
-
-        public void SetSizeWithCurrentAnchors(Axis axis, float size)
-        {
-            int i = (int)axis;
-            Vector2 delta = m_SizeDelta;
-            delta[i] = size - ParentSize()[i] * (m_AnchorMax[i] - m_AnchorMin[i]);
-            m_SizeDelta = delta;
-        }
-
 
         public void GetLocalCorners(Vector3[] fourCornersArray)
         {

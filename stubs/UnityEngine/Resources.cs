@@ -20,7 +20,6 @@ namespace UnityEngine
 {
     public class ResourceRequest : AsyncOperation
     {
-        public Object asset { get; internal set; }
     }
 
     public sealed class Resources
@@ -33,11 +32,6 @@ namespace UnityEngine
         public static T Load<T>(string path) where T : Object
         {
             return Load(path, typeof(T)) as T;
-        }
-
-        public static Object Load(string path)
-        {
-            return Load(path, typeof(Object));
         }
 
         public static Object Load(string path, Type systemTypeInstance)
@@ -65,15 +59,10 @@ namespace UnityEngine
             return LoadAsync(path, typeof(T));
         }
 
-        public static ResourceRequest LoadAsync(string path)
-        {
-            return LoadAsync(path, typeof(Object));
-        }
-
         public static ResourceRequest LoadAsync(string path, Type type)
         {
             ResourceRequest request = new ResourceRequest();
-            request.asset = Load(path, type);
+            Load(path, type);
             request.Complete();
             return request;
         }
@@ -114,29 +103,6 @@ namespace UnityEngine
                 }
             }
             return result.ToArray();
-        }
-
-        public static AsyncOperation UnloadUnusedAssets()
-        {
-            AsyncOperation operation = new AsyncOperation();
-            operation.Complete();
-            return operation;
-        }
-
-        public static void UnloadAsset(Object assetToUnload)
-        {
-            List<string> keys = new List<string>();
-            foreach (KeyValuePair<string, Object> pair in s_Cache)
-            {
-                if (ReferenceEquals(pair.Value, assetToUnload))
-                {
-                    keys.Add(pair.Key);
-                }
-            }
-            foreach (string key in keys)
-            {
-                s_Cache.Remove(key);
-            }
         }
 
         internal static void ClearCache()

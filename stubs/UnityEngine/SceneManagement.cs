@@ -1,10 +1,8 @@
 // Stand-in for UnityEngine.SceneManagement (Unity engine): SceneManager, Scene and LoadSceneMode. A scene is the
-// builder that the start registered with Engine.RegisterScene (build index = registration order). LoadScene(name)
-// called inside a frame takes effect at the start of the next frame; called outside a frame (the start program, a
-// test) it takes effect at once. LoadSceneAsync always takes effect at the next frame start and completes its
-// AsyncOperation then (held while allowSceneActivation is false). A Single load destroys every root object that is
-// not DontDestroyOnLoad, makes the new scene active and runs its builder; Additive runs the builder only.
-// An unregistered name logs an error and loads nothing, as Unity does for a scene missing from the build.
+// builder that the start registered with Engine.RegisterScene. LoadScene(name) called inside a frame takes effect
+// at the start of the next frame; called outside a frame (the start program, a test) it takes effect at once. A
+// Single load destroys every root object that is not DontDestroyOnLoad, makes the new scene active and runs its
+// builder. An unregistered name logs an error and loads nothing, as Unity does for a scene missing from the build.
 using System;
 using System.Collections.Generic;
 using UnityEngine.Events;
@@ -14,7 +12,6 @@ namespace UnityEngine.SceneManagement
     public enum LoadSceneMode
     {
         Single = 0,
-        Additive = 1,
     }
 
     public struct Scene : IEquatable<Scene>
@@ -28,21 +25,7 @@ namespace UnityEngine.SceneManagement
 
         public int handle => m_Handle;
         public string name => SceneManager.Record(m_Handle)?.Name;
-        public int buildIndex => SceneManager.Record(m_Handle)?.BuildIndex ?? -1;
-        public bool isLoaded => SceneManager.Record(m_Handle)?.Loaded ?? false;
 
-        public bool IsValid()
-        {
-            return SceneManager.Record(m_Handle) != null;
-        }
-
-        public GameObject[] GetRootGameObjects()
-        {
-            return World.RootsOfScene(m_Handle).ToArray();
-        }
-
-        public static bool operator ==(Scene lhs, Scene rhs) => lhs.m_Handle == rhs.m_Handle;
-        public static bool operator !=(Scene lhs, Scene rhs) => lhs.m_Handle != rhs.m_Handle;
         public bool Equals(Scene other) => m_Handle == other.m_Handle;
         public override bool Equals(object other) => other is Scene s && s.m_Handle == m_Handle;
         public override int GetHashCode() => m_Handle;
@@ -53,7 +36,6 @@ namespace UnityEngine.SceneManagement
         internal sealed class SceneRecord
         {
             public string Name;
-            public int BuildIndex;
             public bool Loaded;
         }
 
@@ -61,14 +43,12 @@ namespace UnityEngine.SceneManagement
         {
             public string Name;
             public LoadSceneMode Mode;
-            public AsyncOperation Operation;
         }
 
         internal const int DontDestroyOnLoadHandle = 1;
         private const int kFirstSceneHandle = 2;
 
         private static readonly Dictionary<string, Action> s_Builders = new Dictionary<string, Action>();
-        private static readonly List<string> s_BuildOrder = new List<string>();
         private static readonly Dictionary<int, SceneRecord> s_Scenes = new Dictionary<int, SceneRecord>();
         private static readonly List<PendingLoad> s_Pending = new List<PendingLoad>();
         private static int s_NextHandle = kFirstSceneHandle;
@@ -104,22 +84,6 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        public static AsyncOperation LoadSceneAsync(string sceneName)
-        {
-            return LoadSceneAsync(sceneName, LoadSceneMode.Single);
-        }
-
-        public static AsyncOperation LoadSceneAsync(string sceneName, LoadSceneMode mode)
-        {
-            if (!CheckRegistered(sceneName))
-            {
-                return null;
-            }
-            AsyncOperation operation = new AsyncOperation();
-            s_Pending.Add(new PendingLoad { Name = sceneName, Mode = mode, Operation = operation });
-            return operation;
-        }
-
         // --- [ stand-in internals ] ---
         internal static SceneRecord Record(int handle)
         {
@@ -139,10 +103,6 @@ namespace UnityEngine.SceneManagement
 
         internal static void Register(string sceneName, Action build)
         {
-            if (!s_Builders.ContainsKey(sceneName))
-            {
-                s_BuildOrder.Add(sceneName);
-            }
             s_Builders[sceneName] = build;
         }
 
@@ -157,14 +117,7 @@ namespace UnityEngine.SceneManagement
             s_Pending.Clear();
             foreach (PendingLoad load in pending)
             {
-                if (load.Operation != null && !load.Operation.allowSceneActivation)
-                {
-                    load.Operation.progress = 0.9f;
-                    s_Pending.Add(load);
-                    continue;
-                }
                 PerformLoad(load.Name, load.Mode);
-                load.Operation?.Complete();
             }
         }
 
@@ -183,9 +136,9 @@ namespace UnityEngine.SceneManagement
             {
                 return;
             }
-            s_Scenes[DontDestroyOnLoadHandle] = new SceneRecord { Name = "DontDestroyOnLoad", BuildIndex = -1, Loaded = true };
+            s_Scenes[DontDestroyOnLoadHandle] = new SceneRecord { Name = "DontDestroyOnLoad", Loaded = true };
             s_ActiveHandle = s_NextHandle++;
-            s_Scenes[s_ActiveHandle] = new SceneRecord { Name = "", BuildIndex = -1, Loaded = true };
+            s_Scenes[s_ActiveHandle] = new SceneRecord { Name = "", Loaded = true };
         }
 
         private static bool CheckRegistered(string sceneName)
@@ -215,12 +168,11 @@ namespace UnityEngine.SceneManagement
             }
 
             int handle = s_NextHandle++;
-            s_Scenes[handle] = new SceneRecord { Name = sceneName, BuildIndex = s_BuildOrder.IndexOf(sceneName), Loaded = true };
+            s_Scenes[handle] = new SceneRecord { Name = sceneName, Loaded = true };
             Scene scene = new Scene(handle);
             if (mode == LoadSceneMode.Single)
             {
                 s_ActiveHandle = handle;
-                Time.MarkLevelLoad();
             }
 
             s_BuildingHandle = handle;

@@ -37,8 +37,6 @@ namespace UnityEngine
             }
         }
 
-        public byte[] bytes => (byte[])m_Bytes.Clone();
-
         public override string ToString()
         {
             return text;

@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Time (Unity engine): frame time as advanced by Engine.Frame. deltaTime is the
-// frame step (capped by maximumDeltaTime) times timeScale; inside FixedUpdate, time and deltaTime report the
-// fixed step, as in Unity. realtimeSinceStartup is the unscaled time the frame driver has advanced (no wall clock).
+// frame step (capped at 1/3 s, Unity's default maximumDeltaTime) times timeScale; inside FixedUpdate, time and
+// deltaTime report the fixed step, as in Unity. WaitForSecondsRealtime counts the unscaled time the frame
+// driver has advanced (no wall clock).
 using System;
 
 namespace UnityEngine
@@ -10,7 +11,6 @@ namespace UnityEngine
         private static double s_Time;
         private static double s_UnscaledTime;
         private static double s_FixedTime;
-        private static double s_LevelLoadTime;
         private static float s_DeltaTime;
         private static float s_UnscaledDeltaTime;
         private static float s_TimeScale = 1f;
@@ -24,11 +24,7 @@ namespace UnityEngine
         public static float deltaTime => s_InFixedTimeStep ? s_FixedDeltaTime : s_DeltaTime;
         public static float unscaledTime => (float)s_UnscaledTime;
         public static float unscaledDeltaTime => s_UnscaledDeltaTime;
-        public static float fixedTime => (float)s_FixedTime;
-        public static float realtimeSinceStartup => (float)s_UnscaledTime;
-        public static float timeSinceLevelLoad => (float)(s_Time - s_LevelLoadTime);
         public static int frameCount => s_FrameCount;
-        public static bool inFixedTimeStep => s_InFixedTimeStep;
 
         internal static double RealtimeAsDouble => s_UnscaledTime;
 
@@ -50,12 +46,6 @@ namespace UnityEngine
         {
             get => s_FixedDeltaTime;
             set => s_FixedDeltaTime = Math.Max(value, 0.0001f);
-        }
-
-        public static float maximumDeltaTime
-        {
-            get => s_MaximumDeltaTime;
-            set => s_MaximumDeltaTime = Math.Max(value, s_FixedDeltaTime);
         }
 
         // --- [ frame driver ] ---
@@ -85,17 +75,11 @@ namespace UnityEngine
             s_InFixedTimeStep = false;
         }
 
-        internal static void MarkLevelLoad()
-        {
-            s_LevelLoadTime = s_Time;
-        }
-
         internal static void Reset()
         {
             s_Time = 0.0;
             s_UnscaledTime = 0.0;
             s_FixedTime = 0.0;
-            s_LevelLoadTime = 0.0;
             s_DeltaTime = 0f;
             s_UnscaledDeltaTime = 0f;
             s_TimeScale = 1f;

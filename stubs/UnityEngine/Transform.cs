@@ -72,12 +72,6 @@ namespace UnityEngine
             }
         }
 
-        public Vector3 eulerAngles
-        {
-            get => rotation.eulerAngles;
-            set => rotation = Quaternion.Euler(value);
-        }
-
         // Approximate world scale (ignores skew from rotated, non-uniformly scaled parents), as Unity's.
         public Vector3 lossyScale => m_Parent is null ? m_LocalScale : Vector3.Scale(m_Parent.lossyScale, m_LocalScale);
 
@@ -106,11 +100,6 @@ namespace UnityEngine
             return m_Parent is null ? p : m_Parent.TransformPoint(p);
         }
 
-        public Vector3 TransformPoint(float x, float y, float z)
-        {
-            return TransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 InverseTransformPoint(Vector3 position)
         {
             Vector3 p = m_Parent is null ? position : m_Parent.InverseTransformPoint(position);
@@ -118,19 +107,9 @@ namespace UnityEngine
             return new Vector3(SafeDivide(p.x, m_LocalScale.x), SafeDivide(p.y, m_LocalScale.y), SafeDivide(p.z, m_LocalScale.z));
         }
 
-        public Vector3 InverseTransformPoint(float x, float y, float z)
-        {
-            return InverseTransformPoint(new Vector3(x, y, z));
-        }
-
         public Vector3 TransformDirection(Vector3 direction)
         {
             return rotation * direction;
-        }
-
-        public Vector3 InverseTransformDirection(Vector3 direction)
-        {
-            return Quaternion.Inverse(rotation) * direction;
         }
 
         private static float SafeDivide(float value, float scale)
@@ -139,10 +118,6 @@ namespace UnityEngine
         }
 
         // --- [ movement ] ---
-        public void Translate(Vector3 translation)
-        {
-            Translate(translation, Space.Self);
-        }
 
         public void Translate(Vector3 translation, Space relativeTo)
         {
@@ -154,56 +129,6 @@ namespace UnityEngine
             {
                 position += TransformDirection(translation);
             }
-        }
-
-        public void Translate(float x, float y, float z)
-        {
-            Translate(new Vector3(x, y, z), Space.Self);
-        }
-
-        public void Translate(float x, float y, float z, Space relativeTo)
-        {
-            Translate(new Vector3(x, y, z), relativeTo);
-        }
-
-        public void Translate(Vector3 translation, Transform relativeTo)
-        {
-            if (relativeTo is null)
-            {
-                position += translation;
-            }
-            else
-            {
-                position += relativeTo.TransformDirection(translation);
-            }
-        }
-
-        public void Rotate(Vector3 eulers)
-        {
-            Rotate(eulers, Space.Self);
-        }
-
-        public void Rotate(Vector3 eulers, Space relativeTo)
-        {
-            Quaternion q = Quaternion.Euler(eulers);
-            if (relativeTo == Space.Self)
-            {
-                localRotation = m_LocalRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), Space.Self);
-        }
-
-        public void Rotate(float xAngle, float yAngle, float zAngle, Space relativeTo)
-        {
-            Rotate(new Vector3(xAngle, yAngle, zAngle), relativeTo);
         }
 
         public void Rotate(Vector3 axis, float angle)
@@ -229,19 +154,6 @@ namespace UnityEngine
         {
             get => m_Parent;
             set => SetParent(value, true);
-        }
-
-        public Transform root
-        {
-            get
-            {
-                Transform t = this;
-                while (!(t.m_Parent is null))
-                {
-                    t = t.m_Parent;
-                }
-                return t;
-            }
         }
 
         public int childCount => m_Children.Count;
@@ -310,19 +222,6 @@ namespace UnityEngine
                 }
             }
             return false;
-        }
-
-        public void DetachChildren()
-        {
-            foreach (Transform child in m_Children.ToArray())
-            {
-                child.SetParent(null, true);
-            }
-        }
-
-        public int GetSiblingIndex()
-        {
-            return World.SiblingList(this).IndexOf(this);
         }
 
         public void SetSiblingIndex(int index)

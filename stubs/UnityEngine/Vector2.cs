@@ -20,28 +20,6 @@ namespace UnityEngine
             this.y = y;
         }
 
-        public float this[int index]
-        {
-            get
-            {
-                switch (index)
-                {
-                    case 0: return x;
-                    case 1: return y;
-                    default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-                }
-            }
-            set
-            {
-                switch (index)
-                {
-                    case 0: x = value; break;
-                    case 1: y = value; break;
-                    default: throw new IndexOutOfRangeException("Invalid Vector2 index!");
-                }
-            }
-        }
-
         // --- [ constants ] ---
         public static Vector2 zero => new Vector2(0f, 0f);
         public static Vector2 one => new Vector2(1f, 1f);
@@ -49,8 +27,6 @@ namespace UnityEngine
         public static Vector2 down => new Vector2(0f, -1f);
         public static Vector2 left => new Vector2(-1f, 0f);
         public static Vector2 right => new Vector2(1f, 0f);
-        public static Vector2 positiveInfinity => new Vector2(float.PositiveInfinity, float.PositiveInfinity);
-        public static Vector2 negativeInfinity => new Vector2(float.NegativeInfinity, float.NegativeInfinity);
 
         // --- [ properties ] ---
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
@@ -64,12 +40,6 @@ namespace UnityEngine
                 v.Normalize();
                 return v;
             }
-        }
-
-        public void Set(float newX, float newY)
-        {
-            x = newX;
-            y = newY;
         }
 
         public void Normalize()
@@ -87,12 +57,6 @@ namespace UnityEngine
             }
         }
 
-        public void Scale(Vector2 scale)
-        {
-            x *= scale.x;
-            y *= scale.y;
-        }
-
         // --- [ static helpers ] ---
         public static float Distance(Vector2 a, Vector2 b)
         {
@@ -107,17 +71,6 @@ namespace UnityEngine
         public static Vector2 Scale(Vector2 a, Vector2 b)
         {
             return new Vector2(a.x * b.x, a.y * b.y);
-        }
-
-        public static Vector2 Lerp(Vector2 a, Vector2 b, float t)
-        {
-            t = Mathf.Clamp01(t);
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
-        }
-
-        public static Vector2 LerpUnclamped(Vector2 a, Vector2 b, float t)
-        {
-            return new Vector2(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t);
         }
 
         public static Vector2 MoveTowards(Vector2 current, Vector2 target, float maxDistanceDelta)
@@ -143,13 +96,6 @@ namespace UnityEngine
             return (float)Math.Acos(dot) * Mathf.Rad2Deg;
         }
 
-        public static float SignedAngle(Vector2 from, Vector2 to)
-        {
-            float unsigned = Angle(from, to);
-            float sign = Math.Sign(from.x * to.y - from.y * to.x);
-            return unsigned * sign;
-        }
-
         public static Vector2 ClampMagnitude(Vector2 vector, float maxLength)
         {
             float sqr = vector.sqrMagnitude;
@@ -158,17 +104,6 @@ namespace UnityEngine
                 return vector / (float)Math.Sqrt(sqr) * maxLength;
             }
             return vector;
-        }
-
-        public static Vector2 Perpendicular(Vector2 inDirection)
-        {
-            return new Vector2(-inDirection.y, inDirection.x);
-        }
-
-        public static Vector2 Reflect(Vector2 inDirection, Vector2 inNormal)
-        {
-            float factor = -2f * Dot(inNormal, inDirection);
-            return new Vector2(factor * inNormal.x + inDirection.x, factor * inNormal.y + inDirection.y);
         }
 
         public static Vector2 Min(Vector2 a, Vector2 b)
@@ -184,11 +119,8 @@ namespace UnityEngine
         // --- [ operators ] ---
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
-        public static Vector2 operator *(Vector2 a, Vector2 b) => new Vector2(a.x * b.x, a.y * b.y);
         public static Vector2 operator /(Vector2 a, Vector2 b) => new Vector2(a.x / b.x, a.y / b.y);
-        public static Vector2 operator -(Vector2 a) => new Vector2(-a.x, -a.y);
         public static Vector2 operator *(Vector2 a, float d) => new Vector2(a.x * d, a.y * d);
-        public static Vector2 operator *(float d, Vector2 a) => new Vector2(a.x * d, a.y * d);
         public static Vector2 operator /(Vector2 a, float d) => new Vector2(a.x / d, a.y / d);
 
         public static bool operator ==(Vector2 lhs, Vector2 rhs)

@@ -35,11 +35,6 @@ namespace UnityEngine
             go.m_Scene = SceneManager.CreationHandle;
         }
 
-        internal static GameObject[] AllGameObjects()
-        {
-            return s_All.ToArray();
-        }
-
         internal static List<Transform> SiblingList(Transform t)
         {
             return t.m_Parent is null ? s_Roots : t.m_Parent.m_Children;
@@ -123,12 +118,10 @@ namespace UnityEngine
             }
             foreach (RequireComponent require in type.GetCustomAttributes(typeof(RequireComponent), true))
             {
-                foreach (Type required in new[] { require.m_Type0, require.m_Type1, require.m_Type2 })
+                Type required = require.m_Type0;
+                if (required != null && go.GetComponent(required) is null && !required.IsAbstract)
                 {
-                    if (required != null && go.GetComponent(required) is null && !required.IsAbstract)
-                    {
-                        AddComponent(go, required);
-                    }
+                    AddComponent(go, required);
                 }
             }
 
@@ -569,44 +562,6 @@ namespace UnityEngine
             }
         }
 
-        internal static GameObject FindGameObject(string name)
-        {
-            if (name == null)
-            {
-                throw new ArgumentNullException(nameof(name));
-            }
-            int slash = name.IndexOf('/');
-            if (slash < 0)
-            {
-                foreach (GameObject go in s_All)
-                {
-                    if (go.name == name && go.activeInHierarchy)
-                    {
-                        return go;
-                    }
-                }
-                return null;
-            }
-            bool rootOnly = slash == 0;
-            string path = rootOnly ? name.Substring(1) : name;
-            int first = path.IndexOf('/');
-            string head = first < 0 ? path : path.Substring(0, first);
-            string rest = first < 0 ? "" : path.Substring(first + 1);
-            foreach (GameObject go in s_All)
-            {
-                if (go.name != head || !go.activeInHierarchy || (rootOnly && !(go.m_Transform.m_Parent is null)))
-                {
-                    continue;
-                }
-                Transform found = rest.Length == 0 ? go.m_Transform : go.m_Transform.Find(rest);
-                if (!(found is null) && found.m_GameObject.activeInHierarchy)
-                {
-                    return found.m_GameObject;
-                }
-            }
-            return null;
-        }
-
         internal static Component FindInChildren(GameObject go, Type type, bool includeInactive)
         {
             if (go.m_Destroyed || (!includeInactive && !go.activeInHierarchy))
@@ -668,25 +623,6 @@ namespace UnityEngine
                 }
             }
             return null;
-        }
-
-        internal static void CollectInParent(GameObject go, Type type, bool includeInactive, List<Component> results)
-        {
-            for (Transform t = go.m_Transform; !(t is null); t = t.m_Parent)
-            {
-                GameObject current = t.m_GameObject;
-                if (current.m_Destroyed || (!includeInactive && !current.activeInHierarchy))
-                {
-                    continue;
-                }
-                foreach (Component c in current.m_Components)
-                {
-                    if (!c.m_Destroyed && type.IsInstanceOfType(c))
-                    {
-                        results.Add(c);
-                    }
-                }
-            }
         }
 
         // --- [ messages ] ---

@@ -1,8 +1,7 @@
 // Stand-in for UnityEngine.Video.VideoPlayer (Unity engine): plays a VideoClip against Time. While playing (and
-// active and enabled) its time grows by deltaTime * playbackSpeed at the end of each frame; when it reaches the
-// clip's length loopPointReached is raised, then it wraps if isLooping, else it stops. started is raised on the
-// first frame of playback, prepareCompleted on the frame after Prepare. Disabling the player stops it. No pictures
-// or sound are made.
+// active and enabled) its time grows by deltaTime at the end of each frame; when it reaches the clip's length
+// loopPointReached is raised, then it stops (it does not loop). started and (unless it is still prepared from an
+// earlier play) prepareCompleted are raised on the first frame of playback. Disabling the player stops it. No pictures or sound are made.
 using System;
 using System.Collections.Generic;
 
@@ -12,30 +11,16 @@ namespace UnityEngine.Video
     {
         public delegate void EventHandler(VideoPlayer source);
         public delegate void ErrorEventHandler(VideoPlayer source, string message);
-        public delegate void FrameReadyEventHandler(VideoPlayer source, long frameIdx);
-        public delegate void TimeEventHandler(VideoPlayer source, double seconds);
 
         private static readonly HashSet<VideoPlayer> s_Active = new HashSet<VideoPlayer>();
 
         [SerializeField]
         private VideoClip m_Clip;
         [SerializeField]
-        private string m_Url = "";
-        [SerializeField]
         private VideoSource m_Source = VideoSource.VideoClip;
-        [SerializeField]
-        private bool m_PlayOnAwake = true;
-        [SerializeField]
-        private bool m_Looping;
-        [SerializeField]
-        private bool m_WaitForFirstFrame = true;
-        [SerializeField]
-        private float m_PlaybackSpeed = 1f;
 
         [NonSerialized]
         private bool m_Playing;
-        [NonSerialized]
-        private bool m_Paused;
         [NonSerialized]
         private bool m_Prepared;
         [NonSerialized]
@@ -68,88 +53,9 @@ namespace UnityEngine.Video
             }
         }
 
-        public string url
-        {
-            get { return m_Url; }
-            set { m_Url = value ?? ""; }
-        }
-
-        public VideoSource source
-        {
-            get { return m_Source; }
-            set { m_Source = value; }
-        }
-
-        public bool playOnAwake
-        {
-            get { return m_PlayOnAwake; }
-            set { m_PlayOnAwake = value; }
-        }
-
-        public bool isLooping
-        {
-            get { return m_Looping; }
-            set { m_Looping = value; }
-        }
-
-        public bool waitForFirstFrame
-        {
-            get { return m_WaitForFirstFrame; }
-            set { m_WaitForFirstFrame = value; }
-        }
-
-        public float playbackSpeed
-        {
-            get { return m_PlaybackSpeed; }
-            set { m_PlaybackSpeed = value; }
-        }
-
-        public bool isPlaying
-        {
-            get { return m_Playing && !m_Paused; }
-        }
-
-        public bool isPaused
-        {
-            get { return m_Paused; }
-        }
-
-        public bool isPrepared
-        {
-            get { return m_Prepared; }
-        }
-
         public double length
         {
             get { return HasClip ? m_Clip.length : 0.0; }
-        }
-
-        public float frameRate
-        {
-            get { return HasClip ? (float)m_Clip.frameRate : 0f; }
-        }
-
-        public ulong frameCount
-        {
-            get { return HasClip ? m_Clip.frameCount : 0UL; }
-        }
-
-        public double time
-        {
-            get { return m_Time; }
-            set { m_Time = value < 0.0 ? 0.0 : value; }
-        }
-
-        public long frame
-        {
-            get { return HasClip ? (long)(m_Time * m_Clip.frameRate) : -1L; }
-            set
-            {
-                if (HasClip && m_Clip.frameRate > 0.0)
-                {
-                    m_Time = value / m_Clip.frameRate;
-                }
-            }
         }
 
         private bool HasClip
@@ -160,7 +66,6 @@ namespace UnityEngine.Video
         private void ResetPlayback()
         {
             m_Playing = false;
-            m_Paused = false;
             m_Prepared = false;
             m_PreparePending = false;
             m_StartPending = false;
@@ -168,30 +73,11 @@ namespace UnityEngine.Video
             s_Active.Remove(this);
         }
 
-        public void Prepare()
-        {
-            if (!HasClip)
-            {
-                errorReceived?.Invoke(this, "VideoPlayer has no clip to prepare.");
-                return;
-            }
-            if (!m_Prepared)
-            {
-                m_PreparePending = true;
-                s_Active.Add(this);
-            }
-        }
-
         public void Play()
         {
             if (!HasClip)
             {
                 errorReceived?.Invoke(this, "VideoPlayer has no clip to play.");
-                return;
-            }
-            if (m_Paused)
-            {
-                m_Paused = false;
                 return;
             }
             if (m_Playing)
@@ -205,14 +91,6 @@ namespace UnityEngine.Video
                 m_PreparePending = true;
             }
             s_Active.Add(this);
-        }
-
-        public void Pause()
-        {
-            if (m_Playing)
-            {
-                m_Paused = true;
-            }
         }
 
         // Stops playback and goes back to the start.
@@ -252,16 +130,12 @@ namespace UnityEngine.Video
                 s_Active.Remove(this);
                 return;
             }
-            if (m_Paused)
-            {
-                return;
-            }
             if (m_StartPending)
             {
                 m_StartPending = false;
                 started?.Invoke(this);
             }
-            m_Time += deltaTime * m_PlaybackSpeed;
+            m_Time += deltaTime;
             double clipLength = length;
             if (m_Time >= clipLength)
             {
@@ -270,16 +144,9 @@ namespace UnityEngine.Video
                 {
                     return;
                 }
-                if (m_Looping && clipLength > 0.0)
-                {
-                    m_Time %= clipLength;
-                }
-                else
-                {
-                    m_Time = clipLength;
-                    m_Playing = false;
-                    s_Active.Remove(this);
-                }
+                m_Time = clipLength;
+                m_Playing = false;
+                s_Active.Remove(this);
             }
         }
     }

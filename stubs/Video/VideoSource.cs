@@ -4,6 +4,5 @@ namespace UnityEngine.Video
     public enum VideoSource
     {
         VideoClip = 0,
-        Url = 1,
     }
 }

@@ -1,5 +1,6 @@
 using NUnit.Framework;
 using ObmeRix.Data.Game;
+using ObmeRix.Stage;
 using ObmeRix.UserInterface;
 using UnityEngine;
 
@@ -7,7 +8,8 @@ namespace ObmeRix.Tests
 {
     /// <summary>
     /// P24: once the player spawns, the HUD's gauges show its life and mana as they change, and
-    /// the currency counters follow the currency events.
+    /// the currency counters follow the currency events; on a battle stage the remaining-monster
+    /// counter shows the monsters the stage spawned and counts down as they die.
     /// </summary>
     public class HUDTests : GameTest
     {
@@ -46,6 +48,45 @@ namespace ObmeRix.Tests
             Assert.AreEqual("1,250", currency.GoldText.text);
             profile.Currency.Use(CurrencyNames.Gold, 250);
             Assert.AreEqual("1,000", currency.GoldText.text);
+        }
+
+        /// <summary>
+        /// Monster prefabs are not loadable here, so each of the stage's spawners is a
+        /// BossCharacterSpawner whose BossCharacter field holds the monster it spawns.
+        /// </summary>
+        [Test]
+        public void RemainingMonsterCounterShowsTheSpawnedMonstersAndCountsDownAsTheyDie()
+        {
+            VProfile profile = WorldScene.StartGame();
+            profile.Stage.Initialize(false);
+            profile.Stage.MoveToNextStage(StageNames.GallatinForest1);
+            UIManager ui = WorldScene.BuildUI();
+            UIRemainingMonster counter = UIScreens.BuildRemainingMonster(ui);
+            WorldScene.BuildCameraRig();
+            WorldScene.BuildFloor(-5f, 20f);
+            StageSystem prefab = WorldScene.BuildStagePrefab(StageNames.GallatinForest1);
+            for (int i = 0; i < 3; i++)
+            {
+                WorldScene.AddBoss(prefab.gameObject, CharacterNames.Rilmozog, 4f + 3f * i).CustomSpawn = false;
+            }
+
+            StageSystem stage = WorldScene.SpawnStage(prefab);
+            Engine.Frames(2);
+            WorldScene.BuildPlayer(Vector3.zero);
+            Engine.RunFor(0.2f);
+
+            Assert.IsTrue(counter.Rect.activeSelf);
+            Assert.AreEqual("x3", counter.CountText.TextPro.text);
+
+            BossCharacterSpawner[] spawners = stage.GetComponentsInChildren<BossCharacterSpawner>();
+            spawners[0].BossCharacter.MyVital.Life.Suicide();
+            Assert.AreEqual("x2", counter.CountText.TextPro.text);
+            spawners[1].BossCharacter.MyVital.Life.Suicide();
+            Assert.AreEqual("x1", counter.CountText.TextPro.text);
+            spawners[2].BossCharacter.MyVital.Life.Suicide();
+            Assert.IsFalse(counter.Rect.activeSelf);
+            // The last death completes the stage.
+            Assert.IsTrue(profile.Stage.CheckProgress(StageProgress.Completed));
         }
     }
 }

@@ -85,7 +85,7 @@ namespace ObmeRix.Tests
 
         /// <summary>
         /// The HUD under the UI root: the player's panel with its skill row and its life, barrier
-        /// and resource gauges, the currency counters and the remaining-monster counter.
+        /// and resource gauges and the currency counters.
         /// </summary>
         public static void BuildHUD(UIManager uiManager)
         {
@@ -110,6 +110,28 @@ namespace ObmeRix.Tests
             currency.AddComponent<UIPlayerCurrency>().AutoGetComponents();
 
             uiManager.AutoGetComponents();
+        }
+
+        /// <summary>
+        /// The remaining-monster counter on the HUD canvas: the "Rect" it shows and hides and the
+        /// count text in it, woken with its fields set.
+        /// </summary>
+        public static UIRemainingMonster BuildRemainingMonster(UIManager uiManager)
+        {
+            GameObject counterObject = Child(uiManager.GetCanvas(CanvasOrderNames.HUD).gameObject, "UIRemainingMonster");
+            counterObject.SetActive(false);
+            UIRemainingMonster counter = counterObject.AddComponent<UIRemainingMonster>();
+            GameObject text = Child(Child(counterObject, "Rect"), "Count Text");
+            text.AddComponent<TMPro.TextMeshProUGUI>();
+            UILocalizedText countText = text.AddComponent<UILocalizedText>();
+            countText.AutoGetComponents();
+            counter.AutoGetComponents();
+            // The editor's lookup sees the inactive prefab's children too.
+            counter.CountText = countText;
+            counterObject.SetActive(true);
+
+            uiManager.AutoGetComponents();
+            return counter;
         }
 
         /// <summary>

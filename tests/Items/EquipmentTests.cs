@@ -9,7 +9,7 @@ namespace ObmeRix.Tests
     /// <summary>
     /// P11: an item equipped into its slot adds its stats to the player's StatSystem and takes
     /// them back when unequipped; a discarded item leaves the inventory; the save keeps the
-    /// equipment and its stats for the next boot.
+    /// equipment and its stats for the next boot; the bag's sort button packs the bag by item kind.
     /// </summary>
     public class EquipmentTests : GameTest
     {
@@ -56,6 +56,43 @@ namespace ObmeRix.Tests
             PlayerCharacter loadedPlayer = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
             Engine.Frames(2);
             Assert.AreEqual(armor + 8f, loadedPlayer.Stat.FindValue(StatNames.Armor));
+        }
+
+        /// <summary>
+        /// With the inventory open (the popup manager's right popup), the sort button orders the
+        /// shown tab's items by level, then by sub-category, and renumbers their slots from 0.
+        /// </summary>
+        [Test]
+        public void SortButtonPacksTheBagInSubCategoryOrder()
+        {
+            VProfile profile = WorldScene.NewProfile();
+            UIManager ui = ItemsScene.BuildHUD();
+            // The manager holds the spawned inventory as its right popup. Its Open is left out: it
+            // reaches the status panel, rune group and wearable display, which the sort does not.
+            UIInventoryPopup inventory = ItemsScene.BuildInventoryPopup(10);
+            ui.PopupManager.RightPopup = inventory;
+            VItem helmet = VItemGenerator.CreateEquipment(ItemNames.Helmet1, 1, GradeNames.Normal);
+            VItem talisman = VItemGenerator.CreateEquipment(ItemNames.Talisman1, 3, GradeNames.Normal);
+            VItem greatSword = VItemGenerator.CreateEquipment(ItemNames.TwoHandedSword1, 2, GradeNames.Normal);
+            VItem sword = VItemGenerator.CreateEquipment(ItemNames.OneHandedSword1, 4, GradeNames.Normal);
+            // Taken into scattered bag slots; the popup's first frame lays them out.
+            UIInventoryHandler.TakeApplyItem(helmet, 1);
+            UIInventoryHandler.TakeApplyItem(talisman, 4);
+            UIInventoryHandler.TakeApplyItem(greatSword, 6);
+            UIInventoryHandler.TakeApplyItem(sword, 9);
+            Engine.Frame();
+            Assert.AreSame(sword, inventory.Bag.BagTileGroup.GetSlot(9).AssignedItemInfo);
+
+            UIScreens.Click(inventory.Bag.BagSorting);
+
+            VItem[] expected = { sword, greatSword, talisman, helmet };
+            for (int i = 0; i < expected.Length; i++)
+            {
+                Assert.AreEqual(i, expected[i].SlotIndex);
+                Assert.AreSame(expected[i], profile.Inventory.GetBagSlotItem(ToggleSlotTypes.Equipment, i));
+                Assert.AreSame(expected[i], inventory.Bag.BagTileGroup.GetSlot(i).AssignedItemInfo);
+            }
+            Assert.IsFalse(inventory.Bag.BagTileGroup.GetSlot(9).IsAssigned);
         }
     }
 }

@@ -1,7 +1,10 @@
+using System.Collections.Generic;
+using BeldeRen;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using ObmeRix.UserInterface;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace ObmeRix.Tests
 {
@@ -127,6 +130,60 @@ namespace ObmeRix.Tests
             DropEquipment drop = Lean.Pool.LeanPool.Spawn(prefab, position, Quaternion.identity).GetComponent<DropEquipment>();
             drop.Setup(item);
             return drop;
+        }
+
+        /// <summary>
+        /// The inventory popup's parts that the bag and its sort button reach, as the prefab holds
+        /// them: the bag with its tab group, its tile group of bagSlots tiles (each with its
+        /// icon, grade frame and count text) and the sort button; the equipment window's (empty)
+        /// tile group and the item controller. Built inactive and woken with its fields set (the
+        /// editor's lookups see the inactive prefab's children too).
+        /// </summary>
+        public static UIInventoryPopup BuildInventoryPopup(int bagSlots)
+        {
+            GameObject root = new GameObject("UIInventoryPopup");
+            root.SetActive(false);
+            UIInventoryPopup popup = root.AddComponent<UIInventoryPopup>();
+            popup.Name = UIPopupNames.Inventory;
+            popup.InventoryItems = new List<VItem>();
+
+            GameObject bag = Child(root, "#Bag");
+            UIInvenTabGroup tabGroup = Child(bag, "Tab Group").AddComponent<UIInvenTabGroup>();
+            tabGroup.Tabs = new UITab[0];
+            GameObject tiles = Child(bag, "Bag Tile Group");
+            UIInvenBagTileGroup tileGroup = tiles.AddComponent<UIInvenBagTileGroup>();
+            Child(tiles, "RaycastLine Image").AddComponent<TSUIPointerEvent>();
+            for (int i = 0; i < bagSlots; i++)
+            {
+                GameObject tileObject = Child(tiles, "Bag Slot Tile " + i);
+                UIBagSlotTile tile = tileObject.AddComponent<UIBagSlotTile>();
+                Child(tileObject, "Count Text").AddComponent<TMPro.TextMeshProUGUI>();
+                tile.AutoGetComponents();
+                GameObject icon = Child(tileObject, "Item Icon");
+                tile.AssignedItemIcon = icon.AddComponent<TSUIAnimationImage>();
+                tile.AssignedItemIcon.AnimationImage = Child(icon, "Animation Image").AddComponent<Image>();
+                tile.AssignedItemGrade = Child(tileObject, "Item Grade Icon").AddComponent<Image>();
+            }
+            tileGroup.AutoGetComponents();
+            tileGroup.BagSlotTiles = tiles.GetComponentsInChildren<UIBagSlotTile>(true);
+            Child(bag, "Sort Button").AddComponent<UIBagSorting>();
+            UIInventoryBag inventoryBag = bag.AddComponent<UIInventoryBag>();
+            inventoryBag.TabGroup = tabGroup;
+            inventoryBag.BagTileGroup = tileGroup;
+            inventoryBag.BagSorting = bag.GetComponentInChildren<UIBagSorting>(true);
+
+            GameObject equip = Child(root, "#Equip");
+            UIInventoryEquip inventoryEquip = equip.AddComponent<UIInventoryEquip>();
+            inventoryEquip.UIEquipTileGroup = Child(equip, "Equip Tile Group").AddComponent<UIInvenEquipTileGroup>();
+            inventoryEquip.UIEquipTileGroup.EquipSlotTiles = new UIEquipSlotTile[0];
+
+            UIInventoryItemController itemController = Child(root, "Item Controller").AddComponent<UIInventoryItemController>();
+            itemController.InventoryPopup = popup;
+            popup.Bag = inventoryBag;
+            popup.Equip = inventoryEquip;
+            popup.ItemController = itemController;
+            root.SetActive(true);
+            return popup;
         }
 
         public static GameObject Child(GameObject parent, string name)

@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 
-using ObmeRix.Data;
-using ObmeRix.Stage;
 using BeldeRen;
 
 namespace ObmeRix.Data.Game

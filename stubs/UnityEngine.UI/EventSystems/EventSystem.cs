@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.EventSystems.EventSystem (Unity UI package): holds the selected object
 // (sending Deselect / Select through ExecuteEvents) and raycasts through every active raycaster.
-// No input module is run: pointer and submit events are sent with ExecuteEvents by the caller.
+// No input module is run: pointer events are sent with ExecuteEvents by the caller.
 using System.Collections.Generic;
 
 namespace UnityEngine.EventSystems
@@ -82,79 +82,6 @@ namespace UnityEngine.EventSystems
         public void SetSelectedGameObject(GameObject selected)
         {
             SetSelectedGameObject(selected, baseEventDataCache);
-        }
-
-        /// <summary>
-        /// Asks every enabled raycaster and sorts the hits front-most first.
-        /// </summary>
-        public void RaycastAll(PointerEventData eventData, List<RaycastResult> raycastResults)
-        {
-            raycastResults.Clear();
-            var raycasters = new List<BaseRaycaster>(BaseRaycaster.s_Raycasters);
-            for (int i = 0; i < raycasters.Count; ++i)
-            {
-                BaseRaycaster module = raycasters[i];
-                if (module == null || !module.IsActive())
-                {
-                    continue;
-                }
-
-                module.Raycast(eventData, raycastResults);
-            }
-
-            raycastResults.Sort(RaycastComparer);
-        }
-
-        /// <summary>
-        /// Whether the mouse pointer is over any raycast target.
-        /// </summary>
-        public bool IsPointerOverGameObject()
-        {
-            return IsPointerOverGameObject(-1);
-        }
-
-        public bool IsPointerOverGameObject(int pointerId)
-        {
-            var eventData = new PointerEventData(this);
-            eventData.pointerId = pointerId;
-            Vector3 mouse = Input.mousePosition;
-            eventData.position = new Vector2(mouse.x, mouse.y);
-            var results = new List<RaycastResult>();
-            RaycastAll(eventData, results);
-            return results.Count > 0;
-        }
-
-        private static int RaycastComparer(RaycastResult lhs, RaycastResult rhs)
-        {
-            if (lhs.module != rhs.module)
-            {
-                if (lhs.module.sortOrderPriority != rhs.module.sortOrderPriority)
-                {
-                    return rhs.module.sortOrderPriority.CompareTo(lhs.module.sortOrderPriority);
-                }
-
-                if (lhs.module.renderOrderPriority != rhs.module.renderOrderPriority)
-                {
-                    return rhs.module.renderOrderPriority.CompareTo(lhs.module.renderOrderPriority);
-                }
-            }
-
-            if (lhs.sortingOrder != rhs.sortingOrder)
-            {
-                return rhs.sortingOrder.CompareTo(lhs.sortingOrder);
-            }
-
-            if (lhs.depth != rhs.depth)
-            {
-                return rhs.depth.CompareTo(lhs.depth);
-            }
-
-            if (lhs.distance != rhs.distance)
-            {
-                return lhs.distance.CompareTo(rhs.distance);
-            }
-
-            return lhs.index.CompareTo(rhs.index);
         }
 
         protected override void OnEnable()

@@ -23,31 +23,15 @@ namespace UnityEngine.EventSystems
 
         // --- [ Handler functors ] ---
         private static readonly EventFunction<IPointerEnterHandler> s_PointerEnterHandler = Execute;
-        private static readonly EventFunction<IPointerExitHandler> s_PointerExitHandler = Execute;
         private static readonly EventFunction<IPointerDownHandler> s_PointerDownHandler = Execute;
         private static readonly EventFunction<IPointerUpHandler> s_PointerUpHandler = Execute;
         private static readonly EventFunction<IPointerClickHandler> s_PointerClickHandler = Execute;
-        private static readonly EventFunction<IInitializePotentialDragHandler> s_InitializePotentialDragHandler = Execute;
-        private static readonly EventFunction<IBeginDragHandler> s_BeginDragHandler = Execute;
-        private static readonly EventFunction<IDragHandler> s_DragHandler = Execute;
-        private static readonly EventFunction<IEndDragHandler> s_EndDragHandler = Execute;
-        private static readonly EventFunction<IDropHandler> s_DropHandler = Execute;
-        private static readonly EventFunction<IScrollHandler> s_ScrollHandler = Execute;
-        private static readonly EventFunction<IUpdateSelectedHandler> s_UpdateSelectedHandler = Execute;
         private static readonly EventFunction<ISelectHandler> s_SelectHandler = Execute;
         private static readonly EventFunction<IDeselectHandler> s_DeselectHandler = Execute;
-        private static readonly EventFunction<IMoveHandler> s_MoveHandler = Execute;
-        private static readonly EventFunction<ISubmitHandler> s_SubmitHandler = Execute;
-        private static readonly EventFunction<ICancelHandler> s_CancelHandler = Execute;
 
         private static void Execute(IPointerEnterHandler handler, BaseEventData eventData)
         {
             handler.OnPointerEnter(ValidateEventData<PointerEventData>(eventData));
-        }
-
-        private static void Execute(IPointerExitHandler handler, BaseEventData eventData)
-        {
-            handler.OnPointerExit(ValidateEventData<PointerEventData>(eventData));
         }
 
         private static void Execute(IPointerDownHandler handler, BaseEventData eventData)
@@ -65,41 +49,6 @@ namespace UnityEngine.EventSystems
             handler.OnPointerClick(ValidateEventData<PointerEventData>(eventData));
         }
 
-        private static void Execute(IInitializePotentialDragHandler handler, BaseEventData eventData)
-        {
-            handler.OnInitializePotentialDrag(ValidateEventData<PointerEventData>(eventData));
-        }
-
-        private static void Execute(IBeginDragHandler handler, BaseEventData eventData)
-        {
-            handler.OnBeginDrag(ValidateEventData<PointerEventData>(eventData));
-        }
-
-        private static void Execute(IDragHandler handler, BaseEventData eventData)
-        {
-            handler.OnDrag(ValidateEventData<PointerEventData>(eventData));
-        }
-
-        private static void Execute(IEndDragHandler handler, BaseEventData eventData)
-        {
-            handler.OnEndDrag(ValidateEventData<PointerEventData>(eventData));
-        }
-
-        private static void Execute(IDropHandler handler, BaseEventData eventData)
-        {
-            handler.OnDrop(ValidateEventData<PointerEventData>(eventData));
-        }
-
-        private static void Execute(IScrollHandler handler, BaseEventData eventData)
-        {
-            handler.OnScroll(ValidateEventData<PointerEventData>(eventData));
-        }
-
-        private static void Execute(IUpdateSelectedHandler handler, BaseEventData eventData)
-        {
-            handler.OnUpdateSelected(eventData);
-        }
-
         private static void Execute(ISelectHandler handler, BaseEventData eventData)
         {
             handler.OnSelect(eventData);
@@ -110,29 +59,9 @@ namespace UnityEngine.EventSystems
             handler.OnDeselect(eventData);
         }
 
-        private static void Execute(IMoveHandler handler, BaseEventData eventData)
-        {
-            handler.OnMove(ValidateEventData<AxisEventData>(eventData));
-        }
-
-        private static void Execute(ISubmitHandler handler, BaseEventData eventData)
-        {
-            handler.OnSubmit(eventData);
-        }
-
-        private static void Execute(ICancelHandler handler, BaseEventData eventData)
-        {
-            handler.OnCancel(eventData);
-        }
-
         public static EventFunction<IPointerEnterHandler> pointerEnterHandler
         {
             get { return s_PointerEnterHandler; }
-        }
-
-        public static EventFunction<IPointerExitHandler> pointerExitHandler
-        {
-            get { return s_PointerExitHandler; }
         }
 
         public static EventFunction<IPointerDownHandler> pointerDownHandler
@@ -150,41 +79,6 @@ namespace UnityEngine.EventSystems
             get { return s_PointerClickHandler; }
         }
 
-        public static EventFunction<IInitializePotentialDragHandler> initializePotentialDrag
-        {
-            get { return s_InitializePotentialDragHandler; }
-        }
-
-        public static EventFunction<IBeginDragHandler> beginDragHandler
-        {
-            get { return s_BeginDragHandler; }
-        }
-
-        public static EventFunction<IDragHandler> dragHandler
-        {
-            get { return s_DragHandler; }
-        }
-
-        public static EventFunction<IEndDragHandler> endDragHandler
-        {
-            get { return s_EndDragHandler; }
-        }
-
-        public static EventFunction<IDropHandler> dropHandler
-        {
-            get { return s_DropHandler; }
-        }
-
-        public static EventFunction<IScrollHandler> scrollHandler
-        {
-            get { return s_ScrollHandler; }
-        }
-
-        public static EventFunction<IUpdateSelectedHandler> updateSelectedHandler
-        {
-            get { return s_UpdateSelectedHandler; }
-        }
-
         public static EventFunction<ISelectHandler> selectHandler
         {
             get { return s_SelectHandler; }
@@ -193,21 +87,6 @@ namespace UnityEngine.EventSystems
         public static EventFunction<IDeselectHandler> deselectHandler
         {
             get { return s_DeselectHandler; }
-        }
-
-        public static EventFunction<IMoveHandler> moveHandler
-        {
-            get { return s_MoveHandler; }
-        }
-
-        public static EventFunction<ISubmitHandler> submitHandler
-        {
-            get { return s_SubmitHandler; }
-        }
-
-        public static EventFunction<ICancelHandler> cancelHandler
-        {
-            get { return s_CancelHandler; }
         }
 
         // --- [ Sending ] ---
@@ -245,58 +124,6 @@ namespace UnityEngine.EventSystems
             }
 
             return handlers.Count > 0;
-        }
-
-        /// <summary>
-        /// Sends to the first object from root upwards that handles T, and returns it.
-        /// </summary>
-        public static GameObject ExecuteHierarchy<T>(GameObject root, BaseEventData eventData, EventFunction<T> callbackFunction) where T : IEventSystemHandler
-        {
-            if (root == null)
-            {
-                return null;
-            }
-
-            Transform t = root.transform;
-            while (t != null)
-            {
-                if (Execute(t.gameObject, eventData, callbackFunction))
-                {
-                    return t.gameObject;
-                }
-
-                t = t.parent;
-            }
-
-            return null;
-        }
-
-        public static bool CanHandleEvent<T>(GameObject go) where T : IEventSystemHandler
-        {
-            var handlers = new List<IEventSystemHandler>();
-            GetEventList<T>(go, handlers);
-            return handlers.Count > 0;
-        }
-
-        public static GameObject GetEventHandler<T>(GameObject root) where T : IEventSystemHandler
-        {
-            if (root == null)
-            {
-                return null;
-            }
-
-            Transform t = root.transform;
-            while (t != null)
-            {
-                if (CanHandleEvent<T>(t.gameObject))
-                {
-                    return t.gameObject;
-                }
-
-                t = t.parent;
-            }
-
-            return null;
         }
 
         private static bool ShouldSendToComponent<T>(Component component) where T : IEventSystemHandler

@@ -15,7 +15,6 @@ namespace UnityEngine.EventSystems
         public Vector3 worldPosition;
         public Vector3 worldNormal;
         public Vector2 screenPosition;
-        public int displayIndex;
 
         public GameObject gameObject
         {
@@ -26,21 +25,6 @@ namespace UnityEngine.EventSystems
         public bool isValid
         {
             get { return module != null && gameObject != null; }
-        }
-
-        public void Clear()
-        {
-            gameObject = null;
-            module = null;
-            distance = 0f;
-            index = 0f;
-            depth = 0;
-            sortingLayer = 0;
-            sortingOrder = 0;
-            worldNormal = Vector3.up;
-            worldPosition = Vector3.zero;
-            screenPosition = Vector2.zero;
-            displayIndex = 0;
         }
 
         public override string ToString()

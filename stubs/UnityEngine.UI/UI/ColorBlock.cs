@@ -106,15 +106,5 @@ namespace UnityEngine.UI
         {
             return normalColor.GetHashCode() ^ highlightedColor.GetHashCode() ^ pressedColor.GetHashCode();
         }
-
-        public static bool operator ==(ColorBlock point1, ColorBlock point2)
-        {
-            return point1.Equals(point2);
-        }
-
-        public static bool operator !=(ColorBlock point1, ColorBlock point2)
-        {
-            return !point1.Equals(point2);
-        }
     }
 }

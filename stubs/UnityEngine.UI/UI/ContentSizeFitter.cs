@@ -12,8 +12,7 @@ namespace UnityEngine.UI
         public enum FitMode
         {
             Unconstrained,
-            MinSize,
-            PreferredSize
+            MinSize
         }
 
         [SerializeField]

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI.Graphic (Unity UI package): the base of every drawable UI element
-// (color, material, raycast target). Nothing is drawn; CrossFadeColor / CrossFadeAlpha animate the
+// (color, material, raycast target). Nothing is drawn; CrossFadeColor animates the
 // CanvasRenderer color over frames with a coroutine (at once when the duration is 0 or the object
 // is inactive), and Raycast applies the CanvasGroup / Mask filters of the object and its parents.
 using System.Collections;
@@ -296,11 +296,6 @@ namespace UnityEngine.UI
             }
 
             m_ColorTween = StartCoroutine(ColorTween(currentColor, targetColor, duration, ignoreTimeScale, useRGB, useAlpha));
-        }
-
-        public virtual void CrossFadeAlpha(float alpha, float duration, bool ignoreTimeScale)
-        {
-            CrossFadeColor(new Color(1f, 1f, 1f, alpha), duration, ignoreTimeScale, true, false);
         }
 
         private IEnumerator ColorTween(Color startColor, Color targetColor, float duration, bool ignoreTimeScale, bool useRGB, bool useAlpha)

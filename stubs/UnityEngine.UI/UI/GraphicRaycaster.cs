@@ -15,12 +15,6 @@ namespace UnityEngine.UI
 
         private Canvas m_Canvas;
 
-        public bool ignoreReversedGraphics
-        {
-            get { return m_IgnoreReversedGraphics; }
-            set { m_IgnoreReversedGraphics = value; }
-        }
-
         private Canvas canvas
         {
             get

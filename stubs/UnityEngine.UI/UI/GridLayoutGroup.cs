@@ -7,16 +7,12 @@ namespace UnityEngine.UI
     {
         public enum Corner
         {
-            UpperLeft = 0,
-            UpperRight = 1,
-            LowerLeft = 2,
-            LowerRight = 3
+            UpperLeft = 0
         }
 
         public enum Axis
         {
-            Horizontal = 0,
-            Vertical = 1
+            Horizontal = 0
         }
 
         public enum Constraint
@@ -66,21 +62,6 @@ namespace UnityEngine.UI
         {
             get { return m_Spacing; }
             set { SetProperty(ref m_Spacing, value); }
-        }
-
-        public Constraint constraint
-        {
-            get { return m_Constraint; }
-            set { SetProperty(ref m_Constraint, value); }
-        }
-
-        /// <summary>
-        /// At least 1.
-        /// </summary>
-        public int constraintCount
-        {
-            get { return m_ConstraintCount; }
-            set { SetProperty(ref m_ConstraintCount, Mathf.Max(1, value)); }
         }
 
         public override void CalculateLayoutInputHorizontal()

@@ -36,48 +36,6 @@ namespace UnityEngine.UI
             set { SetProperty(ref m_Spacing, value); }
         }
 
-        public bool childForceExpandWidth
-        {
-            get { return m_ChildForceExpandWidth; }
-            set { SetProperty(ref m_ChildForceExpandWidth, value); }
-        }
-
-        public bool childForceExpandHeight
-        {
-            get { return m_ChildForceExpandHeight; }
-            set { SetProperty(ref m_ChildForceExpandHeight, value); }
-        }
-
-        public bool childControlWidth
-        {
-            get { return m_ChildControlWidth; }
-            set { SetProperty(ref m_ChildControlWidth, value); }
-        }
-
-        public bool childControlHeight
-        {
-            get { return m_ChildControlHeight; }
-            set { SetProperty(ref m_ChildControlHeight, value); }
-        }
-
-        public bool childScaleWidth
-        {
-            get { return m_ChildScaleWidth; }
-            set { SetProperty(ref m_ChildScaleWidth, value); }
-        }
-
-        public bool childScaleHeight
-        {
-            get { return m_ChildScaleHeight; }
-            set { SetProperty(ref m_ChildScaleHeight, value); }
-        }
-
-        public bool reverseArrangement
-        {
-            get { return m_ReverseArrangement; }
-            set { SetProperty(ref m_ReverseArrangement, value); }
-        }
-
         /// <summary>
         /// Totals on one axis: summed with spacing along the layout direction, the largest child
         /// across it; padding included.

@@ -9,53 +9,7 @@ namespace UnityEngine.UI
         {
             Simple,
             Sliced,
-            Tiled,
-            Filled
-        }
-
-        public enum FillMethod
-        {
-            Horizontal,
-            Vertical,
-            Radial90,
-            Radial180,
-            Radial360
-        }
-
-        public enum OriginHorizontal
-        {
-            Left,
-            Right
-        }
-
-        public enum OriginVertical
-        {
-            Bottom,
-            Top
-        }
-
-        public enum Origin90
-        {
-            BottomLeft,
-            TopLeft,
-            TopRight,
-            BottomRight
-        }
-
-        public enum Origin180
-        {
-            Bottom,
-            Left,
-            Top,
-            Right
-        }
-
-        public enum Origin360
-        {
-            Bottom,
-            Right,
-            Top,
-            Left
+            Tiled
         }
 
         [SerializeField]
@@ -68,21 +22,7 @@ namespace UnityEngine.UI
         private bool m_PreserveAspect;
 
         [SerializeField]
-        private FillMethod m_FillMethod = FillMethod.Radial360;
-
-        [SerializeField]
         private float m_FillAmount = 1f;
-
-        [SerializeField]
-        private bool m_FillClockwise = true;
-
-        [SerializeField]
-        private int m_FillOrigin;
-
-        [SerializeField]
-        private float m_PixelsPerUnitMultiplier = 1f;
-
-        private Sprite m_OverrideSprite;
 
         public Sprite sprite
         {
@@ -99,67 +39,15 @@ namespace UnityEngine.UI
             }
         }
 
-        /// <summary>
-        /// Shown in place of sprite while set; reads back the sprite in use.
-        /// </summary>
-        public Sprite overrideSprite
-        {
-            get { return activeSprite; }
-            set
-            {
-                if (m_OverrideSprite == value)
-                {
-                    return;
-                }
-
-                m_OverrideSprite = value;
-                SetAllDirty();
-            }
-        }
-
         private Sprite activeSprite
         {
-            get { return m_OverrideSprite != null ? m_OverrideSprite : m_Sprite; }
-        }
-
-        public Type type
-        {
-            get { return m_Type; }
-            set
-            {
-                if (m_Type == value)
-                {
-                    return;
-                }
-
-                m_Type = value;
-                SetVerticesDirty();
-            }
+            get { return m_Sprite; }
         }
 
         public bool preserveAspect
         {
             get { return m_PreserveAspect; }
             set { m_PreserveAspect = value; }
-        }
-
-        /// <summary>
-        /// Changing the method resets fillOrigin, as each method has its own origins.
-        /// </summary>
-        public FillMethod fillMethod
-        {
-            get { return m_FillMethod; }
-            set
-            {
-                if (m_FillMethod == value)
-                {
-                    return;
-                }
-
-                m_FillMethod = value;
-                m_FillOrigin = 0;
-                SetVerticesDirty();
-            }
         }
 
         /// <summary>
@@ -179,24 +67,6 @@ namespace UnityEngine.UI
                 m_FillAmount = clamped;
                 SetVerticesDirty();
             }
-        }
-
-        public bool fillClockwise
-        {
-            get { return m_FillClockwise; }
-            set { m_FillClockwise = value; }
-        }
-
-        public int fillOrigin
-        {
-            get { return m_FillOrigin; }
-            set { m_FillOrigin = value; }
-        }
-
-        public float pixelsPerUnitMultiplier
-        {
-            get { return m_PixelsPerUnitMultiplier; }
-            set { m_PixelsPerUnitMultiplier = Mathf.Max(0.01f, value); }
         }
 
         /// <summary>

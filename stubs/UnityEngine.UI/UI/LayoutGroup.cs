@@ -167,11 +167,6 @@ namespace UnityEngine.UI
             Set(ref m_TotalFlexibleSize, axis, totalFlexible);
         }
 
-        protected void SetChildAlongAxis(RectTransform rect, int axis, float pos)
-        {
-            SetChildAlongAxisWithScale(rect, axis, pos, 1f);
-        }
-
         /// <summary>
         /// Places the child at pos from the parent's top (y) or left (x) edge, keeping its size.
         /// </summary>
@@ -264,11 +259,6 @@ namespace UnityEngine.UI
         {
             LayoutRebuilder.MarkLayoutForRebuild(rectTransform);
             base.OnDisable();
-        }
-
-        protected virtual void OnTransformChildrenChanged()
-        {
-            SetDirty();
         }
 
         protected void SetDirty()

@@ -19,11 +19,6 @@ namespace UnityEngine.UI
             m_ToRebuild = controller;
         }
 
-        public Transform transform
-        {
-            get { return m_ToRebuild; }
-        }
-
         /// <summary>
         /// Lays out the subtree of layoutRoot now.
         /// </summary>

@@ -8,11 +8,7 @@ namespace UnityEngine.UI
     [RequireComponent(typeof(RectTransform))]
     public class Mask : UIBehaviour, ICanvasRaycastFilter
     {
-        [SerializeField]
-        private bool m_ShowMaskGraphic = true;
-
         private RectTransform m_RectTransform;
-        private Graphic m_Graphic;
 
         public RectTransform rectTransform
         {
@@ -25,30 +21,6 @@ namespace UnityEngine.UI
 
                 return m_RectTransform;
             }
-        }
-
-        public bool showMaskGraphic
-        {
-            get { return m_ShowMaskGraphic; }
-            set { m_ShowMaskGraphic = value; }
-        }
-
-        public Graphic graphic
-        {
-            get
-            {
-                if (m_Graphic == null)
-                {
-                    m_Graphic = GetComponent<Graphic>();
-                }
-
-                return m_Graphic;
-            }
-        }
-
-        public virtual bool MaskEnabled()
-        {
-            return IsActive() && graphic != null;
         }
 
         public virtual bool IsRaycastLocationValid(Vector2 sp, Camera eventCamera)

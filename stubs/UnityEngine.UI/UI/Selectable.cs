@@ -11,10 +11,7 @@ namespace UnityEngine.UI
     {
         public enum Transition
         {
-            None,
-            ColorTint,
-            SpriteSwap,
-            Animation
+            ColorTint = 1
         }
 
         protected enum SelectionState
@@ -41,51 +38,6 @@ namespace UnityEngine.UI
         private bool isPointerInside { get; set; }
         private bool isPointerDown { get; set; }
         private bool hasSelection { get; set; }
-
-        public Transition transition
-        {
-            get { return m_Transition; }
-            set
-            {
-                if (m_Transition == value)
-                {
-                    return;
-                }
-
-                m_Transition = value;
-                OnSetProperty();
-            }
-        }
-
-        public ColorBlock colors
-        {
-            get { return m_Colors; }
-            set
-            {
-                if (m_Colors == value)
-                {
-                    return;
-                }
-
-                m_Colors = value;
-                OnSetProperty();
-            }
-        }
-
-        public Graphic targetGraphic
-        {
-            get { return m_TargetGraphic; }
-            set
-            {
-                if (m_TargetGraphic == value)
-                {
-                    return;
-                }
-
-                m_TargetGraphic = value;
-                OnSetProperty();
-            }
-        }
 
         /// <summary>
         /// Turning it off deselects this object if it is the selected one.
@@ -187,26 +139,6 @@ namespace UnityEngine.UI
 
                 return SelectionState.Normal;
             }
-        }
-
-        protected bool IsHighlighted()
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                return false;
-            }
-
-            return isPointerInside && !isPointerDown && !hasSelection;
-        }
-
-        protected bool IsPressed()
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                return false;
-            }
-
-            return isPointerDown;
         }
 
         // --- [ Life cycle ] ---

@@ -1,17 +1,11 @@
 // Stand-in for UnityEngine.UI.Text (Unity UI package): the legacy text graphic; holds its string
-// and text settings (nothing is drawn).
+// (nothing is drawn).
 namespace UnityEngine.UI
 {
     public class Text : MaskableGraphic
     {
         [SerializeField]
         protected string m_Text = string.Empty;
-
-        [SerializeField]
-        private int m_FontSize = 14;
-
-        [SerializeField]
-        private TextAnchor m_Alignment = TextAnchor.UpperLeft;
 
         /// <summary>
         /// A null value is stored as the empty string.
@@ -37,27 +31,6 @@ namespace UnityEngine.UI
                     SetLayoutDirty();
                 }
             }
-        }
-
-        public int fontSize
-        {
-            get { return m_FontSize; }
-            set
-            {
-                if (m_FontSize == value)
-                {
-                    return;
-                }
-
-                m_FontSize = value;
-                SetLayoutDirty();
-            }
-        }
-
-        public TextAnchor alignment
-        {
-            get { return m_Alignment; }
-            set { m_Alignment = value; }
         }
     }
 }

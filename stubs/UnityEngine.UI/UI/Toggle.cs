@@ -1,28 +1,18 @@
 // Stand-in for UnityEngine.UI.Toggle (Unity UI package): an on/off switch. Setting isOn notifies
-// onValueChanged and its ToggleGroup (which switches the other toggles off); a left click or a
-// submit flips it while interactable. The checkmark graphic fades in or out with the state.
+// onValueChanged and its ToggleGroup (which switches the other toggles off); a left click flips
+// it while interactable. There is no checkmark graphic to fade.
 using System;
 using UnityEngine.Events;
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
 {
-    public class Toggle : Selectable, IPointerClickHandler, ISubmitHandler
+    public class Toggle : Selectable, IPointerClickHandler
     {
-        public enum ToggleTransition
-        {
-            None,
-            Fade
-        }
-
         [Serializable]
         public class ToggleEvent : UnityEvent<bool>
         {
         }
-
-        public ToggleTransition toggleTransition = ToggleTransition.Fade;
-
-        public Graphic graphic;
 
         [SerializeField]
         private ToggleGroup m_Group;
@@ -38,7 +28,6 @@ namespace UnityEngine.UI
             set
             {
                 SetToggleGroup(value, true);
-                PlayEffect(true);
             }
         }
 
@@ -57,7 +46,6 @@ namespace UnityEngine.UI
         {
             base.OnEnable();
             SetToggleGroup(m_Group, false);
-            PlayEffect(true);
         }
 
         protected override void OnDisable()
@@ -114,21 +102,10 @@ namespace UnityEngine.UI
                 }
             }
 
-            PlayEffect(toggleTransition == ToggleTransition.None);
             if (sendCallback)
             {
                 onValueChanged.Invoke(m_IsOn);
             }
-        }
-
-        private void PlayEffect(bool instant)
-        {
-            if (graphic == null)
-            {
-                return;
-            }
-
-            graphic.CrossFadeAlpha(m_IsOn ? 1f : 0f, instant ? 0f : 0.1f, true);
         }
 
         private void InternalToggle()
@@ -148,11 +125,6 @@ namespace UnityEngine.UI
                 return;
             }
 
-            InternalToggle();
-        }
-
-        public virtual void OnSubmit(BaseEventData eventData)
-        {
             InternalToggle();
         }
     }

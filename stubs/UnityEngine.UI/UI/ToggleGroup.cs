@@ -123,25 +123,5 @@ namespace UnityEngine.UI
         {
             return ActiveToggles().FirstOrDefault();
         }
-
-        public void SetAllTogglesOff(bool sendCallback = true)
-        {
-            bool oldAllowSwitchOff = m_AllowSwitchOff;
-            m_AllowSwitchOff = true;
-
-            for (int i = 0; i < m_Toggles.Count; i++)
-            {
-                if (sendCallback)
-                {
-                    m_Toggles[i].isOn = false;
-                }
-                else
-                {
-                    m_Toggles[i].SetIsOnWithoutNotify(false);
-                }
-            }
-
-            m_AllowSwitchOff = oldAllowSwitchOff;
-        }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.BoxCollider2D (Unity engine): a box of size around offset, in the object's space. Its
-// world shape is the axis-aligned bounds of the transformed box, grown by edgeRadius.
+// world shape is the axis-aligned bounds of the transformed box.
 using System;
 
 namespace UnityEngine
@@ -8,19 +8,11 @@ namespace UnityEngine
     {
         [SerializeField]
         private Vector2 m_Size = new Vector2(1f, 1f);
-        [SerializeField]
-        private float m_EdgeRadius;
 
         public Vector2 size
         {
             get { return m_Size; }
             set { m_Size = value; }
-        }
-
-        public float edgeRadius
-        {
-            get { return m_EdgeRadius; }
-            set { m_EdgeRadius = Math.Max(0f, value); }
         }
 
         internal override Shape2D GetWorldShape()
@@ -31,9 +23,8 @@ namespace UnityEngine
             Vector2 c1 = ToWorld(offset + new Vector2(halfX, -halfY));
             Vector2 c2 = ToWorld(offset + new Vector2(halfX, halfY));
             Vector2 c3 = ToWorld(offset + new Vector2(-halfX, halfY));
-            float grow = m_EdgeRadius * RadiusScale;
-            var min = new Vector2(Math.Min(Math.Min(c0.x, c1.x), Math.Min(c2.x, c3.x)) - grow, Math.Min(Math.Min(c0.y, c1.y), Math.Min(c2.y, c3.y)) - grow);
-            var max = new Vector2(Math.Max(Math.Max(c0.x, c1.x), Math.Max(c2.x, c3.x)) + grow, Math.Max(Math.Max(c0.y, c1.y), Math.Max(c2.y, c3.y)) + grow);
+            var min = new Vector2(Math.Min(Math.Min(c0.x, c1.x), Math.Min(c2.x, c3.x)), Math.Min(Math.Min(c0.y, c1.y), Math.Min(c2.y, c3.y)));
+            var max = new Vector2(Math.Max(Math.Max(c0.x, c1.x), Math.Max(c2.x, c3.x)), Math.Max(Math.Max(c0.y, c1.y), Math.Max(c2.y, c3.y)));
             return Shape2D.Box(min, max);
         }
     }

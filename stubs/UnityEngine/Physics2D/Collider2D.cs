@@ -11,8 +11,6 @@ namespace UnityEngine
         private Vector2 m_Offset;
         [SerializeField]
         private bool m_IsTrigger;
-        [SerializeField]
-        private bool m_UsedByEffector;
 
         public Vector2 offset
         {
@@ -24,12 +22,6 @@ namespace UnityEngine
         {
             get { return m_IsTrigger; }
             set { m_IsTrigger = value; }
-        }
-
-        public bool usedByEffector
-        {
-            get { return m_UsedByEffector; }
-            set { m_UsedByEffector = value; }
         }
 
         // The Rigidbody2D on this object or the nearest parent that has one.
@@ -69,38 +61,6 @@ namespace UnityEngine
             }
         }
 
-        public bool OverlapPoint(Vector2 point)
-        {
-            Shape2D shape = Physics2D.IsInWorld(this) ? GetWorldShape() : null;
-            return shape != null && Geometry2D.ContainsPoint(shape, point);
-        }
-
-        public Vector2 ClosestPoint(Vector2 position)
-        {
-            Shape2D shape = Physics2D.IsInWorld(this) ? GetWorldShape() : null;
-            return shape != null ? Geometry2D.ClosestPoint(shape, position) : position;
-        }
-
-        public bool IsTouching(Collider2D collider)
-        {
-            return Physics2D.IsTouching(this, collider);
-        }
-
-        public bool IsTouchingLayers(int layerMask = Physics2D.AllLayers)
-        {
-            return Physics2D.IsTouchingLayers(this, layerMask);
-        }
-
-        public int OverlapCollider(ContactFilter2D contactFilter, Collider2D[] results)
-        {
-            return Physics2D.OverlapCollider(this, contactFilter, results);
-        }
-
-        public int OverlapCollider(ContactFilter2D contactFilter, List<Collider2D> results)
-        {
-            return Physics2D.OverlapCollider(this, contactFilter, results);
-        }
-
         // --- [ stand-in shape ] ---
 
         internal virtual Shape2D GetWorldShape()
@@ -125,7 +85,7 @@ namespace UnityEngine
         }
 
         // World shape of a list of local-space paths (offset applied).
-        internal Shape2D PathsShape(Shape2DKind kind, IEnumerable<Vector2[]> localPaths, float radius)
+        internal Shape2D PathsShape(Shape2DKind kind, IEnumerable<Vector2[]> localPaths)
         {
             var paths = new List<Vector2[]>();
             foreach (Vector2[] local in localPaths)
@@ -137,7 +97,7 @@ namespace UnityEngine
                 }
                 paths.Add(world);
             }
-            return Shape2D.FromPaths(kind, paths, radius * RadiusScale);
+            return Shape2D.FromPaths(kind, paths, 0f);
         }
     }
 }

@@ -620,40 +620,5 @@ namespace UnityEngine
             }
             return ContainsPoint(shape, origin);
         }
-
-        // --- [ contacts ] ---
-
-        // A contact point between two overlapping shapes, with the normal pointing from b towards a.
-        public static void Contact(Shape2D a, Shape2D b, out Vector2 point, out Vector2 normal, out float separation)
-        {
-            if (a.Kind == Shape2DKind.Circle && b.Kind == Shape2DKind.Circle)
-            {
-                Vector2 between = a.Center - b.Center;
-                float length = Length(between);
-                normal = length > Epsilon ? between * (1f / length) : new Vector2(0f, 1f);
-                point = b.Center + normal * b.Radius;
-                separation = length - a.Radius - b.Radius;
-                return;
-            }
-            float minX = Math.Max(a.Min.x, b.Min.x);
-            float maxX = Math.Min(a.Max.x, b.Max.x);
-            float minY = Math.Max(a.Min.y, b.Min.y);
-            float maxY = Math.Min(a.Max.y, b.Max.y);
-            float overlapX = maxX - minX;
-            float overlapY = maxY - minY;
-            Vector2 aCenter = new Vector2((a.Min.x + a.Max.x) * 0.5f, (a.Min.y + a.Max.y) * 0.5f);
-            Vector2 bCenter = new Vector2((b.Min.x + b.Max.x) * 0.5f, (b.Min.y + b.Max.y) * 0.5f);
-            if (overlapX < overlapY)
-            {
-                normal = new Vector2(aCenter.x >= bCenter.x ? 1f : -1f, 0f);
-                separation = -overlapX;
-            }
-            else
-            {
-                normal = new Vector2(0f, aCenter.y >= bCenter.y ? 1f : -1f);
-                separation = -overlapY;
-            }
-            point = new Vector2((minX + maxX) * 0.5f, (minY + maxY) * 0.5f);
-        }
     }
 }

@@ -1,5 +1,4 @@
-// Stand-in for UnityEngine.Physics2D (Unity engine): queries (ray, line, box and circle casts, point, circle, box,
-// area and collider overlaps) over the live colliders, the layer collision matrix and ignored pairs, and
+// Stand-in for UnityEngine.Physics2D (Unity engine): Raycast and OverlapBox over the live colliders, and
 // Simulate(step): moves Dynamic and Kinematic Rigidbody2D by their velocity (no gravity, no collision response),
 // then finds the touching collider pairs and sends OnTriggerEnter2D/Stay2D/Exit2D(Collider2D) or
 // OnCollisionEnter2D/Stay2D/Exit2D(Collision2D) to both objects (and to the object of an attached body elsewhere).
@@ -17,15 +16,10 @@ namespace UnityEngine
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
         public const int AllLayers = ~0;
 
-        private static readonly bool[,] s_IgnoredLayers = new bool[32, 32];
-        private static readonly HashSet<PairKey> s_IgnoredPairs = new HashSet<PairKey>();
         private static Dictionary<PairKey, Contact> s_Contacts = new Dictionary<PairKey, Contact>();
 
-        public static Vector2 gravity { get; set; } = new Vector2(0f, -9.81f);
         public static bool queriesHitTriggers { get; set; } = true;
         public static bool queriesStartInColliders { get; set; } = true;
-        public static bool callbacksOnDisable { get; set; } = true;
-        public static bool autoSyncTransforms { get; set; }
 
         // --- [ stand-in pair bookkeeping ] ---
 
@@ -70,8 +64,6 @@ namespace UnityEngine
             public Collider2D A;
             public Collider2D B;
             public bool IsTrigger;
-            public Shape2D ShapeA;
-            public Shape2D ShapeB;
         }
 
         private struct QueryFilter
@@ -84,17 +76,6 @@ namespace UnityEngine
             public static QueryFilter Make(int layerMask, float minDepth, float maxDepth)
             {
                 return new QueryFilter { LayerMask = layerMask, MinDepth = minDepth, MaxDepth = maxDepth, UseTriggers = queriesHitTriggers };
-            }
-
-            public static QueryFilter From(ContactFilter2D filter)
-            {
-                return new QueryFilter
-                {
-                    LayerMask = filter.useLayerMask ? filter.layerMask.value : AllLayers,
-                    MinDepth = filter.useDepth ? filter.minDepth : float.NegativeInfinity,
-                    MaxDepth = filter.useDepth ? filter.maxDepth : float.PositiveInfinity,
-                    UseTriggers = filter.useTriggers,
-                };
             }
 
             public bool Accepts(Collider2D collider)
@@ -170,7 +151,7 @@ namespace UnityEngine
                     {
                         Vector2 normal = hasDirection ? new Vector2(-dir.x, -dir.y) : new Vector2(0f, 0f);
                         Vector2 point = halfExtents.x > 0f || halfExtents.y > 0f || radius > 0f ? Geometry2D.ClosestPoint(shape, origin) : origin;
-                        hits.Add(new RaycastHit2D(collider, origin, point, normal, 0f, 0f));
+                        hits.Add(new RaycastHit2D(collider, point, normal, 0f));
                     }
                     continue;
                 }
@@ -184,8 +165,7 @@ namespace UnityEngine
                 {
                     Vector2 centroid = origin + dir * hitDistance;
                     Vector2 point = centroid - new Vector2(hitNormal.x * (halfExtents.x + radius), hitNormal.y * (halfExtents.y + radius));
-                    float fraction = float.IsPositiveInfinity(distance) || distance <= 0f ? 0f : hitDistance / distance;
-                    hits.Add(new RaycastHit2D(collider, centroid, point, hitNormal, hitDistance, fraction));
+                    hits.Add(new RaycastHit2D(collider, point, hitNormal, hitDistance));
                 }
             }
             // Nearest first (a stable sort keeps the scan order for equal distances).
@@ -207,66 +187,9 @@ namespace UnityEngine
             return hits.Count > 0 ? hits[0] : new RaycastHit2D();
         }
 
-        private static int Fill<T>(List<T> found, T[] results)
-        {
-            int count = Math.Min(found.Count, results.Length);
-            for (int i = 0; i < count; i++)
-            {
-                results[i] = found[i];
-            }
-            return count;
-        }
-
-        private static int Fill<T>(List<T> found, List<T> results)
-        {
-            results.Clear();
-            results.AddRange(found);
-            return found.Count;
-        }
-
         public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
         {
             return First(CastAll(origin, direction, distance, Vector2.zero, 0f, QueryFilter.Make(layerMask, minDepth, maxDepth)));
-        }
-
-        public static int Raycast(Vector2 origin, Vector2 direction, ContactFilter2D contactFilter, RaycastHit2D[] results, float distance = float.PositiveInfinity)
-        {
-            return Fill(CastAll(origin, direction, distance, Vector2.zero, 0f, QueryFilter.From(contactFilter)), results);
-        }
-
-        public static int Raycast(Vector2 origin, Vector2 direction, ContactFilter2D contactFilter, List<RaycastHit2D> results, float distance = float.PositiveInfinity)
-        {
-            return Fill(CastAll(origin, direction, distance, Vector2.zero, 0f, QueryFilter.From(contactFilter)), results);
-        }
-
-        public static RaycastHit2D[] RaycastAll(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return CastAll(origin, direction, distance, Vector2.zero, 0f, QueryFilter.Make(layerMask, minDepth, maxDepth)).ToArray();
-        }
-
-        public static int RaycastNonAlloc(Vector2 origin, Vector2 direction, RaycastHit2D[] results, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return Fill(CastAll(origin, direction, distance, Vector2.zero, 0f, QueryFilter.Make(layerMask, minDepth, maxDepth)), results);
-        }
-
-        public static RaycastHit2D Linecast(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return First(CastAll(start, end - start, Geometry2D.Length(end - start), Vector2.zero, 0f, QueryFilter.Make(layerMask, minDepth, maxDepth)));
-        }
-
-        public static int Linecast(Vector2 start, Vector2 end, ContactFilter2D contactFilter, RaycastHit2D[] results)
-        {
-            return Fill(CastAll(start, end - start, Geometry2D.Length(end - start), Vector2.zero, 0f, QueryFilter.From(contactFilter)), results);
-        }
-
-        public static RaycastHit2D[] LinecastAll(Vector2 start, Vector2 end, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return CastAll(start, end - start, Geometry2D.Length(end - start), Vector2.zero, 0f, QueryFilter.Make(layerMask, minDepth, maxDepth)).ToArray();
-        }
-
-        public static int LinecastNonAlloc(Vector2 start, Vector2 end, RaycastHit2D[] results, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return Fill(CastAll(start, end - start, Geometry2D.Length(end - start), Vector2.zero, 0f, QueryFilter.Make(layerMask, minDepth, maxDepth)), results);
         }
 
         // The swept box is axis-aligned: a rotated box sweeps as its bounds.
@@ -278,46 +201,6 @@ namespace UnityEngine
             float halfX = Math.Abs(size.x) * 0.5f;
             float halfY = Math.Abs(size.y) * 0.5f;
             return new Vector2(cos * halfX + sin * halfY, sin * halfX + cos * halfY);
-        }
-
-        public static RaycastHit2D BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return First(CastAll(origin, direction, distance, BoxHalfExtents(size, angle), 0f, QueryFilter.Make(layerMask, minDepth, maxDepth)));
-        }
-
-        public static int BoxCast(Vector2 origin, Vector2 size, float angle, Vector2 direction, ContactFilter2D contactFilter, RaycastHit2D[] results, float distance = float.PositiveInfinity)
-        {
-            return Fill(CastAll(origin, direction, distance, BoxHalfExtents(size, angle), 0f, QueryFilter.From(contactFilter)), results);
-        }
-
-        public static RaycastHit2D[] BoxCastAll(Vector2 origin, Vector2 size, float angle, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return CastAll(origin, direction, distance, BoxHalfExtents(size, angle), 0f, QueryFilter.Make(layerMask, minDepth, maxDepth)).ToArray();
-        }
-
-        public static int BoxCastNonAlloc(Vector2 origin, Vector2 size, float angle, Vector2 direction, RaycastHit2D[] results, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return Fill(CastAll(origin, direction, distance, BoxHalfExtents(size, angle), 0f, QueryFilter.Make(layerMask, minDepth, maxDepth)), results);
-        }
-
-        public static RaycastHit2D CircleCast(Vector2 origin, float radius, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return First(CastAll(origin, direction, distance, Vector2.zero, Math.Abs(radius), QueryFilter.Make(layerMask, minDepth, maxDepth)));
-        }
-
-        public static int CircleCast(Vector2 origin, float radius, Vector2 direction, ContactFilter2D contactFilter, RaycastHit2D[] results, float distance = float.PositiveInfinity)
-        {
-            return Fill(CastAll(origin, direction, distance, Vector2.zero, Math.Abs(radius), QueryFilter.From(contactFilter)), results);
-        }
-
-        public static RaycastHit2D[] CircleCastAll(Vector2 origin, float radius, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return CastAll(origin, direction, distance, Vector2.zero, Math.Abs(radius), QueryFilter.Make(layerMask, minDepth, maxDepth)).ToArray();
-        }
-
-        public static int CircleCastNonAlloc(Vector2 origin, float radius, Vector2 direction, RaycastHit2D[] results, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return Fill(CastAll(origin, direction, distance, Vector2.zero, Math.Abs(radius), QueryFilter.Make(layerMask, minDepth, maxDepth)), results);
         }
 
         // --- [ overlaps ] ---
@@ -340,77 +223,10 @@ namespace UnityEngine
             return found.Count > 0 ? found[0] : null;
         }
 
-        private static Func<Shape2D, bool> PointTest(Vector2 point)
-        {
-            return shape => Geometry2D.ContainsPoint(shape, point);
-        }
-
-        private static Func<Shape2D, bool> CircleTest(Vector2 point, float radius)
-        {
-            return shape => Geometry2D.OverlapCircle(shape, point, Math.Abs(radius));
-        }
-
         private static Func<Shape2D, bool> BoxTest(Vector2 point, Vector2 size, float angle)
         {
             Vector2 half = BoxHalfExtents(size, angle);
             return shape => Geometry2D.OverlapBox(shape, point - half, point + half);
-        }
-
-        private static Func<Shape2D, bool> AreaTest(Vector2 pointA, Vector2 pointB)
-        {
-            var min = new Vector2(Math.Min(pointA.x, pointB.x), Math.Min(pointA.y, pointB.y));
-            var max = new Vector2(Math.Max(pointA.x, pointB.x), Math.Max(pointA.y, pointB.y));
-            return shape => Geometry2D.OverlapBox(shape, min, max);
-        }
-
-        public static Collider2D OverlapPoint(Vector2 point, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return FirstOrNull(OverlapAll(PointTest(point), QueryFilter.Make(layerMask, minDepth, maxDepth)));
-        }
-
-        public static int OverlapPoint(Vector2 point, ContactFilter2D contactFilter, Collider2D[] results)
-        {
-            return Fill(OverlapAll(PointTest(point), QueryFilter.From(contactFilter)), results);
-        }
-
-        public static int OverlapPoint(Vector2 point, ContactFilter2D contactFilter, List<Collider2D> results)
-        {
-            return Fill(OverlapAll(PointTest(point), QueryFilter.From(contactFilter)), results);
-        }
-
-        public static Collider2D[] OverlapPointAll(Vector2 point, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return OverlapAll(PointTest(point), QueryFilter.Make(layerMask, minDepth, maxDepth)).ToArray();
-        }
-
-        public static int OverlapPointNonAlloc(Vector2 point, Collider2D[] results, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return Fill(OverlapAll(PointTest(point), QueryFilter.Make(layerMask, minDepth, maxDepth)), results);
-        }
-
-        public static Collider2D OverlapCircle(Vector2 point, float radius, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return FirstOrNull(OverlapAll(CircleTest(point, radius), QueryFilter.Make(layerMask, minDepth, maxDepth)));
-        }
-
-        public static int OverlapCircle(Vector2 point, float radius, ContactFilter2D contactFilter, Collider2D[] results)
-        {
-            return Fill(OverlapAll(CircleTest(point, radius), QueryFilter.From(contactFilter)), results);
-        }
-
-        public static int OverlapCircle(Vector2 point, float radius, ContactFilter2D contactFilter, List<Collider2D> results)
-        {
-            return Fill(OverlapAll(CircleTest(point, radius), QueryFilter.From(contactFilter)), results);
-        }
-
-        public static Collider2D[] OverlapCircleAll(Vector2 point, float radius, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return OverlapAll(CircleTest(point, radius), QueryFilter.Make(layerMask, minDepth, maxDepth)).ToArray();
-        }
-
-        public static int OverlapCircleNonAlloc(Vector2 point, float radius, Collider2D[] results, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return Fill(OverlapAll(CircleTest(point, radius), QueryFilter.Make(layerMask, minDepth, maxDepth)), results);
         }
 
         public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
@@ -418,159 +234,7 @@ namespace UnityEngine
             return FirstOrNull(OverlapAll(BoxTest(point, size, angle), QueryFilter.Make(layerMask, minDepth, maxDepth)));
         }
 
-        public static int OverlapBox(Vector2 point, Vector2 size, float angle, ContactFilter2D contactFilter, Collider2D[] results)
-        {
-            return Fill(OverlapAll(BoxTest(point, size, angle), QueryFilter.From(contactFilter)), results);
-        }
-
-        public static int OverlapBox(Vector2 point, Vector2 size, float angle, ContactFilter2D contactFilter, List<Collider2D> results)
-        {
-            return Fill(OverlapAll(BoxTest(point, size, angle), QueryFilter.From(contactFilter)), results);
-        }
-
-        public static Collider2D[] OverlapBoxAll(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return OverlapAll(BoxTest(point, size, angle), QueryFilter.Make(layerMask, minDepth, maxDepth)).ToArray();
-        }
-
-        public static int OverlapBoxNonAlloc(Vector2 point, Vector2 size, float angle, Collider2D[] results, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return Fill(OverlapAll(BoxTest(point, size, angle), QueryFilter.Make(layerMask, minDepth, maxDepth)), results);
-        }
-
-        public static Collider2D OverlapArea(Vector2 pointA, Vector2 pointB, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return FirstOrNull(OverlapAll(AreaTest(pointA, pointB), QueryFilter.Make(layerMask, minDepth, maxDepth)));
-        }
-
-        public static int OverlapArea(Vector2 pointA, Vector2 pointB, ContactFilter2D contactFilter, Collider2D[] results)
-        {
-            return Fill(OverlapAll(AreaTest(pointA, pointB), QueryFilter.From(contactFilter)), results);
-        }
-
-        public static Collider2D[] OverlapAreaAll(Vector2 pointA, Vector2 pointB, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return OverlapAll(AreaTest(pointA, pointB), QueryFilter.Make(layerMask, minDepth, maxDepth)).ToArray();
-        }
-
-        public static int OverlapAreaNonAlloc(Vector2 pointA, Vector2 pointB, Collider2D[] results, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
-        {
-            return Fill(OverlapAll(AreaTest(pointA, pointB), QueryFilter.Make(layerMask, minDepth, maxDepth)), results);
-        }
-
-        private static List<Collider2D> OverlapColliderAll(Collider2D collider, ContactFilter2D contactFilter)
-        {
-            var found = new List<Collider2D>();
-            Shape2D shape = IsInWorld(collider) ? collider.GetWorldShape() : null;
-            if (shape == null)
-            {
-                return found;
-            }
-            foreach (var entry in QueryColliders(QueryFilter.From(contactFilter)))
-            {
-                if (!ReferenceEquals(entry.Key, collider) && Geometry2D.Overlap(shape, entry.Value))
-                {
-                    found.Add(entry.Key);
-                }
-            }
-            return found;
-        }
-
-        public static int OverlapCollider(Collider2D collider, ContactFilter2D contactFilter, Collider2D[] results)
-        {
-            return Fill(OverlapColliderAll(collider, contactFilter), results);
-        }
-
-        public static int OverlapCollider(Collider2D collider, ContactFilter2D contactFilter, List<Collider2D> results)
-        {
-            return Fill(OverlapColliderAll(collider, contactFilter), results);
-        }
-
-        public static Vector2 ClosestPoint(Vector2 position, Collider2D collider)
-        {
-            return collider.ClosestPoint(position);
-        }
-
-        // --- [ layer matrix and ignored pairs ] ---
-
-        public static void IgnoreLayerCollision(int layer1, int layer2, bool ignore = true)
-        {
-            s_IgnoredLayers[layer1, layer2] = ignore;
-            s_IgnoredLayers[layer2, layer1] = ignore;
-        }
-
-        public static bool GetIgnoreLayerCollision(int layer1, int layer2)
-        {
-            return s_IgnoredLayers[layer1, layer2];
-        }
-
-        public static int GetLayerCollisionMask(int layer)
-        {
-            int mask = 0;
-            for (int other = 0; other < 32; other++)
-            {
-                if (!s_IgnoredLayers[layer, other])
-                {
-                    mask |= 1 << other;
-                }
-            }
-            return mask;
-        }
-
-        public static void SetLayerCollisionMask(int layer, int layerMask)
-        {
-            for (int other = 0; other < 32; other++)
-            {
-                IgnoreLayerCollision(layer, other, (layerMask & (1 << other)) == 0);
-            }
-        }
-
-        public static void IgnoreCollision(Collider2D collider1, Collider2D collider2, bool ignore = true)
-        {
-            var key = new PairKey(collider1, collider2);
-            if (ignore)
-            {
-                s_IgnoredPairs.Add(key);
-            }
-            else
-            {
-                s_IgnoredPairs.Remove(key);
-            }
-        }
-
-        public static bool GetIgnoreCollision(Collider2D collider1, Collider2D collider2)
-        {
-            return s_IgnoredPairs.Contains(new PairKey(collider1, collider2));
-        }
-
         // --- [ contacts of the last step ] ---
-
-        public static bool IsTouching(Collider2D collider1, Collider2D collider2)
-        {
-            if (collider1 == null || collider2 == null)
-            {
-                return false;
-            }
-            Contact contact;
-            return s_Contacts.TryGetValue(new PairKey(collider1, collider2), out contact) && IsInWorld(collider1) && IsInWorld(collider2);
-        }
-
-        public static bool IsTouchingLayers(Collider2D collider, int layerMask = AllLayers)
-        {
-            if (!IsInWorld(collider))
-            {
-                return false;
-            }
-            foreach (Contact contact in s_Contacts.Values)
-            {
-                Collider2D other = ReferenceEquals(contact.A, collider) ? contact.B : ReferenceEquals(contact.B, collider) ? contact.A : null;
-                if (other != null && IsInWorld(other) && ((1 << other.gameObject.layer) & layerMask) != 0)
-                {
-                    return true;
-                }
-            }
-            return false;
-        }
 
         // Whether any collider attached to the body touches the given collider (or, without one, any collider in
         // the mask).
@@ -600,11 +264,6 @@ namespace UnityEngine
         }
 
         // --- [ simulation ] ---
-
-        public static void SyncTransforms()
-        {
-            // Shapes are read from the transforms at every query; there is nothing to push.
-        }
 
         public static bool Simulate(float step)
         {
@@ -646,14 +305,11 @@ namespace UnityEngine
                         continue;
                     }
                     var key = new PairKey(a, b);
-                    bool aFirst = ReferenceEquals(key.A, a);
                     current[key] = new Contact
                     {
                         A = key.A,
                         B = key.B,
                         IsTrigger = isTrigger,
-                        ShapeA = aFirst ? shapeI : shapeJ,
-                        ShapeB = aFirst ? shapeJ : shapeI,
                     };
                 }
             }
@@ -691,10 +347,6 @@ namespace UnityEngine
         {
             isTrigger = a.isTrigger || b.isTrigger;
             if (bodyA != null && ReferenceEquals(bodyA, bodyB))
-            {
-                return false;
-            }
-            if (s_IgnoredLayers[a.gameObject.layer, b.gameObject.layer] || s_IgnoredPairs.Contains(new PairKey(a, b)))
             {
                 return false;
             }
@@ -751,32 +403,10 @@ namespace UnityEngine
 
         private static Collision2D MakeCollision(Contact contact, bool forA)
         {
-            Collider2D own = forA ? contact.A : contact.B;
             Collider2D other = forA ? contact.B : contact.A;
-            Shape2D ownShape = forA ? contact.ShapeA : contact.ShapeB;
-            Shape2D otherShape = forA ? contact.ShapeB : contact.ShapeA;
-            Vector2 ownVelocity = own != null && own.attachedRigidbody != null ? own.attachedRigidbody.velocity : Vector2.zero;
-            Vector2 otherVelocity = other != null && other.attachedRigidbody != null ? other.attachedRigidbody.velocity : Vector2.zero;
-
-            Vector2 point;
-            Vector2 normal;
-            float separation;
-            Geometry2D.Contact(ownShape, otherShape, out point, out normal, out separation);
-            var contactPoint = new ContactPoint2D
-            {
-                m_Point = point,
-                m_Normal = normal,
-                m_Separation = separation,
-                m_RelativeVelocity = otherVelocity - ownVelocity,
-                m_Collider = other,
-                m_OtherCollider = own,
-            };
             return new Collision2D
             {
                 m_Collider = other,
-                m_OtherCollider = own,
-                m_RelativeVelocity = otherVelocity - ownVelocity,
-                m_Contacts = new[] { contactPoint },
             };
         }
     }

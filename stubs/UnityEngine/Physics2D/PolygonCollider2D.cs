@@ -27,61 +27,23 @@ namespace UnityEngine
             }
         }
 
-        public int pathCount
-        {
-            get { return m_Paths.Count; }
-            set
-            {
-                while (m_Paths.Count > value && m_Paths.Count > 0)
-                {
-                    m_Paths.RemoveAt(m_Paths.Count - 1);
-                }
-                while (m_Paths.Count < value)
-                {
-                    m_Paths.Add(new Vector2[0]);
-                }
-            }
-        }
-
         public Vector2[] GetPath(int index)
         {
             return (Vector2[])m_Paths[index].Clone();
         }
 
-        public int GetPath(int index, List<Vector2> points)
-        {
-            points.Clear();
-            points.AddRange(m_Paths[index]);
-            return points.Count;
-        }
-
         public void SetPath(int index, Vector2[] points)
         {
-            if (index >= m_Paths.Count)
+            while (m_Paths.Count <= index)
             {
-                pathCount = index + 1;
+                m_Paths.Add(new Vector2[0]);
             }
             m_Paths[index] = (Vector2[])points.Clone();
         }
 
-        public void SetPath(int index, List<Vector2> points)
-        {
-            SetPath(index, points.ToArray());
-        }
-
-        public int GetTotalPointCount()
-        {
-            int total = 0;
-            foreach (Vector2[] path in m_Paths)
-            {
-                total += path.Length;
-            }
-            return total;
-        }
-
         internal override Shape2D GetWorldShape()
         {
-            return PathsShape(Shape2DKind.Polygon, m_Paths, 0f);
+            return PathsShape(Shape2DKind.Polygon, m_Paths);
         }
     }
 }

@@ -4,28 +4,22 @@ namespace UnityEngine
 {
     public struct RaycastHit2D
     {
-        private Vector2 m_Centroid;
         private Vector2 m_Point;
         private Vector2 m_Normal;
         private float m_Distance;
-        private float m_Fraction;
         private Collider2D m_Collider;
 
-        internal RaycastHit2D(Collider2D collider, Vector2 centroid, Vector2 point, Vector2 normal, float distance, float fraction)
+        internal RaycastHit2D(Collider2D collider, Vector2 point, Vector2 normal, float distance)
         {
             m_Collider = collider;
-            m_Centroid = centroid;
             m_Point = point;
             m_Normal = normal;
             m_Distance = distance;
-            m_Fraction = fraction;
         }
 
-        public Vector2 centroid { get { return m_Centroid; } set { m_Centroid = value; } }
         public Vector2 point { get { return m_Point; } set { m_Point = value; } }
         public Vector2 normal { get { return m_Normal; } set { m_Normal = value; } }
         public float distance { get { return m_Distance; } set { m_Distance = value; } }
-        public float fraction { get { return m_Fraction; } set { m_Fraction = value; } }
         public Collider2D collider { get { return m_Collider; } }
 
         public Rigidbody2D rigidbody

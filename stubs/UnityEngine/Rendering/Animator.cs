@@ -1,9 +1,7 @@
 // Stand-in for UnityEngine.Animator (Unity engine): keeps parameter values (reads return what was set;
-// `parameters` lists every parameter set so far) and, per layer, the state that Play/CrossFade named. There is no
-// state graph: a requested state is entered at the animator's next update (after Update, each frame, while the
-// animator is active and enabled), raising OnStateExit/OnStateEnter on its StateMachineBehaviours, and its
-// normalizedTime then grows by deltaTime * speed over a 1 second length. Stand-in only:
-// AddStateMachineBehaviour<T>() attaches a behaviour to every state (Unity does this through the controller asset).
+// `parameters` lists every parameter set so far) and, per layer, the state that Play named. There is no state
+// graph: a requested state is entered at the animator's next update (after Update, each frame, while the
+// animator is active and enabled). State times are not kept, and no StateMachineBehaviour is attached.
 using System;
 using System.Collections.Generic;
 
@@ -20,19 +18,16 @@ namespace UnityEngine
             public AnimatorControllerParameterType Type;
             public bool Bool;
             public float Float;
-            public int Int;
         }
 
         private sealed class LayerState
         {
             public int ShortHash;
             public int FullHash;
-            public float NormalizedTime;
             public bool HasState;
             public bool Pending;
             public int PendingShortHash;
             public int PendingFullHash;
-            public float PendingNormalizedTime;
             public float Weight;
         }
 
@@ -43,49 +38,10 @@ namespace UnityEngine
         private readonly List<Parameter> m_Parameters = new List<Parameter>();
         [NonSerialized]
         private readonly Dictionary<int, LayerState> m_Layers = new Dictionary<int, LayerState>();
-        private readonly List<StateMachineBehaviour> m_Behaviours = new List<StateMachineBehaviour>();
-
-        [SerializeField]
-        private RuntimeAnimatorController m_Controller;
-        [SerializeField]
-        private float m_Speed = 1f;
-        [SerializeField]
-        private bool m_ApplyRootMotion;
 
         static Animator()
         {
             Engine.AfterUpdate += UpdateAll;
-        }
-
-        public RuntimeAnimatorController runtimeAnimatorController
-        {
-            get { return m_Controller; }
-            set { m_Controller = value; }
-        }
-
-        public float speed
-        {
-            get { return m_Speed; }
-            set { m_Speed = value; }
-        }
-
-        public bool applyRootMotion
-        {
-            get { return m_ApplyRootMotion; }
-            set { m_ApplyRootMotion = value; }
-        }
-
-        public bool fireEvents { get; set; } = true;
-        public bool keepAnimatorStateOnDisable { get; set; }
-
-        public bool isInitialized
-        {
-            get { return isActiveAndEnabled; }
-        }
-
-        public bool hasBoundPlayables
-        {
-            get { return false; }
         }
 
         public int layerCount
@@ -103,11 +59,6 @@ namespace UnityEngine
 
         // --- [ parameters ] ---
 
-        public int parameterCount
-        {
-            get { return m_Parameters.Count; }
-        }
-
         public AnimatorControllerParameter[] parameters
         {
             get
@@ -119,11 +70,6 @@ namespace UnityEngine
                 }
                 return result;
             }
-        }
-
-        public AnimatorControllerParameter GetParameter(int index)
-        {
-            return ToControllerParameter(m_Parameters[index]);
         }
 
         private static AnimatorControllerParameter ToControllerParameter(Parameter parameter)
@@ -204,12 +150,6 @@ namespace UnityEngine
             return parameter != null && parameter.Bool;
         }
 
-        public bool GetBool(int id)
-        {
-            Parameter parameter = Find(id);
-            return parameter != null && parameter.Bool;
-        }
-
         public void SetFloat(string name, float value)
         {
             Ensure(name, AnimatorControllerParameterType.Float).Float = value;
@@ -224,34 +164,6 @@ namespace UnityEngine
         {
             Parameter parameter = Find(name);
             return parameter != null ? parameter.Float : 0f;
-        }
-
-        public float GetFloat(int id)
-        {
-            Parameter parameter = Find(id);
-            return parameter != null ? parameter.Float : 0f;
-        }
-
-        public void SetInteger(string name, int value)
-        {
-            Ensure(name, AnimatorControllerParameterType.Int).Int = value;
-        }
-
-        public void SetInteger(int id, int value)
-        {
-            Ensure(id, AnimatorControllerParameterType.Int).Int = value;
-        }
-
-        public int GetInteger(string name)
-        {
-            Parameter parameter = Find(name);
-            return parameter != null ? parameter.Int : 0;
-        }
-
-        public int GetInteger(int id)
-        {
-            Parameter parameter = Find(id);
-            return parameter != null ? parameter.Int : 0;
         }
 
         // A trigger stays set until reset (no transition here consumes it).
@@ -273,16 +185,6 @@ namespace UnityEngine
         public void ResetTrigger(int id)
         {
             Ensure(id, AnimatorControllerParameterType.Trigger).Bool = false;
-        }
-
-        public bool IsParameterControlledByCurve(string name)
-        {
-            return false;
-        }
-
-        public bool IsParameterControlledByCurve(int id)
-        {
-            return false;
         }
 
         // --- [ states ] ---
@@ -313,12 +215,10 @@ namespace UnityEngine
                 {
                     return;
                 }
-                normalizedTime = 0f;
             }
             state.Pending = true;
             state.PendingShortHash = shortHash;
             state.PendingFullHash = fullHash;
-            state.PendingNormalizedTime = normalizedTime;
             s_Playing.Add(this);
         }
 
@@ -346,37 +246,6 @@ namespace UnityEngine
             Request(stateNameHash, stateNameHash, layer, normalizedTime);
         }
 
-        public void PlayInFixedTime(string stateName, int layer = -1, float fixedTime = float.NegativeInfinity)
-        {
-            Request(stateName, layer, fixedTime / StateLength);
-        }
-
-        public void PlayInFixedTime(int stateNameHash, int layer = -1, float fixedTime = float.NegativeInfinity)
-        {
-            Request(stateNameHash, stateNameHash, layer, fixedTime / StateLength);
-        }
-
-        // Cross-fades are taken as a switch at the next update (no blended transition).
-        public void CrossFade(string stateName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f)
-        {
-            Request(stateName, layer, normalizedTimeOffset);
-        }
-
-        public void CrossFade(int stateHashName, float normalizedTransitionDuration, int layer = -1, float normalizedTimeOffset = float.NegativeInfinity, float normalizedTransitionTime = 0f)
-        {
-            Request(stateHashName, stateHashName, layer, normalizedTimeOffset);
-        }
-
-        public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f)
-        {
-            Request(stateName, layer, fixedTimeOffset / StateLength);
-        }
-
-        public void CrossFadeInFixedTime(int stateHashName, float fixedTransitionDuration, int layer = -1, float fixedTimeOffset = 0f, float normalizedTransitionTime = 0f)
-        {
-            Request(stateHashName, stateHashName, layer, fixedTimeOffset / StateLength);
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             LayerState state;
@@ -384,23 +253,7 @@ namespace UnityEngine
             {
                 return new AnimatorStateInfo();
             }
-            return new AnimatorStateInfo(state.FullHash, state.ShortHash, state.NormalizedTime, StateLength, 1f, 1f, false);
-        }
-
-        public AnimatorStateInfo GetNextAnimatorStateInfo(int layerIndex)
-        {
-            return new AnimatorStateInfo();
-        }
-
-        public bool IsInTransition(int layerIndex)
-        {
-            return false;
-        }
-
-        public bool HasState(int layerIndex, int stateID)
-        {
-            LayerState state;
-            return m_Layers.TryGetValue(layerIndex, out state) && state.HasState && (state.ShortHash == stateID || state.FullHash == stateID);
+            return new AnimatorStateInfo(state.FullHash, state.ShortHash, StateLength);
         }
 
         public float GetLayerWeight(int layerIndex)
@@ -413,71 +266,9 @@ namespace UnityEngine
             Layer(layerIndex).Weight = weight;
         }
 
-        public string GetLayerName(int layerIndex)
-        {
-            return layerIndex == 0 ? BaseLayerName : "Layer " + layerIndex;
-        }
-
-        public int GetLayerIndex(string layerName)
-        {
-            if (layerName == BaseLayerName)
-            {
-                return 0;
-            }
-            int index;
-            if (layerName != null && layerName.StartsWith("Layer ") && int.TryParse(layerName.Substring(6), out index))
-            {
-                return index;
-            }
-            return -1;
-        }
-
-        // Back to no state and default parameter values.
-        public void Rebind()
-        {
-            m_Layers.Clear();
-            foreach (Parameter parameter in m_Parameters)
-            {
-                parameter.Bool = false;
-                parameter.Float = 0f;
-                parameter.Int = 0;
-            }
-        }
-
         // --- [ state machine behaviours ] ---
 
         // Stand-in only: attaches a behaviour to every state.
-        public T AddStateMachineBehaviour<T>() where T : StateMachineBehaviour
-        {
-            T behaviour = ScriptableObject.CreateInstance<T>();
-            m_Behaviours.Add(behaviour);
-            return behaviour;
-        }
-
-        public T GetBehaviour<T>() where T : StateMachineBehaviour
-        {
-            foreach (StateMachineBehaviour behaviour in m_Behaviours)
-            {
-                if (behaviour is T match)
-                {
-                    return match;
-                }
-            }
-            return null;
-        }
-
-        public T[] GetBehaviours<T>() where T : StateMachineBehaviour
-        {
-            var found = new List<T>();
-            foreach (StateMachineBehaviour behaviour in m_Behaviours)
-            {
-                if (behaviour is T match)
-                {
-                    found.Add(match);
-                }
-            }
-            return found.ToArray();
-        }
 
         // --- [ update ] ---
 
@@ -513,33 +304,9 @@ namespace UnityEngine
                 if (state.Pending)
                 {
                     state.Pending = false;
-                    if (state.HasState)
-                    {
-                        AnimatorStateInfo leaving = GetCurrentAnimatorStateInfo(layer);
-                        foreach (StateMachineBehaviour behaviour in m_Behaviours.ToArray())
-                        {
-                            behaviour.OnStateExit(this, leaving, layer);
-                        }
-                    }
                     state.HasState = true;
                     state.ShortHash = state.PendingShortHash;
                     state.FullHash = state.PendingFullHash;
-                    state.NormalizedTime = state.PendingNormalizedTime;
-                    AnimatorStateInfo entering = GetCurrentAnimatorStateInfo(layer);
-                    foreach (StateMachineBehaviour behaviour in m_Behaviours.ToArray())
-                    {
-                        behaviour.OnStateEnter(this, entering, layer);
-                    }
-                    continue;
-                }
-                if (state.HasState)
-                {
-                    state.NormalizedTime += deltaTime * m_Speed / StateLength;
-                    AnimatorStateInfo info = GetCurrentAnimatorStateInfo(layer);
-                    foreach (StateMachineBehaviour behaviour in m_Behaviours.ToArray())
-                    {
-                        behaviour.OnStateUpdate(this, info, layer);
-                    }
                 }
             }
         }

@@ -4,7 +4,6 @@ namespace UnityEngine
     public enum AnimatorControllerParameterType
     {
         Float = 1,
-        Int = 3,
         Bool = 4,
         Trigger = 9,
     }

@@ -24,8 +24,6 @@ namespace UnityEngine
         [SerializeField]
         private int m_CullingMask = -1;
         [SerializeField]
-        private Color m_BackgroundColor = new Color(0.19215687f, 0.3019608f, 0.4745098f, 0f);
-        [SerializeField]
         private float m_Depth;
 
         [NonSerialized]
@@ -63,11 +61,6 @@ namespace UnityEngine
             }
         }
 
-        public static int allCamerasCount
-        {
-            get { return allCameras.Length; }
-        }
-
         public bool orthographic
         {
             get { return m_Orthographic; }
@@ -78,12 +71,6 @@ namespace UnityEngine
         {
             get { return m_OrthographicSize; }
             set { m_OrthographicSize = value; }
-        }
-
-        public float fieldOfView
-        {
-            get { return m_FieldOfView; }
-            set { m_FieldOfView = value; }
         }
 
         public float nearClipPlane
@@ -113,18 +100,6 @@ namespace UnityEngine
             set { m_Aspect = value; }
         }
 
-        public void ResetAspect()
-        {
-            m_Aspect = -1f;
-        }
-
-        // Normalized viewport rect on the screen.
-        public Rect rect
-        {
-            get { return m_Rect; }
-            set { m_Rect = value; }
-        }
-
         public Rect pixelRect
         {
             get
@@ -144,47 +119,16 @@ namespace UnityEngine
             }
         }
 
-        public int pixelWidth
-        {
-            get { return (int)pixelRect.width; }
-        }
-
-        public int pixelHeight
-        {
-            get { return (int)pixelRect.height; }
-        }
-
-        public int scaledPixelWidth
-        {
-            get { return pixelWidth; }
-        }
-
-        public int scaledPixelHeight
-        {
-            get { return pixelHeight; }
-        }
-
         public int cullingMask
         {
             get { return m_CullingMask; }
             set { m_CullingMask = value; }
         }
 
-        public Color backgroundColor
-        {
-            get { return m_BackgroundColor; }
-            set { m_BackgroundColor = value; }
-        }
-
         public float depth
         {
             get { return m_Depth; }
             set { m_Depth = value; }
-        }
-
-        public void Render()
-        {
-            // Nothing is drawn by the stand-in.
         }
 
         // --- [ conversions ] ---

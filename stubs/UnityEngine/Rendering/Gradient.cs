@@ -22,40 +22,6 @@ namespace UnityEngine
         [SerializeField]
         private GradientMode m_Mode = GradientMode.Blend;
 
-        public GradientColorKey[] colorKeys
-        {
-            get { return (GradientColorKey[])m_ColorKeys.Clone(); }
-            set
-            {
-                var keys = value != null ? (GradientColorKey[])value.Clone() : new GradientColorKey[0];
-                Array.Sort(keys, (a, b) => a.time.CompareTo(b.time));
-                m_ColorKeys = keys;
-            }
-        }
-
-        public GradientAlphaKey[] alphaKeys
-        {
-            get { return (GradientAlphaKey[])m_AlphaKeys.Clone(); }
-            set
-            {
-                var keys = value != null ? (GradientAlphaKey[])value.Clone() : new GradientAlphaKey[0];
-                Array.Sort(keys, (a, b) => a.time.CompareTo(b.time));
-                m_AlphaKeys = keys;
-            }
-        }
-
-        public GradientMode mode
-        {
-            get { return m_Mode; }
-            set { m_Mode = value; }
-        }
-
-        public void SetKeys(GradientColorKey[] colorKeys, GradientAlphaKey[] alphaKeys)
-        {
-            this.colorKeys = colorKeys;
-            this.alphaKeys = alphaKeys;
-        }
-
         public Color Evaluate(float time)
         {
             time = Math.Min(Math.Max(time, 0f), 1f);

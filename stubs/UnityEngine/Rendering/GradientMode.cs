@@ -5,6 +5,5 @@ namespace UnityEngine
     {
         Blend = 0,
         Fixed = 1,
-        PerceptualBlend = 2,
     }
 }

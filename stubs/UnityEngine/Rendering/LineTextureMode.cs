@@ -3,10 +3,7 @@ namespace UnityEngine
 {
     public enum LineTextureMode
     {
-        Stretch = 0,
         Tile = 1,
         DistributePerSegment = 2,
-        RepeatPerSegment = 3,
-        Static = 4,
     }
 }

@@ -1,14 +1,11 @@
 // Stand-in for UnityEngine.Renderer (Unity engine): what a renderer holds (enabled, materials, sorting). Nothing
 // is drawn. `material` gives this renderer its own copy of the shared material on first use, as in Unity.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
     public class Renderer : Component
     {
-        private static readonly List<string> s_SortingLayers = new List<string> { "Default" };
-
         [SerializeField]
         private bool m_Enabled = true;
         [SerializeField]
@@ -27,16 +24,6 @@ namespace UnityEngine
             set { m_Enabled = value; }
         }
 
-        public bool isVisible
-        {
-            get { return m_Enabled && gameObject.activeInHierarchy; }
-        }
-
-        public virtual Bounds bounds
-        {
-            get { return new Bounds(transform.position, Vector3.zero); }
-        }
-
         public Material sharedMaterial
         {
             get { return m_Materials.Length > 0 ? m_Materials[0] : null; }
@@ -47,16 +34,6 @@ namespace UnityEngine
                     m_Materials = new Material[1];
                 }
                 m_Materials[0] = value;
-                m_OwnsMaterial = false;
-            }
-        }
-
-        public Material[] sharedMaterials
-        {
-            get { return (Material[])m_Materials.Clone(); }
-            set
-            {
-                m_Materials = value != null ? (Material[])value.Clone() : new Material[0];
                 m_OwnsMaterial = false;
             }
         }
@@ -76,16 +53,6 @@ namespace UnityEngine
             {
                 sharedMaterial = value;
             }
-        }
-
-        public Material[] materials
-        {
-            get
-            {
-                OwnMaterials();
-                return (Material[])m_Materials.Clone();
-            }
-            set { sharedMaterials = value; }
         }
 
         // Replaces the shared materials with this renderer's own copies, once.
@@ -112,22 +79,6 @@ namespace UnityEngine
         {
             get { return m_SortingLayerName; }
             set { m_SortingLayerName = string.IsNullOrEmpty(value) ? "Default" : value; }
-        }
-
-        // Layer ids are handed out in the order names are first seen ("Default" is 0).
-        public int sortingLayerID
-        {
-            get
-            {
-                int index = s_SortingLayers.IndexOf(m_SortingLayerName);
-                if (index < 0)
-                {
-                    s_SortingLayers.Add(m_SortingLayerName);
-                    index = s_SortingLayers.Count - 1;
-                }
-                return index;
-            }
-            set { m_SortingLayerName = value >= 0 && value < s_SortingLayers.Count ? s_SortingLayers[value] : "Default"; }
         }
 
         public int sortingOrder

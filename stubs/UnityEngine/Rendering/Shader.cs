@@ -14,11 +14,6 @@ namespace UnityEngine
         {
         }
 
-        public bool isSupported
-        {
-            get { return true; }
-        }
-
         public static Shader Find(string name)
         {
             if (string.IsNullOrEmpty(name))
@@ -45,11 +40,6 @@ namespace UnityEngine
                 s_PropertyNames.Add(name);
             }
             return id;
-        }
-
-        internal static string IDToName(int id)
-        {
-            return id >= 0 && id < s_PropertyNames.Count ? s_PropertyNames[id] : null;
         }
     }
 }

@@ -18,17 +18,6 @@ namespace UnityEngine
             m_Pivot = new Vector2(blank.width * 0.5f, blank.height * 0.5f);
         }
 
-        // pivot is normalized over rect (0.5, 0.5 is the centre).
-        public static Sprite Create(Texture2D texture, Rect rect, Vector2 pivot, float pixelsPerUnit = 100f)
-        {
-            var sprite = new Sprite();
-            sprite.m_Texture = texture;
-            sprite.m_Rect = rect;
-            sprite.m_Pivot = new Vector2(pivot.x * rect.width, pivot.y * rect.height);
-            sprite.m_PixelsPerUnit = pixelsPerUnit > 0f ? pixelsPerUnit : 100f;
-            return sprite;
-        }
-
         // A blank sprite named after what was asked for (the atlas stand-in hands these out).
         internal static Sprite CreateBlank(string name)
         {
@@ -50,21 +39,6 @@ namespace UnityEngine
         public Rect textureRect
         {
             get { return m_Rect; }
-        }
-
-        public Vector2 textureRectOffset
-        {
-            get { return Vector2.zero; }
-        }
-
-        public bool packed
-        {
-            get { return false; }
-        }
-
-        public Vector2 pivot
-        {
-            get { return m_Pivot; }
         }
 
         public float pixelsPerUnit

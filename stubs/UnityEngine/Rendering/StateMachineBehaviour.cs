@@ -1,5 +1,5 @@
-// Stand-in for UnityEngine.StateMachineBehaviour (Unity engine): callbacks an Animator raises when a state is
-// entered, updated and left.
+// Stand-in for UnityEngine.StateMachineBehaviour (Unity engine): the callbacks an Animator raises when a state
+// is entered and left, which game behaviours override. The stand-in Animator attaches no behaviours.
 namespace UnityEngine
 {
     public abstract class StateMachineBehaviour : ScriptableObject
@@ -8,27 +8,7 @@ namespace UnityEngine
         {
         }
 
-        public virtual void OnStateUpdate(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-        }
-
         public virtual void OnStateExit(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-        }
-
-        public virtual void OnStateMove(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-        }
-
-        public virtual void OnStateIK(Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
-        {
-        }
-
-        public virtual void OnStateMachineEnter(Animator animator, int stateMachinePathHash)
-        {
-        }
-
-        public virtual void OnStateMachineExit(Animator animator, int stateMachinePathHash)
         {
         }
     }

@@ -22,14 +22,7 @@ namespace UnityEngine
             set { m_Height = value; }
         }
 
-        public FilterMode filterMode { get; set; } = FilterMode.Bilinear;
         public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
-        public int anisoLevel { get; set; } = 1;
-
-        public virtual int mipmapCount
-        {
-            get { return 1; }
-        }
 
         public Vector2 texelSize
         {

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Texture2D (Unity engine): a CPU-side grid of Color pixels (row 0 at the bottom) that
-// SetPixel(s)/GetPixel(s)/GetPixelBilinear read and write; Apply has no GPU copy to update. A texture made without
+// SetPixels/GetPixel(s)/GetPixelBilinear read and write; Apply has no GPU copy to update. A texture made without
 // a size (the blank art placeholder) is 4x4 white, like Texture2D.whiteTexture.
 using System;
 
@@ -8,18 +8,11 @@ namespace UnityEngine
     public sealed class Texture2D : Texture
     {
         private Color[] m_Pixels;
-        private TextureFormat m_Format;
-        private bool m_MipChain;
 
         private Texture2D()
             : this(4, 4, TextureFormat.RGBA32, false)
         {
             Fill(Color.white);
-        }
-
-        public Texture2D(int width, int height)
-            : this(width, height, TextureFormat.RGBA32, true)
-        {
         }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
@@ -31,19 +24,12 @@ namespace UnityEngine
         {
             m_Width = Math.Max(0, width);
             m_Height = Math.Max(0, height);
-            m_Format = textureFormat;
-            m_MipChain = mipChain;
             m_Pixels = new Color[m_Width * m_Height];
         }
 
         public static Texture2D whiteTexture
         {
             get { return Solid(Color.white); }
-        }
-
-        public static Texture2D blackTexture
-        {
-            get { return Solid(new Color(0f, 0f, 0f, 0f)); }
         }
 
         private static Texture2D Solid(Color color)
@@ -58,33 +44,6 @@ namespace UnityEngine
             for (int i = 0; i < m_Pixels.Length; i++)
             {
                 m_Pixels[i] = color;
-            }
-        }
-
-        public TextureFormat format
-        {
-            get { return m_Format; }
-        }
-
-        public bool isReadable
-        {
-            get { return true; }
-        }
-
-        public override int mipmapCount
-        {
-            get
-            {
-                if (!m_MipChain)
-                {
-                    return 1;
-                }
-                int count = 1;
-                for (int size = Math.Max(m_Width, m_Height); size > 1; size >>= 1)
-                {
-                    count++;
-                }
-                return count;
             }
         }
 
@@ -111,25 +70,6 @@ namespace UnityEngine
             return m_Pixels[Wrap(y, m_Height) * m_Width + Wrap(x, m_Width)];
         }
 
-        public Color GetPixel(int x, int y, int mipLevel)
-        {
-            return GetPixel(x, y);
-        }
-
-        public void SetPixel(int x, int y, Color color)
-        {
-            if (m_Pixels.Length == 0)
-            {
-                return;
-            }
-            m_Pixels[Wrap(y, m_Height) * m_Width + Wrap(x, m_Width)] = color;
-        }
-
-        public void SetPixel(int x, int y, Color color, int mipLevel)
-        {
-            SetPixel(x, y, color);
-        }
-
         // u, v in 0..1 across the texture; samples between pixel centres, as Unity does.
         public Color GetPixelBilinear(float u, float v)
         {
@@ -148,37 +88,9 @@ namespace UnityEngine
             return Color.Lerp(bottom, top, ty);
         }
 
-        public Color GetPixelBilinear(float u, float v, int mipLevel)
-        {
-            return GetPixelBilinear(u, v);
-        }
-
-        public Color[] GetPixels()
-        {
-            return (Color[])m_Pixels.Clone();
-        }
-
         public Color[] GetPixels(int miplevel)
         {
             return (Color[])m_Pixels.Clone();
-        }
-
-        public Color[] GetPixels(int x, int y, int blockWidth, int blockHeight)
-        {
-            var block = new Color[blockWidth * blockHeight];
-            for (int row = 0; row < blockHeight; row++)
-            {
-                for (int column = 0; column < blockWidth; column++)
-                {
-                    block[row * blockWidth + column] = GetPixel(x + column, y + row);
-                }
-            }
-            return block;
-        }
-
-        public void SetPixels(Color[] colors)
-        {
-            SetPixels(colors, 0);
         }
 
         public void SetPixels(Color[] colors, int miplevel)
@@ -190,35 +102,9 @@ namespace UnityEngine
             Array.Copy(colors, m_Pixels, m_Pixels.Length);
         }
 
-        public void SetPixels(int x, int y, int blockWidth, int blockHeight, Color[] colors)
-        {
-            for (int row = 0; row < blockHeight; row++)
-            {
-                for (int column = 0; column < blockWidth; column++)
-                {
-                    SetPixel(x + column, y + row, colors[row * blockWidth + column]);
-                }
-            }
-        }
-
         public void Apply(bool updateMipmaps = true, bool makeNoLongerReadable = false)
         {
             // Pixels live on the CPU side only; there is no GPU copy to upload.
-        }
-
-        public bool Reinitialize(int width, int height)
-        {
-            m_Width = Math.Max(0, width);
-            m_Height = Math.Max(0, height);
-            m_Pixels = new Color[m_Width * m_Height];
-            return true;
-        }
-
-        public bool Reinitialize(int width, int height, TextureFormat format, bool hasMipMap)
-        {
-            m_Format = format;
-            m_MipChain = hasMipMap;
-            return Reinitialize(width, height);
         }
     }
 }

@@ -4,11 +4,6 @@ namespace UnityEngine.U2D
 {
     public class SpriteAtlas : Object
     {
-        public int spriteCount
-        {
-            get { return 0; }
-        }
-
         public Sprite GetSprite(string name)
         {
             return Sprite.CreateBlank(name);

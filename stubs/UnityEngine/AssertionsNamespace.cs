@@ -1,0 +1,8 @@
+// Stand-in for the namespace UnityEngine.Assertions (Unity engine). src only imports it with `using`; a namespace
+// needs a type to exist, so this internal placeholder declares it.
+namespace UnityEngine.Assertions
+{
+    internal static class NamespaceMarker
+    {
+    }
+}
