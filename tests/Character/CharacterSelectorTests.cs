@@ -21,10 +21,7 @@ namespace ObmeRix.Tests
         [SetUp]
         public void StartAsMagicSwordman()
         {
-            GameApp.Instance.data.CreateProfile(0);
-            GameApp.Instance.data.SelectProfile(0);
-            _profile = GameApp.GetSelectedProfile();
-            _profile.AddAndSelectCharacter(CharacterNames.MagicSwordman);
+            _profile = GameScene.NewProfile();
 
             new GameObject("UIManager").AddComponent<UIManager>();
 

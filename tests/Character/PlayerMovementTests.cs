@@ -18,10 +18,10 @@ namespace ObmeRix.Tests
         [SetUp]
         public void BuildScene()
         {
-            PlayerScene.StartGame(CharacterNames.MagicSwordman);
-            PlayerScene.BuildHUD();
-            PlayerScene.BuildFloor(-50f, 8f);
-            PlayerScene.BuildBlock("Wall", -4f, -3f, 0f, 6f);
+            GameScene.StartGame(CharacterNames.MagicSwordman);
+            GameScene.BuildUI(skillRow: true);
+            GameScene.BuildFloor(-50f, 8f);
+            GameScene.BuildBlock("Wall", -4f, -3f, 0f, 6f);
             _player = PlayerScene.BuildPlayer(CharacterNames.MagicSwordman, Vector3.zero);
             _input = ReInput.players.GetPlayer(0);
             Engine.Frames(5);

@@ -1,5 +1,4 @@
 using BeldeRen;
-using ObmeRix.Data;
 using ObmeRix.Feedbacks;
 using ObmeRix.Projectiles;
 using UnityEngine;
@@ -8,48 +7,28 @@ namespace ObmeRix.Tests
 {
     /// <summary>
     /// Builds what a stage scene and the character prefabs would hold for the combat tests: a
-    /// started game with the MagicSwordman selected, the GameManager, a floor, and characters
-    /// assembled from their parts (body collider, model with animator, a vital with life and a hit
-    /// collider, stat/buff/skill/attack systems).
+    /// started game on a floor, characters assembled from their parts (GameScene.BuildCharacter),
+    /// and the attack areas, launchers and projectiles the tests give them.
     /// </summary>
     public static class CombatScene
     {
+        /// <summary> A new profile in slot 0 playing the MagicSwordman, the GameManager and a floor at y 0. </summary>
         public static void StartGame()
         {
-            GameApp.Instance.data.CreateProfile(0);
-            GameApp.Instance.data.SelectProfile(0);
-            GameApp.GetSelectedProfile().AddAndSelectCharacter(CharacterNames.MagicSwordman);
-
-            new GameObject("GameManager").AddComponent<GameManager>();
-
-            GameObject floor = new GameObject("Floor");
-            floor.layer = TSLayers.Platforms;
-            floor.transform.position = new Vector3(0f, -0.5f, 0f);
-            floor.AddComponent<BoxCollider2D>().size = new Vector2(200f, 1f);
+            GameScene.StartGame();
+            GameScene.BuildFloor(-100f, 100f);
         }
 
+        /// <summary> The player, built as its prefab is stored, then activated and initialized as the player spawner does. </summary>
         public static PlayerCharacter SpawnPlayer(float x)
         {
-            GameObject go = Body("Player", x);
-            PlayerCharacter player = go.AddComponent<PlayerCharacter>();
-            player.Name = CharacterNames.MagicSwordman;
-            AddParts(go);
-            go.GetComponentInChildren<Animator>().gameObject.AddComponent<CharacterAttackAnimationEvent>();
-            player.Initialization();
-            return player;
+            return GameScene.Spawn(GameScene.BuildCharacter<PlayerCharacter>(CharacterNames.MagicSwordman, new Vector3(x, 0f, 0f), new Vector2(1f, 2f)));
         }
 
         /// <summary> Built inactive as a prefab is stored, then activated and initialized as CharacterSpawner does. </summary>
         public static MonsterCharacter SpawnMonster(CharacterNames name, float x)
         {
-            GameObject go = Body(name.ToString(), x);
-            go.SetActive(false);
-            MonsterCharacter monster = go.AddComponent<MonsterCharacter>();
-            monster.Name = name;
-            AddParts(go);
-            go.SetActive(true);
-            monster.Initialization();
-            return monster;
+            return GameScene.Spawn(GameScene.BuildCharacter<MonsterCharacter>(name, new Vector3(x, 0f, 0f), new Vector2(1f, 2f)));
         }
 
         /// <summary>
@@ -121,56 +100,6 @@ namespace ObmeRix.Tests
             collider.AutoGetComponents();
             projectile.AutoGetComponents();
             return go;
-        }
-
-        private static GameObject Body(string name, float x)
-        {
-            GameObject go = new GameObject(name);
-            go.transform.position = new Vector3(x, 0f, 0f);
-            BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-            box.size = new Vector2(1f, 2f);
-            box.offset = new Vector2(0f, 1f);
-            Rigidbody2D body = go.AddComponent<Rigidbody2D>();
-            body.bodyType = RigidbodyType2D.Kinematic;
-            go.AddComponent<TSPhysicsController>();
-            return go;
-        }
-
-        private static void AddParts(GameObject go)
-        {
-            GameObject model = new GameObject("Model");
-            model.transform.SetParent(go.transform, false);
-            model.AddComponent<Animator>();
-            if (go.GetComponent<MonsterCharacter>() != null)
-            {
-                model.AddComponent<MonsterCharacterAnimator>();
-            }
-            else
-            {
-                model.AddComponent<PlayerCharacterAnimator>();
-            }
-
-            GameObject vital = new GameObject("Vital");
-            vital.transform.SetParent(go.transform, false);
-            BoxCollider2D hitBox = vital.AddComponent<BoxCollider2D>();
-            hitBox.isTrigger = true;
-            hitBox.size = new Vector2(1f, 2f);
-            hitBox.offset = new Vector2(0f, 1f);
-            if (go.GetComponent<MonsterCharacter>() != null)
-            {
-                vital.AddComponent<Vital>();
-            }
-            else
-            {
-                vital.AddComponent<PlayerVital>().AutoSetting();
-            }
-            vital.AddComponent<Life>();
-
-            go.AddComponent<StatSystem>();
-            go.AddComponent<BuffSystem>();
-            go.AddComponent<SkillSystem>();
-            go.AddComponent<AttackSystem>();
-            go.AddComponent<TSCharacterHorizontalMovement>();
         }
     }
 }

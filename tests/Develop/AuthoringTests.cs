@@ -57,12 +57,12 @@ namespace ObmeRix.Tests
             GameObject root = new GameObject("Reward Box Group");
             root.AddComponent<Rigidbody2D>();
             root.AddComponent<BoxCollider2D>();
-            GameObject renderer = Child(root, "Renderer");
+            GameObject renderer = GameScene.Child(root, "Renderer");
             SpriteRenderer bodyRenderer = renderer.AddComponent<SpriteRenderer>();
-            SpriteRenderer fxRenderer = Child(renderer, "FX Renderer").AddComponent<SpriteRenderer>();
-            GameObject points = Child(Child(root, "#Point"), "#RewardPoints");
-            Child(points, "A");
-            Child(points, "B");
+            SpriteRenderer fxRenderer = GameScene.Child(renderer, "FX Renderer").AddComponent<SpriteRenderer>();
+            GameObject points = GameScene.Child(GameScene.Child(root, "#Point"), "#RewardPoints");
+            GameScene.Child(points, "A");
+            GameScene.Child(points, "B");
             ObjectNameInOrder naming = points.AddComponent<ObjectNameInOrder>();
             naming.objectName = "RewardPoint";
             RewardBoxGroup group = root.AddComponent<RewardBoxGroup>();
@@ -80,13 +80,6 @@ namespace ObmeRix.Tests
             Assert.AreEqual(new Vector3(2f, 0f, 0f), group.RewardPoints[1].localPosition);
             Assert.AreEqual(RigidbodyType2D.Dynamic, group.Rigidbody.bodyType);
             Assert.AreEqual(23, root.layer);
-        }
-
-        private static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
         }
     }
 }

@@ -24,7 +24,7 @@ namespace ObmeRix.Tests
         [Test]
         public void NotDeadKeepsPlayerAliveThroughLethalHit()
         {
-            DevelopScene.StartGame();
+            GameScene.StartGame();
             PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
             MonsterCharacter monster = DevelopScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1f, HitmarkNames.SkeletonWarriorAttack);
             monster.Stat.Add(StatNames.PhysicalAttack, 10000f);
@@ -44,7 +44,7 @@ namespace ObmeRix.Tests
         [Test]
         public void NoCooldownTimeLetsTheSkillBeCastAgainAtOnce()
         {
-            DevelopScene.StartGame().GetSelectedCharacter().Skill.Learn(JsonDataManager.FindSkillDataClone(SkillNames.SwordOfFire));
+            GameScene.StartGame().GetSelectedCharacter().Skill.Learn(JsonDataManager.FindSkillDataClone(SkillNames.SwordOfFire));
             PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
             Engine.Frames(3);
             Cheat.NoCooldownTime = true;
@@ -64,7 +64,7 @@ namespace ObmeRix.Tests
         [Test]
         public void CheatKeysStayOff()
         {
-            VProfile profile = DevelopScene.StartGame();
+            VProfile profile = GameScene.StartGame();
             GameCheater cheater = new GameObject("GameCheater").AddComponent<GameCheater>();
             Input.SetKey(KeyCode.LeftShift, true);
             Input.PressKey(KeyCode.G);

@@ -15,7 +15,7 @@ namespace ObmeRix.Tests
         [Test]
         public void F1TogglesThePanelAndPlayerLevelButtonLevelsUp()
         {
-            VProfile profile = DevelopScene.StartGame();
+            VProfile profile = GameScene.StartGame();
             DeveloperGUI gui = new GameObject("DeveloperGUI").AddComponent<DeveloperGUI>();
             Input.PressKey(KeyCode.F1);
             Engine.Frames(2);
@@ -43,8 +43,8 @@ namespace ObmeRix.Tests
         [Test]
         public void TabButtonsGiveItemUnlockDifficultyMoveStageAndCreateProfile()
         {
-            VProfile profile = DevelopScene.StartGame();
-            DevelopScene.BuildUI();
+            VProfile profile = GameScene.StartGame();
+            GameScene.BuildUI();
             DeveloperGUI gui = DevelopScene.AddDeveloperGUI();
             gui.Switch(true);
 

@@ -79,7 +79,7 @@ namespace ObmeRix.Tests
         [Test]
         public void DamageMeterCountsPlayerDamagePerSkill()
         {
-            DevelopScene.StartGame();
+            GameScene.StartGame();
             PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
             player.Stat.Add(StatNames.PhysicalAttack, 20f);
             MonsterCharacter monster = DevelopScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1f, HitmarkNames.SkeletonWarriorAttack);

@@ -16,12 +16,7 @@ namespace ObmeRix.Tests
         [Test]
         public void PlayerPanelFollowsLifeManaAndCurrency()
         {
-            GameApp.Instance.data.CreateProfile(0);
-            GameApp.Instance.data.SelectProfile(0);
-            VProfile profile = GameApp.GetSelectedProfile();
-            profile.AddAndSelectCharacter(CharacterNames.MagicSwordman);
-
-            new GameObject("GameManager").AddComponent<GameManager>();
+            VProfile profile = GameScene.StartGame();
             UIManager ui = UIScreens.BuildUIManager();
             UIScreens.BuildHUD(ui);
             PlayerCharacter player = UIScreens.BuildPlayer(CharacterNames.MagicSwordman);
@@ -57,13 +52,13 @@ namespace ObmeRix.Tests
         [Test]
         public void RemainingMonsterCounterShowsTheSpawnedMonstersAndCountsDownAsTheyDie()
         {
-            VProfile profile = WorldScene.StartGame();
+            VProfile profile = GameScene.StartGame();
             profile.Stage.Initialize(false);
             profile.Stage.MoveToNextStage(StageNames.GallatinForest1);
             UIManager ui = WorldScene.BuildUI();
             UIRemainingMonster counter = UIScreens.BuildRemainingMonster(ui);
             WorldScene.BuildCameraRig();
-            WorldScene.BuildFloor(-5f, 20f);
+            GameScene.BuildFloor(-5f, 20f);
             StageSystem prefab = WorldScene.BuildStagePrefab(StageNames.GallatinForest1);
             for (int i = 0; i < 3; i++)
             {

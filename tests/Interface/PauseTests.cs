@@ -24,10 +24,7 @@ namespace ObmeRix.Tests
         public void StartMainScene()
         {
             Start.Program.RegisterScenes();
-            GameApp.Instance.data.CreateProfile(0);
-            GameApp.Instance.data.SelectProfile(0);
-            _profile = GameApp.GetSelectedProfile();
-            _profile.AddAndSelectCharacter(CharacterNames.MagicSwordman);
+            _profile = GameScene.NewProfile();
 
             SceneManager.LoadScene("GameMain");
             Engine.Frame();

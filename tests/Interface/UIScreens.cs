@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using BeldeRen;
-using ObmeRix.Data;
 using ObmeRix.UserInterface;
 using UnityEngine;
 using UnityEngine.Events;
@@ -23,27 +22,13 @@ namespace ObmeRix.Tests
         /// </summary>
         public static UIManager BuildUIManager()
         {
-            GameObject root = new GameObject("UIManager");
-            UIManager uiManager = root.AddComponent<UIManager>();
-
-            foreach (CanvasOrderNames orderName in new[] { CanvasOrderNames.HUD, CanvasOrderNames.Popup, CanvasOrderNames.Details })
+            CanvasOrderNames[] canvases = { CanvasOrderNames.HUD, CanvasOrderNames.Popup, CanvasOrderNames.Details };
+            UIManager uiManager = GameScene.BuildUI(canvases, details: true, gauges: true);
+            // The screens here lay out inside their canvas's rectangle.
+            foreach (CanvasOrder canvas in uiManager.GetComponentsInChildren<CanvasOrder>())
             {
-                CanvasOrder canvas = Child(root, orderName + " Canvas").AddComponent<CanvasOrder>();
-                canvas.gameObject.AddComponent<Canvas>();
-                canvas.OrderName = orderName;
-                canvas.AutoGetComponents();
+                canvas.gameObject.AddComponent<RectTransform>();
             }
-
-            GameObject popup = Child(root, "Popup Manager");
-            popup.AddComponent<CanvasGroup>();
-            popup.AddComponent<UIPopupSelectController>();
-            popup.AddComponent<UIPopupManager>().AutoGetComponents();
-            Child(root, "Details Manager").AddComponent<UIDetailsManager>();
-            Child(root, "Gauge Manager").AddComponent<UIGaugeManager>();
-
-            // The canvas manager collects its canvases when it wakes.
-            root.AddComponent<UICanvasManager>();
-            uiManager.AutoGetComponents();
             return uiManager;
         }
 
@@ -243,34 +228,15 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The player prefab's parts that the vital needs: the systems on the root and the hit box
-        /// with its life and mana on "Vital"; woken with its fields set and initialized as the
-        /// spawner does.
+        /// The player prefab's parts that the vital needs: its systems and vital
+        /// (GameScene.BuildPlayerSystems) with the mana on "Vital"; woken with its fields set and
+        /// initialized as the spawner does.
         /// </summary>
         public static PlayerCharacter BuildPlayer(CharacterNames characterName)
         {
-            GameObject root = new GameObject("PlayerCharacter");
-            root.SetActive(false);
-            PlayerCharacter player = root.AddComponent<PlayerCharacter>();
-            player.Name = characterName;
-            root.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
-            root.AddComponent<TSPhysicsController>().AutoGetComponents();
-            root.AddComponent<StatSystem>().Owner = player;
-            root.AddComponent<BuffSystem>();
-            root.AddComponent<SkillSystem>().Owner = player;
-            root.AddComponent<AttackSystem>();
-
-            GameObject vital = new GameObject("Vital");
-            vital.transform.SetParent(root.transform, false);
-            vital.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
-            vital.AddComponent<Life>();
-            vital.AddComponent<PlayerMana>();
-            vital.AddComponent<PlayerVital>();
-
-            player.AutoGetComponents();
-            root.SetActive(true);
-            player.Initialization();
-            return player;
+            PlayerCharacter player = GameScene.BuildPlayerSystems(characterName, Vector3.zero, Vector2.zero);
+            player.transform.Find("Vital").gameObject.AddComponent<PlayerMana>();
+            return GameScene.Wake(player);
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace ObmeRix.Tests
         [Test]
         public void EquippedHelmetAddsArmorAndIsKeptBySave()
         {
-            VProfile profile = ItemsScene.StartGame(CharacterNames.MagicSwordman);
+            VProfile profile = GameScene.StartGame(CharacterNames.MagicSwordman);
             ItemsScene.BuildHUD();
             PlayerCharacter player = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
             Engine.Frames(2);
@@ -65,7 +65,7 @@ namespace ObmeRix.Tests
         [Test]
         public void SortButtonPacksTheBagInSubCategoryOrder()
         {
-            VProfile profile = WorldScene.NewProfile();
+            VProfile profile = GameScene.NewProfile();
             UIManager ui = ItemsScene.BuildHUD();
             // The manager holds the spawned inventory as its right popup. Its Open is left out: it
             // reaches the status panel, rune group and wearable display, which the sort does not.

@@ -9,24 +9,12 @@ using UnityEngine.UI;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// Builds what a playing scene and the player prefab hold for the skill and item jobs: the
-    /// GameManager, a new profile playing a class, the UI root with the popup manager and the
-    /// HUD's skill row, and the player character with its systems, initialized as the spawner does.
+    /// Builds what a playing scene and its prefabs hold for the skill and item jobs beside the game
+    /// (GameScene): the UI root with its canvases, popups and the HUD's skill row, the player
+    /// character with its systems, initialized as the spawner does, drops and the inventory popup.
     /// </summary>
     internal static class ItemsScene
     {
-        /// <summary> The scene's GameManager and a new profile in slot 0 playing characterName. </summary>
-        public static VProfile StartGame(CharacterNames characterName)
-        {
-            ContinueGame();
-
-            GameApp.Instance.data.CreateProfile(0);
-            GameApp.Instance.data.SelectProfile(0);
-            VProfile profile = GameApp.GetSelectedProfile();
-            profile.AddAndSelectCharacter(characterName);
-            return profile;
-        }
-
         /// <summary> The scene's GameManager for the profile the save has selected. </summary>
         public static VProfile ContinueGame()
         {
@@ -37,58 +25,24 @@ namespace ObmeRix.Tests
         /// <summary> The UI root: canvases, the popup and details managers and the HUD's skill row. </summary>
         public static UIManager BuildHUD()
         {
-            GameObject root = new GameObject("UIManager");
-            root.SetActive(false);
-            UIManager uiManager = root.AddComponent<UIManager>();
-            foreach (CanvasOrderNames orderName in new[] { CanvasOrderNames.HUD, CanvasOrderNames.Popup, CanvasOrderNames.Details, CanvasOrderNames.IngameWorldSpace })
-            {
-                CanvasOrder canvas = Child(root, orderName + " Canvas").AddComponent<CanvasOrder>();
-                canvas.gameObject.AddComponent<Canvas>();
-                canvas.OrderName = orderName;
-                canvas.AutoGetComponents();
-            }
-            uiManager.CanvasManager = root.AddComponent<UICanvasManager>();
-            uiManager.DetailsManager = Child(root, "Details Manager").AddComponent<UIDetailsManager>();
-            GameObject popup = Child(root, "Popup Manager");
-            popup.AddComponent<CanvasGroup>();
-            popup.AddComponent<UIPopupSelectController>();
-            uiManager.PopupManager = popup.AddComponent<UIPopupManager>();
-            uiManager.PopupManager.AutoGetComponents();
-
-            GameObject hud = Child(root, "HUD Player Character");
-            uiManager.HUDPlayerCharacter = hud.AddComponent<HUDPlayerCharacter>();
-            HUDSkillCommand skillCommand = Child(hud, "#Skills").AddComponent<HUDSkillCommand>();
-            skillCommand.AutoGetComponents();
-            uiManager.HUDPlayerCharacter.SkillCommand = skillCommand;
-
-            root.SetActive(true);
-            return uiManager;
+            CanvasOrderNames[] canvases = { CanvasOrderNames.HUD, CanvasOrderNames.Popup, CanvasOrderNames.Details, CanvasOrderNames.IngameWorldSpace };
+            return GameScene.BuildUI(canvases, details: true, skillRow: true);
         }
 
         /// <summary>
-        /// The player prefab's parts that skills, equipment and pickups reach: systems, the skill
-        /// input and the interaction on the root (with the prefab's short interaction cooldown),
-        /// the interact detector's trigger on "Interact Detector", the vital with its life on
-        /// "Vital".
+        /// The player prefab's parts that skills, equipment and pickups reach: its systems and vital
+        /// (GameScene.BuildPlayerSystems), the skill input and the interaction on the root (with the
+        /// prefab's short interaction cooldown), the interact detector's trigger on "Interact Detector".
         /// </summary>
         public static PlayerCharacter BuildPlayer(CharacterNames characterName)
         {
-            GameObject root = new GameObject("PlayerCharacter");
-            root.SetActive(false);
-
-            PlayerCharacter player = root.AddComponent<PlayerCharacter>();
-            player.Name = characterName;
-            root.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
-            root.AddComponent<TSPhysicsController>().AutoGetComponents();
-            root.AddComponent<StatSystem>().Owner = player;
-            root.AddComponent<BuffSystem>();
-            root.AddComponent<SkillSystem>().Owner = player;
-            root.AddComponent<AttackSystem>();
+            PlayerCharacter player = GameScene.BuildPlayerSystems(characterName, Vector3.zero, Vector2.zero);
+            GameObject root = player.gameObject;
             root.AddComponent<CharacterHandleSkill>();
             CharacterInteraction interaction = root.AddComponent<CharacterInteraction>();
             interaction.ActivationCooldownDuration = 0.2f;
 
-            GameObject detectorObject = Child(root, "Interact Detector");
+            GameObject detectorObject = GameScene.Child(root, "Interact Detector");
             BoxCollider2D detectorCollider = detectorObject.AddComponent<BoxCollider2D>();
             detectorCollider.size = new Vector2(2f, 2f);
             detectorCollider.isTrigger = true;
@@ -96,16 +50,7 @@ namespace ObmeRix.Tests
             detector.AutoGetComponents();
             detector.AutoSetting();
             interaction.InteractDetector = detector;
-
-            GameObject vital = Child(root, "Vital");
-            vital.AddComponent<BoxCollider2D>().size = new Vector2(1f, 2f);
-            vital.AddComponent<Life>();
-            vital.AddComponent<PlayerVital>();
-
-            player.AutoGetComponents();
-            root.SetActive(true);
-            player.Initialization();
-            return player;
+            return GameScene.Wake(player);
         }
 
         /// <summary>
@@ -147,50 +92,43 @@ namespace ObmeRix.Tests
             popup.Name = UIPopupNames.Inventory;
             popup.InventoryItems = new List<VItem>();
 
-            GameObject bag = Child(root, "#Bag");
-            UIInvenTabGroup tabGroup = Child(bag, "Tab Group").AddComponent<UIInvenTabGroup>();
+            GameObject bag = GameScene.Child(root, "#Bag");
+            UIInvenTabGroup tabGroup = GameScene.Child(bag, "Tab Group").AddComponent<UIInvenTabGroup>();
             tabGroup.Tabs = new UITab[0];
-            GameObject tiles = Child(bag, "Bag Tile Group");
+            GameObject tiles = GameScene.Child(bag, "Bag Tile Group");
             UIInvenBagTileGroup tileGroup = tiles.AddComponent<UIInvenBagTileGroup>();
-            Child(tiles, "RaycastLine Image").AddComponent<TSUIPointerEvent>();
+            GameScene.Child(tiles, "RaycastLine Image").AddComponent<TSUIPointerEvent>();
             for (int i = 0; i < bagSlots; i++)
             {
-                GameObject tileObject = Child(tiles, "Bag Slot Tile " + i);
+                GameObject tileObject = GameScene.Child(tiles, "Bag Slot Tile " + i);
                 UIBagSlotTile tile = tileObject.AddComponent<UIBagSlotTile>();
-                Child(tileObject, "Count Text").AddComponent<TMPro.TextMeshProUGUI>();
+                GameScene.Child(tileObject, "Count Text").AddComponent<TMPro.TextMeshProUGUI>();
                 tile.AutoGetComponents();
-                GameObject icon = Child(tileObject, "Item Icon");
+                GameObject icon = GameScene.Child(tileObject, "Item Icon");
                 tile.AssignedItemIcon = icon.AddComponent<TSUIAnimationImage>();
-                tile.AssignedItemIcon.AnimationImage = Child(icon, "Animation Image").AddComponent<Image>();
-                tile.AssignedItemGrade = Child(tileObject, "Item Grade Icon").AddComponent<Image>();
+                tile.AssignedItemIcon.AnimationImage = GameScene.Child(icon, "Animation Image").AddComponent<Image>();
+                tile.AssignedItemGrade = GameScene.Child(tileObject, "Item Grade Icon").AddComponent<Image>();
             }
             tileGroup.AutoGetComponents();
             tileGroup.BagSlotTiles = tiles.GetComponentsInChildren<UIBagSlotTile>(true);
-            Child(bag, "Sort Button").AddComponent<UIBagSorting>();
+            GameScene.Child(bag, "Sort Button").AddComponent<UIBagSorting>();
             UIInventoryBag inventoryBag = bag.AddComponent<UIInventoryBag>();
             inventoryBag.TabGroup = tabGroup;
             inventoryBag.BagTileGroup = tileGroup;
             inventoryBag.BagSorting = bag.GetComponentInChildren<UIBagSorting>(true);
 
-            GameObject equip = Child(root, "#Equip");
+            GameObject equip = GameScene.Child(root, "#Equip");
             UIInventoryEquip inventoryEquip = equip.AddComponent<UIInventoryEquip>();
-            inventoryEquip.UIEquipTileGroup = Child(equip, "Equip Tile Group").AddComponent<UIInvenEquipTileGroup>();
+            inventoryEquip.UIEquipTileGroup = GameScene.Child(equip, "Equip Tile Group").AddComponent<UIInvenEquipTileGroup>();
             inventoryEquip.UIEquipTileGroup.EquipSlotTiles = new UIEquipSlotTile[0];
 
-            UIInventoryItemController itemController = Child(root, "Item Controller").AddComponent<UIInventoryItemController>();
+            UIInventoryItemController itemController = GameScene.Child(root, "Item Controller").AddComponent<UIInventoryItemController>();
             itemController.InventoryPopup = popup;
             popup.Bag = inventoryBag;
             popup.Equip = inventoryEquip;
             popup.ItemController = itemController;
             root.SetActive(true);
             return popup;
-        }
-
-        public static GameObject Child(GameObject parent, string name)
-        {
-            GameObject child = new GameObject(name);
-            child.transform.SetParent(parent.transform, false);
-            return child;
         }
     }
 }

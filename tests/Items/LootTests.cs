@@ -15,7 +15,7 @@ namespace ObmeRix.Tests
         [Test]
         public void RolledEquipmentDropIsPickedUpIntoTheBag()
         {
-            VProfile profile = ItemsScene.StartGame(CharacterNames.MagicSwordman);
+            VProfile profile = GameScene.StartGame(CharacterNames.MagicSwordman);
             ItemsScene.BuildHUD();
             PlayerCharacter player = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
             Engine.Frames(2);

@@ -17,7 +17,7 @@ namespace ObmeRix.Tests
 
         private void StartPlaying()
         {
-            VProfile profile = ItemsScene.StartGame(CharacterNames.MagicSwordman);
+            VProfile profile = GameScene.StartGame(CharacterNames.MagicSwordman);
             _character = profile.GetSelectedCharacter();
             ItemsScene.BuildHUD();
             _player = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);

@@ -3,7 +3,6 @@ using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using ObmeRix.UserInterface;
 using UnityEngine;
-using UnityEngine.EventSystems;
 
 namespace ObmeRix.Tests
 {
@@ -18,7 +17,7 @@ namespace ObmeRix.Tests
         [SetUp]
         public void StartPlaying()
         {
-            _profile = ItemsScene.StartGame(CharacterNames.MagicSwordman);
+            _profile = GameScene.StartGame(CharacterNames.MagicSwordman);
             ItemsScene.BuildHUD();
             Engine.Frames(2);
         }
@@ -47,13 +46,13 @@ namespace ObmeRix.Tests
         {
             _profile.Currency.Add(CurrencyNames.MagicStone, 499);
             UIStorageExtensionsConfirmPopup popup = OpenExtensionPopup();
-            Click(popup.Button);
+            UIScreens.Click(popup.Button);
             Assert.IsFalse(_profile.Storage.CheckUnlocked(ToggleSlotTypes.Storage2));
             Assert.AreEqual(499, _profile.Currency.Find(CurrencyNames.MagicStone));
 
             _profile.Currency.Add(CurrencyNames.MagicStone, 1);
             popup = OpenExtensionPopup();
-            Click(popup.Button);
+            UIScreens.Click(popup.Button);
             Assert.IsTrue(_profile.Storage.CheckUnlocked(ToggleSlotTypes.Storage2));
             Assert.IsFalse(_profile.Storage.CheckUnlocked(ToggleSlotTypes.Storage3));
             Assert.AreEqual(0, _profile.Currency.Find(CurrencyNames.MagicStone));
@@ -69,12 +68,12 @@ namespace ObmeRix.Tests
             root.SetActive(false);
             UIStorageExtensionsConfirmPopup popup = root.AddComponent<UIStorageExtensionsConfirmPopup>();
             popup.Name = UIPopupNames.StorageExtensionsConfirm;
-            GameObject rect = ItemsScene.Child(root, "Rect");
-            GameObject priceText = ItemsScene.Child(rect, "Price Text");
+            GameObject rect = GameScene.Child(root, "Rect");
+            GameObject priceText = GameScene.Child(rect, "Price Text");
             priceText.AddComponent<TMPro.TextMeshProUGUI>();
             popup.CurrencyPriceText = priceText.AddComponent<UILocalizedText>();
             popup.CurrencyPriceText.AutoGetComponents();
-            GameObject button = ItemsScene.Child(rect, "Confirm Button");
+            GameObject button = GameScene.Child(rect, "Confirm Button");
             button.AddComponent<UISelectable>();
             button.AddComponent<UIClickable>();
             popup.Button = button.AddComponent<TSUIPointerEventButton>();
@@ -83,15 +82,6 @@ namespace ObmeRix.Tests
             UIManager.Instance.PopupManager.WindowFirstPopup = popup;
             popup.Open();
             return popup;
-        }
-
-        private static void Click(Component target)
-        {
-            PointerEventData eventData = new PointerEventData(EventSystem.current);
-            eventData.button = PointerEventData.InputButton.Left;
-            ExecuteEvents.Execute(target.gameObject, eventData, ExecuteEvents.pointerDownHandler);
-            ExecuteEvents.Execute(target.gameObject, eventData, ExecuteEvents.pointerUpHandler);
-            ExecuteEvents.Execute(target.gameObject, eventData, ExecuteEvents.pointerClickHandler);
         }
     }
 }

@@ -42,7 +42,7 @@ namespace ObmeRix.Tests
             MonsterScene.State(brain, "PhaseChange", MonsterScene.Add<AIActionPhase>(brain), MonsterScene.To(inPhase2, "Phase2"));
             MonsterScene.State(brain, "Phase2", MonsterScene.Add<TSAIActionDoNothing>(brain));
 
-            MonsterScene.Spawn(boss);
+            GameScene.Spawn(boss);
             Engine.Frames(2);
             Assert.AreEqual(BossPhaseStates.Phase1, phase.CurrentPhaseState);
 
@@ -50,7 +50,7 @@ namespace ObmeRix.Tests
             for (int i = 0; i < 100 && boss.MyVital.LifeRate > 0.5f; i++)
             {
                 Assert.AreEqual("Phase1", brain.CurrentState.StateName);
-                MonsterScene.Strike(player, boss, HitmarkNames.WeaponAttack1);
+                GameScene.Strike(player, boss, HitmarkNames.WeaponAttack1);
                 Engine.Frames(2);
             }
             Engine.Frames(2);

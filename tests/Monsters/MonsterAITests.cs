@@ -23,7 +23,7 @@ namespace ObmeRix.Tests
             GlobalCallback<TSCharacter> onCast = caster => attackCasts++;
             GlobalEvent<TSCharacter>.Register(GlobalEventType.MONSTER_CHARACTER_ATTACK_CAST, onCast);
 
-            MonsterScene.Spawn(monster);
+            GameScene.Spawn(monster);
             Engine.RunFor(1f);
 
             Assert.AreEqual("Idle", brain.CurrentState.StateName, "the player is 10 away, outside the radius");
@@ -57,7 +57,7 @@ namespace ObmeRix.Tests
             MonsterScene.StartGame();
             PlayerCharacter player = MonsterScene.SpawnPlayer(0f);
             MonsterCharacter chaser = BuildSkeleton(5f, out TSAIBrain chaserBrain);
-            MonsterScene.Spawn(chaser);
+            GameScene.Spawn(chaser);
             Engine.RunFor(0.2f);
             Assert.AreEqual("Chase", chaserBrain.CurrentState.StateName);
 
@@ -70,7 +70,7 @@ namespace ObmeRix.Tests
 
             player.MyVital.Life.Suicide();
             MonsterCharacter watcher = BuildSkeleton(-3f, out TSAIBrain _);
-            MonsterScene.Spawn(watcher);
+            GameScene.Spawn(watcher);
             Engine.RunFor(0.5f);
             Assert.IsNull(watcher.Target);
             Assert.AreEqual(-3f, watcher.position.x, 0.01f, "no target to walk to");

@@ -22,7 +22,7 @@ namespace ObmeRix.Tests
             Assert.AreEqual(3, _monster.Level);
             Assert.AreEqual(140f, _monster.MaxLife, "level 3 life from the CharacterStat sheet");
 
-            Assert.IsTrue(MonsterScene.StrikeToDeath(_player, _monster, HitmarkNames.WeaponAttack1));
+            Assert.IsTrue(GameScene.StrikeToDeath(_player, _monster, HitmarkNames.WeaponAttack1));
             Assert.AreEqual(1, GameApp.GetSelectedProfile().Statistics.GetKillCount(CharacterNames.SkeletonWarrior));
             Assert.AreEqual(0, GameApp.GetSelectedCharacter().Experience, "experience waits for the loot delay");
 
@@ -47,7 +47,7 @@ namespace ObmeRix.Tests
             Assert.AreEqual(0, GameApp.GetSelectedCharacter().Experience);
 
             MonsterCharacter second = SpawnSkeleton(4f);
-            Assert.IsTrue(MonsterScene.StrikeToDeath(_player, second, HitmarkNames.WeaponAttack1));
+            Assert.IsTrue(GameScene.StrikeToDeath(_player, second, HitmarkNames.WeaponAttack1));
             _player.MyVital.Life.Suicide();
             Engine.RunFor(1.2f);
             Assert.AreEqual(1, GameApp.GetSelectedProfile().Statistics.GetKillCount(CharacterNames.SkeletonWarrior));
@@ -70,9 +70,9 @@ namespace ObmeRix.Tests
             MonsterCharacter monster = MonsterScene.BuildMonster<MonsterCharacter>(CharacterNames.SkeletonWarrior, x, HitmarkNames.SkeletonWarriorAttack);
             monster.LootItemDelayTime = 0.5f;
             monster.LootEXPDelayTime = 1f;
-            MonsterScene.Child(monster.gameObject, "DropObjectSpawner").AddComponent<TSDropObjectSpawner>().Name = DropSpawnerNames.Monster;
+            GameScene.Child(monster.gameObject, "DropObjectSpawner").AddComponent<TSDropObjectSpawner>().Name = DropSpawnerNames.Monster;
             monster.AutoGetComponents();
-            MonsterScene.Spawn(monster);
+            GameScene.Spawn(monster);
             return monster;
         }
     }

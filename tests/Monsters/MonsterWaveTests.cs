@@ -38,17 +38,17 @@ namespace ObmeRix.Tests
             Assert.IsFalse(round2[0].IsInitialized, "round 2 waits for round 1");
             Assert.AreEqual(2, CharacterManager.Instance.MonsterCount);
 
-            Assert.IsTrue(MonsterScene.StrikeToDeath(player, round1[0], HitmarkNames.WeaponAttack1));
+            Assert.IsTrue(GameScene.StrikeToDeath(player, round1[0], HitmarkNames.WeaponAttack1));
             Engine.RunFor(1.5f);
             Assert.IsFalse(round2[0].IsInitialized, "one of round 1 still lives");
 
-            Assert.IsTrue(MonsterScene.StrikeToDeath(player, round1[1], HitmarkNames.WeaponAttack1));
+            Assert.IsTrue(GameScene.StrikeToDeath(player, round1[1], HitmarkNames.WeaponAttack1));
             Engine.RunFor(1.5f);
             Assert.AreEqual(1, wave.WaveIndex);
             Assert.IsTrue(round2[0].IsAlive);
             Assert.AreEqual(0, completions);
 
-            Assert.IsTrue(MonsterScene.StrikeToDeath(player, round2[0], HitmarkNames.WeaponAttack1));
+            Assert.IsTrue(GameScene.StrikeToDeath(player, round2[0], HitmarkNames.WeaponAttack1));
             Engine.Frames(2);
             Assert.IsTrue(wave.IsCompleted);
             Assert.AreEqual(1, completions);
@@ -81,11 +81,11 @@ namespace ObmeRix.Tests
         /// <summary> A child group of the wave with one spawner per position, each holding its monster. </summary>
         private static BossCharacter[] AddRound(GameObject wave, string name, params float[] xs)
         {
-            GameObject round = MonsterScene.Child(wave, name);
+            GameObject round = GameScene.Child(wave, name);
             BossCharacter[] monsters = new BossCharacter[xs.Length];
             for (int i = 0; i < xs.Length; i++)
             {
-                GameObject spawnerObject = MonsterScene.Child(round, "Spawner " + i);
+                GameObject spawnerObject = GameScene.Child(round, "Spawner " + i);
                 spawnerObject.transform.position = new Vector3(xs[i], 0f, 0f);
 
                 monsters[i] = MonsterScene.BuildMonster<BossCharacter>(CharacterNames.Longmore, xs[i], HitmarkNames.LongmoreAttack1);

@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using BeldeRen;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
@@ -26,9 +27,7 @@ namespace ObmeRix.Tests
 
         protected void StartProfile(CharacterNames characterName = CharacterNames.MagicSwordman)
         {
-            GameApp.Instance.data.CreateProfile(0);
-            GameApp.Instance.data.SelectProfile(0);
-            Profile.AddAndSelectCharacter(characterName);
+            GameScene.NewProfile(characterName);
             BuildUIManager();
         }
 
@@ -122,42 +121,11 @@ namespace ObmeRix.Tests
 
         private static void BuildUIManager()
         {
-            GameObject root = new GameObject("UIManager");
-            foreach (CanvasOrderNames orderName in System.Enum.GetValues(typeof(CanvasOrderNames)))
-            {
-                if (orderName == CanvasOrderNames.None)
-                {
-                    continue;
-                }
-
-                GameObject canvas = new GameObject(orderName + " Canvas");
-                canvas.transform.SetParent(root.transform);
-                canvas.AddComponent<Canvas>();
-                CanvasOrder order;
-                if (orderName == CanvasOrderNames.Notice)
-                {
-                    NoticeCanvasOrder notice = canvas.AddComponent<NoticeCanvasOrder>();
-                    notice.EventMessageRect = new GameObject("#EventMessage").AddComponent<RectTransform>();
-                    notice.EventMessageRect.SetParent(canvas.transform);
-                    order = notice;
-                }
-                else
-                {
-                    order = canvas.AddComponent<CanvasOrder>();
-                }
-                order.OrderName = orderName;
-            }
-            root.AddComponent<UICanvasManager>();
-
-            UIManager uiManager = root.AddComponent<UIManager>();
-            GameObject popups = new GameObject("UIPopupManager");
-            popups.transform.SetParent(uiManager.transform);
-            popups.AddComponent<UIPopupSelectController>();
-            popups.AddComponent<UIPopupManager>().AutoGetComponents();
-            GameObject details = new GameObject("UIDetailsManager");
-            details.transform.SetParent(uiManager.transform);
-            details.AddComponent<UIDetailsManager>();
-            uiManager.AutoGetComponents();
+            List<CanvasOrderNames> canvases = new List<CanvasOrderNames>((CanvasOrderNames[])System.Enum.GetValues(typeof(CanvasOrderNames)));
+            canvases.Remove(CanvasOrderNames.None);
+            UIManager uiManager = GameScene.BuildUI(canvases.ToArray(), details: true);
+            NoticeCanvasOrder notice = (NoticeCanvasOrder)uiManager.GetCanvas(CanvasOrderNames.Notice);
+            notice.EventMessageRect = GameScene.Child(notice.gameObject, "#EventMessage").AddComponent<RectTransform>();
         }
     }
 }

@@ -20,10 +20,10 @@ namespace ObmeRix.Tests
         [SetUp]
         public void BuildScene()
         {
-            _profile = WorldScene.StartGame();
+            _profile = GameScene.StartGame();
             _ui = WorldScene.BuildUI();
             WorldScene.BuildCameraRig();
-            WorldScene.BuildFloor(-5f, 20f);
+            GameScene.BuildFloor(-5f, 20f);
             WorldScene.BuildPlayer(Vector3.zero);
         }
 

@@ -19,7 +19,7 @@ namespace ObmeRix.Tests
         [SetUp]
         public void BuildScene()
         {
-            _profile = WorldScene.StartGame();
+            _profile = GameScene.StartGame();
             WorldScene.BuildUI();
         }
 

@@ -23,7 +23,7 @@ namespace ObmeRix.Tests
         public void StartGame()
         {
             Start.Program.RegisterScenes();
-            _profile = WorldScene.NewProfile();
+            _profile = GameScene.NewProfile();
         }
 
         /// <summary> The lobby's Play button: a new run and the main scene. </summary>
@@ -74,12 +74,12 @@ namespace ObmeRix.Tests
             GameMainScene firstScene = Object.FindObjectOfType<GameMainScene>();
             WorldScene.BuildUI();
             WorldScene.BuildCameraRig();
-            WorldScene.BuildFloor(-5f, 20f);
+            GameScene.BuildFloor(-5f, 20f);
             PlayerCharacter player = WorldScene.BuildPlayer(Vector3.zero);
 
             // The stage's objects: its player spawner and its exit to the next stage.
             GameObject stage = new GameObject(StageNames.SourceOfSuccession.ToString());
-            PlayerCharacterSpawner spawner = WorldScene.Child(stage, "PlayerCharacterSpawner").AddComponent<PlayerCharacterSpawner>();
+            PlayerCharacterSpawner spawner = GameScene.Child(stage, "PlayerCharacterSpawner").AddComponent<PlayerCharacterSpawner>();
             WorldScene.AddExit(stage, 10f, Milestone.Destinations.Next);
             Engine.Frames(2);
             // What the stage does once spawned: the spawner places the player, whose spawn wakes
@@ -109,7 +109,7 @@ namespace ObmeRix.Tests
             _profile.Stage.MoveToNextStage(StageNames.TempleOfLight_Boss);
             WorldScene.BuildUI();
             WorldScene.BuildCameraRig();
-            WorldScene.BuildFloor(-5f, 20f);
+            GameScene.BuildFloor(-5f, 20f);
             StageSystem prefab = WorldScene.BuildStagePrefab(StageNames.TempleOfLight_Boss);
             prefab.UseForceRegisterCompleteEvent = true;
             WorldScene.AddBoss(prefab.gameObject, CharacterNames.Rilmozog, 4f);
@@ -127,7 +127,7 @@ namespace ObmeRix.Tests
 
             // A strong swordman, so the fight is short.
             player.Stat.Add(StatNames.PhysicalAttack, 1000f, player);
-            WorldScene.StrikeToDeath(player, spawner.BossCharacter, HitmarkNames.WeaponAttack1);
+            GameScene.StrikeToDeath(player, spawner.BossCharacter, HitmarkNames.WeaponAttack1, 1000);
             Engine.RunFor(0.5f);
 
             Assert.IsFalse(spawner.BossCharacter.IsAlive);
@@ -145,7 +145,7 @@ namespace ObmeRix.Tests
             _profile.Stage.MoveToNextStage();
             _profile.Stage.SetStageProgress(StageProgress.Completed);
             WorldScene.BuildUI();
-            WorldScene.BuildFloor(-5f, 20f);
+            GameScene.BuildFloor(-5f, 20f);
             PlayerCharacter player = WorldScene.BuildPlayer(Vector3.zero);
             GameMainScene firstScene = Object.FindObjectOfType<GameMainScene>();
 

@@ -22,10 +22,10 @@ namespace ObmeRix.Tests
         [SetUp]
         public void BuildScene()
         {
-            WorldScene.StartGame();
+            GameScene.StartGame();
             _ui = WorldScene.BuildUI();
             _camera = WorldScene.BuildCameraRig();
-            WorldScene.BuildFloor(-5f, 30f);
+            GameScene.BuildFloor(-5f, 30f);
             _player = WorldScene.BuildPlayer(Vector3.zero);
             _camera.Controller.VirtualPlayerCharacterCamera.Follow = _player.transform;
             _receiver = new GameObject("Cutscene").AddComponent<SignalReceiver>();
@@ -35,7 +35,7 @@ namespace ObmeRix.Tests
         /// <summary> A signal component of the cutscene, on its own child of the cutscene object. </summary>
         private T AddSignal<T>() where T : TimelineSignal
         {
-            return WorldScene.Child(_receiver.gameObject, typeof(T).Name).AddComponent<T>();
+            return GameScene.Child(_receiver.gameObject, typeof(T).Name).AddComponent<T>();
         }
 
         /// <summary>
@@ -81,7 +81,7 @@ namespace ObmeRix.Tests
             GameObject shakeObject = new GameObject("CameraShakeSignal");
             shakeObject.SetActive(false);
             shakeObject.transform.SetParent(_receiver.transform, false);
-            WorldScene.Child(shakeObject, "Impulse").AddComponent<TSCinemachineImpulseSource>();
+            GameScene.Child(shakeObject, "Impulse").AddComponent<TSCinemachineImpulseSource>();
             CameraShakeSignal shake = shakeObject.AddComponent<CameraShakeSignal>();
             shakeObject.SetActive(true);
 
@@ -132,21 +132,21 @@ namespace ObmeRix.Tests
 
             // The stage's cutscenes: the intro's director plays a two-second timeline with the
             // player's animation track and the Cinemachine track.
-            GameObject group = WorldScene.Child(stage, "Timelines");
+            GameObject group = GameScene.Child(stage, "Timelines");
             group.AddComponent<TimelineGroup>();
             TimelineAsset intro = ScriptableObject.CreateInstance<TimelineAsset>();
             intro.durationMode = TimelineAsset.DurationMode.FixedLength;
             intro.fixedDuration = 2.0;
             TrackAsset playerTrack = intro.CreateTrack<AnimationTrack>("Animation Track Player");
             TrackAsset cameraTrack = intro.CreateTrack<AnimationTrack>("Cinemachine Track");
-            GameObject cutscene = WorldScene.Child(group, "MeetLongmore");
+            GameObject cutscene = GameScene.Child(group, "MeetLongmore");
             PlayableDirector director = cutscene.AddComponent<PlayableDirector>();
             director.playOnAwake = false;
             director.playableAsset = intro;
             TimelineObject timeline = cutscene.AddComponent<TimelineObject>();
             timeline.Name = TimeLineNames.MeetLongmore;
             timeline.AutoGetComponents();
-            TimelineEventSender sender = WorldScene.Child(stage, "Intro Trigger").AddComponent<TimelineEventSender>();
+            TimelineEventSender sender = GameScene.Child(stage, "Intro Trigger").AddComponent<TimelineEventSender>();
             sender.TimelineName = TimeLineNames.MeetLongmore;
             stage.SetActive(true);
             Engine.Frames(2);

@@ -17,9 +17,9 @@ namespace ObmeRix.Tests
         [SetUp]
         public void BuildScene()
         {
-            _profile = WorldScene.StartGame();
+            _profile = GameScene.StartGame();
             WorldScene.BuildUI();
-            WorldScene.BuildFloor(-5f, 20f);
+            GameScene.BuildFloor(-5f, 20f);
             _player = WorldScene.BuildPlayer(Vector3.zero);
         }
 
@@ -31,7 +31,7 @@ namespace ObmeRix.Tests
         {
             GameObject stage = new GameObject("Stage");
             stage.SetActive(false);
-            PlayerCharacterSpawner spawner = WorldScene.Child(stage, "PlayerCharacterSpawner").AddComponent<PlayerCharacterSpawner>();
+            PlayerCharacterSpawner spawner = GameScene.Child(stage, "PlayerCharacterSpawner").AddComponent<PlayerCharacterSpawner>();
             TutorialAreaEvent area = WorldScene.AddArea<TutorialAreaEvent>(stage, "Tutorial Area", 5f, new Vector2(2f, 4f));
             area.Name = TutorialNames.Interact;
             area.UseInteraction = true;
