@@ -130,23 +130,7 @@ namespace UnityEngine.UI
 
         public virtual float preferredWidth
         {
-            get
-            {
-                Sprite s = activeSprite;
-                if (s == null)
-                {
-                    return 0f;
-                }
-
-                // Sliced and tiled images prefer their border size; the stand-in's sprites have
-                // no border.
-                if (m_Type == Type.Sliced || m_Type == Type.Tiled)
-                {
-                    return 0f;
-                }
-
-                return s.rect.width / pixelsPerUnit;
-            }
+            get { return PreferredSpriteSize(true); }
         }
 
         public virtual float flexibleWidth
@@ -161,23 +145,22 @@ namespace UnityEngine.UI
 
         public virtual float preferredHeight
         {
-            get
+            get { return PreferredSpriteSize(false); }
+        }
+
+        /// <summary>
+        /// The sprite's size in units; sliced and tiled images prefer their border size, and the
+        /// stand-in's sprites have no border.
+        /// </summary>
+        private float PreferredSpriteSize(bool width)
+        {
+            Sprite s = activeSprite;
+            if (s == null || m_Type == Type.Sliced || m_Type == Type.Tiled)
             {
-                Sprite s = activeSprite;
-                if (s == null)
-                {
-                    return 0f;
-                }
-
-                // Sliced and tiled images prefer their border size; the stand-in's sprites have
-                // no border.
-                if (m_Type == Type.Sliced || m_Type == Type.Tiled)
-                {
-                    return 0f;
-                }
-
-                return s.rect.height / pixelsPerUnit;
+                return 0f;
             }
+
+            return (width ? s.rect.width : s.rect.height) / pixelsPerUnit;
         }
 
         public virtual float flexibleHeight
