@@ -1,4 +1,3 @@
-using System;
 using System.Collections;
 using DG.Tweening;
 using ObmeRix.Resource;
@@ -124,19 +123,12 @@ namespace ObmeRix
                 return;
             }
 
-            try
+            Material material = renderer.material;
+            if (material != null && material.shader != null && material.shader.name.Contains(SHADER_NAME))
             {
-                Material material = renderer.material;
-                if (material != null && material.shader != null && material.shader.name.Contains(SHADER_NAME))
-                {
-                    Material clone = UnityEngine.Object.Instantiate(material);
-                    clone.name = material.name + "(Clone)";
-                    renderer.material = clone;
-                }
-            }
-            catch (Exception e)
-            {
-                Debug.LogError(e.Message);
+                Material clone = UnityEngine.Object.Instantiate(material);
+                clone.name = material.name + "(Clone)";
+                renderer.material = clone;
             }
         }
 

@@ -152,8 +152,7 @@ namespace ObmeRix.Data
         /// <summary>
         /// Reads the save file, or starts empty when there is none. Lists and dictionaries are
         /// replaced by the saved ones rather than added to, so defaults made by constructors are
-        /// not doubled. A file that cannot be read is reported and the game starts empty; the file
-        /// itself is left untouched until the next save.
+        /// not doubled.
         /// </summary>
         public static GameData Load()
         {
@@ -164,23 +163,8 @@ namespace ObmeRix.Data
                 return new GameData();
             }
 
-            GameData data;
-            try
-            {
-                var settings = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
-                data = JsonConvert.DeserializeObject<GameData>(File.ReadAllText(path), settings);
-            }
-            catch (Exception e)
-            {
-                Log.Error("[GameData] 게임 데이터를 읽을 수 없습니다. {0} {1}", path, e.Message);
-                return new GameData();
-            }
-
-            if (data == null)
-            {
-                return new GameData();
-            }
-
+            var settings = new JsonSerializerSettings { ObjectCreationHandling = ObjectCreationHandling.Replace };
+            GameData data = JsonConvert.DeserializeObject<GameData>(File.ReadAllText(path), settings);
             data.OnLoadGameData();
             Log.Info(LogTags.GameData, "[GameData] 게임 데이터를 불러옵니다. 프로필 수: {0}, 선택한 슬롯: {1}", data.Profiles.Count, data.SelectedProfileIndex);
             return data;
@@ -188,12 +172,6 @@ namespace ObmeRix.Data
 
         private void OnLoadGameData()
         {
-            if (Profiles == null)
-            {
-                Profiles = new List<VProfile>();
-            }
-
-            Profiles.RemoveAll(x => x == null);
             for (int i = 0; i < Profiles.Count; i++)
             {
                 Profiles[i].OnLoadGameData();

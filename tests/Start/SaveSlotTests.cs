@@ -48,17 +48,5 @@ namespace ObmeRix.Tests
             Assert.IsNull(data.FindProfile(1));
             Assert.IsNull(GameApp.GetSelectedProfile());
         }
-
-        [Test]
-        public void UnreadableSaveFileStartsEmptyAndIsKeptUntilTheNextSave()
-        {
-            File.WriteAllText(GameData.SaveFilePath, "{ not json");
-
-            GameData data = Reboot();
-
-            Assert.AreEqual(0, data.Profiles.Count);
-            Assert.AreEqual(-1, data.SelectedProfileIndex);
-            Assert.AreEqual("{ not json", File.ReadAllText(GameData.SaveFilePath));
-        }
     }
 }
