@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using ObmeRix.Audio;
 using BeldeRen;
 using UnityEngine;
 

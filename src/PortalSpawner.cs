@@ -4,7 +4,6 @@ namespace ObmeRix
     using ObmeRix.Feedbacks;
     using BeldeRen;
     using UnityEngine;
-    using ObmeRix.Audio;
 
     /// <summary>
     /// Area that turns on when the player touches it, and later spawns the portal back out.

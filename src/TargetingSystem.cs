@@ -4,7 +4,6 @@ namespace ObmeRix
     using ObmeRix.UserInterface;
     using BeldeRen;
     using UnityEngine;
-    using ObmeRix.Audio;
 
     /// <summary>
     /// Picks one target of the configured camp each physics step and forwards changes to the owner

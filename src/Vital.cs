@@ -1,6 +1,5 @@
 using System.Collections;
 using System.Collections.Generic;
-using ObmeRix.Audio;
 using ObmeRix.Data;
 using ObmeRix.Projectiles;
 using ObmeRix.UserInterface;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using ObmeRix;
-using ObmeRix.Audio;
 using UnityEngine;
 
 namespace BeldeRen

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using BeldeRen;
 using UnityEngine;
 using UnityEngine.Events;
-using ObmeRix.Audio;
 
 namespace ObmeRix.Projectiles
 {

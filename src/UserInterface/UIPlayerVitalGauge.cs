@@ -3,7 +3,6 @@ using ObmeRix.UserInterface;
 using BeldeRen;
 using UnityEngine;
 using UnityEngine.UI;
-using Sirenix.OdinInspector;
 
 namespace ObmeRix.UserInterface
 {

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using UnityEngine;
 
-namespace ObmeRix.Audio
+namespace ObmeRix
 {
     /// <summary>
     /// Finds the vital that owns a collider. Vitals register themselves while enabled, with every
