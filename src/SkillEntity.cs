@@ -271,45 +271,50 @@ namespace ObmeRix
 
         // --- [ Cooldown ] ---
 
-        /// <summary>
-        /// The cooldown at the current level, shortened by CooldownTimeReductionRate (plus the
-        /// category's own rate for power and ultimate skills). IgnoreCooldownTime and the player's
-        /// no-cooldown cheat make it zero.
-        /// </summary>
         public float GetCooldownTime()
         {
-            if (Data == null)
+            return GetCooldownTime(Owner, Data, Level);
+        }
+
+        /// <summary>
+        /// The cooldown of data at level for owner, shortened by CooldownTimeReductionRate (plus
+        /// the category's own rate for power, ultimate and dash skills). IgnoreCooldownTime and the
+        /// player's no-cooldown cheat make it zero. The skill details panel asks it for any level.
+        /// </summary>
+        public static float GetCooldownTime(TSCharacter owner, SkillData data, int level)
+        {
+            if (data == null)
             {
                 return 0f;
             }
 
-            if (IsPlayerSkill && Singleton<GameSetting>.Instance.Cheat.NoCooldownTime)
+            if (owner != null && owner.IsPlayer && Singleton<GameSetting>.Instance.Cheat.NoCooldownTime)
             {
                 return 0f;
             }
 
-            float cooldown = Data.Cooldown.GetValueByLevel(Data.CooldownByLevel, Mathf.Max(1, Level));
-            if (Owner == null || Owner.Stat == null)
+            float cooldown = data.Cooldown.GetValueByLevel(data.CooldownByLevel, Mathf.Max(1, level));
+            if (owner == null || owner.Stat == null)
             {
                 return Mathf.Max(0f, cooldown);
             }
 
-            if (Owner.Stat.FindValueToInt(StatNames.IgnoreCooldownTime) == 1)
+            if (owner.Stat.FindValueToInt(StatNames.IgnoreCooldownTime) == 1)
             {
                 return 0f;
             }
 
-            float reductionRate = Owner.Stat.FindValue(StatNames.CooldownTimeReductionRate);
-            switch (Data.Category)
+            float reductionRate = owner.Stat.FindValue(StatNames.CooldownTimeReductionRate);
+            switch (data.Category)
             {
                 case SkillCategories.Power:
-                    reductionRate += Owner.Stat.FindValue(StatNames.PowerSkillCooldownTimeReductionRate);
+                    reductionRate += owner.Stat.FindValue(StatNames.PowerSkillCooldownTimeReductionRate);
                     break;
                 case SkillCategories.Ultimate:
-                    reductionRate += Owner.Stat.FindValue(StatNames.UltimateSkillCooldownTimeReductionRate);
+                    reductionRate += owner.Stat.FindValue(StatNames.UltimateSkillCooldownTimeReductionRate);
                     break;
                 case SkillCategories.Dash:
-                    reductionRate += Owner.Stat.FindValue(StatNames.DashCooldownTimeReductionRate);
+                    reductionRate += owner.Stat.FindValue(StatNames.DashCooldownTimeReductionRate);
                     break;
             }
 
