@@ -1,5 +1,5 @@
 // Stand-in for Rewired.Player (Rewired input plugin): one player's actions read by name. The stand-in's input
-// comes through SetButton / PressButton / SetAxis (stand-in members, not Rewired API): they take effect at the
+// comes through PressButton / SetAxis (stand-in members, not Rewired API): they take effect at the
 // next UnityEngine.Engine.FrameStarted, when ReInput rolls every player's "this frame" and "last frame"
 // states, so GetButtonDown / GetButtonUp are true for exactly one frame.
 using System;
@@ -13,7 +13,6 @@ namespace Rewired
         {
             public bool Held;
             public bool Previous;
-            public bool HeldSetting;
             public bool PressPending;
         }
 
@@ -72,13 +71,6 @@ namespace Rewired
 
         // --- [ stand-in input (not Rewired API) ] ---
 
-        /// <summary>Holds (true) or releases (false) the action from the next frame on.</summary>
-        public void SetButton(string actionName, bool held)
-        {
-            GetOrAdd(actionName).HeldSetting = held;
-            ReInput.EnsureFrameHook();
-        }
-
         /// <summary>The action is down on the next frame and released on the frame after.</summary>
         public void PressButton(string actionName)
         {
@@ -103,15 +95,8 @@ namespace Rewired
             foreach (ButtonState state in _buttons.Values)
             {
                 state.Previous = state.Held;
-                if (state.PressPending)
-                {
-                    state.PressPending = false;
-                    state.Held = true;
-                }
-                else
-                {
-                    state.Held = state.HeldSetting;
-                }
+                state.Held = state.PressPending;
+                state.PressPending = false;
             }
             foreach (KeyValuePair<string, float> axis in _pendingAxes)
             {

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Playables.PlayableDirector (Unity engine): plays a PlayableAsset against Time. While
 // playing (and active and enabled) its time grows by deltaTime after each frame's Update; at the asset's
 // duration it holds (stays playing at the end), loops, or stops, by the wrap mode given to Play. Keeps the bindings
-// of the asset's outputs. played/stopped are raised as in Unity. Tracks are not evaluated (no clips here).
+// of the asset's outputs. Tracks are not evaluated (no clips here).
 using System;
 using System.Collections.Generic;
 
@@ -26,9 +26,6 @@ namespace UnityEngine.Playables
         private bool m_HasGraph;
         [NonSerialized]
         private double m_Time;
-
-        public event Action<PlayableDirector> played;
-        public event Action<PlayableDirector> stopped;
 
         static PlayableDirector()
         {
@@ -85,7 +82,6 @@ namespace UnityEngine.Playables
             }
             m_State = PlayState.Playing;
             s_Playing.Add(this);
-            played?.Invoke(this);
         }
 
         public void Play(PlayableAsset asset)
@@ -103,15 +99,10 @@ namespace UnityEngine.Playables
         // Ends playback and goes back to the start.
         public void Stop()
         {
-            bool wasRunning = m_HasGraph;
             m_HasGraph = false;
             m_State = PlayState.Paused;
             m_Time = 0.0;
             s_Playing.Remove(this);
-            if (wasRunning)
-            {
-                stopped?.Invoke(this);
-            }
         }
 
         // --- [ bindings ] ---
