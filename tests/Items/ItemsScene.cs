@@ -54,6 +54,36 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
+        /// The skill popup with its point and gold texts, and a tree slot holding its element
+        /// (the element prefab's images left out) for each skill, set up as
+        /// UISkillTreeSlotController spawns the elements for the open popup; started.
+        /// </summary>
+        public static UISkillTreeElement[] BuildSkillTree(params SkillNames[] skillNames)
+        {
+            GameObject root = new GameObject("UICharacterSkillPopup");
+            GameObject rect = GameScene.Child(root, "Rect");
+            GameObject points = GameScene.Child(rect, "Skill Point");
+            GameScene.Child(points, "Skill Point Text").AddComponent<TMPro.TextMeshProUGUI>();
+            GameScene.Child(points, "Awarded Point Text").AddComponent<TMPro.TextMeshProUGUI>();
+            GameScene.Child(GameScene.Child(rect, "#RightDown"), "Gold Text").AddComponent<TMPro.TextMeshProUGUI>();
+            UICharacterSkillPopup popup = root.AddComponent<UICharacterSkillPopup>();
+            popup.AutoGetComponents();
+
+            UISkillTreeElement[] elements = new UISkillTreeElement[skillNames.Length];
+            for (int i = 0; i < skillNames.Length; i++)
+            {
+                SkillData skillData = JsonDataManager.FindSkillDataClone(skillNames[i]);
+                UISkillTreeSlot slot = GameScene.Child(rect, "Skill Slot " + i).AddComponent<UISkillTreeSlot>();
+                elements[i] = GameScene.Child(slot.gameObject, "UISkillTreeElement").AddComponent<UISkillTreeElement>();
+                elements[i].SkillPopup = popup;
+                slot.Setup(skillData);
+                elements[i].Setup(skillData, slot);
+            }
+            Engine.Frame();
+            return elements;
+        }
+
+        /// <summary>
         /// The drop object prefab of an equipment item (layer DropObject, tag Interaction, a body
         /// and a collider), spawned through the pool and set up with the item as
         /// ResourcesManager.SpawnDropEquipment does.

@@ -1,6 +1,7 @@
 using NUnit.Framework;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
+using ObmeRix.UserInterface;
 using Rewired;
 using UnityEngine;
 
@@ -24,32 +25,16 @@ namespace ObmeRix.Tests
             Engine.Frames(2);
         }
 
-        /// <summary> What a click on a skill-tree slot does (UISkillTreeElement). </summary>
-        private void ClickLearn(SkillData skillData)
-        {
-            UISkillState state = _character.Skill.GetSkillState(skillData);
-            if (state == UISkillState.Unlearnable || state == UISkillState.AllLearned)
-            {
-                return;
-            }
-
-            if (_character.Skill.TryAdd())
-            {
-                _character.Skill.UseRemainingPoint();
-                _character.Skill.Learn(skillData);
-            }
-        }
-
         [Test]
         public void LearnedSkillIsBoundToCast1AndCastAndResetRefundsPoints()
         {
             StartPlaying();
             _character.LevelUp(2);
-            SkillData sword = JsonDataManager.FindSkillDataClone(SkillNames.SwordOfFire);
-            Assert.AreEqual(UISkillState.Unlearned, _character.Skill.GetSkillState(sword));
+            UISkillTreeElement sword = ItemsScene.BuildSkillTree(SkillNames.SwordOfFire)[0];
+            Assert.AreEqual(UISkillState.Unlearned, _character.Skill.GetSkillState(sword.SkillData));
 
-            ClickLearn(sword);
-            ClickLearn(sword);
+            UIScreens.Click(sword);
+            UIScreens.Click(sword);
             Assert.AreEqual(2, _character.Skill.Find(SkillNames.SwordOfFire).Level);
             Assert.AreEqual(0, _character.Skill.GetTotalRemainingPoint());
             Assert.AreEqual(2, _player.Skill.FindLevel(SkillNames.SwordOfFire));
@@ -73,17 +58,17 @@ namespace ObmeRix.Tests
         {
             StartPlaying();
             _character.LevelUp(4);
-            SkillData sword = JsonDataManager.FindSkillDataClone(SkillNames.SwordOfFire);
-            SkillData orb = JsonDataManager.FindSkillDataClone(SkillNames.OrbOfFire);
+            UISkillTreeElement[] tree = ItemsScene.BuildSkillTree(SkillNames.SwordOfFire, SkillNames.OrbOfFire);
+            UISkillTreeElement sword = tree[0], orb = tree[1];
 
-            ClickLearn(orb);
+            UIScreens.Click(orb);
             Assert.IsFalse(_character.Skill.Contains(SkillNames.OrbOfFire));
             Assert.AreEqual(4, _character.Skill.GetTotalRemainingPoint());
 
-            ClickLearn(sword);
-            ClickLearn(sword);
-            ClickLearn(sword);
-            ClickLearn(orb);
+            UIScreens.Click(sword);
+            UIScreens.Click(sword);
+            UIScreens.Click(sword);
+            UIScreens.Click(orb);
             Assert.AreEqual(1, _character.Skill.Find(SkillNames.OrbOfFire).Level);
             Assert.AreEqual(0, _character.Skill.GetTotalRemainingPoint());
         }
@@ -94,9 +79,9 @@ namespace ObmeRix.Tests
             StartPlaying();
             _character.LevelUp(1);
             _character.Skill.AddRemainingPoint(UISkillPointTypes.Item, 1);
-            SkillData sword = JsonDataManager.FindSkillDataClone(SkillNames.SwordOfFire);
-            ClickLearn(sword);
-            ClickLearn(sword);
+            UISkillTreeElement sword = ItemsScene.BuildSkillTree(SkillNames.SwordOfFire)[0];
+            UIScreens.Click(sword);
+            UIScreens.Click(sword);
 
             _character.Skill.ResetAllSkill(_character.Name);
             Assert.AreEqual(1, _character.Skill.GetTotalRemainingPoint());
