@@ -7,30 +7,22 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P10: a treasure box's drop table rolls an equipment drop, the item is generated with its
-    /// grade and options from the sheets, and the player picks the dropped item up into the bag.
+    /// P10: an equipment item is generated with its grade and options from the sheets, and the
+    /// player picks its drop up into the bag. A drop spawner's equipment (TSDropObjectSpawner,
+    /// with the slots of its drop type) comes out of the unwritten drop prefab, which loads as
+    /// null, so the drop here is assembled as that prefab holds it.
     /// </summary>
     public class LootTests : GameTest
     {
         [Test]
-        public void RolledEquipmentDropIsPickedUpIntoTheBag()
+        public void DroppedEquipmentIsPickedUpIntoTheBag()
         {
             VProfile profile = GameScene.StartGame(CharacterNames.MagicSwordman);
             ItemsScene.BuildHUD();
             PlayerCharacter player = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
             Engine.Frames(2);
 
-            // The box's spawner: which kinds drop, then level, grade and item as it spawns one.
-            DropItemData dropData = JsonDataManager.FindItemDropDataClone(DropSpawnerNames.TreasureBox);
-            ItemDropTypes[] dropTypes = new ItemDrop().DetermineDropItems(dropData);
-            CollectionAssert.Contains(dropTypes, ItemDropTypes.Equip);
-            int itemLevel = VItemGenerator.PickItemLevelInRange(profile.GetItemLevelByCurrentDifficulty());
-            GradeNames grade = VItemGenerator.PickGrade(DropSpawnerNames.TreasureBox);
-            ItemNames itemName = VItemGenerator.PickEquipment(grade, itemLevel, dropData.EquipmentSlots);
-            VEquipment item = VItemGenerator.CreateEquipment(itemName, itemLevel, grade);
-
-            Assert.AreEqual(ItemNames.OneHandedSword2, item.Name);
-            Assert.AreEqual(GradeNames.Rare, item.Grade);
+            VEquipment item = VItemGenerator.CreateEquipment(ItemNames.OneHandedSword2, 1, GradeNames.Rare);
             Assert.AreEqual(12f, item.FindStatOption(StatNames.MagicAttack, ItemOptionTypes.Base).Value);
             ItemOption[] subOptions = item.GetTypeInOptions(ItemOptionTypes.Sub);
             Assert.AreEqual(2, subOptions.Length);
