@@ -163,8 +163,9 @@ namespace ObmeRix
                     continue;
                 }
 
-                float value = AssetData.GetStatValue(i, Level) * Stack;
-                Owner.Stat.Add(AssetData.Stats[i], value, this);
+                // A runeword's buff holds only ranges; the equipped item holds its roll.
+                float value = AssetData.MinStatValues.IsValidArray() ? GameApp.GetSelectedProfile().Inventory.GetEquipedRunewordOptionStatValue(Name) : AssetData.GetStatValue(i, Level);
+                Owner.Stat.Add(AssetData.Stats[i], value * Stack, this);
             }
         }
 
@@ -190,7 +191,7 @@ namespace ObmeRix
         {
             StopXCoroutine(ref _durationCoroutine);
 
-            Duration = AssetData.GetDuration(Level);
+            Duration = AssetData.MinDuration > 0f ? GameApp.GetSelectedProfile().Inventory.GetEquippedLegendaryOptionDuration(Name) : AssetData.GetDuration(Level);
             RemainingTime = Duration;
 
             if (!IsPermanent)

@@ -84,8 +84,6 @@ namespace ObmeRix
         CooldownTimeReduction,
 
         PhysicalOverTime,
-        Frost,
-        FrostOverTime,
         Electric,
         ElectricOverTime,
         PercentHp,

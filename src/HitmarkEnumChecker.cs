@@ -14,8 +14,8 @@ namespace ObmeRix
                 case DamageTypes.PhysicalOverTime:
                 case DamageTypes.Fire:
                 case DamageTypes.FireOverTime:
-                case DamageTypes.Frost:
-                case DamageTypes.FrostOverTime:
+                case DamageTypes.Cold:
+                case DamageTypes.ColdOverTime:
                 case DamageTypes.Poison:
                 case DamageTypes.PoisonOverTime:
                 case DamageTypes.Lightning:
@@ -35,7 +35,7 @@ namespace ObmeRix
             {
                 case DamageTypes.PhysicalOverTime:
                 case DamageTypes.FireOverTime:
-                case DamageTypes.FrostOverTime:
+                case DamageTypes.ColdOverTime:
                 case DamageTypes.PoisonOverTime:
                 case DamageTypes.LightningOverTime:
                 case DamageTypes.ElectricOverTime:
@@ -56,7 +56,7 @@ namespace ObmeRix
             {
                 case DamageTypes.Physical:
                 case DamageTypes.Fire:
-                case DamageTypes.Frost:
+                case DamageTypes.Cold:
                 case DamageTypes.Poison:
                 case DamageTypes.Lightning:
                 case DamageTypes.Electric:
@@ -72,7 +72,7 @@ namespace ObmeRix
             switch (key)
             {
                 case DamageTypes.Fire:
-                case DamageTypes.Frost:
+                case DamageTypes.Cold:
                 case DamageTypes.Poison:
                 case DamageTypes.Lightning:
                 case DamageTypes.Electric:
@@ -89,8 +89,8 @@ namespace ObmeRix
             {
                 case DamageTypes.Fire:
                 case DamageTypes.FireOverTime:
-                case DamageTypes.Frost:
-                case DamageTypes.FrostOverTime:
+                case DamageTypes.Cold:
+                case DamageTypes.ColdOverTime:
                 case DamageTypes.Poison:
                 case DamageTypes.PoisonOverTime:
                 case DamageTypes.Lightning:

@@ -118,13 +118,6 @@ namespace ObmeRix
 			return false;
 		}
 
-		public override void Operate()
-		{
-			base.Operate();
-
-			ProfileInfo.Currency.Use(CurrencyName, Price);
-		}
-
 		protected override void OnOperate()
 		{
 			base.OnOperate();

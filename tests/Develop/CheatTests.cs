@@ -37,6 +37,21 @@ namespace ObmeRix.Tests
             Assert.IsTrue(player.IsAlive);
         }
 
+        /// <summary> With InfinityDamage the frost arrow's cold hit executes the skeleton. </summary>
+        [Test]
+        public void InfinityDamageExecutesAColdHit()
+        {
+            GameScene.StartGame();
+            PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.FrostArrow);
+            MonsterCharacter monster = DevelopScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1f, HitmarkNames.SkeletonWarriorAttack);
+            Engine.Frames(3);
+            Cheat.InfinityDamage = true;
+
+            DevelopScene.Swing(player, HitmarkNames.FrostArrow);
+
+            Assert.IsFalse(monster.IsAlive);
+        }
+
         /// <summary>
         /// The sword of fire rests 3 s after a cast; with NoCooldownTime the player casts it again
         /// at once, the way CharacterHandleSkill tries and casts a bound skill.

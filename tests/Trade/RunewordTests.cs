@@ -3,6 +3,7 @@ using NUnit.Framework;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using ObmeRix.UserInterface;
+using Rewired;
 using UnityEngine;
 using UnityEngine.EventSystems;
 using UnityEngine.UI;
@@ -71,6 +72,34 @@ namespace ObmeRix.Tests
             Profile.Inventory.Unequip(sword.SID);
             Assert.AreEqual(baseValue, stats.FindValue(firstOption.Name), 0.001f);
             Assert.IsFalse(Character.Skill.Contains(SkillNames.DancingFlame));
+        }
+
+        /// <summary>
+        /// Equipping the runeword puts its skill on a free key; cast from it, the buff adds the
+        /// sword's rolled FireDamageRate for the rolled duration, then ends.
+        /// </summary>
+        [Test]
+        public void EquippedRuneword_SkillCastFromItsKey_BuffsTheRollForTheRolledDuration()
+        {
+            VProfile profile = GameScene.StartGame();
+            ItemsScene.BuildHUD();
+            PlayerCharacter player = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
+            Engine.Frames(2);
+            VItem sword = VItemGenerator.CreateEquipment(ItemNames.OneHandedSword1, 1, GradeNames.Magic);
+            sword.UpgradeRuneword(ItemNames.DancingFlame);
+            UIInventoryHandler.TakeItem(sword);
+            profile.Inventory.Equip(CharacterNames.MagicSwordman, EquipmentSlotTypes.Weapons, sword);
+            RunewordOption option = sword.RunewordOptions[0];
+            float fireDamageRate = player.Stat.FindValue(StatNames.FireDamageRate);
+
+            ActionNames key = Character.Skill.Find(SkillNames.DancingFlame).ActionName;
+            ReInput.players.GetPlayer(0).PressButton(key.ToString());
+            Engine.RunFor(option.Duration - 0.2f);
+            Assert.AreEqual(fireDamageRate + option.StatValue, player.Stat.FindValue(StatNames.FireDamageRate), 0.001f);
+
+            Engine.RunFor(0.4f);
+            Assert.AreEqual(fireDamageRate, player.Stat.FindValue(StatNames.FireDamageRate), 0.001f);
+            Assert.IsFalse(player.Buff.ContainsKey(BuffNames.DancingFlame));
         }
 
         /// <summary>
