@@ -96,10 +96,15 @@ namespace ObmeRix
             }
         }
 
-        /// <summary> 캐릭터 정보의 레벨이 오르면 불립니다. 레벨별 기본 능력치를 새 레벨 값으로 바꿉니다. </summary>
+        /// <summary> 캐릭터 정보의 레벨이 오르면 불립니다. 오른 레벨마다 성장치를 더하므로 쓴 생명력과 자원은 그대로 남습니다. </summary>
         public void OnLevelup()
         {
-            RefreshLevelStats();
+            int previousLevel = Level;
+            SetupLevel();
+            for (int i = previousLevel; i < Level; i++)
+            {
+                Stat.OnLevelUp();
+            }
         }
 
         /// <summary> 캐릭터 정보의 레벨이 내려가면 불립니다. 레벨별 기본 능력치를 새 레벨 값으로 바꿉니다. </summary>

@@ -9,19 +9,23 @@ namespace ObmeRix.Tests
         /// <summary>
         /// Killing a level 1 skeleton gives its 10 EXP, which reaches the level 1 threshold of the
         /// ExperiencePlayer sheet: the character rises to level 2 with the surplus kept, gains a
-        /// skill point and the player's level stats are renewed.
+        /// skill point and the level's growth (Life +10, Resource +5) raises the maxima while the
+        /// life and mana already spent stay spent.
         /// </summary>
         [Test]
         public void KillExperienceLevelsUpCharacter()
         {
             CombatScene.StartGame();
-            PlayerCharacter player = CombatScene.SpawnPlayer(0f);
+            PlayerCharacter built = GameScene.BuildCharacter<PlayerCharacter>(CharacterNames.MagicSwordman, Vector3.zero, new Vector2(1f, 2f));
+            built.transform.Find("Vital").gameObject.AddComponent<Mana>();
+            PlayerCharacter player = GameScene.Spawn(built);
             player.Stat.Add(StatNames.PhysicalAttack, 100f);
+            player.MyVital.Life.SetCurrentValueByPercentage(0.6f);
+            player.MyVital.SkillResource.UseCurrentValue(30);
             CombatScene.AddAttackArea(player, HitmarkNames.WeaponAttack1, new Vector2(1f, 1f), new Vector2(1.5f, 1f));
             MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1.5f);
             VCharacter info = GameApp.GetSelectedCharacter();
             int points = info.Skill.GetTotalRemainingPoint();
-            float maxLife = player.MaxLife;
             Engine.Frames(3);
 
             player.GetComponentInChildren<CharacterAttackAnimationEvent>().CallAttackAnimationEvent("WeaponAttack1");
@@ -32,7 +36,7 @@ namespace ObmeRix.Tests
             Assert.AreEqual(0, info.Experience);
             Assert.AreEqual(points + 1, info.Skill.GetTotalRemainingPoint());
             Assert.AreEqual(2, player.Level);
-            Assert.Greater(player.MaxLife, maxLife);
+            Assert.AreEqual(new[] { 70f, 110f, 70f, 105f }, new[] { player.CurrentLife, player.MaxLife, player.MyVital.SkillResource.Current, player.MyVital.SkillResource.Max });
         }
 
         /// <summary>
