@@ -342,6 +342,11 @@ namespace ObmeRix
                 MyVital.Initialize();
             }
 
+            if (Summon != null)
+            {
+                Summon.Initialize();
+            }
+
             for (int i = 0; i < _abilities.Length; i++)
             {
                 _abilities[i].Initialization();
@@ -805,6 +810,11 @@ namespace ObmeRix
 
             ChangeConditionState(CharacterConditions.Dead);
             ResetTarget();
+
+            if (Summon != null)
+            {
+                Summon.OnDeath();
+            }
 
             if (Controller != null)
             {
