@@ -22,9 +22,18 @@ namespace ObmeRix
 
             Singleton<CharacterManager>.Instance.RegisterPlayer(this);
 
-            // The worn equipment adds its stats to the registered player, so this follows the
-            // registration; the stats were cleared above, so nothing is added twice.
+            // The worn equipment and the saved relics, soul gems, essences, elixir and food add
+            // their stats to the registered player, so this follows the registration; the stats
+            // were cleared above, so nothing is added twice.
             ProfileInfo?.Inventory.RefreshEquipedItemStats(Name);
+            if (CharacterInfo != null)
+            {
+                CharacterInfo.Relic.RefreshRelicStats();
+                CharacterInfo.SoulGem.ApplyEffectsOfSoulGems();
+                CharacterInfo.Essence.AddEffects();
+                CharacterInfo.Elixir.ApplyElixirStat();
+                CharacterInfo.Food.AddEffects();
+            }
         }
 
         /// <summary> 선택된 캐릭터 정보의 레벨을 씁니다. 정보가 없으면 지금 레벨을 둡니다. </summary>

@@ -106,8 +106,8 @@ namespace ObmeRix.Data
         }
 
         /// <summary>
-        /// Re-applies the stored food's stats from current data. New entries are appended to
-        /// EatingFood.Stats.
+        /// Re-applies the stored food's stats from current data. The new entries replace those in
+        /// EatingFood.Stats, so the record holds what is on the player.
         /// </summary>
         public void AddEffects()
         {
@@ -116,6 +116,7 @@ namespace ObmeRix.Data
                 FoodData dataEatedFood = JsonDataManager.FindFoodDataClone(EatingFood.Name);
                 if (DataValidator.IsValid(dataEatedFood))
                 {
+                    EatingFood.Stats.Clear();
                     AddFoodStats(dataEatedFood, EatingFood);
                 }
             }
