@@ -22,9 +22,18 @@ namespace ObmeRix
 
             Singleton<CharacterManager>.Instance.RegisterPlayer(this);
 
-            // The worn equipment adds its stats to the registered player, so this follows the
-            // registration; the stats were cleared above, so nothing is added twice.
+            // The worn equipment and the saved relics, soul gems, essences, elixir and food add
+            // their stats to the registered player, so this follows the registration; the stats
+            // were cleared above, so nothing is added twice.
             ProfileInfo?.Inventory.RefreshEquipedItemStats(Name);
+            if (CharacterInfo != null)
+            {
+                CharacterInfo.Relic.RefreshRelicStats();
+                CharacterInfo.SoulGem.ApplyEffectsOfSoulGems();
+                CharacterInfo.Essence.AddEffects();
+                CharacterInfo.Elixir.ApplyElixirStat();
+                CharacterInfo.Food.AddEffects();
+            }
         }
 
         /// <summary> 선택된 캐릭터 정보의 레벨을 씁니다. 정보가 없으면 지금 레벨을 둡니다. </summary>
@@ -96,10 +105,15 @@ namespace ObmeRix
             }
         }
 
-        /// <summary> 캐릭터 정보의 레벨이 오르면 불립니다. 레벨별 기본 능력치를 새 레벨 값으로 바꿉니다. </summary>
+        /// <summary> 캐릭터 정보의 레벨이 오르면 불립니다. 오른 레벨마다 성장치를 더하므로 쓴 생명력과 자원은 그대로 남습니다. </summary>
         public void OnLevelup()
         {
-            RefreshLevelStats();
+            int previousLevel = Level;
+            SetupLevel();
+            for (int i = previousLevel; i < Level; i++)
+            {
+                Stat.OnLevelUp();
+            }
         }
 
         /// <summary> 캐릭터 정보의 레벨이 내려가면 불립니다. 레벨별 기본 능력치를 새 레벨 값으로 바꿉니다. </summary>
