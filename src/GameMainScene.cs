@@ -98,12 +98,14 @@ namespace ObmeRix
         }
 
         /// <summary>
-        /// The player's death ends the run: the profile's in-game data is cleared, which rebuilds
-        /// the route from the resurrection map, and the death popup (which cannot be closed)
-        /// shows; when it is done it sends MOVE_TO_STAGE, which reloads the scene into that map.
+        /// The player's death is counted and ends the run: the profile's in-game data is cleared,
+        /// which rebuilds the route from the resurrection map, and the death popup (which cannot
+        /// be closed) shows; when it is done it sends MOVE_TO_STAGE, which reloads the scene into
+        /// that map.
         /// </summary>
         private void OnPlayerCharacterDeath()
         {
+            GameApp.GetSelectedProfile().Statistics.AddDeathCount();
             GameApp.Instance.data.ClearIngameData();
             XStaticBehaiour<UIManager>.Instance.PopupManager.SpawnUnclosablePopup(UIPopupNames.Death);
         }

@@ -83,12 +83,6 @@ namespace ObmeRix
         {
             base.OnAreaEnter();
 
-            // With tutorials switched off in the play options nothing is shown or recorded.
-            if (!Singleton<Setting.GameSetting>.Instance.Play.UseTutorial)
-            {
-                return;
-            }
-
             // Interaction takes priority over the popup. The interaction path marks the tutorial
             // complete at once. The popup path completes it only when the popup closes.
             if (UseInteraction)

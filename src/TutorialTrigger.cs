@@ -183,12 +183,6 @@ namespace ObmeRix
 
         private void SpawnTutorialPopup()
         {
-            // With tutorials switched off in the play options nothing is shown or recorded.
-            if (!Singleton<Setting.GameSetting>.Instance.Play.UseTutorial)
-            {
-                return;
-            }
-
             UIPopup popup = UIManager.Instance.PopupManager.SpawnCenterPopup(UIPopupNames.Tutorial, OnDespawnTutorialPopup);
             if (popup != null)
             {

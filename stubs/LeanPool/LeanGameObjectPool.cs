@@ -1,7 +1,8 @@
 // Stand-in for Lean.Pool.LeanGameObjectPool (Lean Pool plugin): the pool of one prefab, a component on its
 // own scene object. Spawn reuses a stored inactive clone or instantiates a new one, places and activates it,
-// then calls OnSpawn on its IPoolable components; Despawn calls OnDespawn, deactivates the clone and keeps it
-// under the pool object. Delayed despawns count down in the pool's Update with Time.deltaTime.
+// then calls OnSpawn on the IPoolable components of the clone itself, not of its children (the plugin's default
+// IPoolable notification); Despawn calls OnDespawn, deactivates the clone and keeps it under the pool object.
+// Delayed despawns count down in the pool's Update with Time.deltaTime.
 using System.Collections.Generic;
 using UnityEngine;
 
@@ -160,7 +161,7 @@ namespace Lean.Pool
 
         private static void SendNotification(GameObject clone, bool spawn)
         {
-            IPoolable[] poolables = clone.GetComponentsInChildren<IPoolable>();
+            IPoolable[] poolables = clone.GetComponents<IPoolable>();
             for (int i = 0; i < poolables.Length; i++)
             {
                 if (spawn)

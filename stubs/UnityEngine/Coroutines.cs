@@ -2,9 +2,10 @@
 // WaitForSecondsRealtime, WaitForEndOfFrame, WaitForFixedUpdate, CustomYieldInstruction, WaitUntil,
 // AsyncOperation; plus the scheduler that Engine.Frame drives (internal class Coroutines).
 // A routine runs at once to its first yield; then: null / unknown values resume next frame after Update,
-// WaitForSeconds after that much scaled time (Time.time), WaitForFixedUpdate after the next physics step,
-// WaitForEndOfFrame after OnGUI, a Coroutine when it ends, an AsyncOperation when done, a nested IEnumerator
-// (CustomYieldInstruction included) runs inside the caller. Deactivating or destroying the owner stops it;
+// WaitForSeconds after that much scaled time (Time.time), a CustomYieldInstruction (WaitUntil,
+// WaitForSecondsRealtime) suspends and is checked each later frame after Update until keepWaiting is false,
+// WaitForFixedUpdate after the next physics step, WaitForEndOfFrame after OnGUI, a Coroutine when it ends,
+// an AsyncOperation when done, a nested IEnumerator runs inside the caller. Deactivating or destroying the owner stops it;
 // disabling the owner does not, as in Unity.
 using System;
 using System.Collections;
@@ -25,6 +26,7 @@ namespace UnityEngine
         internal int m_Frame;
         internal double m_Until;
         internal AsyncOperation m_Operation;
+        internal CustomYieldInstruction m_Instruction;
         internal bool m_Done;
 
         internal Coroutine(MonoBehaviour owner, IEnumerator routine)
@@ -155,6 +157,7 @@ namespace UnityEngine
             None,
             NextFrame,
             Seconds,
+            Instruction,
             FixedUpdate,
             EndOfFrame,
             Routine,
@@ -241,6 +244,10 @@ namespace UnityEngine
                     co.m_Kind = WaitKind.Operation;
                     co.m_Operation = operation;
                     return true;
+                case CustomYieldInstruction instruction:
+                    co.m_Kind = WaitKind.Instruction;
+                    co.m_Instruction = instruction;
+                    return true;
                 case IEnumerator nested:
                     co.m_Stack.Push(nested);
                     return false;
@@ -296,6 +303,9 @@ namespace UnityEngine
                         break;
                     case WaitKind.Seconds:
                         ready = phase == WaitKind.NextFrame && Time.frameCount > co.m_Frame && Time.timeAsDouble >= co.m_Until;
+                        break;
+                    case WaitKind.Instruction:
+                        ready = phase == WaitKind.NextFrame && Time.frameCount > co.m_Frame && !co.m_Instruction.keepWaiting;
                         break;
                     case WaitKind.Operation:
                         ready = phase == WaitKind.NextFrame && co.m_Operation.isDone;

@@ -2,6 +2,7 @@ using NUnit.Framework;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using ObmeRix.Setting;
+using ObmeRix.Stage;
 using ObmeRix.UserInterface;
 using Rewired;
 using UnityEngine;
@@ -45,10 +46,13 @@ namespace ObmeRix.Tests
         public void TalkingToClaraWalksHerLinesInKoreanThenCompletesTheQuestAndUnlocksHer()
         {
             Singleton<GameSetting>.Instance.Language.SetLanguage(LanguageNames.Korean);
-            NPC clara = WorldScene.BuildNpc(NPCNames.Clara, new Vector3(1f, 0f, 0f));
+            StageSystem prefab = WorldScene.BuildStagePrefab(StageNames.SourceOfSuccession);
+            NPC clara = WorldScene.BuildNpc(prefab.gameObject, NPCNames.Clara, 1f);
             clara.IsUnlockNPC = true;
             clara.UnlockType = NPCUnlockTypes.AfterMeet;
-            clara.Initialization();
+            // Spawned as the main scene does, the stage initializes her.
+            clara = WorldScene.SpawnStage(prefab).GetComponentInChildren<NPC>();
+            Engine.RunFor(0.2f);
             Assert.IsFalse(_profile.NPC.IsUnlocked("Clara"));
 
             Interact(clara);

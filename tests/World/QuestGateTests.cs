@@ -1,6 +1,7 @@
 using NUnit.Framework;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
+using ObmeRix.Stage;
 using UnityEngine;
 
 namespace ObmeRix.Tests
@@ -20,20 +21,26 @@ namespace ObmeRix.Tests
         public void BuildScene()
         {
             _profile = GameScene.StartGame();
-            WorldScene.BuildUI();
         }
 
-        /// <summary> The gate as the stage prefab holds it, initialized as the stage does. </summary>
-        private static QuestGate BuildGate()
+        /// <summary>
+        /// The gate as the stage prefab holds it, in the main scene's UI and camera rig; spawned
+        /// with its stage as the main scene does, which initializes it.
+        /// </summary>
+        private static QuestGate SpawnGate()
         {
-            GameObject gateObject = new GameObject("Quest Gate");
+            WorldScene.BuildUI();
+            WorldScene.BuildCameraRig();
+            StageSystem prefab = WorldScene.BuildStagePrefab(StageNames.SourceOfSuccession);
+            GameObject gateObject = GameScene.Child(prefab.gameObject, "Quest Gate");
             gateObject.AddComponent<BoxCollider2D>().isTrigger = true;
             QuestGate gate = gateObject.AddComponent<QuestGate>();
             gate.ItemName = MARK;
             gate.CompleteQuestName = QUEST;
             gate.UseLockOnStart = true;
             gate.AutoGetComponents();
-            gate.Initialization();
+            gate = WorldScene.SpawnStage(prefab).GetComponentInChildren<QuestGate>();
+            Engine.RunFor(0.2f);
             return gate;
         }
 
@@ -51,7 +58,7 @@ namespace ObmeRix.Tests
         {
             _profile.Inventory.AddItem(VItemGenerator.CreateItem(MARK));
             _profile.Inventory.AddItem(VItemGenerator.CreateItem(MARK));
-            QuestGate gate = BuildGate();
+            QuestGate gate = SpawnGate();
             Assert.IsTrue(gate.IsLocked);
 
             Interact(gate);
@@ -66,7 +73,8 @@ namespace ObmeRix.Tests
 
             VProfile loaded = GameApp.GetSelectedProfile();
             Assert.IsTrue(loaded.Quest.IsCompleted(QUEST));
-            Assert.IsFalse(BuildGate().IsLocked);
+            new GameObject("GameManager").AddComponent<GameManager>();
+            Assert.IsFalse(SpawnGate().IsLocked);
         }
     }
 }

@@ -77,14 +77,11 @@ namespace ObmeRix.Tests
             GameScene.BuildFloor(-5f, 20f);
             PlayerCharacter player = WorldScene.BuildPlayer(Vector3.zero);
 
-            // The stage's objects: its player spawner and its exit to the next stage.
-            GameObject stage = new GameObject(StageNames.SourceOfSuccession.ToString());
-            PlayerCharacterSpawner spawner = GameScene.Child(stage, "PlayerCharacterSpawner").AddComponent<PlayerCharacterSpawner>();
-            WorldScene.AddExit(stage, 10f, Milestone.Destinations.Next);
-            Engine.Frames(2);
-            // What the stage does once spawned: the spawner places the player, whose spawn wakes
-            // the stage's trigger areas.
-            spawner.Initialize();
+            // The stage with its exit to the next stage, spawned as the main scene does: its
+            // spawner places the player, whose spawn wakes the stage's trigger areas.
+            StageSystem prefab = WorldScene.BuildStagePrefab(StageNames.SourceOfSuccession);
+            WorldScene.AddExit(prefab.gameObject, 10f, Milestone.Destinations.Next);
+            WorldScene.SpawnStage(prefab);
             Engine.RunFor(0.2f);
 
             player.transform.position = new Vector3(10f, 0f, 0f);
@@ -102,7 +99,7 @@ namespace ObmeRix.Tests
         }
 
         [Test]
-        public void KillingTheDifficultyBossCompletesItsStageWhichSavesTheNextDifficultyUnlocked()
+        public void KillingTheDifficultyBossCompletesItsStageWhichUnlocksItsExitAndSavesTheNextDifficulty()
         {
             new GameObject("GameManager").AddComponent<GameManager>();
             _profile.Stage.Initialize(false);
@@ -113,13 +110,14 @@ namespace ObmeRix.Tests
             StageSystem prefab = WorldScene.BuildStagePrefab(StageNames.TempleOfLight_Boss);
             prefab.UseForceRegisterCompleteEvent = true;
             WorldScene.AddBoss(prefab.gameObject, CharacterNames.Rilmozog, 4f);
-
-            // As in the main scene, the stage is spawned before the player stands in it, and it
-            // waits for the player before it sets itself up.
-            StageSystem stage = WorldScene.SpawnStage(prefab);
-            Engine.Frames(2);
+            WorldScene.AddExit(prefab.gameObject, 15f, Milestone.Destinations.Next);
             PlayerCharacter player = WorldScene.BuildPlayer(Vector3.zero);
+
+            // Spawned as the main scene does, the stage places the player and locks its exit.
+            StageSystem stage = WorldScene.SpawnStage(prefab);
             Engine.RunFor(0.2f);
+            Milestone exit = stage.GetComponentInChildren<Milestone>();
+            Assert.IsTrue(exit.IsLocked);
             // The boss area starts the boss when the player walks in.
             BossCharacterSpawner spawner = stage.GetComponentInChildren<BossCharacterSpawner>();
             spawner.StartSpawnCharacter();
@@ -131,6 +129,7 @@ namespace ObmeRix.Tests
             Engine.RunFor(0.5f);
 
             Assert.IsFalse(spawner.BossCharacter.IsAlive);
+            Assert.IsFalse(exit.IsLocked);
             Assert.AreEqual(DifficultyLevels.Nightmare, _profile.MaxDifficulty);
             VProfile saved = GameData.Load().GetSelectedProfile();
             Assert.AreEqual(DifficultyLevels.Nightmare, saved.MaxDifficulty);
@@ -152,6 +151,7 @@ namespace ObmeRix.Tests
             player.MyVital.Life.Suicide();
             Engine.Frames(2);
 
+            Assert.AreEqual(1, _profile.Statistics.DeathCount);
             Assert.AreEqual(StageNames.SourceOfSuccession, _profile.Stage.CurrentStageName);
             Assert.AreEqual(StageMoveTypes.Death, _profile.Stage.MoveType);
             Assert.AreEqual(MapTypes.OutgameResurrection, _profile.Stage.MapType);

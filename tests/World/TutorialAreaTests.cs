@@ -1,13 +1,12 @@
 using NUnit.Framework;
 using ObmeRix.Data.Game;
-using ObmeRix.Setting;
+using ObmeRix.Stage;
 using UnityEngine;
 
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P21: walking into a tutorial area shows its tutorial and records it, once; with tutorials
-    /// switched off in the play options it shows nothing.
+    /// P21: walking into a tutorial area shows its tutorial and records it, once.
     /// </summary>
     public class TutorialAreaTests : GameTest
     {
@@ -19,28 +18,24 @@ namespace ObmeRix.Tests
         {
             _profile = GameScene.StartGame();
             WorldScene.BuildUI();
+            WorldScene.BuildCameraRig();
             GameScene.BuildFloor(-5f, 20f);
             _player = WorldScene.BuildPlayer(Vector3.zero);
         }
 
         /// <summary>
-        /// A stage holding its player spawner and the interaction tutorial's area at x 5, spawned
-        /// as the stage does: the spawner places the player, whose spawn wakes the area.
+        /// A stage prefab holding the interaction tutorial's area at x 5, spawned as the main scene
+        /// does: the stage's own player spawner places the player, whose spawn wakes the area.
         /// </summary>
         private TutorialAreaEvent SpawnStageWithTutorialArea()
         {
-            GameObject stage = new GameObject("Stage");
-            stage.SetActive(false);
-            PlayerCharacterSpawner spawner = GameScene.Child(stage, "PlayerCharacterSpawner").AddComponent<PlayerCharacterSpawner>();
-            TutorialAreaEvent area = WorldScene.AddArea<TutorialAreaEvent>(stage, "Tutorial Area", 5f, new Vector2(2f, 4f));
+            StageSystem prefab = WorldScene.BuildStagePrefab(StageNames.SourceOfSuccession);
+            TutorialAreaEvent area = WorldScene.AddArea<TutorialAreaEvent>(prefab.gameObject, "Tutorial Area", 5f, new Vector2(2f, 4f));
             area.Name = TutorialNames.Interact;
             area.UseInteraction = true;
-            stage.SetActive(true);
-            Engine.Frames(2);
-
-            spawner.Initialize();
+            StageSystem stage = WorldScene.SpawnStage(prefab);
             Engine.RunFor(0.2f);
-            return area;
+            return stage.GetComponentInChildren<TutorialAreaEvent>();
         }
 
         private void WalkTo(float x)
@@ -63,17 +58,6 @@ namespace ObmeRix.Tests
             WalkTo(0f);
             TutorialAreaEvent nextArea = SpawnStageWithTutorialArea();
             Assert.IsFalse(nextArea.IsActive);
-        }
-
-        [Test]
-        public void WithTutorialsSwitchedOffEnteringTheAreaShowsAndRecordsNothing()
-        {
-            Singleton<GameSetting>.Instance.Play.UseTutorial = false;
-            SpawnStageWithTutorialArea();
-
-            WalkTo(5f);
-
-            Assert.IsFalse(_profile.Tutorial.CheckCompleted(TutorialNames.Interact));
         }
     }
 }

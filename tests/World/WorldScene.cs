@@ -163,14 +163,15 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// An NPC as the stage prefab holds it: its collider and, on "Renderer", the sprite and
-        /// the animator (set in the inspector, which NPC's own lookup leaves to it).
+        /// An NPC at local x under the stage prefab, as it holds it: its collider and, on
+        /// "Renderer", the sprite and the animator (set in the inspector, which NPC's own lookup
+        /// leaves to it).
         /// </summary>
-        public static NPC BuildNpc(NPCNames npcName, Vector3 position)
+        public static NPC BuildNpc(GameObject stage, NPCNames npcName, float x)
         {
-            GameObject root = new GameObject(npcName.ToString());
+            GameObject root = GameScene.Child(stage, npcName.ToString());
             root.SetActive(false);
-            root.transform.position = position;
+            root.transform.localPosition = new Vector3(x, 0f, 0f);
             BoxCollider2D collider = root.AddComponent<BoxCollider2D>();
             collider.isTrigger = true;
             NPC npc = root.AddComponent<NPC>();
