@@ -78,6 +78,7 @@ namespace Start
             });
             Engine.RegisterScene("GameTitle", () =>
             {
+                CreateGameManager();
                 CreateSceneRoot<GameTitleScene>("GameTitle");
             });
             Engine.RegisterScene("GamePrologue", () =>

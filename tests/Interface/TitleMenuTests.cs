@@ -3,12 +3,14 @@ using NUnit.Framework;
 using ObmeRix.UserInterface;
 using Rewired;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 
 namespace ObmeRix.Tests
 {
     /// <summary>
     /// P2: the title menu's toggles (Profile, Option, Credits, Quit) are moved with the UI keys
-    /// and chosen with submit or a click; Quit ends the program.
+    /// and chosen with submit or a click; Quit ends the program. The credits scroll and cancel
+    /// closes them.
     /// </summary>
     public class TitleMenuTests : GameTest
     {
@@ -19,11 +21,12 @@ namespace ObmeRix.Tests
         [SetUp]
         public void BuildTitleScreen()
         {
-            // The scene before the title made the GameManager, which set up the input.
-            new GameObject("GameManager").AddComponent<GameManager>();
+            Start.Program.RegisterScenes();
+            SceneManager.LoadScene("GameTitle");
+            Engine.Frame();
+            // The title scene's UI and menu.
             _ui = UIScreens.BuildUIManager();
-            GameTitleScene scene = new GameObject("GameTitle").AddComponent<GameTitleScene>();
-            _title = UIScreens.BuildTitle(scene);
+            _title = UIScreens.BuildTitle(Object.FindObjectOfType<GameTitleScene>());
             _player = ReInput.players.GetPlayer(0);
             Engine.RunFor(0.2f);
         }
@@ -66,6 +69,26 @@ namespace ObmeRix.Tests
             UIScreens.Click(_title.TitleToggleGroup.ToggleList[3]);
             Engine.RunFor(0.2f);
             Assert.IsTrue(Engine.QuitRequested);
+        }
+
+        [Test]
+        public void CreditsScrollAndCancelClosesThem()
+        {
+            UIScreens.Hover(_title.TitleToggleGroup.ToggleList[2]);
+            UIScreens.Click(_title.TitleToggleGroup.ToggleList[2]);
+            // The menu asks the popup manager for the credits, whose prefab is not written: the
+            // popup assembled as it holds them takes the centre slot as the spawn gives it.
+            UICreditsPopup credits = UIScreens.BuildCreditsPopup();
+            _ui.PopupManager.CenterPopup = credits;
+            credits.Open();
+            Engine.RunFor(0.5f);
+            Assert.Greater(credits.ContentRect.anchoredPosition.y, -1510f);
+
+            _player.PressButton("UICancel");
+            Engine.RunFor(0.2f);
+
+            Assert.IsNull(_ui.PopupManager.CenterPopup);
+            Assert.IsFalse(_ui.PopupManager.IsOpenPopup);
         }
     }
 }

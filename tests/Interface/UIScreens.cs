@@ -69,6 +69,24 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
+        /// The credits (UICreditsPopup prefab): the contents with the credits text and the speed
+        /// text under "Rect/Mask".
+        /// </summary>
+        public static UICreditsPopup BuildCreditsPopup()
+        {
+            GameObject root = new GameObject("UICreditsPopup", typeof(RectTransform));
+            root.SetActive(false);
+            UICreditsPopup popup = root.AddComponent<UICreditsPopup>();
+            popup.Name = UIPopupNames.Credits;
+            GameObject mask = Child(Child(root, "Rect"), "Mask");
+            Child(Child(mask, "Contents"), "Credits Text").AddComponent<TMPro.TextMeshProUGUI>();
+            Child(mask, "Speed Text").AddComponent<TMPro.TextMeshProUGUI>();
+            popup.AutoGetComponents();
+            root.SetActive(true);
+            return popup;
+        }
+
+        /// <summary>
         /// The HUD under the UI root: the player's panel with its skill row and its life, barrier
         /// and resource gauges and the currency counters.
         /// </summary>
