@@ -65,7 +65,7 @@ namespace ObmeRix
 
         /// <summary>
         /// 캐릭터 데이터의 기본 능력치에 레벨마다 성장치를 더한 값을 더합니다.
-        /// 이 컴포넌트를 출처로 더하므로 레벨이 바뀌면 출처로 지우고 다시 더할 수 있습니다.
+        /// 레벨이 바뀌면 오르거나 내려간 레벨의 성장치만 더하거나 뺍니다.
         /// </summary>
         private void AddLevelStats()
         {
@@ -89,22 +89,6 @@ namespace ObmeRix
             }
         }
 
-        private void RemoveLevelStats()
-        {
-            if (Stat == null || !DataValidator.IsValid(DataCharacter))
-            {
-                return;
-            }
-
-            for (int i = 0; i < DataCharacter.Stats.Length; i++)
-            {
-                if (DataCharacter.Stats[i] != StatNames.None)
-                {
-                    Stat.Remove(DataCharacter.Stats[i], this);
-                }
-            }
-        }
-
         /// <summary> 캐릭터 정보의 레벨이 오르면 불립니다. 오른 레벨마다 성장치를 더하므로 쓴 생명력과 자원은 그대로 남습니다. </summary>
         public void OnLevelup()
         {
@@ -116,18 +100,15 @@ namespace ObmeRix
             }
         }
 
-        /// <summary> 캐릭터 정보의 레벨이 내려가면 불립니다. 레벨별 기본 능력치를 새 레벨 값으로 바꿉니다. </summary>
+        /// <summary> 캐릭터 정보의 레벨이 내려가면 불립니다. 내려간 레벨마다 성장치를 뺍니다. </summary>
         public void OnLevelDown()
         {
-            RefreshLevelStats();
-        }
-
-        private void RefreshLevelStats()
-        {
-            RemoveLevelStats();
+            int previousLevel = Level;
             SetupLevel();
-            LogInfo("레벨({0})에 따른 기본 능력치를 다시 설정합니다.", Level);
-            AddLevelStats();
+            for (int i = 0; i < DataCharacter.Stats.Length; i++)
+            {
+                Stat.Add(DataCharacter.Stats[i], -DataCharacter.GrowStatValues[i] * (previousLevel - Level));
+            }
         }
 
         protected override void OnDeath()

@@ -37,6 +37,10 @@ namespace ObmeRix.Tests
             Assert.AreEqual(points + 1, info.Skill.GetTotalRemainingPoint());
             Assert.AreEqual(2, player.Level);
             Assert.AreEqual(new[] { 70f, 110f, 70f, 105f }, new[] { player.CurrentLife, player.MaxLife, player.MyVital.SkillResource.Current, player.MyVital.SkillResource.Max });
+
+            // The developer GUI's level down takes the growth off again.
+            info.LevelDown();
+            Assert.AreEqual(new[] { 1f, 100f, 100f }, new[] { player.Level, player.MaxLife, player.MyVital.SkillResource.Max });
         }
 
         /// <summary>
