@@ -172,41 +172,6 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The options panel (UIGameOptionPopup prefab): one button per option under
-        /// "Rect/#Option", grouped as audio, language, video and play.
-        /// </summary>
-        public static UIGameOptionPopup BuildOptionPopup()
-        {
-            GameObject root = new GameObject("UIGameOptionPopup");
-            root.SetActive(false);
-            UIGameOptionPopup popup = root.AddComponent<UIGameOptionPopup>();
-            popup.Name = UIPopupNames.GameOption;
-
-            GameObject option = Child(Child(root, "Rect"), "#Option");
-            Button<TSUIPointerEventButton>(option, "Back Button");
-            string[][] groups =
-            {
-                new[] { "#Audio", "Master Volume Button", "Music Volume Button", "Ambience Volume Button", "SFX Volume Button" },
-                new[] { "#Language", "Language Button" },
-                new[] { "#Video", "VSync Button" },
-                new[] { "#Play", "Camera Shake Button", "Vibration Button", "Tutorial Button", "Damage Text Button",
-                    "State Effect Text Button", "Monster Gauge Button", "Monster Gauge Text Button", "Item Option Range Button" },
-            };
-            foreach (string[] group in groups)
-            {
-                GameObject groupObject = Child(option, group[0]);
-                for (int i = 1; i < group.Length; i++)
-                {
-                    Button<TSUIPointerEventButton>(groupObject, group[i]);
-                }
-            }
-
-            popup.AutoGetComponents();
-            root.SetActive(true);
-            return popup;
-        }
-
-        /// <summary>
         /// A pause-menu style button: the pointer element with a name text (and its text mesh).
         /// </summary>
         public static T Button<T>(GameObject parent, string name) where T : TSUIPointerEvent
