@@ -1,3 +1,4 @@
+using System.Reflection;
 using NUnit.Framework;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
@@ -59,12 +60,14 @@ namespace ObmeRix.Tests
 
         /// <summary>
         /// The cheat keys stay off as the code sets them: GameCheater switches its input off and
-        /// hides itself, so Left Shift + G gives no gold.
+        /// hides itself, so Left Shift + G gives no gold. Switched on (a developer's edit), Left
+        /// Shift + D hits the player with the DamageMyself hitmark.
         /// </summary>
         [Test]
-        public void CheatKeysStayOff()
+        public void CheatKeysStayOff_ShiftDHitsThePlayerOnceOn()
         {
             VProfile profile = GameScene.StartGame();
+            PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
             GameCheater cheater = new GameObject("GameCheater").AddComponent<GameCheater>();
             Input.SetKey(KeyCode.LeftShift, true);
             Input.PressKey(KeyCode.G);
@@ -72,6 +75,13 @@ namespace ObmeRix.Tests
 
             Assert.IsFalse(cheater.gameObject.activeSelf);
             Assert.AreEqual(0, profile.Currency.Find(CurrencyNames.Gold));
+
+            typeof(GameCheater).GetProperty("UseInputCheat", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(cheater, true);
+            cheater.gameObject.SetActive(true);
+            float life = player.CurrentLife;
+            Input.PressKey(KeyCode.D);
+            Engine.Frame();
+            Assert.AreEqual(life - 10f, player.CurrentLife);
         }
     }
 }

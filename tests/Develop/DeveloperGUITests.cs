@@ -1,6 +1,7 @@
 using NUnit.Framework;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
+using ObmeRix.Setting;
 using ObmeRix.Stage;
 using UnityEngine;
 
@@ -33,11 +34,21 @@ namespace ObmeRix.Tests
             DevelopScene.Click("Level 1 Up");
             Assert.AreEqual(2, profile.GetSelectedCharacter().Level);
 
+            // The skill category and class buttons show their names, so each can be told apart.
+            DevelopScene.Click("Skill");
+            DevelopScene.Click("Learn all character skills");
+            DevelopScene.Click("Core");
+            Assert.AreNotEqual(ActionNames.None, profile.GetSelectedCharacter().Skill.Find(SkillNames.OrbOfFire).ActionName);
+            Assert.AreEqual(ActionNames.None, profile.GetSelectedCharacter().Skill.Find(SkillNames.SwordOfFire).ActionName);
+            DevelopScene.Click("Class");
+            DevelopScene.Click("Berserker");
+            Assert.AreEqual(CharacterNames.Berserker, profile.GetSelectedCharacter().Name);
+
             Input.PressKey(KeyCode.F1);
             Engine.Frames(2);
             Assert.IsFalse(gui.IsShow);
             DevelopScene.Click("Level 1 Up");
-            Assert.AreEqual(2, profile.GetSelectedCharacter().Level, "a hidden window draws no button");
+            Assert.AreEqual(1, profile.GetSelectedCharacter().Level, "a hidden window draws no button");
         }
 
         [Test]
@@ -51,6 +62,11 @@ namespace ObmeRix.Tests
             DevelopScene.Click("ITEM");
             DevelopScene.Click(JsonDataManager.FindStringClone("Acquire"));
             Assert.IsTrue(profile.Inventory.Contains(ItemNames.OneHandedSword1));
+            DevelopScene.Click("Ruby Key +1");
+            Assert.AreEqual(1, profile.Currency.Find(CurrencyNames.RubyKey));
+            DevelopScene.Click("Etc");
+            DevelopScene.Click(JsonDataManager.FindStringClone("Acquire"));
+            Assert.IsTrue(profile.Inventory.Contains(ItemNames.BlackFalconMercenariesMark));
 
             DevelopScene.Click("STAGE");
             DevelopScene.Click("Nightmare");
@@ -65,6 +81,12 @@ namespace ObmeRix.Tests
             Assert.AreEqual(AreaNames.GallatinForest, profile.Stage.CurrentAreaName);
 
             DevelopScene.Click("OPTION");
+            GameVideo video = Singleton<GameSetting>.Instance.Video;
+            bool vsync = video.UseVSync;
+            DevelopScene.Click("Video");
+            DevelopScene.Click("VSync");
+            Assert.AreNotEqual(vsync, video.UseVSync);
+            DevelopScene.Click("VSync");
             DevelopScene.Click("GameData");
             DevelopScene.Click("생성");
             Assert.AreEqual(1, GameApp.Instance.data.SelectedProfileIndex);

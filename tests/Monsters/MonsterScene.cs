@@ -19,10 +19,13 @@ namespace ObmeRix.Tests
             GameScene.BuildFloor(-100f, 100f);
         }
 
-        /// <summary> The UI root with the HUD canvas and the gauge manager, which a boss's vital uses. </summary>
+        /// <summary>
+        /// The UI root with the HUD canvas and the gauge manager, which a boss's vital uses, and the
+        /// Notice canvas, where a first boss kill's quest line goes.
+        /// </summary>
         public static void BuildUI()
         {
-            GameScene.BuildUI(new[] { CanvasOrderNames.HUD }, popups: false, gauges: true);
+            GameScene.BuildUI(new[] { CanvasOrderNames.HUD, CanvasOrderNames.Notice }, popups: false, gauges: true);
         }
 
         /// <summary>

@@ -4,6 +4,8 @@ using ObmeRix.Data;
 using ObmeRix.UserInterface;
 using Rewired;
 using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace ObmeRix.Tests
 {
@@ -15,7 +17,7 @@ namespace ObmeRix.Tests
     public class PotionFoodElixirTests : TradeTest
     {
         [Test]
-        public void Potion1Input_DrinksPotion_HealsAndUsesOneCharge()
+        public void Potion1Input_DrinksPotion_HealsAndUsesOneCharge_CraftingUpgradesIt()
         {
             StartProfile();
             PlayerCharacter player = SpawnPlayer();
@@ -31,6 +33,39 @@ namespace ObmeRix.Tests
             // CrackedHealingPotion: 20 at once, then 10% of max life over 2 seconds.
             Assert.AreEqual(charges - 1, Profile.Potion.Potion1Count);
             Assert.AreEqual(Mathf.Min(maxLife, maxLife * 0.6f + 20f), player.CurrentLife, 1f);
+
+            // Without a charge the drink is refused with the character's line (its prefab is not
+            // written here, so the line's text is what shows).
+            Profile.Potion.Potion1Count = 0;
+            float life = player.CurrentLife;
+            ReInput.players.GetPlayer(0).PressButton("Potion1");
+            Engine.RunFor(1f);
+            Assert.AreEqual(life, player.CurrentLife);
+            Assert.IsNotEmpty(SoliloquyTypes.LackOfPotion.GetString());
+
+            // Holding the crafting gauge spends the upgrade price in magic stones on the next
+            // potion, which comes full.
+            Profile.Currency.Add(CurrencyNames.MagicStone, 50);
+            UIPotionCraftingGaugeGroup gauge = new GameObject("Potion Crafting").AddComponent<UIPotionCraftingGaugeGroup>();
+            AddChild<Image>(gauge, "LineGauge/Mask/Fill Image");
+            AddChild<Image>(AddChild<TSUIAnimationImage>(gauge, "Potion Image"), "Animation Image");
+            AddChild<TMPro.TextMeshProUGUI>(gauge, "Upgrade Price Value");
+            UIClickable clickable = AddChild<UIClickable>(gauge, "Gauge Button");
+            UIPotionCraftingButton button = clickable.gameObject.AddComponent<UIPotionCraftingButton>();
+            button.Clickable = clickable;
+            AddChild<Image>(button, "Currency/Fillamount Image");
+            AddChild<TMPro.TextMeshProUGUI>(button, "Currency/Price Text");
+            foreach (XBehaviour part in gauge.GetComponentsInChildren<XBehaviour>())
+            {
+                part.AutoGetComponents();
+            }
+            PointerEventData press = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
+            ExecuteEvents.Execute(button.gameObject, press, ExecuteEvents.pointerDownHandler);
+            Engine.RunFor(3f);
+
+            Assert.AreEqual(PotionNames.LowQualityHealingPotion, Profile.Potion.Potion1Name);
+            Assert.AreEqual(4, Profile.Potion.Potion1Count);
+            Assert.AreEqual(0, Profile.Currency.Find(CurrencyNames.MagicStone));
         }
 
         [Test]

@@ -5,9 +5,10 @@ using ObmeRix.Data;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P16: relics taken through the relic collection manager fill the character's slots; two
-    /// Vulnerability relics complete the synergy's first step and teach its skill; with all nine
-    /// slots full a new relic is refused, and the swap the change popup offers replaces one.
+    /// P16: relics taken through the relic collection manager fill the character's slots and add
+    /// their base stats to the player; two Vulnerability relics complete the synergy's first step
+    /// and teach its skill; with all nine slots full a new relic is refused, and the swap the
+    /// change popup offers replaces one.
     /// </summary>
     public class RelicTests : TradeTest
     {
@@ -15,11 +16,13 @@ namespace ObmeRix.Tests
         public void TakeRelics_SecondCompletesSynergy_FullSlotsAskForSwap()
         {
             StartProfile();
-            SpawnPlayer();
+            PlayerCharacter player = SpawnPlayer();
+            float strength = player.Stat.FindValue(StatNames.Strength);
             RelicCollectionManager relics = Singleton<RelicCollectionManager>.Instance;
 
             Assert.IsTrue(relics.TryTakeRelic(RelicNames.AsceticsVow));
             Assert.AreEqual(RelicNames.AsceticsVow, Character.Relic.MyRelics[0].Name);
+            Assert.AreEqual(strength + 5f, player.Stat.FindValue(StatNames.Strength), 0.001f, "its base stat");
             Assert.AreEqual(1, Character.Relic.GetSynergyCount(RelicSynergyNames.Vulnerability));
             Assert.IsFalse(Character.Skill.Contains(SkillNames.VulnerabilityBaseSkillToVulnerable));
 

@@ -9,55 +9,42 @@ using UnityEngine.UI;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P13: a shop slot sells for its price and delivers the item; an item sold to the merchant
-    /// pays magic stones and waits in the buy-back row, from where it can be bought back; a
-    /// gamble slot spends magic stones on an equipment item of one of the gamble sheet's grades.
-    /// Whatever the player cannot pay for is refused.
+    /// P13: the general, equipment and accessory shops stock their slots when they open; a slot
+    /// sells for its price and delivers the item; an item sold to the merchant pays magic stones
+    /// and waits in the buy-back row, from where it can be bought back; a gamble slot spends magic
+    /// stones on an equipment item of one of the gamble sheet's grades. Whatever the player cannot
+    /// pay for is refused.
     /// </summary>
     public class ShopTests : TradeTest
     {
         [Test]
-        public void BuySellBuyBackAndGamble_SpendTheirCurrency_RefuseWhatCannotBePaid()
+        public void ShopsStockTheirSlotsOnOpen_BuySellBuyBackAndGamble_RefuseWhatCannotBePaid()
         {
             StartProfile();
             Profile.Currency.Add(CurrencyNames.Gold, 15);
             Profile.Potion.UsePotion1Count();
             int potions = Profile.Potion.Potion1Count;
 
-            // The general shop's potion and key slots, priced from the item sheet.
-            UIShopItemGroup shop = new GameObject("Shop").AddComponent<UIShopItemGroup>();
-            UIShopItem potionSlot = BuildShopItem(shop);
-            UIShopItem keySlot = BuildShopItem(shop);
-            shop.AutoGetComponents();
-            foreach (ItemNames itemName in new[] { ItemNames.CrackedHealingPotion, ItemNames.RubyKey })
+            // The general shop stocks three equipment slots, the equipped potion and a ruby key.
+            UIGeneralShopPopup general = OpenShop<UIGeneralShopPopup>(UIPopupNames.GeneralShop, 5);
+            UIShopItem[] slots = general.ShopGroup.ShopItems;
+            for (int i = 0; i < 3; i++)
             {
-                ItemData itemData = JsonDataManager.FindItemDataClone(itemName);
-                int index = itemName == ItemNames.RubyKey ? 1 : 0;
-                shop.Setup(VItemGenerator.CreateItem(itemName), index);
-                shop.SetPrice(itemData.Currency, itemData.Price, index);
+                Assert.AreEqual(ItemTypes.Equipment, JsonDataManager.FindItemDataClone(slots[i].ItemInfo.Name).Type);
             }
+            Assert.AreEqual(ItemNames.CrackedHealingPotion, slots[3].ItemInfo.Name);
+            Assert.AreEqual(ItemNames.RubyKey, slots[4].ItemInfo.Name);
 
-            RightClick(potionSlot);
+            RightClick(slots[3]);
             Assert.AreEqual(5, Profile.Currency.Find(CurrencyNames.Gold));
             Assert.AreEqual(potions + 1, Profile.Potion.Potion1Count);
 
-            RightClick(keySlot);
+            RightClick(slots[4]);
             Assert.AreEqual(5, Profile.Currency.Find(CurrencyNames.Gold));
             Assert.AreEqual(0, Profile.Currency.Find(CurrencyNames.RubyKey));
 
             // Selling a level 1 normal sword pays 30% of its price in magic stones.
-            UINPCSellGroup sellGroup = new GameObject("Sell Group").AddComponent<UINPCSellGroup>();
-            for (int i = 0; i < 3; i++)
-            {
-                UISellSlotTile tile = AddChild<UISellSlotTile>(sellGroup, "Tile" + i);
-                tile.AssignedItemIcon = AddChild<TSUIAnimationImage>(tile, "Item Icon");
-                tile.AssignedItemGrade = AddChild<Image>(tile, "Item Grade Icon");
-                tile.AutoGetComponents();
-            }
-            sellGroup.AutoGetComponents();
-            sellGroup.Open();
-            Engine.Frame();
-
+            UINPCSellGroup sellGroup = general.SellGroup;
             VItem sword = VItemGenerator.CreateEquipment(ItemNames.OneHandedSword1, 1, GradeNames.Normal);
             UIInventoryHandler.TakeItem(sword);
             Assert.IsNotNull(Profile.Inventory.FindItem(sword.SID));
@@ -92,6 +79,50 @@ namespace ObmeRix.Tests
             Assert.IsTrue(JsonDataManager.FindItemDataClone(won.Name).ContainsEquipmentSlot(EquipmentSlotTypes.Weapons));
             Assert.AreEqual(1, won.Level);
             CollectionAssert.Contains(new[] { GradeNames.Normal, GradeNames.Magic, GradeNames.Rare }, won.Grade);
+
+            // The equipment and accessory shops stock every slot from their own slot filters.
+            foreach (UIShopItem slot in OpenShop<UIEquipmentShopPopup>(UIPopupNames.EquipmentShop, 3).ShopGroup.ShopItems)
+            {
+                Assert.IsFalse(JsonDataManager.FindItemDataClone(slot.ItemInfo.Name).ContainsEquipmentSlot(EquipmentSlotTypes.Ring1));
+            }
+            foreach (UIShopItem slot in OpenShop<UIAccessoryShopPopup>(UIPopupNames.AccessoryShop, 3).ShopGroup.ShopItems)
+            {
+                Assert.IsTrue(JsonDataManager.FindItemDataClone(slot.ItemInfo.Name).ContainsEquipmentSlot(EquipmentSlotTypes.Ring1));
+            }
+        }
+
+        /// <summary>
+        /// The shop popup prefab (its slot group and its sell row of three tiles), spawned and
+        /// opened as the popup manager's left window; its Start stocks the slots.
+        /// </summary>
+        private static T OpenShop<T>(UIPopupNames name, int slots) where T : UINPCPopup
+        {
+            GameObject root = new GameObject(typeof(T).Name);
+            root.SetActive(false);
+            T popup = root.AddComponent<T>();
+            popup.Name = name;
+            UIShopItemGroup shop = AddChild<UIShopItemGroup>(popup, "Shop Group");
+            for (int i = 0; i < slots; i++)
+            {
+                BuildShopItem(shop);
+            }
+            UINPCSellGroup sellGroup = AddChild<UINPCSellGroup>(popup, "Sell Group");
+            for (int i = 0; i < 3; i++)
+            {
+                UISellSlotTile tile = AddChild<UISellSlotTile>(sellGroup, "Tile" + i);
+                tile.AssignedItemIcon = AddChild<TSUIAnimationImage>(tile, "Item Icon");
+                tile.AssignedItemGrade = AddChild<Image>(tile, "Item Grade Icon");
+            }
+            root.SetActive(true);
+            foreach (XBehaviour part in root.GetComponentsInChildren<XBehaviour>())
+            {
+                part.AutoGetComponents();
+            }
+
+            UIManager.Instance.PopupManager.LeftPopup = popup;
+            popup.Open();
+            Engine.Frame();
+            return popup;
         }
 
         private static UIShopItem BuildShopItem(UIShopItemGroup shop)

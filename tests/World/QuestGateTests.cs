@@ -1,3 +1,4 @@
+using BeldeRen;
 using NUnit.Framework;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
@@ -6,8 +7,8 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P19: a quest gate takes the items it asks for, completes its quest and opens; the quest
-    /// stays completed in the save.
+    /// P19: a quest gate takes the items it asks for, completes its quest, whose line shows, and
+    /// opens; the quest stays completed in the save.
     /// </summary>
     public class QuestGateTests : GameTest
     {
@@ -59,6 +60,8 @@ namespace ObmeRix.Tests
             Assert.IsFalse(_profile.Inventory.Contains(MARK));
             Assert.IsTrue(_profile.Quest.IsCompleted(QUEST));
             Assert.IsFalse(gate.IsLocked);
+            // The completion line the character says (its prefab is not written here).
+            Assert.IsNotEmpty(StringGetter.GetString("QuestNames_" + QUEST + "_Soliloquy"));
 
             GameApp.Instance.SaveGameData();
             Engine.Reset();
