@@ -126,8 +126,9 @@ namespace ObmeRix.Tests
 
         /// <summary>
         /// What a character took in the run stays on it: the player of the next stage and the
-        /// player after a save and continue get the soul gems' (3 x 5), the elixir's (5) and the
-        /// running food's (3) Strength once, and the essence's skill stays at its level.
+        /// player after a save and continue get the soul gems' (3 x 5), the elixir's (5), the
+        /// running food's (3) and the relic's (5) Strength once, and the essence's skill stays at
+        /// its level.
         /// </summary>
         [Test]
         public void NewPlayerAfterStageChangeAndContinue_GetsTheTakenEffectsOnce()
@@ -143,12 +144,12 @@ namespace ObmeRix.Tests
             Character.Food.AddFood(JsonDataManager.FindFoodDataClone(FoodNames.MeatSkewer));
             Character.Essence.AddEssence(EssenceNames.UpliftingFlower);
             Assert.IsTrue(Singleton<RelicCollectionManager>.Instance.TryTakeRelic(RelicNames.AsceticsVow));
-            Assert.AreEqual(strength + 23f, player.Stat.FindValue(StatNames.Strength), 0.001f);
+            Assert.AreEqual(strength + 28f, player.Stat.FindValue(StatNames.Strength), 0.001f);
 
             // The next stage makes a new player.
             Object.Destroy(player.gameObject);
             player = SpawnPlayer();
-            Assert.AreEqual(strength + 23f, player.Stat.FindValue(StatNames.Strength), 0.001f);
+            Assert.AreEqual(strength + 28f, player.Stat.FindValue(StatNames.Strength), 0.001f);
             Assert.AreEqual(1, Character.Food.EatingFood.Stats.Count);
 
             // Save, then continue in a new run of the program.
@@ -156,12 +157,12 @@ namespace ObmeRix.Tests
             Engine.Reset();
             GameApp.Create();
             player = SpawnPlayer();
-            Assert.AreEqual(strength + 23f, player.Stat.FindValue(StatNames.Strength), 0.001f);
+            Assert.AreEqual(strength + 28f, player.Stat.FindValue(StatNames.Strength), 0.001f);
             Assert.AreEqual(1, Character.Skill.FindTotalLevel(SkillNames.UpliftingFlower));
 
             // The restored elixir comes off when another replaces it.
             Character.Elixir.AddElixir(JsonDataManager.FindElixirDataClone(ElixirNames.ElixirOfThrift));
-            Assert.AreEqual(strength + 18f, player.Stat.FindValue(StatNames.Strength), 0.001f);
+            Assert.AreEqual(strength + 23f, player.Stat.FindValue(StatNames.Strength), 0.001f);
         }
     }
 }
