@@ -82,7 +82,7 @@ namespace ObmeRix
             IsActive = false;
         }
 
-        // --- [ Hit ] ---
+        #region Hit
 
         private bool LoadHitmark()
         {
@@ -216,7 +216,9 @@ namespace ObmeRix
             return true;
         }
 
-        // --- [ Log ] ---
+        #endregion
+
+        #region Log
 
         protected void LogInfo(string format, params object[] args)
         {
@@ -227,5 +229,7 @@ namespace ObmeRix
         {
             Log.Warning(LogTags.Attack, StringGetter.ConcatStringWithComma(Name.ToLogString(), format), args);
         }
+
+        #endregion
     }
 }

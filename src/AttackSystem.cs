@@ -75,7 +75,7 @@ namespace ObmeRix
             return null;
         }
 
-        // --- [ Activate ] ---
+        #region Activate
 
         /// <summary>
         /// Activates the first attack.
@@ -144,7 +144,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Register ] ---
+        #endregion
+
+        #region Register
 
         /// <summary>
         /// Spawns the attack of every hitmark of the owner's skills that has no attack yet.
@@ -194,7 +196,9 @@ namespace ObmeRix
             LogInfo("공격({0})을 등록합니다.", hitmarkName.ToLogString());
         }
 
-        // --- [ Log ] ---
+        #endregion
+
+        #region Log
 
         private void LogInfo(string format, params object[] args)
         {
@@ -205,5 +209,7 @@ namespace ObmeRix
         {
             Log.Warning(LogTags.Attack, StringGetter.ConcatStringWithComma(GetHierarchyName(), format), args);
         }
+
+        #endregion
     }
 }

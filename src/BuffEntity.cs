@@ -78,7 +78,7 @@ namespace ObmeRix
             return buff;
         }
 
-        // --- [ Setup ] ---
+        #region Setup
 
         public void Setup(BuffSystem system, BuffAssetData assetData, int level, Component source)
         {
@@ -145,7 +145,9 @@ namespace ObmeRix
             Destroy(gameObject);
         }
 
-        // --- [ Stat ] ---
+        #endregion
+
+        #region Stat
 
         private void ApplyStats()
         {
@@ -185,7 +187,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Duration ] ---
+        #endregion
+
+        #region Duration
 
         private void StartDuration()
         {
@@ -215,7 +219,9 @@ namespace ObmeRix
             System.Remove(this);
         }
 
-        // --- [ Hitmark ] ---
+        #endregion
+
+        #region Hitmark
 
         private static bool IsInstant(BuffTypes type)
         {
@@ -279,5 +285,7 @@ namespace ObmeRix
                 Owner.MyVital.TakeDamage(calculator.DamageResults[i]);
             }
         }
+
+        #endregion
     }
 }

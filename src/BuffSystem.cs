@@ -52,7 +52,7 @@ namespace ObmeRix
             RestoreSavedBuffs();
         }
 
-        // --- [ Add / Remove ] ---
+        #region Add / Remove
 
         public BuffEntity Add(BuffAssetData assetData, int level, Component source)
         {
@@ -142,7 +142,9 @@ namespace ObmeRix
             return _restEndTimes.TryGetValue(buffName, out float restEndTime) && Time.time < restEndTime;
         }
 
-        // --- [ Find ] ---
+        #endregion
+
+        #region Find
 
         public BuffEntity Find(BuffNames buffName)
         {
@@ -226,7 +228,9 @@ namespace ObmeRix
             return false;
         }
 
-        // --- [ HUD ] ---
+        #endregion
+
+        #region HUD
 
         /// <summary>
         /// One buff item for each buff under parent, for a target gauge.
@@ -263,7 +267,9 @@ namespace ObmeRix
             buff.HUDItem = null;
         }
 
-        // --- [ Save ] ---
+        #endregion
+
+        #region Save
 
         /// <summary>
         /// Gives the player back the buffs recorded in the profile, at their saved level and stack.
@@ -295,12 +301,16 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Log ] ---
+        #endregion
+
+        #region Log
 
         private void LogInfo(string format, params object[] args)
         {
             string owner = Owner != null ? Owner.Name.ToLogString() : GetHierarchyName();
             Log.Info(LogTags.Buff, StringGetter.ConcatStringWithComma(owner, format), args);
         }
+
+        #endregion
     }
 }

@@ -77,7 +77,7 @@ namespace ObmeRix
             get { return Vital != null ? Vital.Owner : null; }
         }
 
-        // --- [ Setup ] ---
+        #region Setup
 
         /// <summary>
         /// Brings the life back to its maximum and clears every invulnerability source.
@@ -136,7 +136,9 @@ namespace ObmeRix
             LogInfo("현재 생명력을 비율({0})로 설정합니다. {1}/{2}", rate, Current, Max);
         }
 
-        // --- [ Invulnerable ] ---
+        #endregion
+
+        #region Invulnerable
 
         /// <summary>
         /// True while an animation or AI action holds the invulnerable flag, or while any ability
@@ -160,7 +162,9 @@ namespace ObmeRix
             _temporarilyInvulnerableSources.Remove(source);
         }
 
-        // --- [ Change ] ---
+        #endregion
+
+        #region Change
 
         /// <summary>
         /// Lowers the life by damage and reports the hit. Returns false when the life is already
@@ -259,11 +263,15 @@ namespace ObmeRix
             OnDeath?.Invoke();
         }
 
-        // --- [ Log ] ---
+        #endregion
+
+        #region Log
 
         private void LogInfo(string format, params object[] args)
         {
             Log.Info(LogTags.Vital, StringGetter.ConcatStringWithComma(GetHierarchyName(), format), args);
         }
+
+        #endregion
     }
 }

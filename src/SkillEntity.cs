@@ -65,7 +65,7 @@ namespace ObmeRix
             get { return Owner != null && Owner.IsPlayer; }
         }
 
-        // --- [ Setup ] ---
+        #region Setup
 
         public void Setup(TSCharacter owner, SkillData data, int baseLevel)
         {
@@ -127,7 +127,9 @@ namespace ObmeRix
             SetBaseLevel(0);
         }
 
-        // --- [ Cast ] ---
+        #endregion
+
+        #region Cast
 
         /// <summary>
         /// The skill can be cast: learned, a charge left, the resource paid, and the owner alive.
@@ -202,7 +204,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Resource ] ---
+        #endregion
+
+        #region Resource
 
         /// <summary>
         /// The cost in the skill's consume type after the owner's cost stats. A percent cost is the
@@ -269,7 +273,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Cooldown ] ---
+        #endregion
+
+        #region Cooldown
 
         public float GetCooldownTime()
         {
@@ -403,7 +409,9 @@ namespace ObmeRix
             return UIManager.Instance.HUDPlayerCharacter.FindCommandItem(skill.ActionName);
         }
 
-        // --- [ Order ] ---
+        #endregion
+
+        #region Order
 
         /// <summary>
         /// True while a skill with several hitmarks waits for its next cast in order.
@@ -445,7 +453,9 @@ namespace ObmeRix
             _dropOrderCoroutine = null;
         }
 
-        // --- [ Buff ] ---
+        #endregion
+
+        #region Buff
 
         private void ApplyBuffs()
         {
@@ -469,7 +479,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Passive ] ---
+        #endregion
+
+        #region Passive
 
         private void AddPassives()
         {
@@ -524,11 +536,15 @@ namespace ObmeRix
             RemovePassives();
         }
 
-        // --- [ Log ] ---
+        #endregion
+
+        #region Log
 
         private void LogInfo(string format, params object[] args)
         {
             Log.Info(LogTags.Skill, StringGetter.ConcatStringWithComma(Name.ToLogString(), format), args);
         }
+
+        #endregion
     }
 }

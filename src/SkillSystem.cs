@@ -70,7 +70,7 @@ namespace ObmeRix
             GlobalEvent<SkillNames>.Unregister(GlobalEventType.GAME_DATA_UNASSIGN_CHARACTER_SKILL, OnUnassignCharacterSkill);
         }
 
-        // --- [ Player ] ---
+        #region Player
 
         private void LoadPlayerSkills()
         {
@@ -146,7 +146,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Add / Remove ] ---
+        #endregion
+
+        #region Add / Remove
 
         /// <summary>
         /// Adds the skill at level 1, or brings back to level 1 a skill that was reset.
@@ -218,7 +220,9 @@ namespace ObmeRix
             LogInfo("기술({0})을 삭제합니다.", skillName.ToLogString());
         }
 
-        // --- [ Find ] ---
+        #endregion
+
+        #region Find
 
         public SkillEntity Find(SkillNames skillName)
         {
@@ -291,7 +295,9 @@ namespace ObmeRix
             return skills.Count > 0 ? skills[0] : SkillNames.None;
         }
 
-        // --- [ Cast ] ---
+        #endregion
+
+        #region Cast
 
         public bool TryCast(SkillNames skillName, bool ignoreLog)
         {
@@ -313,7 +319,9 @@ namespace ObmeRix
             Find(skillName)?.Activate();
         }
 
-        // --- [ Level ] ---
+        #endregion
+
+        #region Level
 
         public void RefreshLevelOfAllSkills()
         {
@@ -343,7 +351,9 @@ namespace ObmeRix
             RefreshLevelOfAllSkills();
         }
 
-        // --- [ Log ] ---
+        #endregion
+
+        #region Log
 
         private void LogInfo(string format, params object[] args)
         {
@@ -356,5 +366,7 @@ namespace ObmeRix
             string owner = Owner != null ? Owner.Name.ToLogString() : GetHierarchyName();
             Log.Warning(LogTags.Skill, StringGetter.ConcatStringWithComma(owner, format), args);
         }
+
+        #endregion
     }
 }

@@ -18,7 +18,7 @@ namespace ObmeRix
         private const string HIT_EFFECT_KEYWORD = "HITEFFECT_ON";
         private const string OUTLINE_KEYWORD = "OUTBASE_ON";
 
-        // --- [ Sprite ] ---
+        #region Sprite
 
         /// <summary>
         /// Loads the sprite by name from the resources and assigns it. Returns false and keeps the
@@ -61,7 +61,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Sorting ] ---
+        #endregion
+
+        #region Sorting
 
         public static void SetSortingLayer(this SpriteRenderer renderer, SortingLayerNames sortingLayerName)
         {
@@ -84,7 +86,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Color ] ---
+        #endregion
+
+        #region Color
 
         /// <summary>
         /// Keeps the current RGB and replaces only alpha.
@@ -110,7 +114,9 @@ namespace ObmeRix
             return renderer.DOFade(endAlpha, duration).SetDelay(delay);
         }
 
-        // --- [ Material ] ---
+        #endregion
+
+        #region Material
 
         /// <summary>
         /// Gives the renderer its own copy of a sprite-shader material, so the effects below change
@@ -218,5 +224,7 @@ namespace ObmeRix
                 renderer.material.DisableKeyword(keyword);
             }
         }
+
+        #endregion
     }
 }

@@ -40,7 +40,7 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Alpha ] ---
+        #region Alpha
 
         public void SetAlpha(float alpha)
         {
@@ -68,7 +68,9 @@ namespace ObmeRix
             SetAlpha(0f);
         }
 
-        // --- [ Fade ] ---
+        #endregion
+
+        #region Fade
 
         public void FadeIn()
         {
@@ -157,5 +159,7 @@ namespace ObmeRix
             base.OnRelease();
             StopTween();
         }
+
+        #endregion
     }
 }

@@ -38,7 +38,7 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Pool ] ---
+        #region Pool
 
         public virtual void OnSpawn()
         {
@@ -52,7 +52,9 @@ namespace ObmeRix
             UIManager.Instance?.DetailsManager?.Remove(this);
         }
 
-        // --- [ Show / Close ] ---
+        #endregion
+
+        #region Show / Close
 
         public void Show()
         {
@@ -91,7 +93,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Shortcut ] ---
+        #endregion
+
+        #region Shortcut
 
         /// <summary>
         /// Panels with item shortcuts (use, equip, sell ...) show the ones for the item and the
@@ -108,5 +112,7 @@ namespace ObmeRix
         public virtual void RefreshShortcut(VItem itemInfo, ItemDetailsShortcutTypes shortcutType)
         {
         }
+
+        #endregion
     }
 }

@@ -70,7 +70,7 @@ namespace ObmeRix
             ValueText = GetComponentInChildren<TextMeshProUGUI>();
         }
 
-        // --- [ Pool ] ---
+        #region Pool
 
         public virtual void OnSpawn()
         {
@@ -103,7 +103,9 @@ namespace ObmeRix
             IsDespawned = true;
         }
 
-        // --- [ Link ] ---
+        #endregion
+
+        #region Link
 
         /// <summary>
         /// Links the gauge to one resource of vital and shows its current rate on both bars.
@@ -161,7 +163,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Front ] ---
+        #endregion
+
+        #region Front
 
         public void SetFrontValue(float value)
         {
@@ -194,7 +198,9 @@ namespace ObmeRix
         {
         }
 
-        // --- [ Back ] ---
+        #endregion
+
+        #region Back
 
         public void SetBackValue(float value)
         {
@@ -249,7 +255,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Text ] ---
+        #endregion
+
+        #region Text
 
         /// <summary>
         /// Shows "current/max" in whole numbers, for example 30/120.
@@ -267,11 +275,15 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Log ] ---
+        #endregion
+
+        #region Log
 
         protected void LogError(string format, params object[] args)
         {
             Log.Error(StringGetter.ConcatStringWithComma(GetHierarchyName(), format), args);
         }
+
+        #endregion
     }
 }

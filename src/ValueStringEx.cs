@@ -14,7 +14,7 @@ namespace ObmeRix
     {
         private const int DEFAULT_DIGITS = 2;
 
-        // --- [ Value ] ---
+        #region Value
 
         /// <summary>
         /// For example, 1.5 gives "1.5" and 2.0 gives "2".
@@ -72,7 +72,9 @@ namespace ObmeRix
             return value.ToString(null, CultureInfo.InvariantCulture);
         }
 
-        // --- [ Percent ] ---
+        #endregion
+
+        #region Percent
 
         /// <summary>
         /// For example, 0.255 gives "25.5%".
@@ -92,7 +94,9 @@ namespace ObmeRix
             return GetPercentString(value, Mathf.RoundToInt(digits));
         }
 
-        // --- [ Internal ] ---
+        #endregion
+
+        #region Internal
 
         private static string Format(float value, int digits)
         {
@@ -104,5 +108,7 @@ namespace ObmeRix
         {
             return isSelect ? text.ToSelectString() : text;
         }
+
+        #endregion
     }
 }

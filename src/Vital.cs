@@ -29,7 +29,7 @@ namespace ObmeRix
         private bool[] _guards;
         private Coroutine _recoveryCoroutine;
 
-        // --- [ Components ] ---
+        #region Components
 
         public TSCharacter Owner { get; private set; }
 
@@ -58,7 +58,9 @@ namespace ObmeRix
 
         public UIGauge Gauge { get; private set; }
 
-        // --- [ Values ] ---
+        #endregion
+
+        #region Values
 
         public bool IsAlive
         {
@@ -125,7 +127,9 @@ namespace ObmeRix
         /// </summary>
         public float ResourceRecoveryPoint { get; private set; }
 
-        // --- [ Life cycle ] ---
+        #endregion
+
+        #region Life cycle
 
         protected void Awake()
         {
@@ -254,7 +258,9 @@ namespace ObmeRix
             RefreshResourceGauge();
         }
 
-        // --- [ Damage ] ---
+        #endregion
+
+        #region Damage
 
         /// <summary>
         /// Applies one computed result. Heal and restore results restore the vital; every other
@@ -355,7 +361,9 @@ namespace ObmeRix
             RefreshLifeGauge();
         }
 
-        // --- [ Recovery ] ---
+        #endregion
+
+        #region Recovery
 
         private void StartRecovery()
         {
@@ -428,7 +436,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Potion ] ---
+        #endregion
+
+        #region Potion
 
         /// <summary>
         /// The base heals the whole amount at once; the player's vital spreads it over duration.
@@ -443,7 +453,9 @@ namespace ObmeRix
             return false;
         }
 
-        // --- [ Resource ] ---
+        #endregion
+
+        #region Resource
 
         public int GetCurrent(VitalConsumeTypes consumeType)
         {
@@ -564,7 +576,9 @@ namespace ObmeRix
             return Mathf.Max(minCost, Mathf.RoundToInt(cost), 0);
         }
 
-        // --- [ Collider ] ---
+        #endregion
+
+        #region Collider
 
         public int GetColliderIndex(Collider2D collider)
         {
@@ -674,7 +688,9 @@ namespace ObmeRix
             ResizeCollider(data.Offset, data.Size);
         }
 
-        // --- [ HUD ] ---
+        #endregion
+
+        #region HUD
 
         /// <summary>
         /// Spawns and links the life gauge of a monster, an ally or a projectile. Skipped while no
@@ -727,11 +743,15 @@ namespace ObmeRix
         {
         }
 
-        // --- [ Log ] ---
+        #endregion
+
+        #region Log
 
         private void LogInfo(string format, params object[] args)
         {
             Log.Info(LogTags.Vital, StringGetter.ConcatStringWithComma(GetHierarchyName(), format), args);
         }
+
+        #endregion
     }
 }

@@ -48,7 +48,7 @@ namespace ObmeRix
             Vital = vital;
         }
 
-        // --- [ Setup ] ---
+        #region Setup
 
         /// <summary>
         /// Sets the starting value. The base starts full; the player's resources read the saved
@@ -75,7 +75,9 @@ namespace ObmeRix
             LogInfo("최대 {0}을 갱신합니다. {1}/{2} 계산식: 자원({3}) * 자원 배율({4})", Type, Current, Max, fixedValue, rate);
         }
 
-        // --- [ Change ] ---
+        #endregion
+
+        #region Change
 
         /// <summary>
         /// Adds value up to Max. False when nothing could be added.
@@ -136,7 +138,9 @@ namespace ObmeRix
             }
         }
 
-        // --- [ Floaty text ] ---
+        #endregion
+
+        #region Floaty text
 
         public UIFloatyText SpawnFloatyText(string content, Transform follow, UIFloatyMoveNames moveName)
         {
@@ -154,12 +158,16 @@ namespace ObmeRix
             floatyText.StartMove();
         }
 
-        // --- [ Log ] ---
+        #endregion
+
+        #region Log
 
         public void LogInfo(string format, params object[] args)
         {
             string owner = Vital != null ? Vital.GetHierarchyName() : GetHierarchyName();
             Log.Info(LogTags.Vital, StringGetter.ConcatStringWithComma(owner, format), args);
         }
+
+        #endregion
     }
 }

@@ -64,7 +64,7 @@ namespace Start
             return 0;
         }
 
-        // --- [ Scenes ] ---
+        #region Scenes
 
         /// <summary>
         /// Also called by the tests, which load the game's scenes as the start does.
@@ -120,7 +120,9 @@ namespace Start
             new GameObject(name).AddComponent<T>();
         }
 
-        // --- [ Frames ] ---
+        #endregion
+
+        #region Frames
 
         /// <summary>
         /// With a terminal on standard input the frames keep real time; with piped input they run
@@ -168,7 +170,9 @@ namespace Start
             }
         }
 
-        // --- [ Input ] ---
+        #endregion
+
+        #region Input
 
         private static void StartInputReader()
         {
@@ -202,5 +206,7 @@ namespace Start
             ReInput.players.GetPlayer(0).PressButton(line);
             Console.WriteLine("[Start] action " + line);
         }
+
+        #endregion
     }
 }

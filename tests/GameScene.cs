@@ -13,7 +13,7 @@ namespace ObmeRix.Tests
     /// </summary>
     public static class GameScene
     {
-        // --- [ Game ] ---
+        #region Game
 
         /// <summary> The scene's GameManager and a new profile in slot 0 playing characterName. </summary>
         public static VProfile StartGame(CharacterNames characterName = CharacterNames.MagicSwordman)
@@ -32,7 +32,9 @@ namespace ObmeRix.Tests
             return profile;
         }
 
-        // --- [ Level ] ---
+        #endregion
+
+        #region Level
 
         /// <summary> A solid floor (layer Platforms) from left to right whose top is at y 0. </summary>
         public static GameObject BuildFloor(float left, float right)
@@ -50,7 +52,9 @@ namespace ObmeRix.Tests
             return block;
         }
 
-        // --- [ UI ] ---
+        #endregion
+
+        #region UI
 
         /// <summary>
         /// The UI root, built inactive and woken with its fields set: a canvas per name (the
@@ -105,7 +109,9 @@ namespace ObmeRix.Tests
             return uiManager;
         }
 
-        // --- [ Characters ] ---
+        #endregion
+
+        #region Characters
 
         /// <summary>
         /// A character prefab as it is stored (inactive), T on its root named characterName (the
@@ -240,5 +246,7 @@ namespace ObmeRix.Tests
             child.transform.SetParent(parent.transform, false);
             return child;
         }
+
+        #endregion
     }
 }

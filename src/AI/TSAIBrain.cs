@@ -29,7 +29,7 @@ namespace ObmeRix.AI
         private AIDecision[] _decisions = new AIDecision[0];
         private bool _isInitialized;
 
-        // --- [ Properties ] ---
+        #region Properties
 
         public TSAIState CurrentState { get; private set; }
 
@@ -42,7 +42,9 @@ namespace ObmeRix.AI
             get { return Owner != null ? Owner.Target : null; }
         }
 
-        // --- [ Unity ] ---
+        #endregion
+
+        #region Unity
 
         public override void AutoGetComponents()
         {
@@ -89,7 +91,9 @@ namespace ObmeRix.AI
             }
         }
 
-        // --- [ Initialization ] ---
+        #endregion
+
+        #region Initialization
 
         /// <summary>
         /// 상태에 두뇌를 알리고, 자식의 모든 동작과 결정(하위 결정 포함)을 초기화합니다.
@@ -128,7 +132,9 @@ namespace ObmeRix.AI
             }
         }
 
-        // --- [ Brain ] ---
+        #endregion
+
+        #region Brain
 
         /// <summary>
         /// 두뇌를 켜고 첫 상태에 (다시) 들어갑니다. 캐릭터가 전투를 시작할 때마다 불립니다.
@@ -201,7 +207,9 @@ namespace ObmeRix.AI
             CurrentState.EnterState();
         }
 
-        // --- [ Find ] ---
+        #endregion
+
+        #region Find
 
         /// <summary> 이름(앞뒤 공백 무시)이 stateName인 상태. 없으면 null. </summary>
         public TSAIState FindState(string stateName)
@@ -268,5 +276,7 @@ namespace ObmeRix.AI
 
             return null;
         }
+
+        #endregion
     }
 }

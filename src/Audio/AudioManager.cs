@@ -24,7 +24,7 @@ namespace ObmeRix.Audio
 
         public AudioObject AmbienceAudioObject { get; private set; }
 
-        // --- [ Volume ] ---
+        #region Volume
 
         /// <summary>
         /// The setting volume of a channel: master times the channel's volume, with the ambience
@@ -49,7 +49,9 @@ namespace ObmeRix.Audio
             }
         }
 
-        // --- [ BGM ] ---
+        #endregion
+
+        #region BGM
 
         public void PlayBGM(AudioClip clip)
         {
@@ -107,7 +109,9 @@ namespace ObmeRix.Audio
             }
         }
 
-        // --- [ Ambience ] ---
+        #endregion
+
+        #region Ambience
 
         public void PlayAmbience(AudioClip clip)
         {
@@ -162,7 +166,9 @@ namespace ObmeRix.Audio
             }
         }
 
-        // --- [ SFX ] ---
+        #endregion
+
+        #region SFX
 
         /// <summary>
         /// Plays at this manager's position; the game's effects are not positional.
@@ -250,7 +256,9 @@ namespace ObmeRix.Audio
             return audioObject;
         }
 
-        // --- [ Track ] ---
+        #endregion
+
+        #region Track
 
         private AudioObject CreateTrack(string objectName, AudioTypes type)
         {
@@ -276,5 +284,7 @@ namespace ObmeRix.Audio
 
             return track.Clip != clip;
         }
+
+        #endregion
     }
 }

@@ -56,7 +56,7 @@ namespace BeldeRen
             Setup();
         }
 
-        // --- [ Setup ] ---
+        #region Setup
 
         public void Setup()
         {
@@ -74,7 +74,9 @@ namespace BeldeRen
             }
         }
 
-        // --- [ Zoom ] ---
+        #endregion
+
+        #region Zoom
 
         /// <summary>
         /// Centres the event camera on target with the given orthographic size and makes it live
@@ -129,7 +131,9 @@ namespace BeldeRen
             return Controller.VirtualEventCamera;
         }
 
-        // --- [ Bounding shape ] ---
+        #endregion
+
+        #region Bounding shape
 
         /// <summary>
         /// The stage's shape, which ResetBoundingShape2D returns to.
@@ -175,7 +179,9 @@ namespace BeldeRen
             }
         }
 
-        // --- [ Getter ] ---
+        #endregion
+
+        #region Getter
 
         public Transform GetMainCameraPoint()
         {
@@ -198,5 +204,7 @@ namespace BeldeRen
         {
             return Controller != null ? Controller.GetDefaultBlendTime() : 0f;
         }
+
+        #endregion
     }
 }

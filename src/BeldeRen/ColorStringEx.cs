@@ -14,7 +14,7 @@ namespace BeldeRen
         private static readonly Color ERROR_COLOR = new Color(1f, 0.3f, 0.3f, 1f);
         private static readonly Color WARNING_COLOR = new Color(1f, 0.75f, 0.2f, 1f);
 
-        // --- [ Color ] ---
+        #region Color
 
         public static string ToColorString(this string text, Color color)
         {
@@ -35,7 +35,9 @@ namespace BeldeRen
             return ToColorString(value.ToString(CultureInfo.InvariantCulture), color);
         }
 
-        // --- [ State ] ---
+        #endregion
+
+        #region State
 
         public static string ToSelectString(this string text)
         {
@@ -95,7 +97,9 @@ namespace BeldeRen
             return ToColorString(text, WARNING_COLOR);
         }
 
-        // --- [ Grade ] ---
+        #endregion
+
+        #region Grade
 
         /// <summary>
         /// text in the color of grade (TSColors.GetColor).
@@ -123,7 +127,9 @@ namespace BeldeRen
             return ToColorString(text, TSColors.GetColor(grade));
         }
 
-        // --- [ Value ] ---
+        #endregion
+
+        #region Value
 
         /// <summary>
         /// text in the color of the value kind: ranges and descriptions in the description colors,
@@ -165,5 +171,7 @@ namespace BeldeRen
                     return TSColors.White;
             }
         }
+
+        #endregion
     }
 }

@@ -12,7 +12,7 @@ namespace BeldeRen
     /// </summary>
     public static class DataValidator
     {
-        // --- [ Objects ] ---
+        #region Objects
 
         public static bool IsValid(this object value)
         {
@@ -57,7 +57,9 @@ namespace BeldeRen
             return !EqualityComparer<TKey>.Default.Equals(key, default(TKey));
         }
 
-        // --- [ Collections ] ---
+        #endregion
+
+        #region Collections
 
         public static bool IsValid<T>(this T[] array)
         {
@@ -89,7 +91,9 @@ namespace BeldeRen
             return array != null && array.Length > 0;
         }
 
-        // --- [ Null ] ---
+        #endregion
+
+        #region Null
 
         /// <summary>
         /// A copy without the null (or destroyed) entries; a null array gives an empty one.
@@ -136,5 +140,7 @@ namespace BeldeRen
 
             return false;
         }
+
+        #endregion
     }
 }

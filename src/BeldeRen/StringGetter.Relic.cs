@@ -10,7 +10,7 @@ namespace BeldeRen
     /// </summary>
     public static partial class StringGetter
     {
-        // --- [ Relic synergy ] ---
+        #region Relic synergy
 
         /// <summary>
         /// The selected character's count for the synergy, then its activating counts in
@@ -86,5 +86,7 @@ namespace BeldeRen
             }
             return builder.ToString();
         }
+
+        #endregion
     }
 }

@@ -10,7 +10,7 @@ namespace BeldeRen
     /// </summary>
     public static partial class StringGetter
     {
-        // --- [ Skill ] ---
+        #region Skill
 
         /// <summary>
         /// The skill description with its values at level (DataValueGetter.GetSkillValues) in
@@ -88,5 +88,7 @@ namespace BeldeRen
         {
             return ConvertStyleToColorString(GetSoulGemDescString(itemName));
         }
+
+        #endregion
     }
 }

@@ -29,7 +29,7 @@ namespace BeldeRen
         private static readonly Regex STYLE_OPEN = new Regex("<style=\"?([A-Za-z]+)\"?>");
         private static readonly Regex STYLE_CLOSE = new Regex("</style>");
 
-        // --- [ Key ] ---
+        #region Key
 
         public static string GetStringKey<T>(this T value) where T : struct, Enum
         {
@@ -46,7 +46,9 @@ namespace BeldeRen
             return GetStringKey(npcName) + "_Class";
         }
 
-        // --- [ Lookup ] ---
+        #endregion
+
+        #region Lookup
 
         /// <summary>
         /// The text under key in the current language; empty when there is none.
@@ -109,7 +111,9 @@ namespace BeldeRen
             return RemoveStyle(GetString(areaName));
         }
 
-        // --- [ Item ] ---
+        #endregion
+
+        #region Item
 
         /// <summary>
         /// The item description, in developer-GUI colors when isGUI is true.
@@ -210,7 +214,9 @@ namespace BeldeRen
             return GetString(GetStringKey(difficulty) + "_Prefix");
         }
 
-        // --- [ Notice ] ---
+        #endregion
+
+        #region Notice
 
         /// <summary>
         /// "ObtainNotice" with the item's text, in the grade color when a grade is given.
@@ -275,7 +281,9 @@ namespace BeldeRen
             return JsonDataManager.FindStringDataClone(GetStringKey(consumeType));
         }
 
-        // --- [ NPC / Skill state ] ---
+        #endregion
+
+        #region NPC / Skill state
 
         public static string GetClassString(NPCNames npcName)
         {
@@ -292,7 +300,9 @@ namespace BeldeRen
             return GetString(resourceType);
         }
 
-        // --- [ Skill ] ---
+        #endregion
+
+        #region Skill
 
         public static string GetValueDescString(SkillNames skillName, string[] values)
         {
@@ -323,7 +333,9 @@ namespace BeldeRen
             return isGUI ? ConvertStyleToColorString(text) : text;
         }
 
-        // --- [ Stat ] ---
+        #endregion
+
+        #region Stat
 
         public static string GetStatusString(StatNames statName)
         {
@@ -432,7 +444,9 @@ namespace BeldeRen
             return data.IsValid() ? ConvertStyleToColorString(GetItemOptionString(data.StatName, data.StatValue)) : string.Empty;
         }
 
-        // --- [ Format ] ---
+        #endregion
+
+        #region Format
 
         public static string Format(StringData data, params string[] args)
         {
@@ -479,7 +493,9 @@ namespace BeldeRen
             return STYLE_CLOSE.Replace(result, "</color>");
         }
 
-        // --- [ Replace ] ---
+        #endregion
+
+        #region Replace
 
         public static string ReplaceAreaName(this string text)
         {
@@ -524,7 +540,9 @@ namespace BeldeRen
             return GetStringByName<QuestNames>(questName);
         }
 
-        // --- [ Internal ] ---
+        #endregion
+
+        #region Internal
 
         private static LanguageNames CurrentLanguage
         {
@@ -620,5 +638,7 @@ namespace BeldeRen
             }
             return name ?? string.Empty;
         }
+
+        #endregion
     }
 }

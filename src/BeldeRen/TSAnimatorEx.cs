@@ -11,7 +11,7 @@ namespace BeldeRen
     /// </summary>
     public static class TSAnimatorEx
     {
-        // --- [ Parameter list ] ---
+        #region Parameter list
 
         /// <summary>
         /// Hashes name into parameter and, when the animator has a parameter of that name and
@@ -26,7 +26,9 @@ namespace BeldeRen
             }
         }
 
-        // --- [ By id ] ---
+        #endregion
+
+        #region By id
 
         public static bool UpdateAnimatorBool(this Animator animator, int parameter, bool value, ICollection<int> parameterList, bool performSanityCheck = true)
         {
@@ -58,7 +60,9 @@ namespace BeldeRen
             return true;
         }
 
-        // --- [ By name ] ---
+        #endregion
+
+        #region By name
 
         public static bool UpdateAnimatorBoolIfExists(this Animator animator, string name, bool value, bool performSanityCheck = true)
         {
@@ -90,7 +94,9 @@ namespace BeldeRen
             return true;
         }
 
-        // --- [ Internal ] ---
+        #endregion
+
+        #region Internal
 
         /// <summary>
         /// Without the sanity check only a missing animator stops the call.
@@ -138,5 +144,7 @@ namespace BeldeRen
             }
             return false;
         }
+
+        #endregion
     }
 }

@@ -10,7 +10,7 @@ namespace BeldeRen
     /// </summary>
     public static class TSColors
     {
-        // --- [ Basic ] ---
+        #region Basic
 
         public static readonly Color White = new Color(1f, 1f, 1f, 1f);
         public static readonly Color Gray = new Color(0.6f, 0.6f, 0.6f, 1f);
@@ -21,7 +21,9 @@ namespace BeldeRen
         public static readonly Color Yellow = new Color(1f, 0.9f, 0.3f, 1f);
         public static readonly Color BlueViolet = new Color(0.54f, 0.17f, 0.89f, 1f);
 
-        // --- [ Text ] ---
+        #endregion
+
+        #region Text
 
         public static readonly Color Select = new Color(1f, 0.8f, 0.2f, 1f);
         public static readonly Color Disable = new Color(0.45f, 0.45f, 0.45f, 1f);
@@ -33,16 +35,22 @@ namespace BeldeRen
         public static readonly Color EnterButtonText = new Color(1f, 0.92f, 0.7f, 1f);
         public static readonly Color EquipmentCategory = new Color(0.75f, 0.7f, 0.6f, 1f);
 
-        // --- [ Damage ] ---
+        #endregion
+
+        #region Damage
 
         public static readonly Color Physical = new Color(1f, 0.55f, 0.3f, 1f);
         public static readonly Color Magical = new Color(0.4f, 0.6f, 1f, 1f);
 
-        // --- [ Develop ] ---
+        #endregion
+
+        #region Develop
 
         public static readonly Color Dev = new Color(0f, 1f, 1f, 1f);
 
-        // --- [ Grade ] ---
+        #endregion
+
+        #region Grade
 
         /// <summary>
         /// Normal gray, Magic blue, Rare yellow, Legendary red; any other grade white. alpha
@@ -92,5 +100,7 @@ namespace BeldeRen
                 Log.Info("<color={0}>{1}</color> {0}", hex, fields[i].Name);
             }
         }
+
+        #endregion
     }
 }

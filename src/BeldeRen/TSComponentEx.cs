@@ -10,7 +10,7 @@ namespace BeldeRen
     /// </summary>
     public static class TSComponentEx
     {
-        // --- [ Find ] ---
+        #region Find
 
         public static Transform FindTransform(this Component component, string name)
         {
@@ -144,7 +144,9 @@ namespace BeldeRen
             return component != null ? component.GetComponent<T>() : default(T);
         }
 
-        // --- [ Hierarchy ] ---
+        #endregion
+
+        #region Hierarchy
 
         /// <summary>
         /// "Parent/Name", or just the name at the root.
@@ -184,7 +186,9 @@ namespace BeldeRen
             return builder.ToString();
         }
 
-        // --- [ Active ] ---
+        #endregion
+
+        #region Active
 
         /// <summary>
         /// Activates or deactivates the component's object. A null component is ignored.
@@ -197,7 +201,9 @@ namespace BeldeRen
             }
         }
 
-        // --- [ Internal ] ---
+        #endregion
+
+        #region Internal
 
         private static Transform FindChild(Transform parent, string name)
         {
@@ -236,5 +242,7 @@ namespace BeldeRen
                 CollectChildrenWithName(child, name, result);
             }
         }
+
+        #endregion
     }
 }

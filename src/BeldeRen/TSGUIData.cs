@@ -7,13 +7,17 @@ namespace BeldeRen
     /// </summary>
     public class TSGUIData
     {
-        // --- [ Size ] ---
+        #region Size
+
         public float WindowWidth { get; private set; }
         public float WindowHeight { get; private set; }
         public float ButtonWidth { get; private set; }
         public float ButtonHeight { get; private set; }
 
-        // --- [ Style ] ---
+        #endregion
+
+        #region Style
+
         public GUIStyle TitleStyle { get; } = new GUIStyle() { richText = true };
         public GUIStyle ContentStyle { get; } = new GUIStyle() { richText = true, wordWrap = true };
         public GUIStyle SubContentStyle { get; } = new GUIStyle() { richText = true, wordWrap = true };
@@ -38,5 +42,7 @@ namespace BeldeRen
             SubContentStyle.fontSize = Mathf.Max(1, fontSize - 2);
             SubContentStyle.normal.textColor = Color.gray;
         }
+
+        #endregion
     }
 }

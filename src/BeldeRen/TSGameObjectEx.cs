@@ -28,7 +28,7 @@ namespace BeldeRen
             return obj.AddComponent<T>();
         }
 
-        // --- [ Find ] ---
+        #region Find
 
         public static T FindComponent<T>(this GameObject gameObject, string name)
         {
@@ -68,5 +68,7 @@ namespace BeldeRen
                 gameObject.layer = layer;
             }
         }
+
+        #endregion
     }
 }

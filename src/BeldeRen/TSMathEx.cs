@@ -37,7 +37,7 @@ namespace BeldeRen
             return (float)Math.Round(value, 2, MidpointRounding.AwayFromZero);
         }
 
-        // --- [ Extension ] ---
+        #region Extension
 
         public static bool IsZero(this float value)
         {
@@ -106,5 +106,7 @@ namespace BeldeRen
             float radian = angle * Mathf.Deg2Rad;
             return new Vector3(Mathf.Cos(radian), Mathf.Sin(radian), 0f);
         }
+
+        #endregion
     }
 }

@@ -19,7 +19,7 @@ namespace BeldeRen
         public UISelectable Selectable;
         public UIClickable Clickable;
 
-        // --- [ Gamepad navigation ] ---
+        #region Gamepad navigation
 
         public int SelectIndex;
         public int SelectLeftIndex;
@@ -41,7 +41,9 @@ namespace BeldeRen
         {
         }
 
-        // --- [ EventSystems ] ---
+        #endregion
+
+        #region EventSystems
 
         public void OnPointerEnter(PointerEventData eventData)
         {
@@ -81,7 +83,9 @@ namespace BeldeRen
             }
         }
 
-        // --- [ Hooks ] ---
+        #endregion
+
+        #region Hooks
 
         public virtual void OnPointerEnter()
         {
@@ -131,7 +135,9 @@ namespace BeldeRen
             SelectDownIndex = 0;
         }
 
-        // --- [ Select frame ] ---
+        #endregion
+
+        #region Select frame
 
         /// <summary>
         /// Shows one pooled select frame of the given type under parent (this element when null),
@@ -183,7 +189,9 @@ namespace BeldeRen
             }
         }
 
-        // --- [ Active ] ---
+        #endregion
+
+        #region Active
 
         /// <summary>
         /// Activates or deactivates another component's object, such as a highlight image.
@@ -193,7 +201,9 @@ namespace BeldeRen
             TSComponentEx.SetActive(component, isActive);
         }
 
-        // --- [ Hierarchy ] ---
+        #endregion
+
+        #region Hierarchy
 
         /// <summary>
         /// Position of child among the direct children of parent that carry a T, in sibling
@@ -224,5 +234,7 @@ namespace BeldeRen
             }
             return -1;
         }
+
+        #endregion
     }
 }

@@ -9,7 +9,7 @@ namespace BeldeRen
     /// </summary>
     public static class TSValueEx
     {
-        // --- [ Compare ] ---
+        #region Compare
 
         public static bool IsZero(float value)
         {
@@ -34,7 +34,9 @@ namespace BeldeRen
             return Mathf.Abs(value - other);
         }
 
-        // --- [ Divide ] ---
+        #endregion
+
+        #region Divide
 
         public static float SafeDivide(float dividend, float divisor, float fallback = 0f)
         {
@@ -62,7 +64,9 @@ namespace BeldeRen
             return Mathf.Clamp01(SafeDivide(dividend, divisor, fallback));
         }
 
-        // --- [ Round ] ---
+        #endregion
+
+        #region Round
 
         /// <summary>
         /// Rounds up at the given number of decimals. For example, 1.21 with 1 digit gives 1.3.
@@ -81,5 +85,7 @@ namespace BeldeRen
         {
             return (float)Math.Round(value, digits, MidpointRounding.AwayFromZero);
         }
+
+        #endregion
     }
 }

@@ -8,7 +8,7 @@ namespace BeldeRen
     /// </summary>
     public static class TSVectorEx
     {
-        // --- [ Apply ] ---
+        #region Apply
 
         public static Vector2 ApplyX(this Vector2 vector, float x)
         {
@@ -30,7 +30,9 @@ namespace BeldeRen
             return new Vector3(vector.x, y, vector.z);
         }
 
-        // --- [ Flip ] ---
+        #endregion
+
+        #region Flip
 
         public static Vector2 FlipX(this Vector2 vector)
         {
@@ -42,7 +44,9 @@ namespace BeldeRen
             return new Vector3(-vector.x, vector.y, vector.z);
         }
 
-        // --- [ Compare ] ---
+        #endregion
+
+        #region Compare
 
         public static bool IsZero(this Vector2 vector)
         {
@@ -54,7 +58,9 @@ namespace BeldeRen
             return TSValueEx.IsZero(vector.x) && TSValueEx.IsZero(vector.y) && TSValueEx.IsZero(vector.z);
         }
 
-        // --- [ Angle ] ---
+        #endregion
+
+        #region Angle
 
         /// <summary>
         /// Angle in degrees (-180..180, counter-clockwise from +x) of the direction from this
@@ -74,5 +80,7 @@ namespace BeldeRen
         {
             return Quaternion.Euler(0f, 0f, Mathf.Atan2(direction.y, direction.x) * Mathf.Rad2Deg);
         }
+
+        #endregion
     }
 }

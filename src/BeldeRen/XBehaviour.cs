@@ -23,7 +23,7 @@ namespace BeldeRen
         /// </summary>
         public bool IsStarted { get; private set; }
 
-        // --- [ Editor helpers ] ---
+        #region Editor helpers
 
         public virtual void AutoGetComponents()
         {
@@ -41,7 +41,9 @@ namespace BeldeRen
         {
         }
 
-        // --- [ Life cycle ] ---
+        #endregion
+
+        #region Life cycle
 
         protected void OnEnable()
         {
@@ -104,7 +106,9 @@ namespace BeldeRen
         {
         }
 
-        // --- [ Coroutine ] ---
+        #endregion
+
+        #region Coroutine
 
         /// <summary>
         /// Starts the routine only while the object is active in the hierarchy (Unity refuses a
@@ -178,7 +182,9 @@ namespace BeldeRen
             action?.Invoke();
         }
 
-        // --- [ Find ] ---
+        #endregion
+
+        #region Find
 
         public T FindComponent<T>(string name)
         {
@@ -235,7 +241,9 @@ namespace BeldeRen
             return TSComponentEx.GetHierarchyPath(this);
         }
 
-        // --- [ GameObject ] ---
+        #endregion
+
+        #region GameObject
 
         public bool ActiveSelf
         {
@@ -278,7 +286,9 @@ namespace BeldeRen
             }
         }
 
-        // --- [ Transform ] ---
+        #endregion
+
+        #region Transform
 
         public Vector3 position
         {
@@ -303,7 +313,9 @@ namespace BeldeRen
             TSTransformEx.ResetLocalTransform(transform);
         }
 
-        // --- [ RectTransform ] ---
+        #endregion
+
+        #region RectTransform
 
         /// <summary>
         /// Null on an object without a RectTransform.
@@ -348,5 +360,7 @@ namespace BeldeRen
             rectTransform.pivot = center;
             rectTransform.anchoredPosition3D = Vector3.zero;
         }
+
+        #endregion
     }
 }

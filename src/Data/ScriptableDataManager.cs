@@ -15,7 +15,8 @@ namespace ObmeRix.Data
     /// </summary>
     public static class ScriptableDataManager
     {
-        // --- [ Resources paths ] ---
+        #region Resources paths
+
         private const string LOG_SETTING_PATH = "Scriptable/LogSetting";
         private const string GAME_DEFINE_PATH = "Scriptable/GameDefine";
         private const string AREA_FOLDER = "Scriptable/Area";
@@ -26,7 +27,10 @@ namespace ObmeRix.Data
         private const string PASSIVE_FOLDER = "Scriptable/Passive";
         private const string SOUND_FOLDER = "Scriptable/Sound";
 
-        // --- [ Assets ] ---
+        #endregion
+
+        #region Assets
+
         private static LogSettingAsset _logSetting;
         private static GameDefineAsset _gameDefine;
         private static Dictionary<AreaNames, AreaAsset> _areas = new Dictionary<AreaNames, AreaAsset>();
@@ -43,7 +47,10 @@ namespace ObmeRix.Data
         /// </summary>
         private static Dictionary<SoundNames, SoundAsset> _sounds = new Dictionary<SoundNames, SoundAsset>();
 
+        #endregion
+
         #region Load
+
         /// <summary>
         /// The log setting loads first, so the logs of the other assets are already filtered by
         /// it. Every asset gets OnLoadData after all of them are in the tables, so a load step may
@@ -154,6 +161,7 @@ namespace ObmeRix.Data
         #endregion
 
         #region Setting
+
         /// <summary>
         /// Without a log setting asset nothing is filtered, so every tag prints.
         /// </summary>
@@ -184,6 +192,7 @@ namespace ObmeRix.Data
         #endregion
 
         #region Stage
+
         public static AreaAsset FindArea(AreaNames areaName)
         {
             return Find(_areas, areaName);
@@ -252,6 +261,7 @@ namespace ObmeRix.Data
         #endregion
 
         #region Battle
+
         public static BuffAsset FindBuff(BuffNames buffName)
         {
             return Find(_buffs, buffName);
@@ -318,6 +328,7 @@ namespace ObmeRix.Data
         #endregion
 
         #region Sound
+
         public static SoundAsset FindSound(SoundNames soundName)
         {
             return Find(_sounds, soundName);

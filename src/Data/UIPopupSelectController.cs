@@ -25,7 +25,7 @@ namespace ObmeRix.Data
             get { return Find(CurrentIndex); }
         }
 
-        // --- [ Register ] ---
+        #region Register
 
         /// <summary>
         /// Adds the elements under their SelectIndex, replacing what held that index. Elements
@@ -114,7 +114,9 @@ namespace ObmeRix.Data
             CurrentIndex = 0;
         }
 
-        // --- [ Select ] ---
+        #endregion
+
+        #region Select
 
         public void Select(ItemSlotIdNames slotIdName)
         {
@@ -176,7 +178,9 @@ namespace ObmeRix.Data
             return pointerEvent != null && pointerEvent.gameObject.activeInHierarchy;
         }
 
-        // --- [ Update ] ---
+        #endregion
+
+        #region Update
 
         /// <summary>
         /// Called by UIPopupManager every frame after the popups have updated. At most one move
@@ -224,5 +228,7 @@ namespace ObmeRix.Data
                 Select(index);
             }
         }
+
+        #endregion
     }
 }

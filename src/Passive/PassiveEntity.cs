@@ -54,7 +54,7 @@ namespace ObmeRix.Passive
             return passive;
         }
 
-        // --- [ Setup ] ---
+        #region Setup
 
         /// <summary>
         /// False when the passive has no data.
@@ -138,7 +138,9 @@ namespace ObmeRix.Passive
             Destroy(gameObject);
         }
 
-        // --- [ Check ] ---
+        #endregion
+
+        #region Check
 
         /// <summary>
         /// The passive is active, its chance is rolled (TriggerChance plus TriggerChanceByLevel per
@@ -305,7 +307,9 @@ namespace ObmeRix.Passive
             return Owner;
         }
 
-        // --- [ Execute ] ---
+        #endregion
+
+        #region Execute
 
         public void Execute()
         {
@@ -475,7 +479,9 @@ namespace ObmeRix.Passive
             _resetApplyCountCoroutine = null;
         }
 
-        // --- [ Log ] ---
+        #endregion
+
+        #region Log
 
         private void LogInfo(string format, params object[] args)
         {
@@ -486,5 +492,7 @@ namespace ObmeRix.Passive
         {
             Log.Warning(LogTags.Passive, StringGetter.ConcatStringWithComma(Name.ToLogString(), format), args);
         }
+
+        #endregion
     }
 }

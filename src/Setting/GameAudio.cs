@@ -9,10 +9,14 @@ namespace ObmeRix.Setting
     /// </summary>
     public class GameAudio
     {
-        // --- [ Default ] ---
+        #region Default
+
         private const float DEFAULT_VOLUME = 1f;
 
-        // --- [ Computational ] ---
+        #endregion
+
+        #region Computational
+
         private float _masterVolume = DEFAULT_VOLUME;
         private float _musicVolume = DEFAULT_VOLUME;
         private float _ambienceVolume = DEFAULT_VOLUME;
@@ -106,5 +110,7 @@ namespace ObmeRix.Setting
 
             return value;
         }
+
+        #endregion
     }
 }

@@ -7,7 +7,8 @@ namespace ObmeRix.Setting
     /// </summary>
     public class GameLanguage
     {
-        // --- [ Default ] ---
+        #region Default
+
         private const LanguageNames DEFAULT_LANGUAGE = LanguageNames.English;
 
         public LanguageNames Name { get; private set; } = DEFAULT_LANGUAGE;
@@ -60,5 +61,7 @@ namespace ObmeRix.Setting
                 SetLanguage(LanguageNames.Korean);
             }
         }
+
+        #endregion
     }
 }

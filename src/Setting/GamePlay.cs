@@ -8,7 +8,8 @@ namespace ObmeRix.Setting
     /// </summary>
     public class GamePlay
     {
-        // --- [ Computational ] ---
+        #region Computational
+
         private bool _cameraShake = true;
         private bool _vibration = true;
         private bool _useTutorial = true;
@@ -126,5 +127,7 @@ namespace ObmeRix.Setting
 
             return value;
         }
+
+        #endregion
     }
 }

@@ -19,7 +19,7 @@ namespace ObmeRix.UserInterface
 
         public bool IsLocked { get; private set; }
 
-        // --- [ Pointer ] ---
+        #region Pointer
 
         public override void OnPointerEnter()
         {
@@ -46,7 +46,9 @@ namespace ObmeRix.UserInterface
         {
         }
 
-        // --- [ Click ] ---
+        #endregion
+
+        #region Click
 
         /// <summary>
         /// Callbacks stack: adding the same one twice makes it run twice.
@@ -66,7 +68,9 @@ namespace ObmeRix.UserInterface
             _clickEvent?.Invoke();
         }
 
-        // --- [ State ] ---
+        #endregion
+
+        #region State
 
         public virtual void Lock()
         {
@@ -107,5 +111,7 @@ namespace ObmeRix.UserInterface
                 ValueImage.gameObject.SetActive(isActive);
             }
         }
+
+        #endregion
     }
 }

@@ -35,7 +35,7 @@ namespace ObmeRix.UserInterface
             Text = GetComponentInChildren<TextMeshProUGUI>();
         }
 
-        // --- [ Pool ] ---
+        #region Pool
 
         public void OnSpawn()
         {
@@ -60,7 +60,9 @@ namespace ObmeRix.UserInterface
             ResourcesManager.Despawn(gameObject);
         }
 
-        // --- [ Setup ] ---
+        #endregion
+
+        #region Setup
 
         public void Setup(string content, UIFloatyMoveNames moveName)
         {
@@ -84,7 +86,9 @@ namespace ObmeRix.UserInterface
             _isFacingRight = isFacingRight;
         }
 
-        // --- [ Move ] ---
+        #endregion
+
+        #region Move
 
         public void StartMove()
         {
@@ -195,5 +199,7 @@ namespace ObmeRix.UserInterface
 
             return defaultColor;
         }
+
+        #endregion
     }
 }

@@ -47,7 +47,7 @@ namespace ObmeRix.UserInterface
             }
         }
 
-        // --- [ Content ] ---
+        #region Content
 
         /// <summary>
         /// Shows the string under key.
@@ -103,7 +103,9 @@ namespace ObmeRix.UserInterface
             }
         }
 
-        // --- [ Style ] ---
+        #endregion
+
+        #region Style
 
         public void SetSpriteAsset(TMP_SpriteAsset spriteAsset)
         {
@@ -136,5 +138,7 @@ namespace ObmeRix.UserInterface
                 TextPro.fontStyle = fontStyle;
             }
         }
+
+        #endregion
     }
 }

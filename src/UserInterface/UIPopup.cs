@@ -64,7 +64,7 @@ namespace ObmeRix.UserInterface
             }
         }
 
-        // --- [ Open ] ---
+        #region Open
 
         public virtual void Open()
         {
@@ -97,7 +97,9 @@ namespace ObmeRix.UserInterface
         {
         }
 
-        // --- [ Close ] ---
+        #endregion
+
+        #region Close
 
         public void RegisterCloseCallback(UnityAction<bool> callback)
         {
@@ -177,7 +179,9 @@ namespace ObmeRix.UserInterface
             Despawn();
         }
 
-        // --- [ Input ] ---
+        #endregion
+
+        #region Input
 
         /// <summary>
         /// Blocks the character's input until the end of the frame (the popup manager lifts it),
@@ -193,7 +197,9 @@ namespace ObmeRix.UserInterface
             }
         }
 
-        // --- [ UI ] ---
+        #endregion
+
+        #region UI
 
         /// <summary>
         /// Shows the popup's name (the string under UIPopupNames_&lt;Name&gt;) in the title text.
@@ -223,5 +229,7 @@ namespace ObmeRix.UserInterface
             UIManager uiManager = UIManager.Instance;
             return uiManager != null ? uiManager.PopupManager : null;
         }
+
+        #endregion
     }
 }

@@ -69,7 +69,7 @@ namespace Rewired
             return 0f;
         }
 
-        // --- [ stand-in input (not Rewired API) ] ---
+        #region stand-in input (not Rewired API)
 
         /// <summary>The action is down on the next frame and released on the frame after.</summary>
         public void PressButton(string actionName)
@@ -185,5 +185,7 @@ namespace Rewired
                 }
             }
         }
+
+        #endregion
     }
 }

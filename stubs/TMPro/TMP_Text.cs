@@ -12,7 +12,8 @@ namespace TMPro
 {
     public abstract class TMP_Text : MaskableGraphic
     {
-        // --- [ Size estimate constants ] ---
+        #region Size estimate constants
+
         private const float CharacterWidthPerFontSize = 0.5f;
         private const float LineHeightPerFontSize = 1.2f;
 
@@ -127,7 +128,9 @@ namespace TMPro
             set { m_spriteAsset = value; }
         }
 
-        // --- [ Preferred size ] ---
+        #endregion
+
+        #region Preferred size
 
         public virtual float preferredWidth
         {
@@ -241,5 +244,7 @@ namespace TMPro
             lines.Add(current.ToString());
             return lines;
         }
+
+        #endregion
     }
 }

@@ -63,7 +63,7 @@ namespace UnityEngine.Tilemaps
             get { return new BoundsInt(m_Origin, m_Size); }
         }
 
-        // --- [ cells ] ---
+        #region cells
 
         private void Include(Vector3Int position)
         {
@@ -133,5 +133,7 @@ namespace UnityEngine.Tilemaps
         {
             return LocalToWorld(GetCellCenterLocal(position));
         }
+
+        #endregion
     }
 }

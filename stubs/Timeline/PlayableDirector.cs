@@ -67,7 +67,7 @@ namespace UnityEngine.Playables
             get { return m_PlayableAsset != null ? m_PlayableAsset.duration : 0.0; }
         }
 
-        // --- [ playback ] ---
+        #region playback
 
         public void Play()
         {
@@ -105,7 +105,9 @@ namespace UnityEngine.Playables
             s_Playing.Remove(this);
         }
 
-        // --- [ bindings ] ---
+        #endregion
+
+        #region bindings
 
         public void SetGenericBinding(Object key, Object value)
         {
@@ -122,7 +124,9 @@ namespace UnityEngine.Playables
             return key != null && m_Bindings.TryGetValue(key, out value) ? value : null;
         }
 
-        // --- [ update ] ---
+        #endregion
+
+        #region update
 
         private static void UpdateAll()
         {
@@ -166,5 +170,7 @@ namespace UnityEngine.Playables
                     break;
             }
         }
+
+        #endregion
     }
 }

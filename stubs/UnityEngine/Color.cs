@@ -29,7 +29,8 @@ namespace UnityEngine
             a = 1f;
         }
 
-        // --- [ named colours ] ---
+        #region named colours
+
         public static Color red => new Color(1f, 0f, 0f, 1f);
         public static Color green => new Color(0f, 1f, 0f, 1f);
         public static Color blue => new Color(0f, 0f, 1f, 1f);
@@ -71,5 +72,7 @@ namespace UnityEngine
             CultureInfo c = CultureInfo.InvariantCulture;
             return "RGBA(" + r.ToString("F3", c) + ", " + g.ToString("F3", c) + ", " + b.ToString("F3", c) + ", " + a.ToString("F3", c) + ")";
         }
+
+        #endregion
     }
 }

@@ -88,7 +88,8 @@ namespace UnityEngine
             set => s_Skin = value;
         }
 
-        // --- [ stand-in feed ] ---
+        #region stand-in feed
+
         public static void Click(string buttonText)
         {
             s_PendingClicks.Add(buttonText);
@@ -115,16 +116,21 @@ namespace UnityEngine
             s_PendingClicks.Clear();
         }
 
-        // --- [ controls ] ---
+        #endregion
+
+        #region controls
 
         public static void DrawTextureWithTexCoords(Rect position, Texture image, Rect texCoords)
         {
         }
+
+        #endregion
     }
 
     public class GUILayout
     {
-        // --- [ windows ] ---
+        #region windows
+
         // The window's contents are drawn by its function at once; nothing moves the window.
         public static Rect Window(int id, Rect screenRect, GUI.WindowFunction func, string text, params GUILayoutOption[] options)
         {
@@ -132,13 +138,19 @@ namespace UnityEngine
             return screenRect;
         }
 
-        // --- [ options ] ---
+        #endregion
+
+        #region options
+
         public static GUILayoutOption Width(float width) => new GUILayoutOption();
         public static GUILayoutOption Height(float height) => new GUILayoutOption();
         public static GUILayoutOption MinHeight(float minHeight) => new GUILayoutOption();
         public static GUILayoutOption ExpandWidth(bool expand) => new GUILayoutOption();
 
-        // --- [ groups ] ---
+        #endregion
+
+        #region groups
+
         public static void BeginHorizontal(params GUILayoutOption[] options)
         {
         }
@@ -176,7 +188,9 @@ namespace UnityEngine
         {
         }
 
-        // --- [ controls ] ---
+        #endregion
+
+        #region controls
 
         public static void Label(string text, GUIStyle style, params GUILayoutOption[] options)
         {
@@ -225,5 +239,7 @@ namespace UnityEngine
             }
             return selected;
         }
+
+        #endregion
     }
 }

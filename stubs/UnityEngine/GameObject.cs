@@ -136,7 +136,8 @@ namespace UnityEngine
             }
         }
 
-        // --- [ components ] ---
+        #region components
+
         public T AddComponent<T>() where T : Component
         {
             return (T)AddComponent(typeof(T));
@@ -228,7 +229,9 @@ namespace UnityEngine
             return (T)(object)World.FindInParent(this, typeof(T), includeInactive);
         }
 
-        // --- [ messages ] ---
+        #endregion
+
+        #region messages
 
         public void SendMessage(string methodName, object value)
         {
@@ -239,5 +242,7 @@ namespace UnityEngine
         {
             World.SendMessage(this, methodName, value, true, options);
         }
+
+        #endregion
     }
 }

@@ -23,7 +23,8 @@ namespace UnityEngine
         public static bool GetMouseButtonDown(int button) => GetKeyDown(MouseKey(button));
         public static bool GetMouseButtonUp(int button) => GetKeyUp(MouseKey(button));
 
-        // --- [ stand-in feed ] ---
+        #region stand-in feed
+
         public static void SetKey(KeyCode key, bool held)
         {
             if (held)
@@ -78,5 +79,7 @@ namespace UnityEngine
         {
             return button >= 0 && button <= 6 ? KeyCode.Mouse0 + button : KeyCode.None;
         }
+
+        #endregion
     }
 }

@@ -11,13 +11,17 @@ namespace UnityEngine
         public const float Rad2Deg = 1f / Deg2Rad;
         public static readonly float Epsilon = float.Epsilon;
 
-        // --- [ trigonometry and powers ] ---
+        #region trigonometry and powers
+
         public static float Sin(float f) => (float)Math.Sin(f);
         public static float Cos(float f) => (float)Math.Cos(f);
         public static float Atan2(float y, float x) => (float)Math.Atan2(y, x);
         public static float Sqrt(float f) => (float)Math.Sqrt(f);
 
-        // --- [ sign, abs, min, max ] ---
+        #endregion
+
+        #region sign, abs, min, max
+
         public static float Abs(float f) => Math.Abs(f);
         public static float Sign(float f) => f >= 0f ? 1f : -1f;
         public static float Min(float a, float b) => a < b ? a : b;
@@ -42,14 +46,20 @@ namespace UnityEngine
             return m;
         }
 
-        // --- [ rounding ] ---
+        #endregion
+
+        #region rounding
+
         public static float Round(float f) => (float)Math.Round(f);
         public static int RoundToInt(float f) => (int)Math.Round(f);
         public static float Floor(float f) => (float)Math.Floor(f);
         public static int FloorToInt(float f) => (int)Math.Floor(f);
         public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 
-        // --- [ clamping and interpolation ] ---
+        #endregion
+
+        #region clamping and interpolation
+
         public static float Clamp(float value, float min, float max)
         {
             if (value < min)
@@ -111,5 +121,7 @@ namespace UnityEngine
         {
             return Abs(b - a) < Max(0.000001f * Max(Abs(a), Abs(b)), Epsilon * 8f);
         }
+
+        #endregion
     }
 }

@@ -101,7 +101,7 @@ namespace UnityEngine
             return !CompareBaseObjects(x, y);
         }
 
-        // --- [ Instantiate ] ---
+        #region Instantiate
 
         public static T Instantiate<T>(T original) where T : Object
         {
@@ -123,7 +123,10 @@ namespace UnityEngine
             return (T)ObjectCloner.Clone(original, parent, false, position, rotation);
         }
 
-        // --- [ Destroy ] ---
+        #endregion
+
+        #region Destroy
+
         public static void Destroy(Object obj)
         {
             Destroy(obj, 0f);
@@ -175,7 +178,10 @@ namespace UnityEngine
             go.m_Scene = SceneManagement.SceneManager.DontDestroyOnLoadHandle;
         }
 
-        // --- [ Find ] ---
+        #endregion
+
+        #region Find
+
         public static T FindObjectOfType<T>() where T : Object
         {
             return FindObjectOfType<T>(false);
@@ -204,5 +210,7 @@ namespace UnityEngine
             }
             return result.ToArray();
         }
+
+        #endregion
     }
 }

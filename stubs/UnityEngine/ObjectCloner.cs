@@ -34,7 +34,8 @@ namespace UnityEngine
             return CloneAsset(original);
         }
 
-        // --- [ hierarchy ] ---
+        #region hierarchy
+
         private static Object CloneHierarchy(Object original, Transform parent, bool worldPositionStays, Vector3? position, Quaternion? rotation)
         {
             GameObject sourceRoot = original as GameObject ?? ((Component)original).m_GameObject;
@@ -122,7 +123,10 @@ namespace UnityEngine
             return go;
         }
 
-        // --- [ assets ] ---
+        #endregion
+
+        #region assets
+
         private static Object CloneAsset(Object original)
         {
             Object copy = (Object)CreateInstance(original.GetType());
@@ -144,7 +148,10 @@ namespace UnityEngine
             return RuntimeHelpers.GetUninitializedObject(type);
         }
 
-        // --- [ fields ] ---
+        #endregion
+
+        #region fields
+
         private static void CopyFields(object source, object target, Dictionary<Object, Object> map, int depth)
         {
             foreach (FieldInfo f in FieldsOf(source.GetType()))
@@ -287,5 +294,7 @@ namespace UnityEngine
             }
             return value;
         }
+
+        #endregion
     }
 }

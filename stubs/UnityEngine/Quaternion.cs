@@ -31,7 +31,8 @@ namespace UnityEngine
             set => this = Euler(value);
         }
 
-        // --- [ construction ] ---
+        #region construction
+
         public static Quaternion Euler(float x, float y, float z)
         {
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
@@ -124,7 +125,10 @@ namespace UnityEngine
             return a.x * b.x + a.y * b.y + a.z * b.z + a.w * b.w;
         }
 
-        // --- [ operators ] ---
+        #endregion
+
+        #region operators
+
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
         {
             return new Quaternion(
@@ -164,7 +168,10 @@ namespace UnityEngine
             return "(" + x.ToString("F5", c) + ", " + y.ToString("F5", c) + ", " + z.ToString("F5", c) + ", " + w.ToString("F5", c) + ")";
         }
 
-        // --- [ conversions ] ---
+        #endregion
+
+        #region conversions
+
         // Rotation matrix rows (m00 m01 m02 / m10 m11 m12 / m20 m21 m22) to a quaternion.
         internal static Quaternion FromMatrix(float m00, float m01, float m02, float m10, float m11, float m12, float m20, float m21, float m22)
         {
@@ -243,5 +250,7 @@ namespace UnityEngine
             }
             return result;
         }
+
+        #endregion
     }
 }

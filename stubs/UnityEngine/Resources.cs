@@ -110,7 +110,8 @@ namespace UnityEngine
             s_Cache.Clear();
         }
 
-        // --- [ loading ] ---
+        #region loading
+
         private static bool IsFileBacked(Type type)
         {
             return type == typeof(TextAsset) || type == typeof(Object) || IsGameScriptableObject(type);
@@ -302,5 +303,7 @@ namespace UnityEngine
                 throw new NotSupportedException();
             }
         }
+
+        #endregion
     }
 }

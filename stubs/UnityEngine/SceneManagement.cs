@@ -84,7 +84,8 @@ namespace UnityEngine.SceneManagement
             }
         }
 
-        // --- [ stand-in internals ] ---
+        #region stand-in internals
+
         internal static SceneRecord Record(int handle)
         {
             EnsureInitialScene();
@@ -209,5 +210,7 @@ namespace UnityEngine.SceneManagement
                 }
             }
         }
+
+        #endregion
     }
 }

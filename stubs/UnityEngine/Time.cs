@@ -48,7 +48,8 @@ namespace UnityEngine
             set => s_FixedDeltaTime = Math.Max(value, 0.0001f);
         }
 
-        // --- [ frame driver ] ---
+        #region frame driver
+
         internal static void BeginFrame(float frameDelta)
         {
             s_FrameCount++;
@@ -88,5 +89,7 @@ namespace UnityEngine
             s_FrameCount = 0;
             s_InFixedTimeStep = false;
         }
+
+        #endregion
     }
 }

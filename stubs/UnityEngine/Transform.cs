@@ -30,7 +30,8 @@ namespace UnityEngine
             m_LocalPosition = value;
         }
 
-        // --- [ local values ] ---
+        #region local values
+
         public Vector3 localPosition
         {
             get => GetLocalPosition();
@@ -55,7 +56,10 @@ namespace UnityEngine
             set => m_LocalRotation = Quaternion.Euler(value);
         }
 
-        // --- [ world values ] ---
+        #endregion
+
+        #region world values
+
         public Vector3 position
         {
             get => m_Parent is null ? GetLocalPosition() : m_Parent.TransformPoint(GetLocalPosition());
@@ -93,7 +97,10 @@ namespace UnityEngine
             set => rotation = Quaternion.LookRotation(value);
         }
 
-        // --- [ point and direction conversion ] ---
+        #endregion
+
+        #region point and direction conversion
+
         public Vector3 TransformPoint(Vector3 position)
         {
             Vector3 p = GetLocalPosition() + m_LocalRotation * Vector3.Scale(m_LocalScale, position);
@@ -117,7 +124,9 @@ namespace UnityEngine
             return scale == 0f ? 0f : value / scale;
         }
 
-        // --- [ movement ] ---
+        #endregion
+
+        #region movement
 
         public void Translate(Vector3 translation, Space relativeTo)
         {
@@ -149,7 +158,10 @@ namespace UnityEngine
             }
         }
 
-        // --- [ hierarchy ] ---
+        #endregion
+
+        #region hierarchy
+
         public Transform parent
         {
             get => m_Parent;
@@ -254,5 +266,7 @@ namespace UnityEngine
             // A copy, so children may be moved or destroyed while a caller walks them.
             return m_Children.ToArray().GetEnumerator();
         }
+
+        #endregion
     }
 }

@@ -20,7 +20,8 @@ namespace UnityEngine
             this.y = y;
         }
 
-        // --- [ constants ] ---
+        #region constants
+
         public static Vector2 zero => new Vector2(0f, 0f);
         public static Vector2 one => new Vector2(1f, 1f);
         public static Vector2 up => new Vector2(0f, 1f);
@@ -28,7 +29,10 @@ namespace UnityEngine
         public static Vector2 left => new Vector2(-1f, 0f);
         public static Vector2 right => new Vector2(1f, 0f);
 
-        // --- [ properties ] ---
+        #endregion
+
+        #region properties
+
         public float magnitude => (float)Math.Sqrt(x * x + y * y);
         public float sqrMagnitude => x * x + y * y;
 
@@ -57,7 +61,10 @@ namespace UnityEngine
             }
         }
 
-        // --- [ static helpers ] ---
+        #endregion
+
+        #region static helpers
+
         public static float Distance(Vector2 a, Vector2 b)
         {
             return (a - b).magnitude;
@@ -116,7 +123,10 @@ namespace UnityEngine
             return new Vector2(Math.Max(a.x, b.x), Math.Max(a.y, b.y));
         }
 
-        // --- [ operators ] ---
+        #endregion
+
+        #region operators
+
         public static Vector2 operator +(Vector2 a, Vector2 b) => new Vector2(a.x + b.x, a.y + b.y);
         public static Vector2 operator -(Vector2 a, Vector2 b) => new Vector2(a.x - b.x, a.y - b.y);
         public static Vector2 operator /(Vector2 a, Vector2 b) => new Vector2(a.x / b.x, a.y / b.y);
@@ -149,5 +159,7 @@ namespace UnityEngine
             CultureInfo c = CultureInfo.InvariantCulture;
             return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ")";
         }
+
+        #endregion
     }
 }

@@ -28,7 +28,8 @@ namespace UnityEngine
             z = 0f;
         }
 
-        // --- [ constants ] ---
+        #region constants
+
         public static Vector3 zero => new Vector3(0f, 0f, 0f);
         public static Vector3 one => new Vector3(1f, 1f, 1f);
         public static Vector3 up => new Vector3(0f, 1f, 0f);
@@ -38,12 +39,18 @@ namespace UnityEngine
         public static Vector3 forward => new Vector3(0f, 0f, 1f);
         public static Vector3 back => new Vector3(0f, 0f, -1f);
 
-        // --- [ properties ] ---
+        #endregion
+
+        #region properties
+
         public float magnitude => (float)Math.Sqrt(x * x + y * y + z * z);
         public float sqrMagnitude => x * x + y * y + z * z;
         public Vector3 normalized => Normalize(this);
 
-        // --- [ static helpers ] ---
+        #endregion
+
+        #region static helpers
+
         public static Vector3 Normalize(Vector3 value)
         {
             float mag = value.magnitude;
@@ -93,7 +100,10 @@ namespace UnityEngine
             return current + delta / dist * maxDistanceDelta;
         }
 
-        // --- [ operators ] ---
+        #endregion
+
+        #region operators
+
         public static Vector3 operator +(Vector3 a, Vector3 b) => new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);
         public static Vector3 operator -(Vector3 a, Vector3 b) => new Vector3(a.x - b.x, a.y - b.y, a.z - b.z);
         public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
@@ -125,5 +135,7 @@ namespace UnityEngine
             CultureInfo c = CultureInfo.InvariantCulture;
             return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ")";
         }
+
+        #endregion
     }
 }

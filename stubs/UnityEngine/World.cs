@@ -27,7 +27,8 @@ namespace UnityEngine
         // While above zero (Instantiate building a copy), new objects are not activated.
         internal static int s_SuspendActivation;
 
-        // --- [ registry ] ---
+        #region registry
+
         internal static void Register(GameObject go)
         {
             s_All.Add(go);
@@ -53,7 +54,10 @@ namespace UnityEngine
             return result;
         }
 
-        // --- [ hierarchy ] ---
+        #endregion
+
+        #region hierarchy
+
         internal static void SetParent(Transform child, Transform parent, bool worldPositionStays)
         {
             if (child.m_Destroyed || ReferenceEquals(child.m_Parent, parent))
@@ -91,7 +95,10 @@ namespace UnityEngine
             RefreshActiveState(child.m_GameObject);
         }
 
-        // --- [ components ] ---
+        #endregion
+
+        #region components
+
         internal static Component AddComponent(GameObject go, Type type)
         {
             if (type == null || !typeof(Component).IsAssignableFrom(type) || type.IsAbstract || type.IsInterface)
@@ -185,7 +192,10 @@ namespace UnityEngine
             return rt;
         }
 
-        // --- [ activation ] ---
+        #endregion
+
+        #region activation
+
         // Brings the life cycle of go and its children in line with activeInHierarchy.
         internal static void RefreshActiveState(GameObject go)
         {
@@ -275,7 +285,10 @@ namespace UnityEngine
             SendLifecycle(c, Messages.Of(c.GetType()).OnDisable);
         }
 
-        // --- [ frame phases ] ---
+        #endregion
+
+        #region frame phases
+
         // Start for every live component not yet started; repeats for components that those Starts create.
         internal static void RunStartPhase()
         {
@@ -340,7 +353,10 @@ namespace UnityEngine
             }
         }
 
-        // --- [ invocation ] ---
+        #endregion
+
+        #region invocation
+
         internal static void SendLifecycle(Object target, System.Reflection.MethodInfo m)
         {
             if (m != null)
@@ -362,7 +378,10 @@ namespace UnityEngine
             }
         }
 
-        // --- [ destroy ] ---
+        #endregion
+
+        #region destroy
+
         internal static void ScheduleDestroy(Object obj, float delay)
         {
             if (obj is Transform)
@@ -538,7 +557,10 @@ namespace UnityEngine
             }
         }
 
-        // --- [ find ] ---
+        #endregion
+
+        #region find
+
         internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive)
         {
             bool wantsGameObjects = type.IsAssignableFrom(typeof(GameObject));
@@ -625,7 +647,10 @@ namespace UnityEngine
             return null;
         }
 
-        // --- [ messages ] ---
+        #endregion
+
+        #region messages
+
         internal static void SendMessage(GameObject go, string methodName, object value, bool hasValue, SendMessageOptions options)
         {
             if (go.m_Destroyed || !go.activeInHierarchy)
@@ -652,5 +677,7 @@ namespace UnityEngine
                 Debug.LogError("SendMessage " + methodName + " has no receiver!", go);
             }
         }
+
+        #endregion
     }
 }

@@ -69,7 +69,7 @@ namespace ObmeRix.Tests
             character.GetComponentInChildren<Animator>(true).SetFloat(name, 0f);
         }
 
-        // --- [ Brain ] ---
+        #region Brain
 
         /// <summary> A "Brain" child of the monster with no states yet. </summary>
         public static TSAIBrain AddBrain(TSCharacter owner)
@@ -112,5 +112,7 @@ namespace ObmeRix.Tests
         {
             return new TSAITransition { Decision = decision, TrueState = trueState };
         }
+
+        #endregion
     }
 }

@@ -12,10 +12,14 @@ namespace ObmeRix.Data.Game
     [Serializable]
     public class VProfile
     {
-        // --- [ Slot ] ---
+        #region Slot
+
         public int SlotIndex;
 
-        // --- [ Difficulty ] ---
+        #endregion
+
+        #region Difficulty
+
         [NonSerialized]
         public DifficultyLevels Difficulty;
         [NonSerialized]
@@ -23,7 +27,10 @@ namespace ObmeRix.Data.Game
         public string DifficultyString;
         public string MaxDifficultyString;
 
-        // --- [ Characters ] ---
+        #endregion
+
+        #region Characters
+
         /// <summary>
         /// -1 while no character is selected.
         /// </summary>
@@ -35,14 +42,20 @@ namespace ObmeRix.Data.Game
         /// </summary>
         public int LastItemSID;
 
-        // --- [ Owned ] ---
+        #endregion
+
+        #region Owned
+
         public VCurrency Currency;
         public VInventory Inventory;
         public VStorage Storage;
         public VCharacterPotion Potion;
         public VCharacterRune Rune;
 
-        // --- [ Progress ] ---
+        #endregion
+
+        #region Progress
+
         public VCharacterStage Stage;
         public VCharacterQuest Quest;
         public VDialogue Dialogue;
@@ -50,7 +63,10 @@ namespace ObmeRix.Data.Game
         public VTutorial Tutorial;
         public VStatistics Statistics;
 
+        #endregion
+
         #region Create / Load
+
         /// <summary>
         /// A new game: no character yet, the route starting at the prologue, the first difficulty.
         /// </summary>
@@ -168,6 +184,7 @@ namespace ObmeRix.Data.Game
         #endregion
 
         #region Character
+
         public VCharacter GetSelectedCharacter()
         {
             return FindCharacter(SelectedCharacterIndex);
@@ -272,6 +289,7 @@ namespace ObmeRix.Data.Game
         #endregion
 
         #region Equipment
+
         public bool CheckEquipedMeleeWeapon()
         {
             ItemData itemData = FindEquipedWeaponData();
@@ -318,6 +336,7 @@ namespace ObmeRix.Data.Game
         #endregion
 
         #region Difficulty
+
         /// <summary>
         /// Only a difficulty that is unlocked (at most MaxDifficulty) can be chosen.
         /// </summary>
@@ -413,6 +432,7 @@ namespace ObmeRix.Data.Game
         #endregion
 
         #region In-game data
+
         /// <summary>
         /// Ends the run: the characters, the run statistics and the items lost on death go back
         /// to their start state, and the route is built anew from the resurrection map.

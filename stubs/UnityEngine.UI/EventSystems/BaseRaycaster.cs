@@ -6,7 +6,8 @@ namespace UnityEngine.EventSystems
 {
     public abstract class BaseRaycaster : UIBehaviour
     {
-        // --- [ Registered raycasters (Unity keeps these in its RaycasterManager) ] ---
+        #region Registered raycasters (Unity keeps these in its RaycasterManager)
+
         internal static readonly List<BaseRaycaster> s_Raycasters = new List<BaseRaycaster>();
 
         public abstract void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList);
@@ -45,5 +46,7 @@ namespace UnityEngine.EventSystems
                 "sortOrderPriority: " + sortOrderPriority + "\n" +
                 "renderOrderPriority: " + renderOrderPriority;
         }
+
+        #endregion
     }
 }

@@ -21,7 +21,8 @@ namespace UnityEngine.EventSystems
             return data as T;
         }
 
-        // --- [ Handler functors ] ---
+        #region Handler functors
+
         private static readonly EventFunction<IPointerEnterHandler> s_PointerEnterHandler = Execute;
         private static readonly EventFunction<IPointerDownHandler> s_PointerDownHandler = Execute;
         private static readonly EventFunction<IPointerUpHandler> s_PointerUpHandler = Execute;
@@ -89,7 +90,9 @@ namespace UnityEngine.EventSystems
             get { return s_DeselectHandler; }
         }
 
-        // --- [ Sending ] ---
+        #endregion
+
+        #region Sending
 
         /// <summary>
         /// Calls the functor on every component of target that implements T (a Behaviour only
@@ -160,5 +163,7 @@ namespace UnityEngine.EventSystems
                 results.Add(components[i] as IEventSystemHandler);
             }
         }
+
+        #endregion
     }
 }

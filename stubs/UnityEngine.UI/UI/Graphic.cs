@@ -139,7 +139,7 @@ namespace UnityEngine.UI
             }
         }
 
-        // --- [ Dirty flags: only the layout one has an effect here ] ---
+        #region Dirty flags: only the layout one has an effect here
 
         public virtual void SetAllDirty()
         {
@@ -189,7 +189,9 @@ namespace UnityEngine.UI
             base.OnDisable();
         }
 
-        // --- [ Raycast ] ---
+        #endregion
+
+        #region Raycast
 
         /// <summary>
         /// Whether a raycast at the screen point may hit this graphic: every ICanvasRaycastFilter
@@ -260,7 +262,9 @@ namespace UnityEngine.UI
             return true;
         }
 
-        // --- [ Cross fades ] ---
+        #endregion
+
+        #region Cross fades
 
         public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
         {
@@ -328,5 +332,7 @@ namespace UnityEngine.UI
 
             return lerped;
         }
+
+        #endregion
     }
 }

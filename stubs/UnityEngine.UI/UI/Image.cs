@@ -113,7 +113,7 @@ namespace UnityEngine.UI
             SetAllDirty();
         }
 
-        // --- [ ILayoutElement ] ---
+        #region ILayoutElement
 
         public virtual void CalculateLayoutInputHorizontal()
         {
@@ -172,5 +172,7 @@ namespace UnityEngine.UI
         {
             get { return 0; }
         }
+
+        #endregion
     }
 }

@@ -53,7 +53,7 @@ namespace UnityEngine.UI
             get { return m_RectChildren; }
         }
 
-        // --- [ ILayoutElement ] ---
+        #region ILayoutElement
 
         /// <summary>
         /// Collects the child rects that take part: RectTransforms active in the hierarchy.
@@ -111,13 +111,17 @@ namespace UnityEngine.UI
             get { return 0; }
         }
 
-        // --- [ ILayoutController ] ---
+        #endregion
+
+        #region ILayoutController
 
         public abstract void SetLayoutHorizontal();
 
         public abstract void SetLayoutVertical();
 
-        // --- [ Helpers for the groups ] ---
+        #endregion
+
+        #region Helpers for the groups
 
         protected float GetTotalMinSize(int axis)
         {
@@ -247,7 +251,9 @@ namespace UnityEngine.UI
             SetDirty();
         }
 
-        // --- [ Rebuild requests ] ---
+        #endregion
+
+        #region Rebuild requests
 
         protected override void OnEnable()
         {
@@ -270,5 +276,7 @@ namespace UnityEngine.UI
 
             LayoutRebuilder.MarkLayoutForRebuild(rectTransform);
         }
+
+        #endregion
     }
 }

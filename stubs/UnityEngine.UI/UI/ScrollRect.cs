@@ -55,7 +55,7 @@ namespace UnityEngine.UI
             get { return m_Viewport != null ? m_Viewport : GetComponent<RectTransform>(); }
         }
 
-        // --- [ Bounds ] ---
+        #region Bounds
 
         /// <summary>
         /// The view rect and the content's corners in the view's local space. Content smaller than
@@ -177,7 +177,9 @@ namespace UnityEngine.UI
             }
         }
 
-        // --- [ Frame update ] ---
+        #endregion
+
+        #region Frame update
 
         protected virtual void LateUpdate()
         {
@@ -193,5 +195,7 @@ namespace UnityEngine.UI
                 SetContentAnchoredPosition(m_Content.anchoredPosition + offset);
             }
         }
+
+        #endregion
     }
 }

@@ -141,7 +141,7 @@ namespace UnityEngine.UI
             }
         }
 
-        // --- [ Life cycle ] ---
+        #region Life cycle
 
         protected override void OnEnable()
         {
@@ -177,7 +177,9 @@ namespace UnityEngine.UI
             DoStateTransition(currentSelectionState, false);
         }
 
-        // --- [ State transition ] ---
+        #endregion
+
+        #region State transition
 
         /// <summary>
         /// ColorTint fades the target graphic to the state's color times colorMultiplier.
@@ -235,7 +237,9 @@ namespace UnityEngine.UI
             DoStateTransition(currentSelectionState, false);
         }
 
-        // --- [ Selection and pointer events ] ---
+        #endregion
+
+        #region Selection and pointer events
 
         /// <summary>
         /// Makes this the EventSystem's selected object.
@@ -300,5 +304,7 @@ namespace UnityEngine.UI
             hasSelection = false;
             EvaluateAndTransitionToSelectionState();
         }
+
+        #endregion
     }
 }

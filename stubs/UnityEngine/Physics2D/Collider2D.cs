@@ -61,7 +61,7 @@ namespace UnityEngine
             }
         }
 
-        // --- [ stand-in shape ] ---
+        #region stand-in shape
 
         internal virtual Shape2D GetWorldShape()
         {
@@ -99,5 +99,7 @@ namespace UnityEngine
             }
             return Shape2D.FromPaths(kind, paths, 0f);
         }
+
+        #endregion
     }
 }

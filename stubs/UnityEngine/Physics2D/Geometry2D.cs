@@ -164,7 +164,7 @@ namespace UnityEngine
             return true;
         }
 
-        // --- [ point ] ---
+        #region point
 
         public static bool ContainsPoint(Shape2D shape, Vector2 p)
         {
@@ -242,7 +242,9 @@ namespace UnityEngine
             }
         }
 
-        // --- [ overlap ] ---
+        #endregion
+
+        #region overlap
 
         public static bool OverlapBox(Shape2D shape, Vector2 min, Vector2 max)
         {
@@ -405,7 +407,10 @@ namespace UnityEngine
             return false;
         }
 
-        // --- [ rays and sweeps ] ---
+        #endregion
+
+        #region rays and sweeps
+
         // direction must be normalized. A start inside the shape is handled by the caller.
 
         public static bool RaycastBox(Vector2 origin, Vector2 direction, Vector2 min, Vector2 max, float maxDistance, out float distance, out Vector2 normal)
@@ -620,5 +625,7 @@ namespace UnityEngine
             }
             return ContainsPoint(shape, origin);
         }
+
+        #endregion
     }
 }

@@ -21,7 +21,7 @@ namespace UnityEngine
         public static bool queriesHitTriggers { get; set; } = true;
         public static bool queriesStartInColliders { get; set; } = true;
 
-        // --- [ stand-in pair bookkeeping ] ---
+        #region stand-in pair bookkeeping
 
         private struct PairKey : IEquatable<PairKey>
         {
@@ -130,7 +130,9 @@ namespace UnityEngine
             return list;
         }
 
-        // --- [ casts ] ---
+        #endregion
+
+        #region casts
 
         private static List<RaycastHit2D> CastAll(Vector2 origin, Vector2 direction, float distance, Vector2 halfExtents, float radius, QueryFilter filter)
         {
@@ -203,7 +205,9 @@ namespace UnityEngine
             return new Vector2(cos * halfX + sin * halfY, sin * halfX + cos * halfY);
         }
 
-        // --- [ overlaps ] ---
+        #endregion
+
+        #region overlaps
 
         private static List<Collider2D> OverlapAll(Func<Shape2D, bool> test, QueryFilter filter)
         {
@@ -234,7 +238,9 @@ namespace UnityEngine
             return FirstOrNull(OverlapAll(BoxTest(point, size, angle), QueryFilter.Make(layerMask, minDepth, maxDepth)));
         }
 
-        // --- [ contacts of the last step ] ---
+        #endregion
+
+        #region contacts of the last step
 
         // Whether any collider attached to the body touches the given collider (or, without one, any collider in
         // the mask).
@@ -263,7 +269,9 @@ namespace UnityEngine
             return false;
         }
 
-        // --- [ simulation ] ---
+        #endregion
+
+        #region simulation
 
         public static bool Simulate(float step)
         {
@@ -409,5 +417,7 @@ namespace UnityEngine
                 m_Collider = other,
             };
         }
+
+        #endregion
     }
 }

@@ -99,7 +99,7 @@ namespace UnityEngine
             return Physics2D.IsBodyTouching(this, null, layerMask);
         }
 
-        // --- [ stand-in step ] ---
+        #region stand-in step
 
         internal void Step(float step)
         {
@@ -119,5 +119,7 @@ namespace UnityEngine
                 position = position + m_Velocity * step;
             }
         }
+
+        #endregion
     }
 }

@@ -57,7 +57,7 @@ namespace UnityEngine
             }
         }
 
-        // --- [ parameters ] ---
+        #region parameters
 
         public AnimatorControllerParameter[] parameters
         {
@@ -187,7 +187,9 @@ namespace UnityEngine
             Ensure(id, AnimatorControllerParameterType.Trigger).Bool = false;
         }
 
-        // --- [ states ] ---
+        #endregion
+
+        #region states
 
         private LayerState Layer(int layer)
         {
@@ -266,11 +268,15 @@ namespace UnityEngine
             Layer(layerIndex).Weight = weight;
         }
 
-        // --- [ state machine behaviours ] ---
+        #endregion
+
+        #region state machine behaviours
 
         // Stand-in only: attaches a behaviour to every state.
 
-        // --- [ update ] ---
+        #endregion
+
+        #region update
 
         private static void UpdateAll()
         {
@@ -311,7 +317,9 @@ namespace UnityEngine
             }
         }
 
-        // --- [ hashes ] ---
+        #endregion
+
+        #region hashes
 
         // CRC-32 of the UTF-8 name.
         public static int StringToHash(string name)
@@ -347,5 +355,7 @@ namespace UnityEngine
             }
             return table;
         }
+
+        #endregion
     }
 }

@@ -131,7 +131,7 @@ namespace UnityEngine
             set { m_Depth = value; }
         }
 
-        // --- [ conversions ] ---
+        #region conversions
 
         // World point into the camera's own axes (x right, y up, z forward), ignoring the camera's scale.
         private Vector3 ToCameraSpace(Vector3 world)
@@ -196,5 +196,7 @@ namespace UnityEngine
         {
             return ViewportToWorldPoint(ScreenToViewportPoint(position));
         }
+
+        #endregion
     }
 }

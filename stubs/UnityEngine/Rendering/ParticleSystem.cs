@@ -40,7 +40,7 @@ namespace UnityEngine
         [NonSerialized]
         private float m_LastSync;
 
-        // --- [ modules ] ---
+        #region modules
 
         // No particles are drawn, so nothing reads a colour: the stand-in keeps none.
         public struct MinMaxGradient
@@ -85,7 +85,9 @@ namespace UnityEngine
             get { return new MainModule(this); }
         }
 
-        // --- [ play state ] ---
+        #endregion
+
+        #region play state
 
         private void Sync()
         {
@@ -180,5 +182,7 @@ namespace UnityEngine
                 }
             }
         }
+
+        #endregion
     }
 }
