@@ -105,6 +105,12 @@ namespace UnityEngine
             SceneManager.Register(sceneName, build);
         }
 
+        /// <summary> Makes Resources.Load of the path give this object, as a prefab asset would. </summary>
+        public static void RegisterPrefab(string path, GameObject prefab)
+        {
+            Resources.AddPrefab(path, prefab);
+        }
+
         private static void Raise(Action handlers)
         {
             if (handlers == null)

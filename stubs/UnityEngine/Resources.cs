@@ -3,7 +3,8 @@
 // TextAsset: the file with that path and any extension. A ScriptableObject type of the game: "<path>.json" read
 // with Newtonsoft.Json into a new instance (public fields, [SerializeField] private fields, settable properties;
 // a member holding an engine object takes a Resources path string, or an inline object for a ScriptableObject).
-// Prefabs (GameObject, components): null, as for a missing asset. Art (the stand-in's own types such as Sprite,
+// Prefabs (GameObject, components): the object that Engine.RegisterPrefab put at that path (a test's assembled
+// prefab), else null, as for a missing asset. Art (the stand-in's own types such as Sprite,
 // Texture2D, AudioClip, Material, fonts): a blank placeholder named after the path. A missing file: null.
 // Paths are matched without regard to case. Loaded assets are cached per path and type, so loading twice gives the
 // same object, as in Unity.
@@ -25,6 +26,7 @@ namespace UnityEngine
     public sealed class Resources
     {
         private static readonly Dictionary<string, Object> s_Cache = new Dictionary<string, Object>();
+        private static readonly Dictionary<string, GameObject> s_Prefabs = new Dictionary<string, GameObject>();
         private static readonly Assembly s_EngineAssembly = typeof(Object).Assembly;
 
         private static string Root => Path.Combine(AppContext.BaseDirectory, "Resources");
@@ -108,6 +110,12 @@ namespace UnityEngine
         internal static void ClearCache()
         {
             s_Cache.Clear();
+            s_Prefabs.Clear();
+        }
+
+        internal static void AddPrefab(string path, GameObject prefab)
+        {
+            s_Prefabs[path.ToLowerInvariant()] = prefab;
         }
 
         #region loading
@@ -126,7 +134,8 @@ namespace UnityEngine
         {
             if (typeof(GameObject).IsAssignableFrom(type) && type != typeof(Object) || typeof(Component).IsAssignableFrom(type))
             {
-                return null;
+                s_Prefabs.TryGetValue(path.ToLowerInvariant(), out GameObject prefab);
+                return prefab == null || type == typeof(GameObject) ? prefab : prefab.GetComponent(type);
             }
             string name = Path.GetFileName(path);
             if (type == typeof(TextAsset) || type == typeof(Object))

@@ -85,10 +85,9 @@ namespace ObmeRix.Tests
 
         /// <summary>
         /// The drop object prefab of an equipment item (layer DropObject, tag Interaction, a body
-        /// and a collider), spawned through the pool and set up with the item as
-        /// ResourcesManager.SpawnDropEquipment does.
+        /// and a collider), at the path where ResourcesManager.SpawnDropEquipment finds it.
         /// </summary>
-        public static DropEquipment SpawnDropEquipment(VItem item, Vector3 position)
+        public static void BuildDropEquipmentPrefab()
         {
             GameObject prefab = new GameObject("DropEquipment");
             prefab.SetActive(false);
@@ -101,10 +100,29 @@ namespace ObmeRix.Tests
             dropPrefab.AutoGetComponents();
             dropPrefab.AutoSetting();
             dropPrefab.Collider = collider;
+            Engine.RegisterPrefab(PathManager.FindPrefabPath("DropEquipment"), prefab);
+        }
 
-            DropEquipment drop = Lean.Pool.LeanPool.Spawn(prefab, position, Quaternion.identity).GetComponent<DropEquipment>();
-            drop.Setup(item);
-            return drop;
+        /// <summary>
+        /// A treasure box as the map prefab holds it (layer InteractionObject, tag Interaction): a body, a trigger collider and, on a child, its drop
+        /// spawner with the TreasureBox table; initialized as the stage initializes its map objects.
+        /// </summary>
+        public static TreasureBox BuildTreasureBox(Vector3 position)
+        {
+            GameObject root = new GameObject("TreasureBox");
+            root.transform.position = position;
+            root.layer = TSLayers.InteractionObject;
+            root.tag = GameTags.Interaction.ToString();
+            Rigidbody2D body = root.AddComponent<Rigidbody2D>();
+            BoxCollider2D collider = root.AddComponent<BoxCollider2D>();
+            collider.isTrigger = true;
+            GameScene.Child(root, "DropObjectSpawner").AddComponent<TSDropObjectSpawner>().Name = DropSpawnerNames.TreasureBox;
+            TreasureBox box = root.AddComponent<TreasureBox>();
+            box.AutoGetComponents();
+            box.Rigidbody = body;
+            box.Collider = collider;
+            box.Initialization();
+            return box;
         }
 
         /// <summary>

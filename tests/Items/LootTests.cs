@@ -7,39 +7,32 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P10: an equipment item is generated with its grade and options from the sheets, and the
-    /// player picks its drop up into the bag. A drop spawner's equipment (TSDropObjectSpawner,
-    /// with the slots of its drop type) comes out of the unwritten drop prefab, which loads as
-    /// null, so the drop here is assembled as that prefab holds it.
+    /// P10: the player opens a treasure box; its drop spawner generates a Rare equipment item with
+    /// its options from the sheets and drops it, and the player picks it up into the bag.
     /// </summary>
     public class LootTests : GameTest
     {
         [Test]
-        public void DroppedEquipmentIsPickedUpIntoTheBag()
+        public void TreasureBoxDropIsPickedUpIntoTheBag()
         {
             VProfile profile = GameScene.StartGame(CharacterNames.MagicSwordman);
             ItemsScene.BuildHUD();
+            GameScene.BuildFloor(-5f, 5f);
             PlayerCharacter player = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
+            ItemsScene.BuildDropEquipmentPrefab();
+            ItemsScene.BuildTreasureBox(player.transform.position + Vector3.right);
             Engine.Frames(2);
 
-            VEquipment item = VItemGenerator.CreateEquipment(ItemNames.OneHandedSword2, 1, GradeNames.Rare);
-            Assert.AreEqual(12f, item.FindStatOption(StatNames.MagicAttack, ItemOptionTypes.Base).Value);
-            ItemOption[] subOptions = item.GetTypeInOptions(ItemOptionTypes.Sub);
-            Assert.AreEqual(2, subOptions.Length);
-            Assert.AreNotEqual(subOptions[0].Name, subOptions[1].Name);
-            Assert.That(subOptions[0].Value, Is.InRange(2f, 5f));
-
-            // The drop lands at the player's feet; the player picks it up with Interact.
-            ItemsScene.SpawnDropEquipment(item, player.transform.position);
-            Engine.Frames(3);
+            ReInput.players.GetPlayer(0).PressButton("Interact");
+            Engine.RunFor(0.5f);
             ReInput.players.GetPlayer(0).PressButton("Interact");
             Engine.Frames(2);
 
-            VItem taken = profile.Inventory.FindItem(item.SID);
+            VEquipment taken = (VEquipment)profile.Inventory.GetItems().Find(item => item.Grade == GradeNames.Rare);
             Assert.IsNotNull(taken);
-            // The weapon slot holds the starting sword, so the new sword goes to the first bag slot.
-            Assert.AreEqual(0, taken.SlotIndex);
-            Assert.AreEqual(ItemNames.OneHandedSword1, profile.Inventory.FindEquipedName(EquipmentSlotTypes.Weapons));
+            ItemOption[] subOptions = taken.GetTypeInOptions(ItemOptionTypes.Sub);
+            Assert.AreEqual(2, subOptions.Length);
+            Assert.AreNotEqual(subOptions[0].Name, subOptions[1].Name);
         }
     }
 }
