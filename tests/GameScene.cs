@@ -7,9 +7,8 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// What the game's scenes and prefabs hold that several test folders build alike: the
-    /// GameManager with a new profile, floors, the UI root, and characters assembled from their
-    /// parts as their prefabs hold them. Each folder's own scene helper adds what only its jobs need.
+    /// What several test folders build alike: the GameManager with a new profile, floors, the UI
+    /// root and characters assembled as their prefabs hold them.
     /// </summary>
     public static class GameScene
     {
@@ -57,10 +56,9 @@ namespace ObmeRix.Tests
         #region UI
 
         /// <summary>
-        /// The UI root, built inactive and woken with its fields set: a canvas per name (the
-        /// Notice one a NoticeCanvasOrder) with the canvas manager, which collects them when it
-        /// wakes; the details manager; the popup manager with its select controller; the gauge
-        /// manager; and the HUD player panel with its skill row, each as asked.
+        /// The UI root, built inactive and woken: a canvas per name with the canvas manager, the details
+        /// manager, the popup manager with its select controller, the gauge manager and the HUD player
+        /// panel with its skill row, each as asked.
         /// </summary>
         public static UIManager BuildUI(CanvasOrderNames[] canvases = null, bool popups = true, bool details = false, bool gauges = false, bool skillRow = false)
         {
@@ -114,12 +112,9 @@ namespace ObmeRix.Tests
         #region Characters
 
         /// <summary>
-        /// A character prefab as it is stored (inactive), T on its root named characterName (the
-        /// player's object is "PlayerCharacter"): the body (a collider of bodySize with the feet at
-        /// the object's position, a kinematic body, the physics controller), the hit box with its
-        /// life and vital (PlayerVital, BossVital or Vital after T) on "Vital", the systems and the
-        /// horizontal movement on the root, and the animator with its attack-event receiver on
-        /// "Model". The caller adds its attacks, then spawns it.
+        /// A character prefab (inactive), T on its root: the body (collider of bodySize, feet at the
+        /// position, kinematic body, physics controller), the hit box with life and vital on "Vital",
+        /// the systems and movement on the root, the animator and its attack events on "Model".
         /// </summary>
         public static T BuildCharacter<T>(CharacterNames characterName, Vector3 position, Vector2 bodySize) where T : TSCharacter
         {
@@ -163,10 +158,9 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The player prefab's root as the jobs that reach only its systems build it (inactive; no
-        /// rigidbody, movement or model): the body collider of 1 x 2 moved by bodyOffset, the
-        /// physics controller, the stat, buff, skill and attack systems, and the hit box with its
-        /// life and PlayerVital on "Vital". The caller adds what its job reaches, then wakes it.
+        /// The player prefab's root (inactive) for jobs that reach only its systems: the 1 x 2 body
+        /// collider moved by bodyOffset, physics controller, systems and the hit box with life and
+        /// PlayerVital on "Vital". The caller adds what its job reaches, then wakes it.
         /// </summary>
         public static PlayerCharacter BuildPlayerSystems(CharacterNames characterName, Vector3 position, Vector2 bodyOffset)
         {

@@ -4,15 +4,13 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// Builds the player prefab as the movement and skill-input tests reach it: the character
-    /// with its abilities and parts, woken with its serialized fields set and initialized as the
-    /// spawner does. The game, the UI and the floor come from GameScene.
+    /// The player prefab as the movement and skill-input tests reach it, woken with its fields set
+    /// and initialized as the spawner does.
     /// </summary>
     internal static class PlayerScene
     {
         /// <summary>
-        /// The player prefab: its systems (GameScene.BuildPlayerSystems, feet at the object's
-        /// position), the abilities on the root, and the animator with its animation-event
+        /// The player prefab: its systems, the abilities on the root, the animator and its event
         /// receivers on "Model" (the dash clip's event starts FV Dash, its first entry).
         /// </summary>
         public static PlayerCharacter BuildPlayer(CharacterNames characterName, Vector3 position)

@@ -6,9 +6,8 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// Builds what a stage scene and the character prefabs would hold for the combat tests: a
-    /// started game on a floor, characters assembled from their parts (GameScene.BuildCharacter),
-    /// and the attack areas, launchers and projectiles the tests give them.
+    /// What a stage scene and the character prefabs hold for the combat tests: a game on a floor,
+    /// characters, and the attack areas, launchers and projectiles the tests give them.
     /// </summary>
     public static class CombatScene
     {
@@ -66,10 +65,8 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// A linear projectile prefab as the editor stores it (an inactive template): a trigger
-        /// body whose collider controller hits monsters, a child attack with the hitmark that
-        /// deals the damage, and hit feedbacks that play a sound; the references are filled by
-        /// the AutoGetComponents helpers as the editor does.
+        /// A linear projectile prefab (inactive): a trigger body whose collider controller hits
+        /// monsters, a child attack with the hitmark, and hit feedbacks that play a sound.
         /// </summary>
         public static GameObject BuildLinearProjectilePrefab(ProjectileNames name, HitmarkNames hitmark, float speed, SoundNames hitSound)
         {

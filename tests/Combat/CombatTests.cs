@@ -7,10 +7,9 @@ namespace ObmeRix.Tests
     public class CombatTests : GameTest
     {
         /// <summary>
-        /// The sword swing's animation event switches on the WeaponAttack1 area; the skeleton in
-        /// reach takes the damage DamageCalculator computes from both sides' stats (attack 40,
-        /// reduced by its armor 5 as 5 / (5 + 451)) once per swing, and the second swing, which
-        /// empties its 60 life, reaches its death handling. Each hit shows the hitmark's hit effect.
+        /// The swing's animation event switches on the WeaponAttack1 area; the skeleton takes the
+        /// damage DamageCalculator computes (attack 40 less armor 5 / (5 + 451)) once per swing, the
+        /// second swing kills it, and each hit shows the hitmark's hit effect.
         /// </summary>
         [Test]
         public void PlayerAttackDamagesAndKillsMonster()

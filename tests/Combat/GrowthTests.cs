@@ -7,10 +7,8 @@ namespace ObmeRix.Tests
     public class GrowthTests : GameTest
     {
         /// <summary>
-        /// Killing a level 1 skeleton gives its 10 EXP, which reaches the level 1 threshold of the
-        /// ExperiencePlayer sheet: the character rises to level 2 with the surplus kept, gains a
-        /// skill point and the level's growth (Life +10, Resource +5) raises the maxima while the
-        /// life and mana already spent stay spent.
+        /// A level 1 skeleton's 10 EXP reaches the level 1 threshold: level 2, the surplus kept, a skill
+        /// point, and the growth (Life +10, Resource +5) raises the maxima while spent life stays spent.
         /// </summary>
         [Test]
         public void KillExperienceLevelsUpCharacter()

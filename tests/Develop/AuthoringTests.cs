@@ -8,9 +8,8 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// D4: the editor-time helpers. DevTextDataManager writes the item-name enum with the name of a
-    /// new Item sheet row added (into the project's Assets/Resources/Text, here a temporary project
-    /// folder); the Auto* helpers fill a prefab's fields from its children's names.
+    /// D4: DevTextDataManager writes the item-name enum with a new Item row's name (into a temporary
+    /// project folder); the Auto* helpers fill a prefab's fields from its children's names.
     /// </summary>
     public class AuthoringTests : GameTest
     {

@@ -74,9 +74,8 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The cheat keys stay off as the code sets them: GameCheater switches its input off and
-        /// hides itself, so Left Shift + G gives no gold. Switched on (a developer's edit), Left
-        /// Shift + D hits the player with the DamageMyself hitmark.
+        /// The cheat keys stay off as the code sets them (Left Shift + G gives no gold); switched on,
+        /// Left Shift + D hits the player with the DamageMyself hitmark.
         /// </summary>
         [Test]
         public void CheatKeysStayOff_ShiftDHitsThePlayerOnceOn()

@@ -7,9 +7,8 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P24: once the player spawns, the HUD's gauges show its life and mana as they change, and
-    /// the currency counters follow the currency events; on a battle stage the remaining-monster
-    /// counter shows the monsters the stage spawned and counts down as they die.
+    /// P24: the HUD's gauges follow the player's life and mana, the counters follow the currency
+    /// events, and on a battle stage the remaining-monster counter counts down as monsters die.
     /// </summary>
     public class HUDTests : GameTest
     {

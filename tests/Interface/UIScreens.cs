@@ -9,10 +9,8 @@ using UnityEngine.UI;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// Builds the UI objects that the scenes' prefabs hold, from their components, and sets the
-    /// fields the editor would (AutoGetComponents, serialized lists and events). A component whose
-    /// Awake reads its fields gets them while its object is inactive, as a prefab wakes with its
-    /// fields already set.
+    /// The UI objects that the scenes' prefabs hold, with the fields the editor sets; a component
+    /// whose Awake reads its fields gets them while inactive, as a prefab wakes with them set.
     /// </summary>
     internal static class UIScreens
     {

@@ -7,9 +7,8 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P11: an item equipped into its slot adds its stats to the player's StatSystem and takes
-    /// them back when unequipped; a discarded item leaves the inventory; the save keeps the
-    /// equipment and its stats for the next boot; the bag's sort button packs the bag by item kind.
+    /// P11: an equipped item adds its stats and unequipping takes them back; a discarded item leaves
+    /// the inventory; the save keeps the equipment; the sort button packs the bag by item kind.
     /// </summary>
     public class EquipmentTests : GameTest
     {

@@ -9,9 +9,8 @@ using UnityEngine.UI;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// Builds what a playing scene and its prefabs hold for the skill and item jobs beside the game
-    /// (GameScene): the UI root with its canvases, popups and the HUD's skill row, the player
-    /// character with its systems, initialized as the spawner does, drops and the inventory popup.
+    /// What a playing scene and its prefabs hold for the skill and item jobs: the UI root, the
+    /// player with its systems, the skill tree, drops, the treasure box and the inventory popup.
     /// </summary>
     internal static class ItemsScene
     {
@@ -30,9 +29,8 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The player prefab's parts that skills, equipment and pickups reach: its systems and vital
-        /// (GameScene.BuildPlayerSystems), the skill input and the interaction on the root (with the
-        /// prefab's short interaction cooldown), the interact detector's trigger on "Interact Detector".
+        /// The player prefab's parts that skills, equipment and pickups reach: its systems, the skill
+        /// input and interaction (short cooldown) on the root, the detector on "Interact Detector".
         /// </summary>
         public static PlayerCharacter BuildPlayer(CharacterNames characterName)
         {
@@ -126,11 +124,9 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The inventory popup's parts that the bag and its sort button reach, as the prefab holds
-        /// them: the bag with its tab group, its tile group of bagSlots tiles (each with its
-        /// icon, grade frame and count text) and the sort button; the equipment window's (empty)
-        /// tile group and the item controller. Built inactive and woken with its fields set (the
-        /// editor's lookups see the inactive prefab's children too).
+        /// The inventory popup's parts that the bag and its sort button reach: the bag's tab group, its
+        /// bagSlots tiles (icon, grade frame, count text) and sort button, the equipment window's empty
+        /// tile group and the item controller; built inactive, then woken with its fields set.
         /// </summary>
         public static UIInventoryPopup BuildInventoryPopup(int bagSlots)
         {

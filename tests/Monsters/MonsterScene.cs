@@ -5,10 +5,9 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// Builds what a stage scene and the character prefabs hold for the monster tests: a started
-    /// game on a floor, the HUD canvas with the gauge manager, the player and monsters
-    /// (GameScene.BuildCharacter) with their attacks on "#Attacks", and AI brains whose states use
-    /// the game's own actions and decisions.
+    /// What a stage scene and the character prefabs hold for the monster tests: a game on a floor,
+    /// the HUD canvas with the gauge manager, the player and monsters with attacks on "#Attacks",
+    /// and AI brains made of the game's own actions and decisions.
     /// </summary>
     internal static class MonsterScene
     {

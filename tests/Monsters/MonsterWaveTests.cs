@@ -7,11 +7,9 @@ namespace ObmeRix.Tests
     public class MonsterWaveTests : GameTest
     {
         /// <summary>
-        /// A kill wave of two rounds: round 1 spawns its two monsters one second apart, round 2
-        /// spawns once both are dead, and the wave completes when round 2 dies.
-        /// Monster prefabs are not loadable here (ResourcesManager.SpawnMonsterCharacter loads the
-        /// prefab named after the monster), so each spawner is a BossCharacterSpawner, whose
-        /// BossCharacter field holds the scene's own monster that it spawns without a prefab.
+        /// A kill wave of two rounds: round 1 spawns its two monsters one second apart, round 2 spawns
+        /// once both are dead, and the wave completes when round 2 dies. Each spawner is a
+        /// BossCharacterSpawner, which spawns the scene's own monster without a prefab.
         /// </summary>
         [Test]
         public void KillWaveSpawnsEachRoundAndCompletesWhenAllDie()

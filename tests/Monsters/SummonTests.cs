@@ -6,11 +6,9 @@ namespace ObmeRix.Tests
     public class SummonTests : GameTest
     {
         /// <summary>
-        /// A summoner's prefab holds a summon entity (at most 1 at once); the stage's spawner of the
-        /// summoner hands it the spawners of its summons when it spawns it. Its summon event brings
-        /// one summon, a second brings none, and its death takes the summon along. Prefabs are not
-        /// loadable here, so each spawner is a BossCharacterSpawner holding the scene's own
-        /// character (as in MonsterWaveTests), and the characters are bosses of the sheet.
+        /// A summoner's summon entity (at most 1) gets its summons' spawners from the summoner's spawner:
+        /// a summon event brings one, a second none, and the summoner's death takes it along. The
+        /// spawners are BossCharacterSpawners holding scene characters (as in MonsterWaveTests).
         /// </summary>
         [Test]
         public void SummonerBringsItsSummonUpToMaxCountAndItsDeathTakesItAlong()

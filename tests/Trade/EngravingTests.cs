@@ -10,9 +10,8 @@ using UnityEngine.UI;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P14 (engraving): an item put on the engraving table is priced by its level and grade;
-    /// engraving the chosen sub option spends the magic stones, and the confirmation swaps that one
-    /// option for a newly rolled one while the others stay. Without the stones nothing happens.
+    /// P14 (engraving): the table prices an item by level and grade; engraving a sub option spends
+    /// the magic stones and rerolls only that option. Without the stones nothing happens.
     /// </summary>
     public class EngravingTests : TradeTest
     {

@@ -5,9 +5,8 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P17: an essence taken from a linked set is kept and teaches its skill while the other
-    /// essences of the set go out; a soul gem taken twice rises to level 2 and adds its stat twice;
-    /// a prayer adds one to its relic synergy, which with one matching relic completes it.
+    /// P17: a taken essence teaches its skill and the rest of its set goes; a soul gem taken twice
+    /// is level 2 and adds its stat twice; a prayer and one relic complete their synergy.
     /// </summary>
     public class EssenceSoulGemPrayerTests : TradeTest
     {

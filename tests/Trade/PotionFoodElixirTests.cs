@@ -125,10 +125,9 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// What a character took in the run stays on it: the player of the next stage and the
-        /// player after a save and continue get the soul gems' (3 x 5), the elixir's (5), the
-        /// running food's (3) and the relic's (5) Strength once, and the essence's skill stays at
-        /// its level.
+        /// What a character took stays on it: the next stage's player and the player after continue
+        /// get the soul gems' (3 x 5), elixir's (5), food's (3) and relic's (5) Strength once, and the
+        /// essence's skill keeps its level.
         /// </summary>
         [Test]
         public void NewPlayerAfterStageChangeAndContinue_GetsTheTakenEffectsOnce()

@@ -5,10 +5,9 @@ using ObmeRix.Data;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P16: relics taken through the relic collection manager fill the character's slots and add
-    /// their base stats to the player; two Vulnerability relics complete the synergy's first step
-    /// and teach its skill; with all nine slots full a new relic is refused, and the swap the
-    /// change popup offers replaces one.
+    /// P16: relics taken fill the slots and add their base stats; two Vulnerability relics complete
+    /// the synergy's first step and teach its skill; with nine slots full a new relic is refused
+    /// and the change popup's swap replaces one.
     /// </summary>
     public class RelicTests : TradeTest
     {

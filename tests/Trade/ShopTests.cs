@@ -9,11 +9,9 @@ using UnityEngine.UI;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P13: the general, equipment and accessory shops stock their slots when they open; a slot
-    /// sells for its price and delivers the item; an item sold to the merchant pays magic stones
-    /// and waits in the buy-back row, from where it can be bought back; a gamble slot spends magic
-    /// stones on an equipment item of one of the gamble sheet's grades. Whatever the player cannot
-    /// pay for is refused.
+    /// P13: the shops stock their slots on open; a slot sells for its price; an item sold pays magic
+    /// stones and can be bought back; a gamble gives equipment of a gamble grade; what the player
+    /// cannot pay for is refused.
     /// </summary>
     public class ShopTests : TradeTest
     {

@@ -9,9 +9,8 @@ using UnityEngine.EventSystems;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// Shared setup for the trade tests: a new profile in slot 0 with one selected character, and
-    /// the UI manager with the popup and details managers that the trade screens call into (no
-    /// scene builds them; their prefabs are not written, so spawns return null).
+    /// Shared setup for the trade tests: a new profile in slot 0 with one character, and the UI
+    /// manager with the popup and details managers that the trade screens call into.
     /// </summary>
     public abstract class TradeTest : GameTest
     {

@@ -9,10 +9,8 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// Builds what a playing scene and its prefabs hold for the world jobs (quests, dialogue,
-    /// tutorials, stages, cinematics) beside the game (GameScene): the UI root with its notice
-    /// canvas and cinematic bars, the camera rig, the player and the objects the stage prefabs
-    /// carry, from their components with the fields the editor sets.
+    /// What a playing scene and its prefabs hold for the world jobs: the UI root with its notice
+    /// canvas and cinematic bars, the camera rig, the player and the stage prefabs' objects.
     /// </summary>
     internal static class WorldScene
     {
