@@ -18,34 +18,34 @@ namespace ObmeRix.Tests
             GameScene.BuildFloor(-100f, 100f);
         }
 
-        /// <summary> The player, built as its prefab is stored, then activated and initialized as the player spawner does. </summary>
-        public static PlayerCharacter SpawnPlayer(float x)
+        /// <summary> The player prefab's parts that fighting reaches, initialized as the spawner does. </summary>
+        public static PlayerCharacter SpawnPlayer(float x, HitmarkNames attack)
         {
-            return GameScene.Spawn(GameScene.BuildCharacter<PlayerCharacter>(CharacterNames.MagicSwordman, new Vector3(x, 0f, 0f), new Vector2(1f, 2f)));
+            return Spawn<PlayerCharacter>(CharacterNames.MagicSwordman, x, attack);
         }
 
         /// <summary> Built inactive as a prefab is stored, then activated and initialized as CharacterSpawner does. </summary>
-        public static MonsterCharacter SpawnMonster(CharacterNames name, float x)
+        public static MonsterCharacter SpawnMonster(CharacterNames name, float x, HitmarkNames attack)
         {
-            return GameScene.Spawn(GameScene.BuildCharacter<MonsterCharacter>(name, new Vector3(x, 0f, 0f), new Vector2(1f, 2f)));
+            return Spawn<MonsterCharacter>(name, x, attack);
         }
 
-        /// <summary>
-        /// An attack area of the character's prefab: a trigger box in front of the body, switched
-        /// on by the attack animation event that names its hitmark.
-        /// </summary>
-        public static AttackAreaEntity AddAttackArea(TSCharacter owner, HitmarkNames hitmark, Vector2 offset, Vector2 size)
+        /// <summary> The character (GameScene.BuildCharacter) with one attack area in front of its body. </summary>
+        private static T Spawn<T>(CharacterNames name, float x, HitmarkNames attack) where T : TSCharacter
         {
-            GameObject go = new GameObject(hitmark.ToString());
-            go.transform.SetParent(owner.Attack.transform, false);
-            BoxCollider2D box = go.AddComponent<BoxCollider2D>();
-            box.isTrigger = true;
-            box.offset = offset;
-            box.size = size;
-            AttackAreaEntity area = go.AddComponent<AttackAreaEntity>();
-            area.Name = hitmark;
-            owner.Attack.Initialization();
-            return area;
+            T character = GameScene.BuildCharacter<T>(name, new Vector3(x, 0f, 0f), new Vector2(1f, 2f));
+            GameScene.AddAttack(character, attack, new Vector2(3f, 2f));
+            return GameScene.Spawn(character);
+        }
+
+        /// <summary> The attack's animation event switches its area on for a few frames. </summary>
+        public static void Swing(TSCharacter attacker, HitmarkNames attack)
+        {
+            CharacterAttackAnimationEvent swing = attacker.GetComponentInChildren<CharacterAttackAnimationEvent>();
+            swing.CallAttackAnimationEvent(attack.ToString());
+            Engine.Frames(3);
+            swing.CallStopAttackAnimationEvent(attack.ToString());
+            Engine.Frame();
         }
 
         /// <summary>
@@ -60,7 +60,6 @@ namespace ObmeRix.Tests
             AttackProjectileEntity launcher = go.AddComponent<AttackProjectileEntity>();
             launcher.Name = hitmark;
             launcher.Prefab = prefab;
-            owner.Attack.Initialization();
             return launcher;
         }
 

@@ -19,24 +19,19 @@ namespace ObmeRix.Tests
             hitEffect.SetActive(false);
             hitEffect.AddComponent<VFX>().Duration = 0.5f;
             ScriptableDataManager.FindHitmark(HitmarkNames.WeaponAttack1).Data.DamageVFXPrefabs = new[] { hitEffect };
-            PlayerCharacter player = CombatScene.SpawnPlayer(0f);
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
             player.Stat.Add(StatNames.PhysicalAttack, 40f);
-            CombatScene.AddAttackArea(player, HitmarkNames.WeaponAttack1, new Vector2(1f, 1f), new Vector2(1.5f, 1f));
-            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1.5f);
-            CharacterAttackAnimationEvent swing = player.GetComponentInChildren<CharacterAttackAnimationEvent>();
+            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1.5f, HitmarkNames.SkeletonWarriorAttack);
             Engine.Frames(3);
             Assert.AreEqual(60f, monster.MaxLife);
 
-            swing.CallAttackAnimationEvent("WeaponAttack1");
-            Engine.Frames(5);
-            swing.CallStopAttackAnimationEvent("WeaponAttack1");
+            CombatScene.Swing(player, HitmarkNames.WeaponAttack1);
 
             Assert.AreEqual(60f - 40f * (1f - 5f / 456f), monster.CurrentLife, 0.01f);
             Assert.IsTrue(monster.IsAlive);
             Assert.AreEqual(1, Object.FindObjectsOfType<VFX>().Length, "the hitmark's hit effect");
 
-            swing.CallAttackAnimationEvent("WeaponAttack1");
-            Engine.Frames(5);
+            CombatScene.Swing(player, HitmarkNames.WeaponAttack1);
 
             Assert.AreEqual(0f, monster.CurrentLife);
             Assert.IsFalse(monster.IsAlive);
@@ -53,12 +48,12 @@ namespace ObmeRix.Tests
         public void ProjectileFliesAndHitsMonster()
         {
             CombatScene.StartGame();
-            PlayerCharacter player = CombatScene.SpawnPlayer(0f);
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
             player.Stat.Add(StatNames.MagicAttack, 30f);
             float magicAttack = player.Stat.FindValue(StatNames.MagicAttack);
             GameObject arrow = CombatScene.BuildLinearProjectilePrefab(ProjectileNames.FrostArrow, HitmarkNames.FrostArrow, 100f, SoundNames.Damage_Physical);
             CombatScene.AddLauncher(player, HitmarkNames.FrostArrow, arrow);
-            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 6f);
+            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 6f, HitmarkNames.SkeletonWarriorAttack);
             Engine.Frames(3);
 
             player.GetComponentInChildren<CharacterAttackAnimationEvent>().CallAttackAnimationEvent("FrostArrow");

@@ -16,18 +16,17 @@ namespace ObmeRix.Tests
             CombatScene.StartGame();
             PlayerCharacter built = GameScene.BuildCharacter<PlayerCharacter>(CharacterNames.MagicSwordman, Vector3.zero, new Vector2(1f, 2f));
             built.transform.Find("Vital").gameObject.AddComponent<Mana>();
+            GameScene.AddAttack(built, HitmarkNames.WeaponAttack1, new Vector2(3f, 2f));
             PlayerCharacter player = GameScene.Spawn(built);
             player.Stat.Add(StatNames.PhysicalAttack, 100f);
             player.MyVital.Life.SetCurrentValueByPercentage(0.6f);
             player.MyVital.SkillResource.UseCurrentValue(30);
-            CombatScene.AddAttackArea(player, HitmarkNames.WeaponAttack1, new Vector2(1f, 1f), new Vector2(1.5f, 1f));
-            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1.5f);
+            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1.5f, HitmarkNames.SkeletonWarriorAttack);
             VCharacter info = GameApp.GetSelectedCharacter();
             int points = info.Skill.GetTotalRemainingPoint();
             Engine.Frames(3);
 
-            player.GetComponentInChildren<CharacterAttackAnimationEvent>().CallAttackAnimationEvent("WeaponAttack1");
-            Engine.Frames(5);
+            CombatScene.Swing(player, HitmarkNames.WeaponAttack1);
 
             Assert.IsFalse(monster.IsAlive);
             Assert.AreEqual(2, info.Level);
@@ -50,7 +49,7 @@ namespace ObmeRix.Tests
         public void PassiveOnTakePotionBuffsLifeForItsDuration()
         {
             CombatScene.StartGame();
-            PlayerCharacter player = CombatScene.SpawnPlayer(0f);
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
             Engine.Frames(2);
             float maxLife = player.MaxLife;
 
@@ -79,7 +78,7 @@ namespace ObmeRix.Tests
         public void VitalityRaisesMaxLife()
         {
             CombatScene.StartGame();
-            PlayerCharacter player = CombatScene.SpawnPlayer(0f);
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
             float maxLife = player.MaxLife;
 
             player.Stat.Add(StatNames.Vitality, 10f);

@@ -26,13 +26,13 @@ namespace ObmeRix.Tests
         public void NotDeadKeepsPlayerAliveThroughLethalHit()
         {
             GameScene.StartGame();
-            PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
-            MonsterCharacter monster = DevelopScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1f, HitmarkNames.SkeletonWarriorAttack);
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
+            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1f, HitmarkNames.SkeletonWarriorAttack);
             monster.Stat.Add(StatNames.PhysicalAttack, 10000f);
             Engine.Frames(3);
             Cheat.NotDead = true;
 
-            DevelopScene.Swing(monster, HitmarkNames.SkeletonWarriorAttack);
+            CombatScene.Swing(monster, HitmarkNames.SkeletonWarriorAttack);
 
             Assert.AreEqual(1f, player.CurrentLife);
             Assert.IsTrue(player.IsAlive);
@@ -43,12 +43,12 @@ namespace ObmeRix.Tests
         public void InfinityDamageExecutesAColdHit()
         {
             GameScene.StartGame();
-            PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.FrostArrow);
-            MonsterCharacter monster = DevelopScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1f, HitmarkNames.SkeletonWarriorAttack);
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f, HitmarkNames.FrostArrow);
+            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1f, HitmarkNames.SkeletonWarriorAttack);
             Engine.Frames(3);
             Cheat.InfinityDamage = true;
 
-            DevelopScene.Swing(player, HitmarkNames.FrostArrow);
+            CombatScene.Swing(player, HitmarkNames.FrostArrow);
 
             Assert.IsFalse(monster.IsAlive);
         }
@@ -61,7 +61,7 @@ namespace ObmeRix.Tests
         public void NoCooldownTimeLetsTheSkillBeCastAgainAtOnce()
         {
             GameScene.StartGame().GetSelectedCharacter().Skill.Learn(JsonDataManager.FindSkillDataClone(SkillNames.SwordOfFire));
-            PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
             Engine.Frames(3);
             Cheat.NoCooldownTime = true;
 
@@ -81,7 +81,7 @@ namespace ObmeRix.Tests
         public void CheatKeysStayOff_ShiftDHitsThePlayerOnceOn()
         {
             VProfile profile = GameScene.StartGame();
-            PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
             GameCheater cheater = new GameObject("GameCheater").AddComponent<GameCheater>();
             Input.SetKey(KeyCode.LeftShift, true);
             Input.PressKey(KeyCode.G);

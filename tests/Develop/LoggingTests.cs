@@ -80,15 +80,15 @@ namespace ObmeRix.Tests
         public void DamageMeterCountsPlayerDamagePerSkill()
         {
             GameScene.StartGame();
-            PlayerCharacter player = DevelopScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
             player.Stat.Add(StatNames.PhysicalAttack, 20f);
-            MonsterCharacter monster = DevelopScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1f, HitmarkNames.SkeletonWarriorAttack);
+            MonsterCharacter monster = CombatScene.SpawnMonster(CharacterNames.SkeletonWarrior, 1f, HitmarkNames.SkeletonWarriorAttack);
             Engine.Frames(3);
             GameStatistics statistics = Singleton<GameSetting>.Instance.Statistics;
 
-            DevelopScene.Swing(player, HitmarkNames.WeaponAttack1);
+            CombatScene.Swing(player, HitmarkNames.WeaponAttack1);
             Engine.RunFor(1f);
-            DevelopScene.Swing(player, HitmarkNames.WeaponAttack1);
+            CombatScene.Swing(player, HitmarkNames.WeaponAttack1);
 
             float dealt = monster.MaxLife - monster.CurrentLife;
             Assert.Greater(dealt, 0f);

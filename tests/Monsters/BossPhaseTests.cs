@@ -14,7 +14,7 @@ namespace ObmeRix.Tests
         [Test]
         public void BossEntersPhaseTwoWhenLifeFallsToHalf()
         {
-            MonsterScene.StartGame();
+            CombatScene.StartGame();
             MonsterScene.BuildUI();
             PlayerCharacter player = MonsterScene.SpawnPlayer(0f);
 

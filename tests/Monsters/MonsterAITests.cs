@@ -14,7 +14,7 @@ namespace ObmeRix.Tests
         [Test]
         public void MonsterDetectsPlayerWalksUpAndAttacks()
         {
-            MonsterScene.StartGame();
+            CombatScene.StartGame();
             PlayerCharacter player = MonsterScene.SpawnPlayer(0f);
 
             MonsterCharacter monster = BuildSkeleton(10f, out TSAIBrain brain);
@@ -54,7 +54,7 @@ namespace ObmeRix.Tests
         [Test]
         public void DeadMonsterStopsThinkingAndDeadPlayerIsIgnored()
         {
-            MonsterScene.StartGame();
+            CombatScene.StartGame();
             PlayerCharacter player = MonsterScene.SpawnPlayer(0f);
             MonsterCharacter chaser = BuildSkeleton(5f, out TSAIBrain chaserBrain);
             GameScene.Spawn(chaser);

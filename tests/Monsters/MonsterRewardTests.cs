@@ -57,7 +57,7 @@ namespace ObmeRix.Tests
         /// <summary> The run is in the Gallatin cave, whose stage is the game manager's; the player stands next to a skeleton. </summary>
         private void SpawnInCave()
         {
-            MonsterScene.StartGame();
+            CombatScene.StartGame();
             GameApp.GetSelectedProfile().Stage.CurrentAreaName = AreaNames.GallatinCave;
             GameApp.Instance.gameManager.SetStage(new GameObject("Stage").AddComponent<StageSystem>());
             _player = MonsterScene.SpawnPlayer(0f);

@@ -5,19 +5,12 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// What a stage scene and the character prefabs hold for the monster tests: a game on a floor,
-    /// the HUD canvas with the gauge manager, the player and monsters with attacks on "#Attacks",
-    /// and AI brains made of the game's own actions and decisions.
+    /// What a stage scene and the character prefabs hold for the monster tests beside the game on
+    /// a floor (CombatScene): the HUD canvas with the gauge manager, the player and monsters with
+    /// attacks on "#Attacks", and AI brains made of the game's own actions and decisions.
     /// </summary>
     internal static class MonsterScene
     {
-        /// <summary> A new profile in slot 0 playing the MagicSwordman, the GameManager and a floor at y 0. </summary>
-        public static void StartGame()
-        {
-            GameScene.StartGame();
-            GameScene.BuildFloor(-100f, 100f);
-        }
-
         /// <summary>
         /// The UI root with the HUD canvas and the gauge manager, which a boss's vital uses, and the
         /// Notice canvas, where a first boss kill's quest line goes.
@@ -33,9 +26,7 @@ namespace ObmeRix.Tests
         /// </summary>
         public static PlayerCharacter SpawnPlayer(float x, float weaponAttack = 40f)
         {
-            PlayerCharacter player = GameScene.BuildCharacter<PlayerCharacter>(CharacterNames.MagicSwordman, new Vector3(x, 0f, 0f), new Vector2(1f, 2f));
-            GameScene.AddAttack(player, HitmarkNames.WeaponAttack1, new Vector2(2f, 2f));
-            GameScene.Spawn(player);
+            PlayerCharacter player = CombatScene.SpawnPlayer(x, HitmarkNames.WeaponAttack1);
             player.Stat.Add(StatNames.PhysicalAttack, weaponAttack);
             return player;
         }

@@ -14,7 +14,7 @@ namespace ObmeRix.Tests
         [Test]
         public void KillWaveSpawnsEachRoundAndCompletesWhenAllDie()
         {
-            MonsterScene.StartGame();
+            CombatScene.StartGame();
             MonsterScene.BuildUI();
             PlayerCharacter player = MonsterScene.SpawnPlayer(0f, 1000f);
 
@@ -57,7 +57,7 @@ namespace ObmeRix.Tests
         [Test]
         public void PlayerDeathStopsWaveSpawning()
         {
-            MonsterScene.StartGame();
+            CombatScene.StartGame();
             MonsterScene.BuildUI();
             PlayerCharacter player = MonsterScene.SpawnPlayer(0f);
             GameObject waveObject = new GameObject("MonsterWave");

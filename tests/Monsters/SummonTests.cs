@@ -13,7 +13,7 @@ namespace ObmeRix.Tests
         [Test]
         public void SummonerBringsItsSummonUpToMaxCountAndItsDeathTakesItAlong()
         {
-            MonsterScene.StartGame();
+            CombatScene.StartGame();
             MonsterScene.BuildUI();
             BossCharacter summoner = GameScene.BuildCharacter<BossCharacter>(CharacterNames.Rilmozog, Vector3.zero, new Vector2(1f, 2f));
             GameObject summon = GameScene.Child(summoner.gameObject, "Summon");
