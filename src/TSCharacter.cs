@@ -628,11 +628,6 @@ namespace ObmeRix
             return GetComponentInChildren<T>();
         }
 
-        public float FindStatValue(StatNames statName)
-        {
-            return Stat != null ? Stat.FindValue(statName) : 0f;
-        }
-
         /// <summary> 컨트롤러가 레이를 쏠 충돌체 경계를 다시 계산합니다. (충돌체 크기를 바꾼 뒤) </summary>
         public void RecalculateRays()
         {

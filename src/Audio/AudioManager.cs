@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using BeldeRen;
 using ObmeRix.Data;
 using ObmeRix.Feedbacks;
@@ -17,8 +16,6 @@ namespace ObmeRix.Audio
     {
         private const string BGM_OBJECT_NAME = "BGM";
         private const string AMBIENCE_OBJECT_NAME = "Ambience";
-
-        private readonly List<AudioObject> _sfxObjects = new List<AudioObject>();
 
         public AudioObject BGMAudioObject { get; private set; }
 
@@ -226,7 +223,6 @@ namespace ObmeRix.Audio
                 return;
             }
 
-            _sfxObjects.Remove(audioObject);
             audioObject.Release();
         }
 
@@ -236,9 +232,6 @@ namespace ObmeRix.Audio
             {
                 return null;
             }
-
-            // Effects that ended or went with their scene are dropped from the list.
-            _sfxObjects.RemoveAll(sfx => sfx == null);
 
             GameObject sfxObject = new GameObject("SFX " + soundAsset.name);
             sfxObject.transform.position = soundPosition;
@@ -250,7 +243,6 @@ namespace ObmeRix.Audio
             AudioObject audioObject = sfxObject.AddComponent<AudioObject>();
             audioObject.Setup(AudioTypes.SFX, soundAsset.Clip, soundAsset.Volume, isLoop, !isLoop);
             audioObject.Play();
-            _sfxObjects.Add(audioObject);
 
             Log.Progress(LogTags.Audio, "[AudioManager] 효과음을 재생합니다. {0}", soundAsset.name);
             return audioObject;
