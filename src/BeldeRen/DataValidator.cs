@@ -30,11 +30,6 @@ namespace BeldeRen
             return true;
         }
 
-        public static bool IsValid(this UnityEngine.Object value)
-        {
-            return value != null;
-        }
-
         public static bool IsValid<TKey>(this IData<TKey> data)
         {
             if (data == null)

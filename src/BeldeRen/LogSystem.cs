@@ -36,7 +36,7 @@ namespace BeldeRen
             string message = string.Format("[{0}] {1}", label, content);
             if (color.HasValue)
             {
-                message = string.Format("<color={0}>{1}</color>", StringBuildUtils.TSColorEx.ColorToHex(color.Value), message);
+                message = message.ToColorString(color.Value);
             }
 
             switch (label)

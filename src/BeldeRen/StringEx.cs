@@ -21,16 +21,7 @@ namespace BeldeRen
                 return string.Empty;
             }
 
-            StringBuilder builder = new StringBuilder();
-            for (int i = 0; i < array.Length; i++)
-            {
-                if (i > 0)
-                {
-                    builder.Append(SEPARATOR);
-                }
-                builder.Append(array[i]);
-            }
-            return builder.ToString();
+            return string.Join(SEPARATOR, array);
         }
 
         /// <summary>

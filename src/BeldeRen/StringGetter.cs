@@ -25,7 +25,6 @@ namespace BeldeRen
     /// </summary>
     public static partial class StringGetter
     {
-        private const string SEPARATOR = ", ";
         private static readonly Regex STYLE_OPEN = new Regex("<style=\"?([A-Za-z]+)\"?>");
         private static readonly Regex STYLE_CLOSE = new Regex("</style>");
 
@@ -450,11 +449,7 @@ namespace BeldeRen
 
         public static string Format(StringData data, params string[] args)
         {
-            if (data == null)
-            {
-                return string.Empty;
-            }
-            return SafeFormat(data.GetString(CurrentLanguage), args);
+            return data.GetFormatString(args);
         }
 
         /// <summary>
@@ -462,11 +457,7 @@ namespace BeldeRen
         /// </summary>
         public static string ConcatStringWithComma(params string[] texts)
         {
-            if (texts == null)
-            {
-                return string.Empty;
-            }
-            return string.Join(SEPARATOR, texts);
+            return texts.GetString();
         }
 
         /// <summary>

@@ -10,7 +10,7 @@ namespace BeldeRen
         /// </summary>
         public static float ToAngle(Vector3 from, Vector3 to, bool is360)
         {
-            float angle = Mathf.Atan2(to.y - from.y, to.x - from.x) * Mathf.Rad2Deg;
+            float angle = ((Vector2)from).ToAngle(to);
             if (is360 && angle < 0f)
             {
                 angle += 360f;

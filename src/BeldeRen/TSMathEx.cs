@@ -34,7 +34,7 @@ namespace BeldeRen
         /// </summary>
         public static float RoundSecondNumber(float value)
         {
-            return (float)Math.Round(value, 2, MidpointRounding.AwayFromZero);
+            return TSValueEx.RoundWithDigits(value, 2);
         }
 
         #region Extension
@@ -89,12 +89,12 @@ namespace BeldeRen
         /// </summary>
         public static float GetValueByLevel(this float value, float valueByLevel, int level)
         {
-            return value + valueByLevel * Mathf.Max(0, level - 1);
+            return TSStatEx.GetValueByLevel(value, valueByLevel, level);
         }
 
         public static float GetValueByLevel(this int value, float valueByLevel, int level)
         {
-            return GetValueByLevel((float)value, valueByLevel, level);
+            return TSStatEx.GetValueByLevel(value, valueByLevel, level);
         }
 
         /// <summary>

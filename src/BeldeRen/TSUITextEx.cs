@@ -11,10 +11,7 @@ namespace BeldeRen
     {
         public static void SetActive(this TextMeshProUGUI text, bool isActive)
         {
-            if (text != null)
-            {
-                text.gameObject.SetActive(isActive);
-            }
+            TSComponentEx.SetActive(text, isActive);
         }
 
         public static void SetTextColor(this TextMeshProUGUI text, Color color)
@@ -59,11 +56,7 @@ namespace BeldeRen
 
         public static Tweener FadeOut(this TextMeshProUGUI text, float endAlpha, float duration, float delay)
         {
-            if (text == null)
-            {
-                return null;
-            }
-            return text.DOFade(endAlpha, duration).SetDelay(delay);
+            return FadeIn(text, endAlpha, duration, delay);
         }
     }
 }
