@@ -17,17 +17,17 @@ namespace BeldeRen
 
         public bool Compute(int value)
         {
-            return Compare(value, Value);
+            return Compare(value, Operator, Value);
         }
 
         public bool Compute(int value, int threshold)
         {
-            return Compare(value, threshold);
+            return Compare(value, Operator, threshold);
         }
 
-        private bool Compare(float value, float threshold)
+        public static bool Compare(float value, PassiveOperator passiveOperator, float threshold)
         {
-            switch (Operator)
+            switch (passiveOperator)
             {
                 case PassiveOperator.Under:
                     return value < threshold;

@@ -268,29 +268,10 @@ namespace ObmeRix.Passive
                     compareValue = max * AssetData.ConditionVitalResourceRatio;
                 }
 
-                if (!Compare(current, AssetData.ConditionVitalResourceOperator, compareValue))
+                if (!InequalityData.Compare(current, AssetData.ConditionVitalResourceOperator, compareValue))
                 {
                     return false;
                 }
-            }
-
-            return true;
-        }
-
-        private static bool Compare(float value, PassiveOperator passiveOperator, float other)
-        {
-            switch (passiveOperator)
-            {
-                case PassiveOperator.Under:
-                    return value < other;
-                case PassiveOperator.Over:
-                    return value > other;
-                case PassiveOperator.Equal:
-                    return Mathf.Approximately(value, other);
-                case PassiveOperator.Below:
-                    return value <= other;
-                case PassiveOperator.More:
-                    return value >= other;
             }
 
             return true;
