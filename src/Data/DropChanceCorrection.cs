@@ -36,7 +36,7 @@ namespace ObmeRix.Data
             {
                 for (int i = 0; i < DropCorrects.Length; i++)
                 {
-                    if (DropCorrects[i] != null && DropCorrects[i].DropType == dropType)
+                    if (DropCorrects[i].DropType == dropType)
                     {
                         chance += DropCorrects[i].IncreaseChance;
                     }
@@ -53,7 +53,7 @@ namespace ObmeRix.Data
             {
                 for (int i = 0; i < GradeCorrects.Length; i++)
                 {
-                    if (GradeCorrects[i] != null && GradeCorrects[i].Grade == grade)
+                    if (GradeCorrects[i].Grade == grade)
                     {
                         chance += GradeCorrects[i].IncreaseChance;
                     }

@@ -112,18 +112,8 @@ namespace ObmeRix.Data
             where TAsset : ScriptableObject
         {
             TAsset[] assets = Resources.LoadAll<TAsset>(folder);
-            if (assets == null)
-            {
-                return;
-            }
-
             for (int i = 0; i < assets.Length; i++)
             {
-                if (assets[i] == null)
-                {
-                    continue;
-                }
-
                 TKey key = getKey(assets[i]);
                 if (table.ContainsKey(key))
                 {
@@ -208,11 +198,6 @@ namespace ObmeRix.Data
         /// </summary>
         public static void GetAllStages(ref Dictionary<StageNames, StageAssetData> data)
         {
-            if (data == null)
-            {
-                data = new Dictionary<StageNames, StageAssetData>();
-            }
-
             foreach (KeyValuePair<StageNames, StageAsset> pair in _stages)
             {
                 data[pair.Key] = pair.Value.Data;

@@ -16,7 +16,7 @@ namespace ObmeRix.Data
         public void Setup(CameraAsset asset)
         {
             CinemachineFramingTransposer transposer = Transposer;
-            if (asset == null || transposer == null)
+            if (transposer == null)
             {
                 return;
             }

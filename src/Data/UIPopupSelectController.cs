@@ -33,11 +33,6 @@ namespace ObmeRix.Data
         /// </summary>
         public void RegisterActivatePointerEvents(TSUIPointerEvent[] pointerEvents)
         {
-            if (pointerEvents == null)
-            {
-                return;
-            }
-
             for (int i = 0; i < pointerEvents.Length; i++)
             {
                 Register(pointerEvents[i]);
@@ -49,11 +44,6 @@ namespace ObmeRix.Data
         /// </summary>
         public void RefreshActivatePointerEvent(TSUIPointerEvent pointerEvent)
         {
-            if (pointerEvent == null)
-            {
-                return;
-            }
-
             List<int> oldIndices = new List<int>();
             foreach (KeyValuePair<int, TSUIPointerEvent> pair in _pointerEvents)
             {
@@ -73,7 +63,7 @@ namespace ObmeRix.Data
 
         private void Register(TSUIPointerEvent pointerEvent)
         {
-            if (pointerEvent != null && pointerEvent.SelectIndex != 0)
+            if (pointerEvent.SelectIndex != 0)
             {
                 _pointerEvents[pointerEvent.SelectIndex] = pointerEvent;
             }
@@ -93,12 +83,9 @@ namespace ObmeRix.Data
         /// </summary>
         public void RefreshOpen(int index, TSUIPointerEvent[] pointerEvents)
         {
-            if (pointerEvents != null)
+            for (int i = 0; i < pointerEvents.Length; i++)
             {
-                for (int i = 0; i < pointerEvents.Length; i++)
-                {
-                    RefreshActivatePointerEvent(pointerEvents[i]);
-                }
+                RefreshActivatePointerEvent(pointerEvents[i]);
             }
 
             Select(index);

@@ -28,10 +28,7 @@ namespace ObmeRix.Data
 
         public void AddModifier(StatModifier modifier)
         {
-            if (modifier != null)
-            {
-                Modifiers.Add(modifier);
-            }
+            Modifiers.Add(modifier);
         }
 
         /// <summary>
@@ -39,7 +36,7 @@ namespace ObmeRix.Data
         /// </summary>
         public void AddStatToCharacter(TSCharacter character)
         {
-            if (character == null || character.Stat == null)
+            if (character == null)
             {
                 return;
             }
@@ -59,7 +56,7 @@ namespace ObmeRix.Data
 
         public void RemoveStatToCharacter(TSCharacter character)
         {
-            if (character == null || character.Stat == null)
+            if (character == null)
             {
                 return;
             }
