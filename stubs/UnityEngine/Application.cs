@@ -47,21 +47,7 @@ namespace UnityEngine
             }
             s_QuitSent = true;
             World.SendToLive(m => m.OnApplicationQuit);
-            Action handlers = quitting;
-            if (handlers != null)
-            {
-                foreach (Action handler in handlers.GetInvocationList())
-                {
-                    try
-                    {
-                        handler();
-                    }
-                    catch (Exception e)
-                    {
-                        Debug.LogException(e);
-                    }
-                }
-            }
+            Engine.Raise(quitting);
             PlayerPrefs.Save();
         }
 

@@ -46,10 +46,6 @@ namespace UnityEngine
     [AttributeUsage(AttributeTargets.Field, Inherited = true, AllowMultiple = false)]
     public class TextAreaAttribute : PropertyAttribute
     {
-        public TextAreaAttribute()
-        {
-        }
-
         public TextAreaAttribute(int minLines, int maxLines)
         {
         }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Bounds (Unity engine): an axis-aligned box given by center and extents
-// (Collider2D.bounds, Sprite.bounds), with min/max and SetMinMax.
+// (Collider2D.bounds, Sprite.bounds), with min/max.
 using System;
 
 namespace UnityEngine
@@ -16,27 +16,11 @@ namespace UnityEngine
             m_Extents = size * 0.5f;
         }
 
-        public Vector3 center { get => m_Center; set => m_Center = value; }
-        public Vector3 size { get => m_Extents * 2f; set => m_Extents = value * 0.5f; }
-        public Vector3 extents { get => m_Extents; set => m_Extents = value; }
-
-        public Vector3 min
-        {
-            get => m_Center - m_Extents;
-            set => SetMinMax(value, max);
-        }
-
-        public Vector3 max
-        {
-            get => m_Center + m_Extents;
-            set => SetMinMax(min, value);
-        }
-
-        public void SetMinMax(Vector3 min, Vector3 max)
-        {
-            m_Extents = (max - min) * 0.5f;
-            m_Center = min + m_Extents;
-        }
+        public Vector3 center => m_Center;
+        public Vector3 size => m_Extents * 2f;
+        public Vector3 extents => m_Extents;
+        public Vector3 min => m_Center - m_Extents;
+        public Vector3 max => m_Center + m_Extents;
 
         public bool Equals(Bounds other) => m_Center.Equals(other.m_Center) && m_Extents.Equals(other.m_Extents);
         public override bool Equals(object other) => other is Bounds b && Equals(b);

@@ -110,43 +110,15 @@ namespace UnityEngine
                 return waiting;
             }
         }
-
-        public override void Reset()
-        {
-            m_WaitUntil = -1.0;
-        }
     }
 
     public class AsyncOperation : YieldInstruction
     {
-        private Action<AsyncOperation> m_Completed;
-
         public bool isDone { get; private set; }
 
         internal void Complete()
         {
-            if (isDone)
-            {
-                return;
-            }
             isDone = true;
-            Action<AsyncOperation> handlers = m_Completed;
-            m_Completed = null;
-            if (handlers == null)
-            {
-                return;
-            }
-            foreach (Action<AsyncOperation> handler in handlers.GetInvocationList())
-            {
-                try
-                {
-                    handler(this);
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(e);
-                }
-            }
         }
     }
 

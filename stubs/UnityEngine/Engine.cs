@@ -111,7 +111,7 @@ namespace UnityEngine
             Resources.AddPrefab(path, prefab);
         }
 
-        private static void Raise(Action handlers)
+        internal static void Raise(Action handlers)
         {
             if (handlers == null)
             {

@@ -27,7 +27,7 @@ namespace UnityEngine
         public bool richText { get; set; }
         public int fontSize { get; set; }
         public bool wordWrap { get; set; }
-        public GUIStyleState normal { get; set; } = new GUIStyleState();
+        public GUIStyleState normal { get; } = new GUIStyleState();
 
         // A style named by a string is looked up in the current skin, as in Unity.
         public static implicit operator GUIStyle(string str)
@@ -38,18 +38,12 @@ namespace UnityEngine
 
     public sealed class GUISkin : ScriptableObject
     {
-        public GUIStyle box { get; set; } = new GUIStyle { name = "box" };
-        public GUIStyle button { get; set; } = new GUIStyle { name = "button" };
-        public GUIStyle label { get; set; } = new GUIStyle { name = "label" };
-        public GUIStyle toggle { get; set; } = new GUIStyle { name = "toggle" };
-        public GUIStyle textField { get; set; } = new GUIStyle { name = "textfield" };
-        public GUIStyle window { get; set; } = new GUIStyle { name = "window" };
-        public GUIStyle horizontalSlider { get; set; } = new GUIStyle { name = "horizontalslider" };
-        public GUIStyle scrollView { get; set; } = new GUIStyle { name = "scrollview" };
+        public GUIStyle box { get; } = new GUIStyle { name = "box" };
+        public GUIStyle button { get; } = new GUIStyle { name = "button" };
 
         internal GUIStyle Find(string styleName)
         {
-            foreach (GUIStyle style in new[] { box, button, label, toggle, textField, window, horizontalSlider, scrollView })
+            foreach (GUIStyle style in new[] { box, button })
             {
                 if (string.Equals(style.name, styleName, System.StringComparison.OrdinalIgnoreCase))
                 {
@@ -85,7 +79,6 @@ namespace UnityEngine
                 }
                 return s_Skin;
             }
-            set => s_Skin = value;
         }
 
         #region stand-in feed

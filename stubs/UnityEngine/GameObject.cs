@@ -175,25 +175,14 @@ namespace UnityEngine
         public T[] GetComponents<T>()
         {
             List<T> result = new List<T>();
-            GetComponents(result);
-            return result.ToArray();
-        }
-
-        public void GetComponents<T>(List<T> results)
-        {
-            results.Clear();
             foreach (Component c in m_Components)
             {
                 if (c is T found && c.IsAlive)
                 {
-                    results.Add(found);
+                    result.Add(found);
                 }
             }
-        }
-
-        public T GetComponentInChildren<T>()
-        {
-            return GetComponentInChildren<T>(false);
+            return result.ToArray();
         }
 
         public T GetComponentInChildren<T>(bool includeInactive)
@@ -208,20 +197,14 @@ namespace UnityEngine
 
         public T[] GetComponentsInChildren<T>(bool includeInactive)
         {
-            List<T> result = new List<T>();
-            GetComponentsInChildren(includeInactive, result);
-            return result.ToArray();
-        }
-
-        public void GetComponentsInChildren<T>(bool includeInactive, List<T> results)
-        {
-            results.Clear();
             List<Component> found = new List<Component>();
             World.CollectInChildren(this, typeof(T), includeInactive, found);
+            List<T> result = new List<T>();
             foreach (Component c in found)
             {
-                results.Add((T)(object)c);
+                result.Add((T)(object)c);
             }
+            return result.ToArray();
         }
 
         public T GetComponentInParent<T>(bool includeInactive)

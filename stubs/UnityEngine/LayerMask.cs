@@ -1,6 +1,4 @@
-// Stand-in for UnityEngine.LayerMask (Unity engine): a 32-bit layer mask with the implicit int conversions
-// and the name table lookups. The table holds Unity's built-in layers and the project's layers at the
-// indices that src/TSLayers.cs documents as the project's layer settings.
+// Stand-in for UnityEngine.LayerMask (Unity engine): a 32-bit layer mask with the implicit int conversions.
 using System;
 
 namespace UnityEngine
@@ -10,11 +8,7 @@ namespace UnityEngine
     {
         private int m_Mask;
 
-        public int value
-        {
-            get => m_Mask;
-            set => m_Mask = value;
-        }
+        public int value => m_Mask;
 
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
 

@@ -143,11 +143,6 @@ namespace UnityEngine
 
         public static void DestroyImmediate(Object obj)
         {
-            DestroyImmediate(obj, false);
-        }
-
-        public static void DestroyImmediate(Object obj, bool allowDestroyingAssets)
-        {
             if (obj is null)
             {
                 return;
@@ -184,12 +179,7 @@ namespace UnityEngine
 
         public static T FindObjectOfType<T>() where T : Object
         {
-            return FindObjectOfType<T>(false);
-        }
-
-        public static T FindObjectOfType<T>(bool includeInactive) where T : Object
-        {
-            foreach (Object found in World.FindObjects(typeof(T), includeInactive))
+            foreach (Object found in World.FindObjects(typeof(T)))
             {
                 return (T)found;
             }
@@ -198,13 +188,8 @@ namespace UnityEngine
 
         public static T[] FindObjectsOfType<T>() where T : Object
         {
-            return FindObjectsOfType<T>(false);
-        }
-
-        public static T[] FindObjectsOfType<T>(bool includeInactive) where T : Object
-        {
             List<T> result = new List<T>();
-            foreach (Object found in World.FindObjects(typeof(T), includeInactive))
+            foreach (Object found in World.FindObjects(typeof(T)))
             {
                 result.Add((T)found);
             }

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.PlayerPrefs (Unity engine): int, float and string preferences kept in memory and
+// Stand-in for UnityEngine.PlayerPrefs (Unity engine): int and float preferences kept in memory and
 // written as JSON to "PlayerPrefs.json" beside the program on Save() and when the application quits; read
 // from that file on first use. A key holds one kind of value; reading it as another kind gives the default.
 using System;
@@ -14,7 +14,6 @@ namespace UnityEngine
         {
             public Dictionary<string, int> Int = new Dictionary<string, int>();
             public Dictionary<string, float> Float = new Dictionary<string, float>();
-            public Dictionary<string, string> String = new Dictionary<string, string>();
         }
 
         private static Store s_Store;
@@ -41,12 +40,7 @@ namespace UnityEngine
 
         public static int GetInt(string key)
         {
-            return GetInt(key, 0);
-        }
-
-        public static int GetInt(string key, int defaultValue)
-        {
-            return Data.Int.TryGetValue(key, out int value) ? value : defaultValue;
+            return Data.Int.TryGetValue(key, out int value) ? value : 0;
         }
 
         public static void SetFloat(string key, float value)
@@ -57,17 +51,12 @@ namespace UnityEngine
 
         public static float GetFloat(string key)
         {
-            return GetFloat(key, 0f);
-        }
-
-        public static float GetFloat(string key, float defaultValue)
-        {
-            return Data.Float.TryGetValue(key, out float value) ? value : defaultValue;
+            return Data.Float.TryGetValue(key, out float value) ? value : 0f;
         }
 
         public static bool HasKey(string key)
         {
-            return Data.Int.ContainsKey(key) || Data.Float.ContainsKey(key) || Data.String.ContainsKey(key);
+            return Data.Int.ContainsKey(key) || Data.Float.ContainsKey(key);
         }
 
         public static void DeleteKey(string key)
@@ -104,7 +93,6 @@ namespace UnityEngine
         {
             Data.Int.Remove(key);
             Data.Float.Remove(key);
-            Data.String.Remove(key);
         }
 
         private static Store ReadFile()
@@ -120,7 +108,6 @@ namespace UnityEngine
                 {
                     store.Int = store.Int ?? new Dictionary<string, int>();
                     store.Float = store.Float ?? new Dictionary<string, float>();
-                    store.String = store.String ?? new Dictionary<string, string>();
                 }
                 return store;
             }

@@ -25,22 +25,13 @@ namespace UnityEngine
 
         public static Quaternion identity => new Quaternion(0f, 0f, 0f, 1f);
 
-        public Vector3 eulerAngles
-        {
-            get => ToEuler(this);
-            set => this = Euler(value);
-        }
+        public Vector3 eulerAngles => ToEuler(this);
 
         #region construction
 
         public static Quaternion Euler(float x, float y, float z)
         {
             return AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
-        }
-
-        public static Quaternion Euler(Vector3 euler)
-        {
-            return Euler(euler.x, euler.y, euler.z);
         }
 
         public static Quaternion AngleAxis(float angle, Vector3 axis)
@@ -76,28 +67,6 @@ namespace UnityEngine
             }
             Vector3 c = Vector3.Cross(from, to);
             return Normalize(new Quaternion(c.x, c.y, c.z, 1f + dot));
-        }
-
-        public static Quaternion LookRotation(Vector3 forward)
-        {
-            return LookRotation(forward, Vector3.up);
-        }
-
-        public static Quaternion LookRotation(Vector3 forward, Vector3 upwards)
-        {
-            Vector3 f = forward.normalized;
-            if (f.sqrMagnitude < kEpsilon)
-            {
-                return identity;
-            }
-            Vector3 r = Vector3.Cross(upwards, f);
-            if (r.sqrMagnitude < kEpsilon)
-            {
-                return FromToRotation(Vector3.forward, f);
-            }
-            r = r.normalized;
-            Vector3 u = Vector3.Cross(f, r);
-            return FromMatrix(r.x, u.x, f.x, r.y, u.y, f.y, r.z, u.z, f.z);
         }
 
         public static Quaternion Inverse(Quaternion rotation)
@@ -171,34 +140,6 @@ namespace UnityEngine
         #endregion
 
         #region conversions
-
-        // Rotation matrix rows (m00 m01 m02 / m10 m11 m12 / m20 m21 m22) to a quaternion.
-        internal static Quaternion FromMatrix(float m00, float m01, float m02, float m10, float m11, float m12, float m20, float m21, float m22)
-        {
-            float trace = m00 + m11 + m22;
-            Quaternion q;
-            if (trace > 0f)
-            {
-                float s = (float)Math.Sqrt(trace + 1f) * 2f;
-                q = new Quaternion((m21 - m12) / s, (m02 - m20) / s, (m10 - m01) / s, 0.25f * s);
-            }
-            else if (m00 > m11 && m00 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m00 - m11 - m22) * 2f;
-                q = new Quaternion(0.25f * s, (m01 + m10) / s, (m02 + m20) / s, (m21 - m12) / s);
-            }
-            else if (m11 > m22)
-            {
-                float s = (float)Math.Sqrt(1f + m11 - m00 - m22) * 2f;
-                q = new Quaternion((m01 + m10) / s, 0.25f * s, (m12 + m21) / s, (m02 - m20) / s);
-            }
-            else
-            {
-                float s = (float)Math.Sqrt(1f + m22 - m00 - m11) * 2f;
-                q = new Quaternion((m02 + m20) / s, (m12 + m21) / s, 0.25f * s, (m10 - m01) / s);
-            }
-            return Normalize(q);
-        }
 
         // Euler angles in Unity's order: R = Ry * Rx * Rz.
         private static Vector3 ToEuler(Quaternion q)

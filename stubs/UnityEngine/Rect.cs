@@ -26,69 +26,14 @@ namespace UnityEngine
         public float width { get => m_Width; set => m_Width = value; }
         public float height { get => m_Height; set => m_Height = value; }
 
-        public Vector2 size
-        {
-            get => new Vector2(m_Width, m_Height);
-            set
-            {
-                m_Width = value.x;
-                m_Height = value.y;
-            }
-        }
+        public Vector2 size => new Vector2(m_Width, m_Height);
+        public Vector2 min => new Vector2(xMin, yMin);
+        public Vector2 max => new Vector2(xMax, yMax);
 
-        public Vector2 min
-        {
-            get => new Vector2(xMin, yMin);
-            set
-            {
-                xMin = value.x;
-                yMin = value.y;
-            }
-        }
-
-        public Vector2 max
-        {
-            get => new Vector2(xMax, yMax);
-            set
-            {
-                xMax = value.x;
-                yMax = value.y;
-            }
-        }
-
-        public float xMin
-        {
-            get => Math.Min(m_XMin, m_XMin + m_Width);
-            set
-            {
-                float oldXMax = xMax;
-                m_XMin = value;
-                m_Width = oldXMax - m_XMin;
-            }
-        }
-
-        public float yMin
-        {
-            get => Math.Min(m_YMin, m_YMin + m_Height);
-            set
-            {
-                float oldYMax = yMax;
-                m_YMin = value;
-                m_Height = oldYMax - m_YMin;
-            }
-        }
-
-        public float xMax
-        {
-            get => Math.Max(m_XMin, m_XMin + m_Width);
-            set => m_Width = value - m_XMin;
-        }
-
-        public float yMax
-        {
-            get => Math.Max(m_YMin, m_YMin + m_Height);
-            set => m_Height = value - m_YMin;
-        }
+        public float xMin => Math.Min(m_XMin, m_XMin + m_Width);
+        public float yMin => Math.Min(m_YMin, m_YMin + m_Height);
+        public float xMax => Math.Max(m_XMin, m_XMin + m_Width);
+        public float yMax => Math.Max(m_YMin, m_YMin + m_Height);
 
         public bool Contains(Vector2 point)
         {

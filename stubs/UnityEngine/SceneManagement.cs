@@ -14,7 +14,7 @@ namespace UnityEngine.SceneManagement
         Single = 0,
     }
 
-    public struct Scene : IEquatable<Scene>
+    public struct Scene
     {
         private readonly int m_Handle;
 
@@ -25,10 +25,6 @@ namespace UnityEngine.SceneManagement
 
         public int handle => m_Handle;
         public string name => SceneManager.Record(m_Handle)?.Name;
-
-        public bool Equals(Scene other) => m_Handle == other.m_Handle;
-        public override bool Equals(object other) => other is Scene s && s.m_Handle == m_Handle;
-        public override int GetHashCode() => m_Handle;
     }
 
     public class SceneManager
@@ -39,18 +35,12 @@ namespace UnityEngine.SceneManagement
             public bool Loaded;
         }
 
-        private sealed class PendingLoad
-        {
-            public string Name;
-            public LoadSceneMode Mode;
-        }
-
         internal const int DontDestroyOnLoadHandle = 1;
         private const int kFirstSceneHandle = 2;
 
         private static readonly Dictionary<string, Action> s_Builders = new Dictionary<string, Action>();
         private static readonly Dictionary<int, SceneRecord> s_Scenes = new Dictionary<int, SceneRecord>();
-        private static readonly List<PendingLoad> s_Pending = new List<PendingLoad>();
+        private static readonly List<string> s_Pending = new List<string>();
         private static int s_NextHandle = kFirstSceneHandle;
         private static int s_ActiveHandle;
         private static int s_BuildingHandle;
@@ -65,22 +55,17 @@ namespace UnityEngine.SceneManagement
 
         public static void LoadScene(string sceneName)
         {
-            LoadScene(sceneName, LoadSceneMode.Single);
-        }
-
-        public static void LoadScene(string sceneName, LoadSceneMode mode)
-        {
             if (!CheckRegistered(sceneName))
             {
                 return;
             }
             if (Engine.InFrame)
             {
-                s_Pending.Add(new PendingLoad { Name = sceneName, Mode = mode });
+                s_Pending.Add(sceneName);
             }
             else
             {
-                PerformLoad(sceneName, mode);
+                PerformLoad(sceneName);
             }
         }
 
@@ -114,11 +99,11 @@ namespace UnityEngine.SceneManagement
             {
                 return;
             }
-            PendingLoad[] pending = s_Pending.ToArray();
+            string[] pending = s_Pending.ToArray();
             s_Pending.Clear();
-            foreach (PendingLoad load in pending)
+            foreach (string sceneName in pending)
             {
-                PerformLoad(load.Name, load.Mode);
+                PerformLoad(sceneName);
             }
         }
 
@@ -152,29 +137,23 @@ namespace UnityEngine.SceneManagement
             return false;
         }
 
-        private static void PerformLoad(string sceneName, LoadSceneMode mode)
+        private static void PerformLoad(string sceneName)
         {
             EnsureInitialScene();
-            if (mode == LoadSceneMode.Single)
+            foreach (KeyValuePair<int, SceneRecord> pair in new List<KeyValuePair<int, SceneRecord>>(s_Scenes))
             {
-                foreach (KeyValuePair<int, SceneRecord> pair in new List<KeyValuePair<int, SceneRecord>>(s_Scenes))
+                if (pair.Key == DontDestroyOnLoadHandle || !pair.Value.Loaded)
                 {
-                    if (pair.Key == DontDestroyOnLoadHandle || !pair.Value.Loaded)
-                    {
-                        continue;
-                    }
-                    World.DestroyScene(pair.Key);
-                    pair.Value.Loaded = false;
+                    continue;
                 }
+                World.DestroyScene(pair.Key);
+                pair.Value.Loaded = false;
             }
 
             int handle = s_NextHandle++;
             s_Scenes[handle] = new SceneRecord { Name = sceneName, Loaded = true };
             Scene scene = new Scene(handle);
-            if (mode == LoadSceneMode.Single)
-            {
-                s_ActiveHandle = handle;
-            }
+            s_ActiveHandle = handle;
 
             s_BuildingHandle = handle;
             try
@@ -189,7 +168,7 @@ namespace UnityEngine.SceneManagement
             {
                 s_BuildingHandle = 0;
             }
-            Raise(sceneLoaded, scene, mode);
+            Raise(sceneLoaded, scene, LoadSceneMode.Single);
         }
 
         private static void Raise(UnityAction<Scene, LoadSceneMode> handlers, Scene scene, LoadSceneMode mode)

@@ -28,14 +28,9 @@ namespace UnityEngine
 
         public static void SetResolution(int width, int height, bool fullscreen)
         {
-            SetResolution(width, height, fullscreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed);
-        }
-
-        public static void SetResolution(int width, int height, FullScreenMode fullscreenMode)
-        {
             s_Width = Math.Max(1, width);
             s_Height = Math.Max(1, height);
-            s_Mode = fullscreenMode;
+            s_Mode = fullscreen ? FullScreenMode.FullScreenWindow : FullScreenMode.Windowed;
         }
     }
 }

@@ -6,24 +6,15 @@ namespace UnityEngine
 {
     public class ScriptableObject : Object
     {
-        public ScriptableObject()
-        {
-        }
-
         public static T CreateInstance<T>() where T : ScriptableObject
         {
-            return (T)CreateInstance(typeof(T));
-        }
-
-        public static ScriptableObject CreateInstance(Type type)
-        {
-            ScriptableObject so = CreateUnawakened(type);
+            ScriptableObject so = CreateUnawakened(typeof(T));
             if (so is null)
             {
                 return null;
             }
             SendCreated(so);
-            return so;
+            return (T)so;
         }
 
         // A new instance whose Awake/OnEnable have not run yet (filled in first by Resources or Instantiate).

@@ -9,16 +9,6 @@ namespace UnityEngine
         private readonly byte[] m_Bytes;
         private string m_Text;
 
-        public TextAsset() : this("")
-        {
-        }
-
-        public TextAsset(string text)
-        {
-            m_Text = text ?? "";
-            m_Bytes = Encoding.UTF8.GetBytes(m_Text);
-        }
-
         internal TextAsset(byte[] bytes)
         {
             m_Bytes = bytes;

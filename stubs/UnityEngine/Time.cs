@@ -14,14 +14,14 @@ namespace UnityEngine
         private static float s_DeltaTime;
         private static float s_UnscaledDeltaTime;
         private static float s_TimeScale = 1f;
-        private static float s_FixedDeltaTime = 0.02f;
-        private static float s_MaximumDeltaTime = 1f / 3f;
+        private const float kFixedDeltaTime = 0.02f;
+        private const float kMaximumDeltaTime = 1f / 3f;
         private static int s_FrameCount;
         private static bool s_InFixedTimeStep;
 
         public static float time => s_InFixedTimeStep ? (float)s_FixedTime : (float)s_Time;
         public static double timeAsDouble => s_InFixedTimeStep ? s_FixedTime : s_Time;
-        public static float deltaTime => s_InFixedTimeStep ? s_FixedDeltaTime : s_DeltaTime;
+        public static float deltaTime => s_InFixedTimeStep ? kFixedDeltaTime : s_DeltaTime;
         public static float unscaledTime => (float)s_UnscaledTime;
         public static float unscaledDeltaTime => s_UnscaledDeltaTime;
         public static int frameCount => s_FrameCount;
@@ -42,11 +42,7 @@ namespace UnityEngine
             }
         }
 
-        public static float fixedDeltaTime
-        {
-            get => s_FixedDeltaTime;
-            set => s_FixedDeltaTime = Math.Max(value, 0.0001f);
-        }
+        public static float fixedDeltaTime => kFixedDeltaTime;
 
         #region frame driver
 
@@ -55,18 +51,18 @@ namespace UnityEngine
             s_FrameCount++;
             s_UnscaledDeltaTime = frameDelta;
             s_UnscaledTime += frameDelta;
-            s_DeltaTime = Math.Min(frameDelta, s_MaximumDeltaTime) * s_TimeScale;
+            s_DeltaTime = Math.Min(frameDelta, kMaximumDeltaTime) * s_TimeScale;
             s_Time += s_DeltaTime;
         }
 
         // Starts the next fixed step if the fixed clock is behind the frame clock.
         internal static bool BeginFixedStep()
         {
-            if (s_FixedTime + s_FixedDeltaTime > s_Time + 1e-9)
+            if (s_FixedTime + kFixedDeltaTime > s_Time + 1e-9)
             {
                 return false;
             }
-            s_FixedTime += s_FixedDeltaTime;
+            s_FixedTime += kFixedDeltaTime;
             s_InFixedTimeStep = true;
             return true;
         }
@@ -84,8 +80,6 @@ namespace UnityEngine
             s_DeltaTime = 0f;
             s_UnscaledDeltaTime = 0f;
             s_TimeScale = 1f;
-            s_FixedDeltaTime = 0.02f;
-            s_MaximumDeltaTime = 1f / 3f;
             s_FrameCount = 0;
             s_InFixedTimeStep = false;
         }

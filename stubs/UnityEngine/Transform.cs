@@ -2,12 +2,11 @@
 // hierarchy. Local values are stored; world values are computed through the parent chain
 // (world point = parent's scale, then rotation, then translation, applied up to the root), as in Unity.
 using System;
-using System.Collections;
 using System.Collections.Generic;
 
 namespace UnityEngine
 {
-    public class Transform : Component, IEnumerable
+    public class Transform : Component
     {
         internal Vector3 m_LocalPosition = Vector3.zero;
         internal Quaternion m_LocalRotation = Quaternion.identity;
@@ -50,11 +49,7 @@ namespace UnityEngine
             set => m_LocalScale = value;
         }
 
-        public Vector3 localEulerAngles
-        {
-            get => m_LocalRotation.eulerAngles;
-            set => m_LocalRotation = Quaternion.Euler(value);
-        }
+        public Vector3 localEulerAngles => m_LocalRotation.eulerAngles;
 
         #endregion
 
@@ -85,17 +80,8 @@ namespace UnityEngine
             set => rotation = Quaternion.FromToRotation(Vector3.right, value);
         }
 
-        public Vector3 up
-        {
-            get => rotation * Vector3.up;
-            set => rotation = Quaternion.FromToRotation(Vector3.up, value);
-        }
-
-        public Vector3 forward
-        {
-            get => rotation * Vector3.forward;
-            set => rotation = Quaternion.LookRotation(value);
-        }
+        public Vector3 up => rotation * Vector3.up;
+        public Vector3 forward => rotation * Vector3.forward;
 
         #endregion
 
@@ -112,11 +98,6 @@ namespace UnityEngine
             Vector3 p = m_Parent is null ? position : m_Parent.InverseTransformPoint(position);
             p = Quaternion.Inverse(m_LocalRotation) * (p - GetLocalPosition());
             return new Vector3(SafeDivide(p.x, m_LocalScale.x), SafeDivide(p.y, m_LocalScale.y), SafeDivide(p.z, m_LocalScale.z));
-        }
-
-        public Vector3 TransformDirection(Vector3 direction)
-        {
-            return rotation * direction;
         }
 
         private static float SafeDivide(float value, float scale)
@@ -136,37 +117,20 @@ namespace UnityEngine
             }
             else
             {
-                position += TransformDirection(translation);
+                position += rotation * translation;
             }
         }
 
         public void Rotate(Vector3 axis, float angle)
         {
-            Rotate(axis, angle, Space.Self);
-        }
-
-        public void Rotate(Vector3 axis, float angle, Space relativeTo)
-        {
-            Quaternion q = Quaternion.AngleAxis(angle, axis);
-            if (relativeTo == Space.Self)
-            {
-                localRotation = m_LocalRotation * q;
-            }
-            else
-            {
-                rotation = q * rotation;
-            }
+            localRotation = m_LocalRotation * Quaternion.AngleAxis(angle, axis);
         }
 
         #endregion
 
         #region hierarchy
 
-        public Transform parent
-        {
-            get => m_Parent;
-            set => SetParent(value, true);
-        }
+        public Transform parent => m_Parent;
 
         public int childCount => m_Children.Count;
 
@@ -259,12 +223,6 @@ namespace UnityEngine
         public void SetAsLastSibling()
         {
             SetSiblingIndex(int.MaxValue);
-        }
-
-        public IEnumerator GetEnumerator()
-        {
-            // A copy, so children may be moved or destroyed while a caller walks them.
-            return m_Children.ToArray().GetEnumerator();
         }
 
         #endregion

@@ -151,13 +151,8 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return ToString("F2");
-        }
-
-        public string ToString(string format)
-        {
             CultureInfo c = CultureInfo.InvariantCulture;
-            return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ")";
+            return "(" + x.ToString("F2", c) + ", " + y.ToString("F2", c) + ")";
         }
 
         #endregion

@@ -80,11 +80,6 @@ namespace UnityEngine
         public static Vector3 Lerp(Vector3 a, Vector3 b, float t)
         {
             t = Mathf.Clamp01(t);
-            return LerpUnclamped(a, b, t);
-        }
-
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-        {
             return new Vector3(a.x + (b.x - a.x) * t, a.y + (b.y - a.y) * t, a.z + (b.z - a.z) * t);
         }
 
@@ -127,13 +122,8 @@ namespace UnityEngine
 
         public override string ToString()
         {
-            return ToString("F2");
-        }
-
-        public string ToString(string format)
-        {
             CultureInfo c = CultureInfo.InvariantCulture;
-            return "(" + x.ToString(format, c) + ", " + y.ToString(format, c) + ", " + z.ToString(format, c) + ")";
+            return "(" + x.ToString("F2", c) + ", " + y.ToString("F2", c) + ", " + z.ToString("F2", c) + ")";
         }
 
         #endregion

@@ -561,12 +561,12 @@ namespace UnityEngine
 
         #region find
 
-        internal static IEnumerable<Object> FindObjects(Type type, bool includeInactive)
+        internal static IEnumerable<Object> FindObjects(Type type)
         {
             bool wantsGameObjects = type.IsAssignableFrom(typeof(GameObject));
             foreach (GameObject go in s_All.ToArray())
             {
-                if (go.m_Destroyed || (!includeInactive && !go.activeInHierarchy))
+                if (!go.activeInHierarchy)
                 {
                     continue;
                 }
