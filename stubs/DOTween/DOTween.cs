@@ -1,5 +1,5 @@
-// Stand-in for DG.Tweening.DOTween (DOTween plugin): creates generic tweens and sequences, holds the defaults
-// new tweens take, and kills tweens by target. Tweens start playing on the next frame.
+// Stand-in for DG.Tweening.DOTween (DOTween plugin): creates generic tweens and sequences and kills tweens by
+// target. Tweens start playing on the next frame.
 using DG.Tweening.Core;
 using UnityEngine;
 
@@ -7,10 +7,6 @@ namespace DG.Tweening
 {
     public static class DOTween
     {
-        public static Ease defaultEaseType = Ease.OutQuad;
-        public static bool defaultAutoKill = true;
-        public static LoopType defaultLoopType = LoopType.Restart;
-
         public static Tweener To(DOGetter<float> getter, DOSetter<float> setter, float endValue, float duration)
         {
             return Register(new ValueTweener<float>(getter, setter, endValue, duration,
@@ -41,7 +37,7 @@ namespace DG.Tweening
         }
 
         /// <summary>Kills every live tween whose target is targetOrId (no tween here has an id). Returns how many.</summary>
-        public static int Kill(object targetOrId, bool complete = false)
+        public static int Kill(object targetOrId)
         {
             if (targetOrId == null)
             {
@@ -52,10 +48,6 @@ namespace DG.Tweening
             {
                 if (tween.active && Equals(tween.target, targetOrId))
                 {
-                    if (complete)
-                    {
-                        tween.CompleteNow();
-                    }
                     tween.Kill();
                     count++;
                 }
@@ -64,12 +56,11 @@ namespace DG.Tweening
         }
 
         /// <summary>Kills every tween without calling any callback.</summary>
-        public static void Clear(bool destroy = false)
+        public static void Clear()
         {
             foreach (Tween tween in TweenManager.Snapshot())
             {
                 tween.active = false;
-                tween.isPlaying = false;
                 TweenManager.Remove(tween);
             }
         }

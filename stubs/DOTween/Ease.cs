@@ -6,14 +6,6 @@ namespace DG.Tweening
     {
         Unset,
         Linear,
-        InSine,
-        OutSine,
-        InOutSine,
-        InQuad,
         OutQuad,
-        InOutQuad,
-        InCubic,
-        OutCubic,
-        InOutCubic,
     }
 }

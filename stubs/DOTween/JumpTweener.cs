@@ -31,7 +31,7 @@ namespace DG.Tweening
             _from = _getter();
         }
 
-        protected override void Apply(float easedRatio, int loopIndex)
+        protected override void Apply(float easedRatio)
         {
             Vector3 position = _from + (_endValue - _from) * easedRatio;
             float jumpPhase = easedRatio * _numJumps;

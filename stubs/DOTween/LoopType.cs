@@ -7,7 +7,5 @@ namespace DG.Tweening
         Restart,
         /// <summary>Loops play forward, then backward, and so on.</summary>
         Yoyo,
-        /// <summary>Each loop adds the start-to-end difference to the end value of the previous one.</summary>
-        Incremental,
     }
 }

@@ -46,7 +46,7 @@ namespace DG.Tweening
             _from = _getter();
         }
 
-        protected override void Apply(float easedRatio, int loopIndex)
+        protected override void Apply(float easedRatio)
         {
             float r = easedRatio < 0f ? 0f : (easedRatio > 1f ? 1f : easedRatio);
             int segments = _points.Length - 1;

@@ -29,11 +29,6 @@ namespace DG.Tweening
             }
             TweenManager.Remove(t);
             t.isSequenced = true;
-            if (t.loops < 0)
-            {
-                // Infinite loops cannot be nested; DOTween plays them once.
-                t.loops = 1;
-            }
             _children.Add(new Child { Start = atPosition, Tween = t });
             float end = atPosition + t.FullDuration;
             if (end > duration)
@@ -47,7 +42,7 @@ namespace DG.Tweening
         {
         }
 
-        protected override void Apply(float easedRatio, int loopIndex)
+        protected override void Apply(float easedRatio)
         {
             float time = easedRatio * duration;
             for (int i = 0; i < _children.Count; i++)
@@ -59,16 +54,7 @@ namespace DG.Tweening
                 }
                 child.Reached = true;
                 child.Tween.EnsureStartup();
-                bool done = child.Tween.Goto(time - child.Start);
-                if (done && !child.Tween.isComplete)
-                {
-                    child.Tween.isComplete = true;
-                    Invoke(child.Tween.onComplete);
-                }
-                else if (!done)
-                {
-                    child.Tween.isComplete = false;
-                }
+                child.Tween.Goto(time - child.Start);
             }
         }
     }

@@ -1,37 +1,31 @@
 // Stand-in for DG.Tweening.ShortcutExtensions (DOTween plugin): tweens made straight from a Transform (move,
 // scale, punch, jump) with the Transform as target, and DOKill by target. Punch and local jumps work on
 // localPosition / localScale, the others on world position, as DOTween does.
-using System;
 using UnityEngine;
 
 namespace DG.Tweening
 {
     public static class ShortcutExtensions
     {
-        public static Tweener DOMoveY(this Transform target, float endValue, float duration, bool snapping = false)
+        public static Tweener DOMoveY(this Transform target, float endValue, float duration)
         {
             return DOTween.To(() => target.position.y, y =>
             {
                 Vector3 p = target.position;
-                p.y = snapping ? (float)Math.Round(y) : y;
+                p.y = y;
                 target.position = p;
             }, endValue, duration).SetTarget(target);
         }
 
-        public static Tweener DOScale(this Transform target, Vector3 endValue, float duration)
-        {
-            return DOTween.To(() => target.localScale, x => target.localScale = x, endValue, duration).SetTarget(target);
-        }
-
         public static Tweener DOScale(this Transform target, float endValue, float duration)
         {
-            return DOScale(target, new Vector3(endValue, endValue, endValue), duration);
+            return DOTween.To(() => target.localScale, x => target.localScale = x, new Vector3(endValue, endValue, endValue), duration).SetTarget(target);
         }
 
         /// <summary>Punches localPosition toward localPosition + punch and back.</summary>
-        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10, float elasticity = 1f, bool snapping = false)
+        public static Tweener DOPunchPosition(this Transform target, Vector3 punch, float duration, int vibrato = 10)
         {
-            return DOTween.Register(new PunchTweener(() => target.localPosition, x => target.localPosition = Snap(x, snapping), punch, duration, vibrato, elasticity)).SetTarget(target);
+            return DOTween.Register(new PunchTweener(() => target.localPosition, x => target.localPosition = x, punch, duration, vibrato, 1f)).SetTarget(target);
         }
 
         /// <summary>Punches localScale toward localScale + punch and back.</summary>
@@ -41,25 +35,16 @@ namespace DG.Tweening
         }
 
         /// <summary>Moves localPosition to endValue while jumping numJumps times jumpPower high.</summary>
-        public static Sequence DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration, bool snapping = false)
+        public static Sequence DOLocalJump(this Transform target, Vector3 endValue, float jumpPower, int numJumps, float duration)
         {
-            JumpTweener jump = new JumpTweener(() => target.localPosition, x => target.localPosition = Snap(x, snapping), endValue, jumpPower, numJumps, duration);
+            JumpTweener jump = new JumpTweener(() => target.localPosition, x => target.localPosition = x, endValue, jumpPower, numJumps, duration);
             return DOTween.Sequence().Insert(0f, jump).SetTarget(target);
         }
 
         /// <summary>Kills every tween with this target. Returns how many.</summary>
-        public static int DOKill(this Component target, bool complete = false)
+        public static int DOKill(this Component target)
         {
-            return DOTween.Kill(target, complete);
-        }
-
-        private static Vector3 Snap(Vector3 value, bool snapping)
-        {
-            if (!snapping)
-            {
-                return value;
-            }
-            return new Vector3((float)Math.Round(value.x), (float)Math.Round(value.y), (float)Math.Round(value.z));
+            return DOTween.Kill(target);
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for DG.Tweening.Tween (DOTween plugin): the base of every tween and sequence. It keeps the play
-// state (delay, loops, ease, play/pause, complete, killed) and moves its own time each frame when the
+// state (delay, loops, ease, complete, killed) and moves its own time each frame when the
 // TweenManager ticks it from UnityEngine.Engine.AfterUpdate. Subclasses capture their start values when
 // the tween first starts (after its delay) and apply the eased ratio of the current loop.
 using System;
@@ -8,8 +8,6 @@ namespace DG.Tweening
 {
     public abstract class Tween
     {
-        /// <summary>Speed of this tween; 2 plays it twice as fast.</summary>
-        public float timeScale = 1f;
         /// <summary>The object the tween animates (set by shortcuts and SetTarget). A destroyed
         /// UnityEngine.Object target kills the tween.</summary>
         public object target;
@@ -20,24 +18,16 @@ namespace DG.Tweening
         internal float delay;
         internal int loops = 1;
         internal LoopType loopType;
+        // Unset eases as OutQuad, DOTween's default.
         internal Ease easeType;
-        internal bool autoKill;
 
         internal bool active = true;
-        internal bool isPlaying = true;
         internal bool isComplete;
         internal bool isSequenced;
 
         private bool _startupDone;
         private float _elapsedDelay;
         private float _elapsed;
-
-        protected Tween()
-        {
-            easeType = DOTween.defaultEaseType;
-            autoKill = DOTween.defaultAutoKill;
-            loopType = DOTween.defaultLoopType;
-        }
 
         /// <summary>Length of the played part with all loops (infinite loops: PositiveInfinity).</summary>
         internal float FullDuration
@@ -57,8 +47,8 @@ namespace DG.Tweening
         /// <summary>Captures the start values; called once, when the tween starts after its delay.</summary>
         protected abstract void Startup();
 
-        /// <summary>Applies the eased ratio (0 = start, 1 = end) of the loop with index loopIndex.</summary>
-        protected abstract void Apply(float easedRatio, int loopIndex);
+        /// <summary>Applies the eased ratio (0 = start, 1 = end) of the current loop.</summary>
+        protected abstract void Apply(float easedRatio);
 
         internal void EnsureStartup()
         {
@@ -72,12 +62,11 @@ namespace DG.Tweening
         /// <summary>Advances the tween by deltaTime seconds (already chosen scaled or unscaled).</summary>
         internal void Tick(float deltaTime)
         {
-            if (!active || !isPlaying || isComplete)
+            if (!active || isComplete)
             {
                 return;
             }
 
-            deltaTime *= timeScale;
             if (_elapsedDelay < delay)
             {
                 _elapsedDelay += deltaTime;
@@ -139,16 +128,15 @@ namespace DG.Tweening
             {
                 ratio = 0f;
             }
-            Apply(ratio, loopType == LoopType.Incremental ? loopIndex : 0);
+            Apply(ratio);
             return finished;
         }
 
         internal void Finish()
         {
             isComplete = true;
-            isPlaying = false;
             Invoke(onComplete);
-            if (autoKill && !isSequenced)
+            if (!isSequenced)
             {
                 Kill();
             }
@@ -173,7 +161,6 @@ namespace DG.Tweening
                 return;
             }
             active = false;
-            isPlaying = false;
             TweenManager.Remove(this);
         }
 

@@ -1,5 +1,5 @@
 // Stand-in for DG.Tweening.TweenExtensions (DOTween plugin): control calls on a created tween (kill, play).
-// Calls on a killed tween do nothing.
+// Calls on a killed tween do nothing. Nothing here pauses a tween, so Play has none to resume.
 namespace DG.Tweening
 {
     public static class TweenExtensions
@@ -20,10 +20,6 @@ namespace DG.Tweening
 
         public static T Play<T>(this T t) where T : Tween
         {
-            if (t != null && t.active && !t.isComplete)
-            {
-                t.isPlaying = true;
-            }
             return t;
         }
     }

@@ -9,14 +9,15 @@ namespace DG.Tweening
     internal static class TweenManager
     {
         private static readonly List<Tween> s_tweens = new List<Tween>();
-        private static readonly List<Tween> s_tickBuffer = new List<Tween>();
+
+        static TweenManager()
+        {
+            Engine.AfterUpdate += Update;
+        }
 
         public static void Add(Tween tween)
         {
             s_tweens.Add(tween);
-            // Subscribing again is harmless and keeps tweens running if the frame driver was reset.
-            Engine.AfterUpdate -= Update;
-            Engine.AfterUpdate += Update;
         }
 
         public static void Remove(Tween tween)
@@ -32,11 +33,8 @@ namespace DG.Tweening
 
         private static void Update()
         {
-            s_tickBuffer.Clear();
-            s_tickBuffer.AddRange(s_tweens);
-            for (int i = 0; i < s_tickBuffer.Count; i++)
+            foreach (Tween tween in Snapshot())
             {
-                Tween tween = s_tickBuffer[i];
                 if (!tween.active)
                 {
                     continue;
@@ -48,7 +46,6 @@ namespace DG.Tweening
                 }
                 tween.Tick(Time.deltaTime);
             }
-            s_tickBuffer.Clear();
         }
     }
 }

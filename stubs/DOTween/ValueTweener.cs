@@ -1,6 +1,6 @@
 // Stand-in for DG.Tweening.Core.TweenerCore<T1, T2, TPlugOptions> (DOTween plugin), kept internal: the tweener
 // made by DOTween.To and the shortcuts. It reads the start value through the getter when the tween starts,
-// then writes start + (end - start) * ratio through the setter (ratio past 1 for Incremental loops).
+// then writes start + (end - start) * ratio through the setter.
 using System;
 using DG.Tweening.Core;
 
@@ -13,7 +13,6 @@ namespace DG.Tweening
         private readonly Func<T, T, float, T> _lerpUnclamped;
         private readonly T _endValue;
         private T _from;
-        private T _to;
 
         public ValueTweener(DOGetter<T> getter, DOSetter<T> setter, T endValue, float duration, Func<T, T, float, T> lerpUnclamped)
         {
@@ -27,12 +26,11 @@ namespace DG.Tweening
         protected override void Startup()
         {
             _from = _getter();
-            _to = _endValue;
         }
 
-        protected override void Apply(float easedRatio, int loopIndex)
+        protected override void Apply(float easedRatio)
         {
-            _setter(_lerpUnclamped(_from, _to, easedRatio + loopIndex));
+            _setter(_lerpUnclamped(_from, _endValue, easedRatio));
         }
     }
 }

@@ -7,7 +7,7 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
     public class BoxGroupAttribute : PropertyGroupAttribute
     {
-        public BoxGroupAttribute(string group, bool showLabel = true, bool centerLabel = false, float order = 0f) : base(group, order)
+        public BoxGroupAttribute(string group) : base(group, 0f)
         {
         }
     }

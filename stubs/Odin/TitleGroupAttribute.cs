@@ -7,7 +7,7 @@ namespace Sirenix.OdinInspector
     [AttributeUsage(AttributeTargets.All, AllowMultiple = false, Inherited = true)]
     public class TitleGroupAttribute : PropertyGroupAttribute
     {
-        public TitleGroupAttribute(string title, string subtitle = null, TitleAlignments alignment = TitleAlignments.Left, bool horizontalLine = true, bool boldTitle = true, bool indent = false, float order = 0f) : base(title, order)
+        public TitleGroupAttribute(string title, float order = 0f) : base(title, order)
         {
         }
     }

@@ -16,7 +16,6 @@ namespace UnityEngine.Tilemaps
         public ColliderType colliderType
         {
             get { return m_ColliderType; }
-            set { m_ColliderType = value; }
         }
     }
 }

@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.Tilemaps.Tilemap (Unity engine): a dictionary of cells (tile, collider type).
-// cellSize and cellGap come from the Grid above it; cell <-> world goes through this object's transform.
+// Cells are laid out by GridLayout; cell <-> world goes through this object's transform.
 // cellBounds grows to take in every tile set and does not shrink when tiles are removed, as in Unity.
 using System;
 using System.Collections.Generic;
@@ -23,40 +23,6 @@ namespace UnityEngine.Tilemaps
         private Vector3Int m_Size;
         [SerializeField]
         private Vector3 m_TileAnchor = new Vector3(0.5f, 0.5f, 0f);
-
-        public Grid layoutGrid
-        {
-            get
-            {
-                for (Transform t = transform; t != null; t = t.parent)
-                {
-                    Grid grid = t.GetComponent<Grid>();
-                    if (grid != null)
-                    {
-                        return grid;
-                    }
-                }
-                return null;
-            }
-        }
-
-        internal override Vector3 LayoutCellSize
-        {
-            get
-            {
-                Grid grid = layoutGrid;
-                return grid != null ? grid.cellSize : new Vector3(1f, 1f, 0f);
-            }
-        }
-
-        internal override Vector3 LayoutCellGap
-        {
-            get
-            {
-                Grid grid = layoutGrid;
-                return grid != null ? grid.cellGap : Vector3.zero;
-            }
-        }
 
         public BoundsInt cellBounds
         {
@@ -124,14 +90,9 @@ namespace UnityEngine.Tilemaps
             return cell != null ? cell.ColliderType : Tile.ColliderType.None;
         }
 
-        public Vector3 GetCellCenterLocal(Vector3Int position)
-        {
-            return CellToLocalInterpolated(new Vector3(position.x + m_TileAnchor.x, position.y + m_TileAnchor.y, position.z + m_TileAnchor.z));
-        }
-
         public Vector3 GetCellCenterWorld(Vector3Int position)
         {
-            return LocalToWorld(GetCellCenterLocal(position));
+            return transform.TransformPoint(new Vector3(position.x + m_TileAnchor.x, position.y + m_TileAnchor.y, 0f));
         }
 
         #endregion

@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.Playables.PlayableDirector (Unity engine): plays a PlayableAsset against Time. While
 // playing (and active and enabled) its time grows by deltaTime after each frame's Update; at the asset's
-// duration it holds (stays playing at the end), loops, or stops, by the wrap mode given to Play. Keeps the bindings
-// of the asset's outputs. Tracks are not evaluated (no clips here).
+// duration it holds (stays playing at the end), Unity's default wrap mode. Keeps the bindings of the asset's
+// outputs. Tracks are not evaluated (no clips here).
 using System;
 using System.Collections.Generic;
 
@@ -14,10 +14,7 @@ namespace UnityEngine.Playables
         [SerializeField]
         private PlayableAsset m_PlayableAsset;
         [SerializeField]
-        private DirectorWrapMode m_WrapMode = DirectorWrapMode.Hold;
-        [SerializeField]
         private bool m_PlayOnAwake = true;
-        [SerializeField]
 
         private readonly Dictionary<Object, Object> m_Bindings = new Dictionary<Object, Object>();
         [NonSerialized]
@@ -84,18 +81,6 @@ namespace UnityEngine.Playables
             s_Playing.Add(this);
         }
 
-        public void Play(PlayableAsset asset)
-        {
-            playableAsset = asset;
-            Play();
-        }
-
-        public void Play(PlayableAsset asset, DirectorWrapMode mode)
-        {
-            m_WrapMode = mode;
-            Play(asset);
-        }
-
         // Ends playback and goes back to the start.
         public void Stop()
         {
@@ -151,24 +136,7 @@ namespace UnityEngine.Playables
                 s_Playing.Remove(this);
                 return;
             }
-            m_Time += deltaTime;
-            double end = duration;
-            if (m_Time < end)
-            {
-                return;
-            }
-            switch (m_WrapMode)
-            {
-                case DirectorWrapMode.Loop:
-                    m_Time = end > 0.0 ? m_Time % end : 0.0;
-                    break;
-                case DirectorWrapMode.None:
-                    Stop();
-                    break;
-                default:
-                    m_Time = end;
-                    break;
-            }
+            m_Time = Math.Min(m_Time + deltaTime, duration);
         }
 
         #endregion

@@ -37,17 +37,12 @@ namespace UnityEngine.Timeline
             get { return m_DurationMode == DurationMode.FixedLength ? m_FixedDuration : 0.0; }
         }
 
-        public T CreateTrack<T>(TrackAsset parent, string name) where T : TrackAsset, new()
+        public T CreateTrack<T>(string name) where T : TrackAsset, new()
         {
             T track = ScriptableObject.CreateInstance<T>();
             track.name = name;
             m_Tracks.Add(track);
             return track;
-        }
-
-        public T CreateTrack<T>(string name) where T : TrackAsset, new()
-        {
-            return CreateTrack<T>(null, name);
         }
 
         public override IEnumerable<PlayableBinding> outputs

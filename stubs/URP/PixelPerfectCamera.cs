@@ -10,7 +10,6 @@ namespace UnityEngine.Experimental.Rendering.Universal
         public int assetsPPU
         {
             get { return m_AssetsPPU; }
-            set { m_AssetsPPU = value > 0 ? value : 1; }
         }
     }
 }

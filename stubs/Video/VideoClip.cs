@@ -1,18 +1,10 @@
-// Stand-in for UnityEngine.Video.VideoClip (Unity engine): the length of a video asset. A clip
-// made without data (the blank art placeholder) is 0 seconds long.
+// Stand-in for UnityEngine.Video.VideoClip (Unity engine): a video asset (the blank art placeholder; no frames).
 namespace UnityEngine.Video
 {
     public sealed class VideoClip : Object
     {
-        private double m_Length;
-
         private VideoClip()
         {
-        }
-
-        public double length
-        {
-            get { return m_Length; }
         }
     }
 }

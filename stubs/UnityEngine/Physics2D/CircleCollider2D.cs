@@ -10,7 +10,6 @@ namespace UnityEngine
         public float radius
         {
             get { return m_Radius; }
-            set { m_Radius = value; }
         }
 
         internal override Shape2D GetWorldShape()

@@ -1,6 +1,5 @@
-// Stand-in helper for the Unity 2D physics engine (not a Unity type): point, overlap, ray and sweep tests on
-// Shape2D. Box and circle tests are exact; polygon and edge tests are exact for points, overlaps and rays and use
-// their bounds when swept by a box or circle.
+// Stand-in helper for the Unity 2D physics engine (not a Unity type): point, overlap and ray tests on Shape2D,
+// all exact.
 using System;
 
 namespace UnityEngine
@@ -199,49 +198,6 @@ namespace UnityEngine
             }
         }
 
-        public static Vector2 ClosestPoint(Shape2D shape, Vector2 p)
-        {
-            switch (shape.Kind)
-            {
-                case Shape2DKind.Box:
-                    return ClampToBox(p, shape.Min, shape.Max);
-                case Shape2DKind.Circle:
-                {
-                    Vector2 offset = p - shape.Center;
-                    float length = Length(offset);
-                    if (length <= shape.Radius)
-                    {
-                        return p;
-                    }
-                    return shape.Center + offset * (shape.Radius / length);
-                }
-                default:
-                {
-                    if (ContainsPoint(shape, p))
-                    {
-                        return p;
-                    }
-                    Vector2 best = p;
-                    float bestDistance = float.PositiveInfinity;
-                    foreach (var segment in shape.Segments())
-                    {
-                        Vector2 candidate = ClosestOnSegment(p, segment.a, segment.b);
-                        float distance = Length(p - candidate);
-                        if (distance < bestDistance)
-                        {
-                            bestDistance = distance;
-                            best = candidate;
-                        }
-                    }
-                    if (shape.Kind == Shape2DKind.Edge && shape.Radius > 0f && bestDistance > 0f)
-                    {
-                        best = best + (p - best) * (shape.Radius / bestDistance);
-                    }
-                    return best;
-                }
-            }
-        }
-
         #endregion
 
         #region overlap
@@ -409,7 +365,7 @@ namespace UnityEngine
 
         #endregion
 
-        #region rays and sweeps
+        #region rays
 
         // direction must be normalized. A start inside the shape is handled by the caller.
 
@@ -544,63 +500,8 @@ namespace UnityEngine
             return hit;
         }
 
-        // A box grown by a radius with rounded corners (the sweep of a circle against a box).
-        public static bool RaycastRoundedBox(Vector2 origin, Vector2 direction, Vector2 min, Vector2 max, float radius, float maxDistance, out float distance, out Vector2 normal)
+        public static bool Cast(Shape2D shape, Vector2 origin, Vector2 direction, float maxDistance, out float distance, out Vector2 normal)
         {
-            if (radius <= 0f)
-            {
-                return RaycastBox(origin, direction, min, max, maxDistance, out distance, out normal);
-            }
-            distance = float.PositiveInfinity;
-            normal = new Vector2(0f, 0f);
-            bool hit = false;
-            float t;
-            Vector2 n;
-            if (RaycastBox(origin, direction, new Vector2(min.x - radius, min.y), new Vector2(max.x + radius, max.y), maxDistance, out t, out n) && t < distance)
-            {
-                distance = t;
-                normal = n;
-                hit = true;
-            }
-            if (RaycastBox(origin, direction, new Vector2(min.x, min.y - radius), new Vector2(max.x, max.y + radius), maxDistance, out t, out n) && t < distance)
-            {
-                distance = t;
-                normal = n;
-                hit = true;
-            }
-            Vector2[] corners = { min, max, new Vector2(min.x, max.y), new Vector2(max.x, min.y) };
-            foreach (Vector2 corner in corners)
-            {
-                if (RaycastCircle(origin, direction, corner, radius, maxDistance, out t, out n) && t < distance)
-                {
-                    distance = t;
-                    normal = n;
-                    hit = true;
-                }
-            }
-            return hit;
-        }
-
-        // A ray (halfExtents zero, radius zero), a box sweep (halfExtents) or a circle sweep (radius).
-        public static bool Cast(Shape2D shape, Vector2 origin, Vector2 direction, float maxDistance, Vector2 halfExtents, float radius, out float distance, out Vector2 normal)
-        {
-            bool isBoxCast = halfExtents.x > 0f || halfExtents.y > 0f;
-            if (isBoxCast)
-            {
-                if (shape.Kind == Shape2DKind.Circle)
-                {
-                    return RaycastRoundedBox(origin, direction, shape.Center - halfExtents, shape.Center + halfExtents, shape.Radius, maxDistance, out distance, out normal);
-                }
-                return RaycastBox(origin, direction, shape.Min - halfExtents, shape.Max + halfExtents, maxDistance, out distance, out normal);
-            }
-            if (radius > 0f)
-            {
-                if (shape.Kind == Shape2DKind.Circle)
-                {
-                    return RaycastCircle(origin, direction, shape.Center, shape.Radius + radius, maxDistance, out distance, out normal);
-                }
-                return RaycastRoundedBox(origin, direction, shape.Min, shape.Max, radius, maxDistance, out distance, out normal);
-            }
             switch (shape.Kind)
             {
                 case Shape2DKind.Box:
@@ -610,20 +511,6 @@ namespace UnityEngine
                 default:
                     return RaycastSegments(shape, origin, direction, maxDistance, out distance, out normal);
             }
-        }
-
-        // Whether the swept shape already overlaps at its start.
-        public static bool CastStartsInside(Shape2D shape, Vector2 origin, Vector2 halfExtents, float radius)
-        {
-            if (halfExtents.x > 0f || halfExtents.y > 0f)
-            {
-                return OverlapBox(shape, origin - halfExtents, origin + halfExtents);
-            }
-            if (radius > 0f)
-            {
-                return OverlapCircle(shape, origin, radius);
-            }
-            return ContainsPoint(shape, origin);
         }
 
         #endregion

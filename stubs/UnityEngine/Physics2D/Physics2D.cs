@@ -14,12 +14,8 @@ namespace UnityEngine
     {
         public const int IgnoreRaycastLayer = 1 << 2;
         public const int DefaultRaycastLayers = ~IgnoreRaycastLayer;
-        public const int AllLayers = ~0;
 
         private static Dictionary<PairKey, Contact> s_Contacts = new Dictionary<PairKey, Contact>();
-
-        public static bool queriesHitTriggers { get; set; } = true;
-        public static bool queriesStartInColliders { get; set; } = true;
 
         #region stand-in pair bookkeeping
 
@@ -66,33 +62,6 @@ namespace UnityEngine
             public bool IsTrigger;
         }
 
-        private struct QueryFilter
-        {
-            public int LayerMask;
-            public float MinDepth;
-            public float MaxDepth;
-            public bool UseTriggers;
-
-            public static QueryFilter Make(int layerMask, float minDepth, float maxDepth)
-            {
-                return new QueryFilter { LayerMask = layerMask, MinDepth = minDepth, MaxDepth = maxDepth, UseTriggers = queriesHitTriggers };
-            }
-
-            public bool Accepts(Collider2D collider)
-            {
-                if (!UseTriggers && collider.isTrigger)
-                {
-                    return false;
-                }
-                if (((1 << collider.gameObject.layer) & LayerMask) == 0)
-                {
-                    return false;
-                }
-                float z = collider.transform.position.z;
-                return z >= MinDepth && z <= MaxDepth;
-            }
-        }
-
         // A collider takes part in physics while it is alive, enabled, on an active object and not on a body that
         // is switched out of the simulation.
         internal static bool IsInWorld(Collider2D collider)
@@ -123,10 +92,11 @@ namespace UnityEngine
             return list;
         }
 
-        private static List<KeyValuePair<Collider2D, Shape2D>> QueryColliders(QueryFilter filter)
+        // Queries hit triggers and colliders they start in (Unity's default settings).
+        private static List<KeyValuePair<Collider2D, Shape2D>> QueryColliders(int layerMask)
         {
             List<KeyValuePair<Collider2D, Shape2D>> list = WorldColliders();
-            list.RemoveAll(entry => !filter.Accepts(entry.Key));
+            list.RemoveAll(entry => ((1 << entry.Key.gameObject.layer) & layerMask) == 0);
             return list;
         }
 
@@ -134,7 +104,7 @@ namespace UnityEngine
 
         #region casts
 
-        private static List<RaycastHit2D> CastAll(Vector2 origin, Vector2 direction, float distance, Vector2 halfExtents, float radius, QueryFilter filter)
+        private static List<RaycastHit2D> CastAll(Vector2 origin, Vector2 direction, float distance, int layerMask)
         {
             var hits = new List<RaycastHit2D>();
             if (float.IsNaN(distance) || distance < 0f)
@@ -143,18 +113,14 @@ namespace UnityEngine
             }
             Vector2 dir = Geometry2D.Normalize(direction);
             bool hasDirection = Geometry2D.Dot(dir, dir) > 0.5f;
-            foreach (var entry in QueryColliders(filter))
+            foreach (var entry in QueryColliders(layerMask))
             {
                 Collider2D collider = entry.Key;
                 Shape2D shape = entry.Value;
-                if (Geometry2D.CastStartsInside(shape, origin, halfExtents, radius))
+                if (Geometry2D.ContainsPoint(shape, origin))
                 {
-                    if (queriesStartInColliders)
-                    {
-                        Vector2 normal = hasDirection ? new Vector2(-dir.x, -dir.y) : new Vector2(0f, 0f);
-                        Vector2 point = halfExtents.x > 0f || halfExtents.y > 0f || radius > 0f ? Geometry2D.ClosestPoint(shape, origin) : origin;
-                        hits.Add(new RaycastHit2D(collider, point, normal, 0f));
-                    }
+                    Vector2 normal = hasDirection ? new Vector2(-dir.x, -dir.y) : new Vector2(0f, 0f);
+                    hits.Add(new RaycastHit2D(collider, origin, normal, 0f));
                     continue;
                 }
                 if (!hasDirection)
@@ -163,11 +129,9 @@ namespace UnityEngine
                 }
                 float hitDistance;
                 Vector2 hitNormal;
-                if (Geometry2D.Cast(shape, origin, dir, distance, halfExtents, radius, out hitDistance, out hitNormal))
+                if (Geometry2D.Cast(shape, origin, dir, distance, out hitDistance, out hitNormal))
                 {
-                    Vector2 centroid = origin + dir * hitDistance;
-                    Vector2 point = centroid - new Vector2(hitNormal.x * (halfExtents.x + radius), hitNormal.y * (halfExtents.y + radius));
-                    hits.Add(new RaycastHit2D(collider, point, hitNormal, hitDistance));
+                    hits.Add(new RaycastHit2D(collider, origin + dir * hitDistance, hitNormal, hitDistance));
                 }
             }
             // Nearest first (a stable sort keeps the scan order for equal distances).
@@ -189,9 +153,9 @@ namespace UnityEngine
             return hits.Count > 0 ? hits[0] : new RaycastHit2D();
         }
 
-        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
+        public static RaycastHit2D Raycast(Vector2 origin, Vector2 direction, float distance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
         {
-            return First(CastAll(origin, direction, distance, Vector2.zero, 0f, QueryFilter.Make(layerMask, minDepth, maxDepth)));
+            return First(CastAll(origin, direction, distance, layerMask));
         }
 
         // The swept box is axis-aligned: a rotated box sweeps as its bounds.
@@ -209,10 +173,10 @@ namespace UnityEngine
 
         #region overlaps
 
-        private static List<Collider2D> OverlapAll(Func<Shape2D, bool> test, QueryFilter filter)
+        private static List<Collider2D> OverlapAll(Func<Shape2D, bool> test, int layerMask)
         {
             var found = new List<Collider2D>();
-            foreach (var entry in QueryColliders(filter))
+            foreach (var entry in QueryColliders(layerMask))
             {
                 if (test(entry.Value))
                 {
@@ -233,9 +197,9 @@ namespace UnityEngine
             return shape => Geometry2D.OverlapBox(shape, point - half, point + half);
         }
 
-        public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask = DefaultRaycastLayers, float minDepth = float.NegativeInfinity, float maxDepth = float.PositiveInfinity)
+        public static Collider2D OverlapBox(Vector2 point, Vector2 size, float angle, int layerMask)
         {
-            return FirstOrNull(OverlapAll(BoxTest(point, size, angle), QueryFilter.Make(layerMask, minDepth, maxDepth)));
+            return FirstOrNull(OverlapAll(BoxTest(point, size, angle), layerMask));
         }
 
         #endregion

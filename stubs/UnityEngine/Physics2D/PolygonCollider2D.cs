@@ -16,15 +16,10 @@ namespace UnityEngine
             },
         };
 
-        // The first path. Setting it leaves a single path.
+        // The first path.
         public Vector2[] points
         {
             get { return m_Paths.Count > 0 ? (Vector2[])m_Paths[0].Clone() : new Vector2[0]; }
-            set
-            {
-                m_Paths.Clear();
-                m_Paths.Add(value != null ? (Vector2[])value.Clone() : new Vector2[0]);
-            }
         }
 
         public Vector2[] GetPath(int index)

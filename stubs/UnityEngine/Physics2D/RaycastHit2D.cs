@@ -17,9 +17,9 @@ namespace UnityEngine
             m_Distance = distance;
         }
 
-        public Vector2 point { get { return m_Point; } set { m_Point = value; } }
-        public Vector2 normal { get { return m_Normal; } set { m_Normal = value; } }
-        public float distance { get { return m_Distance; } set { m_Distance = value; } }
+        public Vector2 point { get { return m_Point; } }
+        public Vector2 normal { get { return m_Normal; } }
+        public float distance { get { return m_Distance; } }
         public Collider2D collider { get { return m_Collider; } }
 
         public Rigidbody2D rigidbody

@@ -65,7 +65,6 @@ namespace UnityEngine
         public bool useFullKinematicContacts
         {
             get { return m_UseFullKinematicContacts; }
-            set { m_UseFullKinematicContacts = value; }
         }
 
         public Vector2 position
@@ -94,7 +93,7 @@ namespace UnityEngine
             }
         }
 
-        public bool IsTouchingLayers(int layerMask = Physics2D.AllLayers)
+        public bool IsTouchingLayers(int layerMask)
         {
             return Physics2D.IsBodyTouching(this, null, layerMask);
         }

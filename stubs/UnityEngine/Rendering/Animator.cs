@@ -243,11 +243,6 @@ namespace UnityEngine
             Request(stateName, layer, normalizedTime);
         }
 
-        public void Play(int stateNameHash, int layer = -1, float normalizedTime = float.NegativeInfinity)
-        {
-            Request(stateNameHash, stateNameHash, layer, normalizedTime);
-        }
-
         public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
         {
             LayerState state;

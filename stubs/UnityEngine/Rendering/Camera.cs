@@ -26,9 +26,6 @@ namespace UnityEngine
         [SerializeField]
         private float m_Depth;
 
-        [NonSerialized]
-        private float m_Aspect = -1f;
-
         public static Camera main
         {
             get
@@ -76,28 +73,21 @@ namespace UnityEngine
         public float nearClipPlane
         {
             get { return m_NearClipPlane; }
-            set { m_NearClipPlane = value; }
         }
 
         public float farClipPlane
         {
             get { return m_FarClipPlane; }
-            set { m_FarClipPlane = value; }
         }
 
-        // Width over height of the pixel rect unless set.
+        // Width over height of the pixel rect.
         public float aspect
         {
             get
             {
-                if (m_Aspect > 0f)
-                {
-                    return m_Aspect;
-                }
                 Rect pixels = pixelRect;
                 return pixels.height > 0f ? pixels.width / pixels.height : 1f;
             }
-            set { m_Aspect = value; }
         }
 
         public Rect pixelRect
@@ -107,15 +97,6 @@ namespace UnityEngine
                 float width = Screen.width;
                 float height = Screen.height;
                 return new Rect(m_Rect.x * width, m_Rect.y * height, m_Rect.width * width, m_Rect.height * height);
-            }
-            set
-            {
-                float width = Screen.width;
-                float height = Screen.height;
-                if (width > 0f && height > 0f)
-                {
-                    m_Rect = new Rect(value.x / width, value.y / height, value.width / width, value.height / height);
-                }
             }
         }
 
@@ -128,7 +109,6 @@ namespace UnityEngine
         public float depth
         {
             get { return m_Depth; }
-            set { m_Depth = value; }
         }
 
         #region conversions

@@ -1,4 +1,4 @@
-// Stand-in for UnityEngine.Texture (Unity engine): size and sampling settings of a texture.
+// Stand-in for UnityEngine.Texture (Unity engine): the size of a texture.
 namespace UnityEngine
 {
     public class Texture : Object
@@ -13,16 +13,12 @@ namespace UnityEngine
         public virtual int width
         {
             get { return m_Width; }
-            set { m_Width = value; }
         }
 
         public virtual int height
         {
             get { return m_Height; }
-            set { m_Height = value; }
         }
-
-        public TextureWrapMode wrapMode { get; set; } = TextureWrapMode.Repeat;
 
         public Vector2 texelSize
         {

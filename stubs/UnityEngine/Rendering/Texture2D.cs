@@ -1,6 +1,7 @@
 // Stand-in for UnityEngine.Texture2D (Unity engine): a CPU-side grid of Color pixels (row 0 at the bottom) that
 // SetPixels/GetPixel(s)/GetPixelBilinear read and write; Apply has no GPU copy to update. A texture made without
-// a size (the blank art placeholder) is 4x4 white, like Texture2D.whiteTexture.
+// a size (the blank art placeholder) is 4x4 white, like Texture2D.whiteTexture. Sampling repeats the texture
+// (the default wrap mode).
 using System;
 
 namespace UnityEngine
@@ -16,11 +17,6 @@ namespace UnityEngine
         }
 
         public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain)
-            : this(width, height, textureFormat, mipChain, false)
-        {
-        }
-
-        public Texture2D(int width, int height, TextureFormat textureFormat, bool mipChain, bool linear)
         {
             m_Width = Math.Max(0, width);
             m_Height = Math.Max(0, height);
@@ -47,15 +43,11 @@ namespace UnityEngine
             }
         }
 
-        private int Wrap(int value, int size)
+        private static int Wrap(int value, int size)
         {
             if (size <= 0)
             {
                 return 0;
-            }
-            if (wrapMode == TextureWrapMode.Clamp)
-            {
-                return Math.Min(Math.Max(value, 0), size - 1);
             }
             int wrapped = value % size;
             return wrapped < 0 ? wrapped + size : wrapped;
