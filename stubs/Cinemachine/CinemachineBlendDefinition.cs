@@ -1,5 +1,5 @@
 // Stand-in for Cinemachine.CinemachineBlendDefinition (Cinemachine package): how the brain blends from the
-// old live camera to a new one: the curve style and its length in seconds.
+// old live camera to a new one: its length in seconds, on Cinemachine's default EaseInOut curve.
 using System;
 
 namespace Cinemachine
@@ -7,30 +7,11 @@ namespace Cinemachine
     [Serializable]
     public struct CinemachineBlendDefinition
     {
-        public enum Style
-        {
-            Cut,
-            EaseInOut,
-            EaseIn,
-            EaseOut,
-            HardIn,
-            HardOut,
-            Linear,
-        }
-
-        public Style m_Style;
         public float m_Time;
 
-        public CinemachineBlendDefinition(Style style, float time)
-        {
-            m_Style = style;
-            m_Time = time;
-        }
-
-        /// <summary>The blend length; 0 for a cut.</summary>
         public float BlendTime
         {
-            get { return m_Style == Style.Cut ? 0f : m_Time; }
+            get { return m_Time; }
         }
 
         /// <summary>Weight of the new camera at ratio t (0..1) of the blend.</summary>
@@ -44,24 +25,7 @@ namespace Cinemachine
             {
                 return 1f;
             }
-            switch (m_Style)
-            {
-                case Style.Cut:
-                    return 1f;
-                case Style.EaseIn:
-                    return t * t;
-                case Style.EaseOut:
-                    return 1f - (1f - t) * (1f - t);
-                case Style.HardIn:
-                    return t * t * t;
-                case Style.HardOut:
-                    return 1f - (1f - t) * (1f - t) * (1f - t);
-                case Style.Linear:
-                    return t;
-                case Style.EaseInOut:
-                default:
-                    return t * t * (3f - 2f * t);
-            }
+            return t * t * (3f - 2f * t);
         }
     }
 }

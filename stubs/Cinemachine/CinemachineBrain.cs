@@ -8,7 +8,7 @@ namespace Cinemachine
 {
     public class CinemachineBrain : MonoBehaviour
     {
-        public CinemachineBlendDefinition m_DefaultBlend = new CinemachineBlendDefinition(CinemachineBlendDefinition.Style.EaseInOut, 2f);
+        public CinemachineBlendDefinition m_DefaultBlend = new CinemachineBlendDefinition { m_Time = 2f };
 
         private CinemachineVirtualCameraBase _activeCamera;
         private bool _hasOutputState;

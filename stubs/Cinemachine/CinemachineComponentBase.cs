@@ -1,22 +1,18 @@
 // Stand-in for Cinemachine.CinemachineComponentBase (Cinemachine package): a pipeline component of a virtual
-// camera (Body, Aim or Noise stage). It lives on the camera's "cm" child and changes the state in its stage.
+// camera (the stand-in runs the Body stage). It lives on the camera's "cm" child and changes the state in
+// its stage.
 using UnityEngine;
 
 namespace Cinemachine
 {
     public abstract class CinemachineComponentBase : MonoBehaviour
     {
-        /// <summary>The virtual camera this component belongs to.</summary>
-        public CinemachineVirtualCameraBase VirtualCamera
-        {
-            get { return GetComponentInParent<CinemachineVirtualCameraBase>(); }
-        }
-
+        /// <summary>The Follow target of the virtual camera this component belongs to.</summary>
         public Transform FollowTarget
         {
             get
             {
-                CinemachineVirtualCameraBase vcam = VirtualCamera;
+                CinemachineVirtualCameraBase vcam = GetComponentInParent<CinemachineVirtualCameraBase>();
                 return vcam != null ? vcam.Follow : null;
             }
         }

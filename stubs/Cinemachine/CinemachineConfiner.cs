@@ -1,22 +1,15 @@
 // Stand-in for Cinemachine.CinemachineConfiner (Cinemachine package): keeps the camera inside a 2D bounding
-// shape. After the Body stage the position is clamped into the shape's bounds (an axis-aligned box, as the
-// stand-in's colliders are); with m_ConfineScreenEdges the whole orthographic view (OrthographicSize high,
-// times the aspect wide) is kept inside, centred where the bounds are smaller than the view. The bounds are
-// read once and kept until InvalidatePathCache.
+// shape (Confine2D with the screen edges confined). After the Body stage the position is clamped into the
+// shape's bounds (an axis-aligned box, as the stand-in's colliders are) so that the whole orthographic view
+// (OrthographicSize high, times the aspect wide) is kept inside, centred where the bounds are smaller than
+// the view. The bounds are read once and kept until InvalidatePathCache.
 using UnityEngine;
 
 namespace Cinemachine
 {
     public class CinemachineConfiner : CinemachineExtension
     {
-        public enum Mode
-        {
-            Confine2D,
-        }
-
-        public Mode m_ConfineMode = Mode.Confine2D;
         public Collider2D m_BoundingShape2D;
-        public bool m_ConfineScreenEdges = true;
 
         private bool _hasCachedBounds;
         private Collider2D _cachedShape;
@@ -31,7 +24,7 @@ namespace Cinemachine
 
         protected override void PostPipelineStageCallback(CinemachineVirtualCameraBase vcam, CinemachineCore.Stage stage, ref CameraState state, float deltaTime)
         {
-            if (stage != CinemachineCore.Stage.Body || m_ConfineMode != Mode.Confine2D || m_BoundingShape2D == null)
+            if (stage != CinemachineCore.Stage.Body || m_BoundingShape2D == null)
             {
                 return;
             }
@@ -45,7 +38,7 @@ namespace Cinemachine
                 _hasCachedBounds = true;
             }
 
-            float halfHeight = m_ConfineScreenEdges ? state.Lens.OrthographicSize : 0f;
+            float halfHeight = state.Lens.OrthographicSize;
             float halfWidth = halfHeight * state.Lens.Aspect;
             Vector3 position = state.FinalPosition;
             float x = Clamp(position.x, _cachedMin.x + halfWidth, _cachedMax.x - halfWidth);

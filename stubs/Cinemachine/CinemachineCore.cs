@@ -10,9 +10,7 @@ namespace Cinemachine
         public enum Stage
         {
             Body,
-            Aim,
             Noise,
-            Finalize,
         }
 
         private static readonly List<CinemachineVirtualCameraBase> s_activeCameras = new List<CinemachineVirtualCameraBase>();

@@ -9,20 +9,10 @@ namespace Cinemachine
         /// <summary>Direction and strength of an impulse made by GenerateImpulse().</summary>
         public Vector3 m_DefaultVelocity = Vector3.down;
 
+        /// <summary>The stand-in's impulses reach every listener at full strength, wherever they are.</summary>
         public void GenerateImpulse()
         {
-            GenerateImpulse(m_DefaultVelocity);
-        }
-
-        public void GenerateImpulse(Vector3 velocity)
-        {
-            GenerateImpulseAt(transform.position, velocity);
-        }
-
-        /// <summary>The stand-in's impulses reach every listener at full strength, wherever they are.</summary>
-        public void GenerateImpulseAt(Vector3 position, Vector3 velocity)
-        {
-            CinemachineImpulseManager.AddImpulse(velocity);
+            CinemachineImpulseManager.AddImpulse(m_DefaultVelocity);
         }
     }
 }

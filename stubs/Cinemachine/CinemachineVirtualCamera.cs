@@ -95,18 +95,7 @@ namespace Cinemachine
                 state.RawPosition = new Vector3(target.x, target.y, state.RawPosition.z);
             }
             InvokePostPipelineStageCallback(this, CinemachineCore.Stage.Body, ref state, deltaTime);
-
-            CinemachineCore.Stage[] laterStages = { CinemachineCore.Stage.Aim, CinemachineCore.Stage.Noise };
-            for (int i = 0; i < laterStages.Length; i++)
-            {
-                CinemachineComponentBase component = GetCinemachineComponent(laterStages[i]);
-                if (component != null && component.enabled)
-                {
-                    component.MutateCameraState(ref state, deltaTime);
-                }
-                InvokePostPipelineStageCallback(this, laterStages[i], ref state, deltaTime);
-            }
-            InvokePostPipelineStageCallback(this, CinemachineCore.Stage.Finalize, ref state, deltaTime);
+            InvokePostPipelineStageCallback(this, CinemachineCore.Stage.Noise, ref state, deltaTime);
 
             _state = state;
             transform.position = state.RawPosition;

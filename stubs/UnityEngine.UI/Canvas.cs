@@ -9,7 +9,6 @@ namespace UnityEngine
         private Camera m_WorldCamera;
         private int m_SortingOrder;
         private bool m_OverrideSorting;
-        private int m_SortingLayerID;
         private float m_ReferencePixelsPerUnit = 100f;
 
         public RenderMode renderMode
@@ -34,12 +33,6 @@ namespace UnityEngine
         {
             get { return m_OverrideSorting; }
             set { m_OverrideSorting = value; }
-        }
-
-        public int sortingLayerID
-        {
-            get { return m_SortingLayerID; }
-            set { m_SortingLayerID = value; }
         }
 
         public float referencePixelsPerUnit

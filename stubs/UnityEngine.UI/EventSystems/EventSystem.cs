@@ -16,19 +16,6 @@ namespace UnityEngine.EventSystems
         public static EventSystem current
         {
             get { return m_EventSystems.Count > 0 ? m_EventSystems[0] : null; }
-            set
-            {
-                int index = m_EventSystems.IndexOf(value);
-                if (index > 0)
-                {
-                    m_EventSystems.RemoveAt(index);
-                    m_EventSystems.Insert(0, value);
-                }
-                else if (index < 0 && value != null)
-                {
-                    m_EventSystems.Insert(0, value);
-                }
-            }
         }
 
         public GameObject currentSelectedGameObject
@@ -97,11 +84,6 @@ namespace UnityEngine.EventSystems
         {
             m_EventSystems.Remove(this);
             base.OnDisable();
-        }
-
-        public override string ToString()
-        {
-            return "<b>Selected:</b>" + currentSelectedGameObject;
         }
     }
 }

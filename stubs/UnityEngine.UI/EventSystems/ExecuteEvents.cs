@@ -105,20 +105,9 @@ namespace UnityEngine.EventSystems
             GetEventList<T>(target, handlers);
             for (int i = 0; i < handlers.Count; i++)
             {
-                T arg;
                 try
                 {
-                    arg = (T)handlers[i];
-                }
-                catch (Exception e)
-                {
-                    Debug.LogException(new Exception(string.Format("Type {0} expected {1} received.", typeof(T).Name, handlers[i].GetType().Name), e));
-                    continue;
-                }
-
-                try
-                {
-                    functor(arg, eventData);
+                    functor((T)handlers[i], eventData);
                 }
                 catch (Exception e)
                 {

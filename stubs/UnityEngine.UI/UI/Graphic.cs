@@ -1,9 +1,6 @@
 // Stand-in for UnityEngine.UI.Graphic (Unity UI package): the base of every drawable UI element
-// (color, material, raycast target). Nothing is drawn; CrossFadeColor animates the
-// CanvasRenderer color over frames with a coroutine (at once when the duration is 0 or the object
-// is inactive), and Raycast applies the CanvasGroup / Mask filters of the object and its parents.
-using System.Collections;
-using System.Collections.Generic;
+// (color, material, raycast target). Nothing is drawn; Raycast applies the CanvasGroup / Mask
+// filters of the object and its parents.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -25,8 +22,6 @@ namespace UnityEngine.UI
         private bool m_RaycastTarget = true;
 
         private RectTransform m_RectTransform;
-        private CanvasRenderer m_CanvasRenderer;
-        private Coroutine m_ColorTween;
 
         /// <summary>
         /// The shared material of graphics that have none of their own.
@@ -48,16 +43,7 @@ namespace UnityEngine.UI
         public virtual Color color
         {
             get { return m_Color; }
-            set
-            {
-                if (m_Color.Equals(value))
-                {
-                    return;
-                }
-
-                m_Color = value;
-                SetVerticesDirty();
-            }
+            set { m_Color = value; }
         }
 
         public virtual bool raycastTarget
@@ -77,16 +63,7 @@ namespace UnityEngine.UI
         public virtual Material material
         {
             get { return m_Material != null ? m_Material : defaultMaterial; }
-            set
-            {
-                if (m_Material == value)
-                {
-                    return;
-                }
-
-                m_Material = value;
-                SetMaterialDirty();
-            }
+            set { m_Material = value; }
         }
 
         public RectTransform rectTransform
@@ -122,30 +99,12 @@ namespace UnityEngine.UI
             }
         }
 
-        public CanvasRenderer canvasRenderer
-        {
-            get
-            {
-                if (m_CanvasRenderer == null)
-                {
-                    m_CanvasRenderer = GetComponent<CanvasRenderer>();
-                    if (m_CanvasRenderer == null)
-                    {
-                        m_CanvasRenderer = gameObject.AddComponent<CanvasRenderer>();
-                    }
-                }
-
-                return m_CanvasRenderer;
-            }
-        }
-
         #region Dirty flags: only the layout one has an effect here
 
         public virtual void SetAllDirty()
         {
             SetLayoutDirty();
             SetVerticesDirty();
-            SetMaterialDirty();
         }
 
         public virtual void SetLayoutDirty()
@@ -159,17 +118,6 @@ namespace UnityEngine.UI
         }
 
         public virtual void SetVerticesDirty()
-        {
-        }
-
-        public virtual void SetMaterialDirty()
-        {
-        }
-
-        /// <summary>
-        /// A plain Graphic has no native size; Image and RawImage override this.
-        /// </summary>
-        public virtual void SetNativeSize()
         {
         }
 
@@ -195,8 +143,7 @@ namespace UnityEngine.UI
 
         /// <summary>
         /// Whether a raycast at the screen point may hit this graphic: every ICanvasRaycastFilter
-        /// (CanvasGroup, Mask) on this object and its parents must accept it. A CanvasGroup with
-        /// ignoreParentGroups stops the groups above it from being asked; a Canvas with
+        /// (enabled CanvasGroup, Mask) on this object and its parents must accept it. A Canvas with
         /// overrideSorting stops the walk.
         /// </summary>
         public virtual bool Raycast(Vector2 sp, Camera eventCamera)
@@ -207,7 +154,6 @@ namespace UnityEngine.UI
             }
 
             Transform t = transform;
-            bool ignoreParentGroups = false;
             bool continueTraversal = true;
             while (t != null)
             {
@@ -221,36 +167,13 @@ namespace UnityEngine.UI
                     }
 
                     var filter = components[i] as ICanvasRaycastFilter;
-                    if (filter == null)
+                    var group = components[i] as CanvasGroup;
+                    if (filter == null || (group != null && !group.enabled))
                     {
                         continue;
                     }
 
-                    bool raycastValid = true;
-                    var group = components[i] as CanvasGroup;
-                    if (group != null)
-                    {
-                        if (!group.enabled)
-                        {
-                            continue;
-                        }
-
-                        if (!ignoreParentGroups && group.ignoreParentGroups)
-                        {
-                            ignoreParentGroups = true;
-                            raycastValid = filter.IsRaycastLocationValid(sp, eventCamera);
-                        }
-                        else if (!ignoreParentGroups)
-                        {
-                            raycastValid = filter.IsRaycastLocationValid(sp, eventCamera);
-                        }
-                    }
-                    else
-                    {
-                        raycastValid = filter.IsRaycastLocationValid(sp, eventCamera);
-                    }
-
-                    if (!raycastValid)
+                    if (!filter.IsRaycastLocationValid(sp, eventCamera))
                     {
                         return false;
                     }
@@ -260,77 +183,6 @@ namespace UnityEngine.UI
             }
 
             return true;
-        }
-
-        #endregion
-
-        #region Cross fades
-
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha)
-        {
-            CrossFadeColor(targetColor, duration, ignoreTimeScale, useAlpha, true);
-        }
-
-        /// <summary>
-        /// Fades the CanvasRenderer color (not Graphic.color) to targetColor: RGB, alpha or both.
-        /// </summary>
-        public virtual void CrossFadeColor(Color targetColor, float duration, bool ignoreTimeScale, bool useAlpha, bool useRGB)
-        {
-            if (canvasRenderer == null || (!useRGB && !useAlpha))
-            {
-                return;
-            }
-
-            Color currentColor = canvasRenderer.GetColor();
-            if (m_ColorTween != null)
-            {
-                StopCoroutine(m_ColorTween);
-                m_ColorTween = null;
-            }
-
-            if (currentColor.Equals(targetColor))
-            {
-                return;
-            }
-
-            if (duration <= 0f || !gameObject.activeInHierarchy)
-            {
-                canvasRenderer.SetColor(BlendColor(currentColor, targetColor, 1f, useRGB, useAlpha));
-                return;
-            }
-
-            m_ColorTween = StartCoroutine(ColorTween(currentColor, targetColor, duration, ignoreTimeScale, useRGB, useAlpha));
-        }
-
-        private IEnumerator ColorTween(Color startColor, Color targetColor, float duration, bool ignoreTimeScale, bool useRGB, bool useAlpha)
-        {
-            float elapsedTime = 0f;
-            while (elapsedTime < duration)
-            {
-                elapsedTime += ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
-                float percentage = Mathf.Clamp01(elapsedTime / duration);
-                canvasRenderer.SetColor(BlendColor(startColor, targetColor, percentage, useRGB, useAlpha));
-                yield return null;
-            }
-
-            canvasRenderer.SetColor(BlendColor(startColor, targetColor, 1f, useRGB, useAlpha));
-            m_ColorTween = null;
-        }
-
-        private static Color BlendColor(Color startColor, Color targetColor, float percentage, bool useRGB, bool useAlpha)
-        {
-            Color lerped = Color.Lerp(startColor, targetColor, percentage);
-            if (!useRGB)
-            {
-                return new Color(startColor.r, startColor.g, startColor.b, lerped.a);
-            }
-
-            if (!useAlpha)
-            {
-                return new Color(lerped.r, lerped.g, lerped.b, startColor.a);
-            }
-
-            return lerped;
         }
 
         #endregion

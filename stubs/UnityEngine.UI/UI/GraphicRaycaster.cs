@@ -8,7 +8,7 @@ using UnityEngine.EventSystems;
 namespace UnityEngine.UI
 {
     [RequireComponent(typeof(Canvas))]
-    public class GraphicRaycaster : BaseRaycaster
+    public class GraphicRaycaster : UIBehaviour
     {
         [SerializeField]
         private bool m_IgnoreReversedGraphics = true;
@@ -28,23 +28,10 @@ namespace UnityEngine.UI
             }
         }
 
-        public override int sortOrderPriority
-        {
-            get
-            {
-                if (canvas != null && canvas.renderMode == RenderMode.ScreenSpaceOverlay)
-                {
-                    return canvas.sortingOrder;
-                }
-
-                return base.sortOrderPriority;
-            }
-        }
-
         /// <summary>
         /// None for an overlay canvas (screen pixels are world x/y), else the canvas camera.
         /// </summary>
-        public override Camera eventCamera
+        public Camera eventCamera
         {
             get
             {
@@ -59,7 +46,7 @@ namespace UnityEngine.UI
             }
         }
 
-        public override void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
+        public void Raycast(PointerEventData eventData, List<RaycastResult> resultAppendList)
         {
             Canvas c = canvas;
             if (c == null)
@@ -103,31 +90,13 @@ namespace UnityEngine.UI
             for (int i = 0; i < hits.Count; i++)
             {
                 Graphic graphic = hits[i].Key;
-                float distance = 0f;
-                if (cam != null)
+                // A graphic behind the camera is not hit.
+                if (cam != null && Vector3.Dot(cam.transform.forward, graphic.transform.position - cam.transform.position) < 0f)
                 {
-                    Vector3 forward = cam.transform.forward;
-                    distance = Vector3.Dot(forward, graphic.transform.position - cam.transform.position) / forward.magnitude;
-                    if (distance < 0f)
-                    {
-                        continue;
-                    }
+                    continue;
                 }
 
-                var result = new RaycastResult
-                {
-                    gameObject = graphic.gameObject,
-                    module = this,
-                    distance = distance,
-                    screenPosition = pointerPosition,
-                    index = resultAppendList.Count,
-                    depth = hits[i].Value,
-                    sortingLayer = c.sortingLayerID,
-                    sortingOrder = c.sortingOrder,
-                    worldPosition = graphic.transform.position,
-                    worldNormal = -graphic.transform.forward
-                };
-                resultAppendList.Add(result);
+                resultAppendList.Add(new RaycastResult { gameObject = graphic.gameObject });
             }
         }
 

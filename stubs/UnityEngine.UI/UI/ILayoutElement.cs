@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine.UI.ILayoutElement (Unity UI package): a component that reports the
-// min / preferred / flexible size of its rect to layout groups and ContentSizeFitter.
+// min / preferred / flexible size of its rect to layout groups.
 namespace UnityEngine.UI
 {
     public interface ILayoutElement

@@ -5,18 +5,8 @@ namespace UnityEngine.UI
 {
     public class Image : MaskableGraphic, ILayoutElement
     {
-        public enum Type
-        {
-            Simple,
-            Sliced,
-            Tiled
-        }
-
         [SerializeField]
         private Sprite m_Sprite;
-
-        [SerializeField]
-        private Type m_Type = Type.Simple;
 
         [SerializeField]
         private bool m_PreserveAspect;
@@ -39,11 +29,6 @@ namespace UnityEngine.UI
             }
         }
 
-        private Sprite activeSprite
-        {
-            get { return m_Sprite; }
-        }
-
         public bool preserveAspect
         {
             get { return m_PreserveAspect; }
@@ -56,17 +41,7 @@ namespace UnityEngine.UI
         public float fillAmount
         {
             get { return m_FillAmount; }
-            set
-            {
-                float clamped = Mathf.Clamp01(value);
-                if (m_FillAmount == clamped)
-                {
-                    return;
-                }
-
-                m_FillAmount = clamped;
-                SetVerticesDirty();
-            }
+            set { m_FillAmount = Mathf.Clamp01(value); }
         }
 
         /// <summary>
@@ -77,7 +52,7 @@ namespace UnityEngine.UI
             get
             {
                 float spritePixelsPerUnit = 100f;
-                Sprite s = activeSprite;
+                Sprite s = m_Sprite;
                 if (s != null)
                 {
                     spritePixelsPerUnit = s.pixelsPerUnit;
@@ -98,9 +73,9 @@ namespace UnityEngine.UI
         /// Sizes the rect to the sprite (pixel size over pixelsPerUnit). The anchors collapse onto
         /// anchorMin so sizeDelta is the size.
         /// </summary>
-        public override void SetNativeSize()
+        public void SetNativeSize()
         {
-            Sprite s = activeSprite;
+            Sprite s = m_Sprite;
             if (s == null)
             {
                 return;
@@ -149,13 +124,12 @@ namespace UnityEngine.UI
         }
 
         /// <summary>
-        /// The sprite's size in units; sliced and tiled images prefer their border size, and the
-        /// stand-in's sprites have no border.
+        /// The sprite's size in units.
         /// </summary>
         private float PreferredSpriteSize(bool width)
         {
-            Sprite s = activeSprite;
-            if (s == null || m_Type == Type.Sliced || m_Type == Type.Tiled)
+            Sprite s = m_Sprite;
+            if (s == null)
             {
                 return 0f;
             }

@@ -1,6 +1,6 @@
 // Stand-in for UnityEngine.UI.LayoutRebuilder (Unity UI package): runs the layout of a UI subtree.
-// Sizes are calculated bottom-up (children before parents) and then set top-down (self-sizing
-// controllers before the groups that place children), first horizontally, then vertically.
+// Sizes are calculated bottom-up (children before parents) and then set top-down (the groups place
+// their children), first horizontally, then vertically.
 // MarkLayoutForRebuild queues the layout root (the top of a chain of enabled layout groups) and the
 // queue is rebuilt at the end of the frame, where Unity rebuilds before drawing.
 using System;
@@ -64,8 +64,8 @@ namespace UnityEngine.UI
         }
 
         /// <summary>
-        /// Top-down: this rect's controllers (self-sizing first), then the children. A subtree
-        /// without controllers is skipped; a ScrollRect does not lay out its own content rect.
+        /// Top-down: this rect's controllers, then the children. A subtree without controllers is
+        /// skipped.
         /// </summary>
         private static void PerformLayoutControl(RectTransform rect, Action<Component> action)
         {
@@ -82,25 +82,6 @@ namespace UnityEngine.UI
 
             for (int i = 0; i < components.Count; i++)
             {
-                if (components[i] is ILayoutSelfController)
-                {
-                    action(components[i]);
-                }
-            }
-
-            for (int i = 0; i < components.Count; i++)
-            {
-                if (components[i] is ILayoutSelfController)
-                {
-                    continue;
-                }
-
-                var scrollRect = components[i] as ScrollRect;
-                if (scrollRect != null && scrollRect.content == rect)
-                {
-                    continue;
-                }
-
                 action(components[i]);
             }
 

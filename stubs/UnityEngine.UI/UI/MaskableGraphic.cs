@@ -10,16 +10,7 @@ namespace UnityEngine.UI
         public bool maskable
         {
             get { return m_Maskable; }
-            set
-            {
-                if (m_Maskable == value)
-                {
-                    return;
-                }
-
-                m_Maskable = value;
-                SetMaterialDirty();
-            }
+            set { m_Maskable = value; }
         }
     }
 }

@@ -15,11 +15,8 @@ namespace UnityEngine.UI
         /// </summary>
         public float value
         {
-            get
-            {
-                return m_Value;
-            }
-            set { Set(value); }
+            get { return m_Value; }
+            set { m_Value = Mathf.Clamp01(value); }
         }
 
         /// <summary>
@@ -29,17 +26,6 @@ namespace UnityEngine.UI
         {
             get { return m_Size; }
             set { m_Size = Mathf.Clamp01(value); }
-        }
-
-        protected override void OnEnable()
-        {
-            base.OnEnable();
-            Set(m_Value);
-        }
-
-        private void Set(float input)
-        {
-            m_Value = Mathf.Clamp01(input);
         }
     }
 }

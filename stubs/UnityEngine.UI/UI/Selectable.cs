@@ -1,7 +1,7 @@
 // Stand-in for UnityEngine.UI.Selectable (Unity UI package): the base of interactive UI
-// (Button, Toggle, Scrollbar, input fields). Tracks pointer-inside / pressed / selected, takes
-// CanvasGroup.interactable of its parents into account, and tints its target graphic per state
-// (ColorTint transition). Navigation between selectables is not modelled.
+// (Button, Toggle, Scrollbar, input fields). Selects itself in the EventSystem on a left press
+// while interactable. Nothing is drawn, so there is no state tint; navigation between
+// selectables is not modelled.
 using UnityEngine.EventSystems;
 
 namespace UnityEngine.UI
@@ -9,35 +9,11 @@ namespace UnityEngine.UI
     [DisallowMultipleComponent]
     public class Selectable : UIBehaviour, IPointerDownHandler, IPointerUpHandler, IPointerEnterHandler, IPointerExitHandler, ISelectHandler, IDeselectHandler
     {
-        public enum Transition
-        {
-            ColorTint = 1
-        }
-
-        protected enum SelectionState
-        {
-            Normal,
-            Highlighted,
-            Pressed,
-            Selected,
-            Disabled
-        }
-
-        [SerializeField]
-        private Transition m_Transition = Transition.ColorTint;
-
-        [SerializeField]
-        private ColorBlock m_Colors = ColorBlock.defaultColorBlock;
-
         [SerializeField]
         private Graphic m_TargetGraphic;
 
         [SerializeField]
         private bool m_Interactable = true;
-
-        private bool isPointerInside { get; set; }
-        private bool isPointerDown { get; set; }
-        private bool hasSelection { get; set; }
 
         /// <summary>
         /// Turning it off deselects this object if it is the selected one.
@@ -57,8 +33,6 @@ namespace UnityEngine.UI
                 {
                     EventSystem.current.SetSelectedGameObject(null);
                 }
-
-                OnSetProperty();
             }
         }
 
@@ -71,173 +45,10 @@ namespace UnityEngine.UI
             set { m_TargetGraphic = value; }
         }
 
-        /// <summary>
-        /// Interactable itself and allowed by every enabled CanvasGroup above it, up to the first
-        /// group that ignores its parents.
-        /// </summary>
         public virtual bool IsInteractable()
         {
-            return GroupsAllowInteraction() && m_Interactable;
+            return m_Interactable;
         }
-
-        private bool GroupsAllowInteraction()
-        {
-            for (Transform t = transform; t != null; t = t.parent)
-            {
-                CanvasGroup[] groups = t.GetComponents<CanvasGroup>();
-                bool stop = false;
-                for (int i = 0; i < groups.Length; i++)
-                {
-                    if (!groups[i].enabled)
-                    {
-                        continue;
-                    }
-
-                    if (!groups[i].interactable)
-                    {
-                        return false;
-                    }
-
-                    if (groups[i].ignoreParentGroups)
-                    {
-                        stop = true;
-                    }
-                }
-
-                if (stop)
-                {
-                    break;
-                }
-            }
-
-            return true;
-        }
-
-        protected SelectionState currentSelectionState
-        {
-            get
-            {
-                if (!IsInteractable())
-                {
-                    return SelectionState.Disabled;
-                }
-
-                if (isPointerDown)
-                {
-                    return SelectionState.Pressed;
-                }
-
-                if (hasSelection)
-                {
-                    return SelectionState.Selected;
-                }
-
-                if (isPointerInside)
-                {
-                    return SelectionState.Highlighted;
-                }
-
-                return SelectionState.Normal;
-            }
-        }
-
-        #region Life cycle
-
-        protected override void OnEnable()
-        {
-            base.OnEnable();
-            if (EventSystem.current != null && EventSystem.current.currentSelectedGameObject == gameObject)
-            {
-                hasSelection = true;
-            }
-
-            isPointerDown = false;
-            DoStateTransition(currentSelectionState, true);
-        }
-
-        protected override void OnDisable()
-        {
-            InstantClearState();
-            base.OnDisable();
-        }
-
-        protected virtual void InstantClearState()
-        {
-            isPointerInside = false;
-            isPointerDown = false;
-            hasSelection = false;
-            if (m_Transition == Transition.ColorTint)
-            {
-                StartColorTween(Color.white, true);
-            }
-        }
-
-        private void OnSetProperty()
-        {
-            DoStateTransition(currentSelectionState, false);
-        }
-
-        #endregion
-
-        #region State transition
-
-        /// <summary>
-        /// ColorTint fades the target graphic to the state's color times colorMultiplier.
-        /// </summary>
-        protected virtual void DoStateTransition(SelectionState state, bool instant)
-        {
-            if (!gameObject.activeInHierarchy)
-            {
-                return;
-            }
-
-            Color tintColor;
-            switch (state)
-            {
-                case SelectionState.Highlighted:
-                    tintColor = m_Colors.highlightedColor;
-                    break;
-                case SelectionState.Pressed:
-                    tintColor = m_Colors.pressedColor;
-                    break;
-                case SelectionState.Selected:
-                    tintColor = m_Colors.selectedColor;
-                    break;
-                case SelectionState.Disabled:
-                    tintColor = m_Colors.disabledColor;
-                    break;
-                default:
-                    tintColor = m_Colors.normalColor;
-                    break;
-            }
-
-            if (m_Transition == Transition.ColorTint)
-            {
-                StartColorTween(tintColor * m_Colors.colorMultiplier, instant);
-            }
-        }
-
-        private void StartColorTween(Color targetColor, bool instant)
-        {
-            if (m_TargetGraphic == null)
-            {
-                return;
-            }
-
-            m_TargetGraphic.CrossFadeColor(targetColor, instant ? 0f : m_Colors.fadeDuration, true, true);
-        }
-
-        private void EvaluateAndTransitionToSelectionState()
-        {
-            if (!IsActive() || !IsInteractable())
-            {
-                return;
-            }
-
-            DoStateTransition(currentSelectionState, false);
-        }
-
-        #endregion
 
         #region Selection and pointer events
 
@@ -265,44 +76,26 @@ namespace UnityEngine.UI
             {
                 EventSystem.current.SetSelectedGameObject(gameObject, eventData);
             }
-
-            isPointerDown = true;
-            EvaluateAndTransitionToSelectionState();
         }
 
         public virtual void OnPointerUp(PointerEventData eventData)
         {
-            if (eventData.button != PointerEventData.InputButton.Left)
-            {
-                return;
-            }
-
-            isPointerDown = false;
-            EvaluateAndTransitionToSelectionState();
         }
 
         public virtual void OnPointerEnter(PointerEventData eventData)
         {
-            isPointerInside = true;
-            EvaluateAndTransitionToSelectionState();
         }
 
         public virtual void OnPointerExit(PointerEventData eventData)
         {
-            isPointerInside = false;
-            EvaluateAndTransitionToSelectionState();
         }
 
         public virtual void OnSelect(BaseEventData eventData)
         {
-            hasSelection = true;
-            EvaluateAndTransitionToSelectionState();
         }
 
         public virtual void OnDeselect(BaseEventData eventData)
         {
-            hasSelection = false;
-            EvaluateAndTransitionToSelectionState();
         }
 
         #endregion
