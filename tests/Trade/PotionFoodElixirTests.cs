@@ -30,9 +30,10 @@ namespace ObmeRix.Tests
             ReInput.players.GetPlayer(0).PressButton("Potion1");
             Engine.RunFor(2.5f);
 
-            // CrackedHealingPotion: 20 at once, then 10% of max life over 2 seconds.
+            // CrackedHealingPotion: 20 at once, then 10% of max life over 2 seconds, healed in
+            // half-second chunks that PlayerVital rounds one by one.
             Assert.AreEqual(charges - 1, Profile.Potion.Potion1Count);
-            Assert.AreEqual(Mathf.Min(maxLife, maxLife * 0.6f + 20f), player.CurrentLife, 1f);
+            Assert.AreEqual(Mathf.Min(maxLife, maxLife * 0.6f + 20f), player.CurrentLife, 2f);
 
             // Without a charge the drink is refused with the character's line (its prefab is not
             // written here, so the line's text is what shows).

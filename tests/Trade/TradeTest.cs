@@ -10,7 +10,7 @@ namespace ObmeRix.Tests
 {
     /// <summary>
     /// Shared setup for the trade tests: a new profile in slot 0 with one character, and the UI
-    /// manager with the popup and details managers that the trade screens call into.
+    /// manager with the popup and details managers and the HUD that the trade screens call into.
     /// </summary>
     public abstract class TradeTest : GameTest
     {
@@ -31,23 +31,17 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The selected character's player, assembled as its prefab would be (the GameManager
-        /// first, whose Awake resets the character manager) and initialised as the stage does.
+        /// The selected character's player on a floor, assembled as its prefab would be (its
+        /// systems and PlayerVital, the model, movement and potion drinking; the GameManager first,
+        /// whose Awake resets the character manager) and initialised as the spawner does.
         /// </summary>
         protected PlayerCharacter SpawnPlayer()
         {
             new GameObject("GameManager").AddComponent<GameManager>();
 
-            GameObject gameObject = new GameObject("Player");
-            gameObject.SetActive(false);
-            PlayerCharacter player = gameObject.AddComponent<PlayerCharacter>();
-            player.Name = Character.Name;
-            gameObject.AddComponent<StatSystem>();
-            gameObject.AddComponent<BuffSystem>();
-            gameObject.AddComponent<SkillSystem>();
-            gameObject.AddComponent<AttackSystem>();
-            gameObject.AddComponent<Vital>();
-            gameObject.AddComponent<Life>();
+            GameScene.BuildFloor(-5f, 5f);
+            PlayerCharacter player = GameScene.BuildPlayerSystems(Character.Name, Vector3.zero, new Vector2(0f, 1f));
+            GameObject gameObject = player.gameObject;
             GameObject model = new GameObject("Model");
             model.transform.SetParent(gameObject.transform);
             model.AddComponent<Animator>();
@@ -56,8 +50,7 @@ namespace ObmeRix.Tests
             GameObject potionFeedbacks = new GameObject("Potion Feedbacks");
             potionFeedbacks.transform.SetParent(gameObject.transform);
             gameObject.AddComponent<CharacterConsumePotion>().ApplyFeedbacks = potionFeedbacks.AddComponent<Feedbacks.TSFeedbacks>();
-            gameObject.SetActive(true);
-            player.Initialization();
+            GameScene.Wake(player);
             return player;
         }
 
@@ -125,6 +118,7 @@ namespace ObmeRix.Tests
             UIManager uiManager = GameScene.BuildUI(canvases.ToArray(), details: true);
             NoticeCanvasOrder notice = (NoticeCanvasOrder)uiManager.GetCanvas(CanvasOrderNames.Notice);
             notice.EventMessageRect = GameScene.Child(notice.gameObject, "#EventMessage").AddComponent<RectTransform>();
+            UIScreens.BuildHUD(uiManager);
         }
     }
 }
