@@ -85,8 +85,9 @@ namespace ObmeRix.UserInterface
 
         Credits,            // 크레딧
 
-        Undefined,
         ConsumablesShop,
         ExchangeShop,
+
+        Undefined = None,   // WindowFirstName when no window popup is open
     }
 }
