@@ -159,7 +159,7 @@ namespace ObmeRix.Tests
 
         /// <summary>
         /// The player prefab's root (inactive) for jobs that reach only its systems: the 1 x 2 body
-        /// collider moved by bodyOffset, physics controller, systems and the hit box with life and
+        /// collider moved by bodyOffset, kinematic body, physics controller, systems and the hit box with life and
         /// PlayerVital on "Vital". The caller adds what its job reaches, then wakes it.
         /// </summary>
         public static PlayerCharacter BuildPlayerSystems(CharacterNames characterName, Vector3 position, Vector2 bodyOffset)
@@ -173,6 +173,7 @@ namespace ObmeRix.Tests
             BoxCollider2D body = root.AddComponent<BoxCollider2D>();
             body.size = new Vector2(1f, 2f);
             body.offset = bodyOffset;
+            root.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
             root.AddComponent<TSPhysicsController>().AutoGetComponents();
             root.AddComponent<StatSystem>().Owner = player;
             root.AddComponent<BuffSystem>();

@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.IO;
+using System.Reflection;
 using NUnit.Framework;
 using ObmeRix.Data;
 using UnityEngine;
@@ -16,6 +18,10 @@ namespace ObmeRix.Tests
         {
             Engine.Reset();
             DeleteSavedState();
+            // A new process starts with the game's resource cache empty; an earlier test's
+            // registered prefabs are destroyed with its objects.
+            typeof(Resource.ResourcesManager).GetField("resourcesCache", BindingFlags.NonPublic | BindingFlags.Static)
+                .SetValue(null, new Dictionary<string, object>());
             GameApp.Create();
         }
 

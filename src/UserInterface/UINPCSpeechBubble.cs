@@ -6,7 +6,7 @@ using ObmeRix.Data;
 namespace ObmeRix.UserInterface
 {
     /// <summary>
-    /// Merchant speech bubble. Refresh fills in the portrait, name and title for one NPC.
+    /// Merchant speech bubble. Refresh fills in the portrait, name, title and line for one NPC.
     /// </summary>
     public class UINPCSpeechBubble : XBehaviour
     {
@@ -64,6 +64,7 @@ namespace ObmeRix.UserInterface
             SetProtrait();
             SetNameText();
             SetClassText();
+            SetDialogText();
         }
 
         //------------------------------------------------------------

@@ -2,21 +2,24 @@ using BeldeRen;
 using NUnit.Framework;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
+using ObmeRix.Stage;
 using ObmeRix.UserInterface;
+using Rewired;
 using UnityEngine;
 using UnityEngine.UI;
 
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// P13: the shops stock their slots on open; a slot sells for its price; an item sold pays magic
-    /// stones and can be bought back; a gamble gives equipment of a gamble grade; what the player
-    /// cannot pay for is refused.
+    /// P13: each shopkeeper opens his shop, which stocks its slots on open; a slot sells for its
+    /// price; an item sold pays magic stones and can be bought back; a gamble gives equipment of a
+    /// gamble grade; what the player cannot pay for is refused. The shops fill at every treasure
+    /// class up to the highest.
     /// </summary>
     public class ShopTests : TradeTest
     {
         [Test]
-        public void ShopsStockTheirSlotsOnOpen_BuySellBuyBackAndGamble_RefuseWhatCannotBePaid()
+        public void ShopkeepersOpenTheirShops_BuySellBuyBackAndGamble_RefuseWhatCannotBePaid()
         {
             StartProfile();
             Profile.Currency.Add(CurrencyNames.Gold, 15);
@@ -24,7 +27,8 @@ namespace ObmeRix.Tests
             int potions = Profile.Potion.Potion1Count;
 
             // The general shop stocks three equipment slots, the equipped potion and a ruby key.
-            UIGeneralShopPopup general = OpenShop<UIGeneralShopPopup>(UIPopupNames.GeneralShop, 5);
+            UIGeneralShopPopup general = OpenThroughNPC(NPCNames.Duvane, BuildShop<UIGeneralShopPopup>(UIPopupNames.GeneralShop, 5));
+            CollectionAssert.AreEqual(new[] { "Duvane", "Merchant", "Potions, keys and gear. Take a look." }, BubbleTexts(general));
             UIShopItem[] slots = general.ShopGroup.ShopItems;
             for (int i = 0; i < 3; i++)
             {
@@ -60,10 +64,10 @@ namespace ObmeRix.Tests
             Assert.IsFalse(Profile.Statistics.ContainsItemForSale(0));
 
             // The weapon gamble at the highest item level reached costs 20 magic stones.
-            UIGambleItem gamble = new GameObject("Gamble Weapons").AddComponent<UIGambleItem>();
-            gamble.Type = EquipmentSlotTypes.Weapons;
-            gamble.PriceText = AddChild<UILocalizedText>(gamble, "Price Text");
-            gamble.Setup(Profile.GetItemLevelByMaxDifficulty());
+            CloseLeftPopup();
+            UIGamblePopup gamblePopup = OpenThroughNPC(NPCNames.Geoffrey, BuildGamble());
+            Assert.AreEqual("Thug", BubbleTexts(gamblePopup)[1]);
+            UIGambleItem gamble = gamblePopup.GambleItems.GambleItems[0];
             int bagCount = Profile.Inventory.GetItems().Count;
 
             RightClick(gamble);
@@ -79,47 +83,102 @@ namespace ObmeRix.Tests
             CollectionAssert.Contains(new[] { GradeNames.Normal, GradeNames.Magic, GradeNames.Rare }, won.Grade);
 
             // The equipment and accessory shops stock every slot from their own slot filters.
-            foreach (UIShopItem slot in OpenShop<UIEquipmentShopPopup>(UIPopupNames.EquipmentShop, 3).ShopGroup.ShopItems)
+            CloseLeftPopup();
+            UIEquipmentShopPopup equipmentShop = OpenThroughNPC(NPCNames.Morgan, BuildShop<UIEquipmentShopPopup>(UIPopupNames.EquipmentShop, 3));
+            Assert.AreEqual("Morgan", BubbleTexts(equipmentShop)[0]);
+            foreach (UIShopItem slot in equipmentShop.ShopGroup.ShopItems)
             {
                 Assert.IsFalse(JsonDataManager.FindItemDataClone(slot.ItemInfo.Name).ContainsEquipmentSlot(EquipmentSlotTypes.Ring1));
             }
-            foreach (UIShopItem slot in OpenShop<UIAccessoryShopPopup>(UIPopupNames.AccessoryShop, 3).ShopGroup.ShopItems)
+            CloseLeftPopup();
+            UIAccessoryShopPopup accessoryShop = OpenThroughNPC(NPCNames.Vargas, BuildShop<UIAccessoryShopPopup>(UIPopupNames.AccessoryShop, 3));
+            Assert.AreEqual("Vargas", BubbleTexts(accessoryShop)[0]);
+            foreach (UIShopItem slot in accessoryShop.ShopGroup.ShopItems)
             {
                 Assert.IsTrue(JsonDataManager.FindItemDataClone(slot.ItemInfo.Name).ContainsEquipmentSlot(EquipmentSlotTypes.Ring1));
             }
         }
 
         /// <summary>
-        /// The shop popup prefab (its slot group and its sell row of three tiles), spawned and
-        /// opened as the popup manager's left window; its Start stocks the slots.
+        /// Area 8 on the hardest difficulty is treasure class 11: the shops roll item levels 9 to
+        /// 11, of which 9 and 10 hold equipment.
         /// </summary>
-        private static T OpenShop<T>(UIPopupNames name, int slots) where T : UINPCPopup
+        [TestCase(CharacterNames.MagicSwordman)]
+        [TestCase(CharacterNames.Berserker)]
+        public void ShopsStockEquipmentOfLevels9And10AtTreasureClass11(CharacterNames characterName)
+        {
+            StartProfile(characterName);
+            Profile.UnlockMaxDifficulty(DifficultyLevels.HorriblePain);
+            Profile.TrySetDifficulty(DifficultyLevels.HorriblePain);
+            Profile.Stage.SetMaxReachedTreasureClass(AreaNames.DarknessGraveyard);
+            Assert.AreEqual(11, Profile.GetItemLevelByMaxDifficulty());
+
+            UIShopItem[] stocked = OpenThroughNPC(NPCNames.Duvane, BuildShop<UIGeneralShopPopup>(UIPopupNames.GeneralShop, 5)).ShopGroup.ShopItems;
+            AssertLevels9And10(stocked, 3);
+            CloseLeftPopup();
+            AssertLevels9And10(OpenThroughNPC(NPCNames.Morgan, BuildShop<UIEquipmentShopPopup>(UIPopupNames.EquipmentShop, 3)).ShopGroup.ShopItems, 3);
+            CloseLeftPopup();
+            AssertLevels9And10(OpenThroughNPC(NPCNames.Vargas, BuildShop<UIAccessoryShopPopup>(UIPopupNames.AccessoryShop, 3)).ShopGroup.ShopItems, 3);
+        }
+
+        private static void AssertLevels9And10(UIShopItem[] slots, int equipmentSlots)
+        {
+            for (int i = 0; i < equipmentSlots; i++)
+            {
+                ItemData data = JsonDataManager.FindItemDataClone(slots[i].ItemInfo.Name);
+                CollectionAssert.Contains(new[] { 9, 10 }, data.Level);
+                Assert.AreEqual(data.Level, slots[i].ItemInfo.Level);
+            }
+        }
+
+        private static void CloseLeftPopup()
+        {
+            ReInput.players.GetPlayer(0).PressButton("UICancel");
+            Engine.RunFor(0.5f);
+        }
+
+        /// <summary>
+        /// The shop popup prefab, inactive: its slot group and its sell row of three tiles, with
+        /// the references that the prefab holds.
+        /// </summary>
+        private static T BuildShop<T>(UIPopupNames name, int slots) where T : UINPCPopup
         {
             GameObject root = new GameObject(typeof(T).Name);
             root.SetActive(false);
             T popup = root.AddComponent<T>();
             popup.Name = name;
             UIShopItemGroup shop = AddChild<UIShopItemGroup>(popup, "Shop Group");
+            shop.ShopItems = new UIShopItem[slots];
             for (int i = 0; i < slots; i++)
             {
-                BuildShopItem(shop);
+                shop.ShopItems[i] = BuildShopItem(shop);
             }
             UINPCSellGroup sellGroup = AddChild<UINPCSellGroup>(popup, "Sell Group");
+            sellGroup.Tiles = new UISellSlotTile[3];
             for (int i = 0; i < 3; i++)
             {
                 UISellSlotTile tile = AddChild<UISellSlotTile>(sellGroup, "Tile" + i);
                 tile.AssignedItemIcon = AddChild<TSUIAnimationImage>(tile, "Item Icon");
                 tile.AssignedItemGrade = AddChild<Image>(tile, "Item Grade Icon");
-            }
-            root.SetActive(true);
-            foreach (XBehaviour part in root.GetComponentsInChildren<XBehaviour>())
-            {
-                part.AutoGetComponents();
+                tile.Group = sellGroup;
+                sellGroup.Tiles[i] = tile;
             }
 
-            UIManager.Instance.PopupManager.LeftPopup = popup;
-            popup.Open();
-            Engine.Frame();
+            switch (popup)
+            {
+                case UIGeneralShopPopup general:
+                    general.ShopGroup = shop;
+                    general.SellGroup = sellGroup;
+                    break;
+                case UIEquipmentShopPopup equipment:
+                    equipment.ShopGroup = shop;
+                    equipment.SellGroup = sellGroup;
+                    break;
+                case UIAccessoryShopPopup accessory:
+                    accessory.ShopGroup = shop;
+                    accessory.SellGroup = sellGroup;
+                    break;
+            }
             return popup;
         }
 
@@ -135,6 +194,21 @@ namespace ObmeRix.Tests
             AddChild<Image>(item, "SellOut Image");
             item.AutoGetComponents();
             return item;
+        }
+
+        /// <summary> The gamble popup prefab, inactive, with its one weapon gamble. </summary>
+        private static UIGamblePopup BuildGamble()
+        {
+            GameObject root = new GameObject("UIGamblePopup");
+            root.SetActive(false);
+            UIGamblePopup popup = root.AddComponent<UIGamblePopup>();
+            popup.Name = UIPopupNames.Gamble;
+            popup.GambleItems = AddChild<UIGambleItemGroup>(popup, "Gamble Items");
+            UIGambleItem gamble = AddChild<UIGambleItem>(popup.GambleItems, "Gamble Weapons");
+            gamble.Type = EquipmentSlotTypes.Weapons;
+            gamble.PriceText = AddChild<UILocalizedText>(gamble, "Price Text");
+            popup.GambleItems.GambleItems = new[] { gamble };
+            return popup;
         }
     }
 }

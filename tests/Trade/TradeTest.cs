@@ -3,8 +3,10 @@ using BeldeRen;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using ObmeRix.UserInterface;
+using Rewired;
 using UnityEngine;
 using UnityEngine.EventSystems;
+using UnityEngine.UI;
 
 namespace ObmeRix.Tests
 {
@@ -52,6 +54,52 @@ namespace ObmeRix.Tests
             gameObject.AddComponent<CharacterConsumePotion>().ApplyFeedbacks = potionFeedbacks.AddComponent<Feedbacks.TSFeedbacks>();
             GameScene.Wake(player);
             return player;
+        }
+
+        /// <summary>
+        /// Opens an NPC's popup as the player does: the NPC stands beside the player (built as a
+        /// stage holds him and initialized as it does), his popup's prefab (given the speech bubble
+        /// that every NPC popup holds) waits where ResourcesManager.SpawnPopup finds it, and the
+        /// player presses Interact. The scene's GameManager, the player with its interaction
+        /// detector and the camera rig, whose blend times the popup, come with the first NPC; an
+        /// NPC before him goes.
+        /// </summary>
+        protected T OpenThroughNPC<T>(NPCNames npcName, T prefab) where T : UINPCPopup
+        {
+            NPC before = Object.FindObjectOfType<NPC>();
+            if (before == null)
+            {
+                new GameObject("GameManager").AddComponent<GameManager>();
+                WorldScene.BuildCameraRig();
+                GameScene.BuildFloor(-5f, 5f);
+                ItemsScene.BuildPlayer(Character.Name);
+            }
+            else
+            {
+                Object.Destroy(before.gameObject);
+            }
+
+            UINPCSpeechBubble bubble = AddChild<UINPCSpeechBubble>(prefab, "Rect/Speech Bubble");
+            bubble.PortraitImage = AddChild<Image>(bubble, "Portrait Image");
+            AddChild<UILocalizedText>(bubble, "Icon Image/Dialog Text");
+            AddChild<UILocalizedText>(bubble, "Name Text");
+            AddChild<UILocalizedText>(bubble, "Class Text");
+            bubble.AutoGetComponents();
+            prefab.SpeechBubble = bubble;
+            Engine.RegisterPrefab(PathManager.FindPrefabPath(prefab.name), prefab.gameObject);
+
+            WorldScene.BuildNpc(new GameObject("Stage"), npcName, 1f).Initialization();
+            Engine.Frames(2);
+            ReInput.players.GetPlayer(0).PressButton("Interact");
+            Engine.RunFor(2.5f);
+            return (T)UIManager.Instance.PopupManager.LeftPopup;
+        }
+
+        /// <summary> The name, class and line that the popup's speech bubble shows. </summary>
+        protected static string[] BubbleTexts(UINPCPopup popup)
+        {
+            UINPCSpeechBubble bubble = popup.SpeechBubble;
+            return new[] { bubble.NameText.TextPro.text, bubble.ClassText.TextPro.text, bubble.DialogText.TextPro.text };
         }
 
         /// <summary>
