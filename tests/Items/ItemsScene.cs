@@ -24,7 +24,7 @@ namespace ObmeRix.Tests
         /// <summary> The UI root: canvases, the popup and details managers and the HUD's skill row. </summary>
         public static UIManager BuildHUD()
         {
-            CanvasOrderNames[] canvases = { CanvasOrderNames.HUD, CanvasOrderNames.Popup, CanvasOrderNames.Details, CanvasOrderNames.IngameWorldSpace };
+            CanvasOrderNames[] canvases = { CanvasOrderNames.HUD, CanvasOrderNames.Popup, CanvasOrderNames.Details, CanvasOrderNames.IngameWorldSpace, CanvasOrderNames.Notice };
             return GameScene.BuildUI(canvases, details: true, skillRow: true);
         }
 
