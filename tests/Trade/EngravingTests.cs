@@ -29,8 +29,9 @@ namespace ObmeRix.Tests
                 kept[i] = before[i].Name + ":" + before[i].Value;
             }
 
-            UIItemEngravingPopup table = BuildEngravingPopup();
-            Engine.Frame();
+            // Hanks the blacksmith opens his engraving table.
+            UIItemEngravingPopup table = OpenThroughNPC(NPCNames.Hanks, BuildEngravingPopup());
+            CollectionAssert.AreEqual(new[] { "Hanks", "Blacksmith", "Bring me magic or rare gear and I will engrave it anew." }, BubbleTexts(table));
             GlobalEvent<VItem>.Send(GlobalEventType.ITEM_ENGRAVING_ASSIGNED, sword);
             GlobalEvent<int>.Send(GlobalEventType.ITEM_ENGRAVING_SELECT_OPTION, 0);
 
@@ -74,11 +75,14 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The engraving table's screen as its prefab holds it.
+        /// The engraving table's screen as its prefab holds it, inactive.
         /// </summary>
         private static UIItemEngravingPopup BuildEngravingPopup()
         {
-            UIItemEngravingPopup popup = new GameObject("UIItemEngravingPopup").AddComponent<UIItemEngravingPopup>();
+            GameObject root = new GameObject("UIItemEngravingPopup");
+            root.SetActive(false);
+            UIItemEngravingPopup popup = root.AddComponent<UIItemEngravingPopup>();
+            popup.Name = UIPopupNames.ItemEngraving;
             popup.OptionGroup = AddChild<UIItemEngravingOptionGroup>(popup, "Rect/Options");
             popup.StatGroup = AddChild<UIItemEngravingStatGroup>(popup, "Rect/Stats");
             popup.StatGroup.StatTexts = new[] { AddChild<UILocalizedText>(popup.StatGroup, "Stat Text") };
