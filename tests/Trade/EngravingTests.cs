@@ -79,10 +79,7 @@ namespace ObmeRix.Tests
         /// </summary>
         private static UIItemEngravingPopup BuildEngravingPopup()
         {
-            GameObject root = new GameObject("UIItemEngravingPopup");
-            root.SetActive(false);
-            UIItemEngravingPopup popup = root.AddComponent<UIItemEngravingPopup>();
-            popup.Name = UIPopupNames.ItemEngraving;
+            UIItemEngravingPopup popup = BuildPopupPrefab<UIItemEngravingPopup>(UIPopupNames.ItemEngraving);
             popup.OptionGroup = AddChild<UIItemEngravingOptionGroup>(popup, "Rect/Options");
             popup.StatGroup = AddChild<UIItemEngravingStatGroup>(popup, "Rect/Stats");
             popup.StatGroup.StatTexts = new[] { AddChild<UILocalizedText>(popup.StatGroup, "Stat Text") };

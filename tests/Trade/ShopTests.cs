@@ -143,10 +143,7 @@ namespace ObmeRix.Tests
         /// </summary>
         private static T BuildShop<T>(UIPopupNames name, int slots) where T : UINPCPopup
         {
-            GameObject root = new GameObject(typeof(T).Name);
-            root.SetActive(false);
-            T popup = root.AddComponent<T>();
-            popup.Name = name;
+            T popup = BuildPopupPrefab<T>(name);
             UIShopItemGroup shop = AddChild<UIShopItemGroup>(popup, "Shop Group");
             shop.ShopItems = new UIShopItem[slots];
             for (int i = 0; i < slots; i++)
@@ -199,10 +196,7 @@ namespace ObmeRix.Tests
         /// <summary> The gamble popup prefab, inactive, with its one weapon gamble. </summary>
         private static UIGamblePopup BuildGamble()
         {
-            GameObject root = new GameObject("UIGamblePopup");
-            root.SetActive(false);
-            UIGamblePopup popup = root.AddComponent<UIGamblePopup>();
-            popup.Name = UIPopupNames.Gamble;
+            UIGamblePopup popup = BuildPopupPrefab<UIGamblePopup>(UIPopupNames.Gamble);
             popup.GambleItems = AddChild<UIGambleItemGroup>(popup, "Gamble Items");
             UIGambleItem gamble = AddChild<UIGambleItem>(popup.GambleItems, "Gamble Weapons");
             gamble.Type = EquipmentSlotTypes.Weapons;

@@ -95,6 +95,16 @@ namespace ObmeRix.Tests
             return (T)UIManager.Instance.PopupManager.LeftPopup;
         }
 
+        /// <summary> A popup prefab's root, inactive, named as ResourcesManager.SpawnPopup loads it. </summary>
+        protected static T BuildPopupPrefab<T>(UIPopupNames name) where T : UINPCPopup
+        {
+            GameObject root = new GameObject("UI" + name + "Popup");
+            root.SetActive(false);
+            T popup = root.AddComponent<T>();
+            popup.Name = name;
+            return popup;
+        }
+
         /// <summary> The name, class and line that the popup's speech bubble shows. </summary>
         protected static string[] BubbleTexts(UINPCPopup popup)
         {
