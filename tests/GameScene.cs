@@ -159,8 +159,8 @@ namespace ObmeRix.Tests
 
         /// <summary>
         /// The player prefab's root (inactive) for jobs that reach only its systems: the 1 x 2 body
-        /// collider moved by bodyOffset, kinematic body, physics controller, systems and the hit box with life and
-        /// PlayerVital on "Vital". The caller adds what its job reaches, then wakes it.
+        /// collider moved by bodyOffset, kinematic body, physics controller, systems and the hit box
+        /// with life and PlayerVital on "Vital". The caller adds what its job reaches, then wakes it.
         /// </summary>
         public static PlayerCharacter BuildPlayerSystems(CharacterNames characterName, Vector3 position, Vector2 bodyOffset)
         {

@@ -58,9 +58,8 @@ namespace ObmeRix.Tests
 
         /// <summary>
         /// Opens an NPC's popup as the player does: the NPC stands beside the player (built as a
-        /// stage holds him and initialized as it does), his popup's prefab (given the speech bubble
-        /// that every NPC popup holds) waits where ResourcesManager.SpawnPopup finds it, and the
-        /// player presses Interact. The scene's GameManager, the player with its interaction
+        /// stage holds him and initialized as it does), his popup's prefab waits where
+        /// ResourcesManager.SpawnPopup finds it, and the player presses Interact. The scene's GameManager, the player with its interaction
         /// detector and the camera rig, whose blend times the popup, come with the first NPC; an
         /// NPC before him goes.
         /// </summary>
@@ -79,13 +78,6 @@ namespace ObmeRix.Tests
                 Object.Destroy(before.gameObject);
             }
 
-            UINPCSpeechBubble bubble = AddChild<UINPCSpeechBubble>(prefab, "Rect/Speech Bubble");
-            bubble.PortraitImage = AddChild<Image>(bubble, "Portrait Image");
-            AddChild<UILocalizedText>(bubble, "Icon Image/Dialog Text");
-            AddChild<UILocalizedText>(bubble, "Name Text");
-            AddChild<UILocalizedText>(bubble, "Class Text");
-            bubble.AutoGetComponents();
-            prefab.SpeechBubble = bubble;
             Engine.RegisterPrefab(PathManager.FindPrefabPath(prefab.name), prefab.gameObject);
 
             WorldScene.BuildNpc(new GameObject("Stage"), npcName, 1f).Initialization();
@@ -95,13 +87,23 @@ namespace ObmeRix.Tests
             return (T)UIManager.Instance.PopupManager.LeftPopup;
         }
 
-        /// <summary> A popup prefab's root, inactive, named as ResourcesManager.SpawnPopup loads it. </summary>
+        /// <summary>
+        /// An NPC popup prefab's root, inactive, named as ResourcesManager.SpawnPopup loads it, with
+        /// the speech bubble that every NPC popup holds.
+        /// </summary>
         protected static T BuildPopupPrefab<T>(UIPopupNames name) where T : UINPCPopup
         {
             GameObject root = new GameObject("UI" + name + "Popup");
             root.SetActive(false);
             T popup = root.AddComponent<T>();
             popup.Name = name;
+            UINPCSpeechBubble bubble = AddChild<UINPCSpeechBubble>(popup, "Rect/Speech Bubble");
+            bubble.PortraitImage = AddChild<Image>(bubble, "Portrait Image");
+            AddChild<UILocalizedText>(bubble, "Icon Image/Dialog Text");
+            AddChild<UILocalizedText>(bubble, "Name Text");
+            AddChild<UILocalizedText>(bubble, "Class Text");
+            bubble.AutoGetComponents();
+            popup.SpeechBubble = bubble;
             return popup;
         }
 
