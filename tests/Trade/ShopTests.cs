@@ -13,8 +13,8 @@ namespace ObmeRix.Tests
     /// <summary>
     /// P13: each shopkeeper opens his shop, which stocks its slots on open; a slot sells for its
     /// price; an item sold pays magic stones and can be bought back; a gamble gives equipment of a
-    /// gamble grade; what the player cannot pay for is refused. The shops fill at every treasure
-    /// class up to the highest.
+    /// gamble grade; what the player cannot pay for is refused. At the highest treasure class the
+    /// shops fill with its equipment for both classes.
     /// </summary>
     public class ShopTests : TradeTest
     {
