@@ -57,7 +57,7 @@ namespace ObmeRix.UserInterface
         //----------------------------------------------------------
         public void Refresh(NPCNames npcName)
         {
-            // Name must be set first because the three setters below read it instead of taking a
+            // Name must be set first because the four setters below read it instead of taking a
             // parameter.
             Name = npcName;
 

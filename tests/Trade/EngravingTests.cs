@@ -65,6 +65,10 @@ namespace ObmeRix.Tests
             // The next engraving of the same item costs more: 10 x 1 x 1.5 x (1 x 1.5) = 22.5, which
             // rounds to the even 22.
             Assert.AreEqual(22, table.Price);
+
+            // A higher level is priced from its own row: level 5 magic is 50 x 5 x 1.5.
+            GlobalEvent<VItem>.Send(GlobalEventType.ITEM_ENGRAVING_ASSIGNED, VItemGenerator.CreateEquipment(ItemNames.Helmet5, 5, GradeNames.Magic));
+            Assert.AreEqual(375, table.Price);
         }
 
         private static void LeftClick(Component target)

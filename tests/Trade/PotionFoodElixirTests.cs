@@ -44,29 +44,28 @@ namespace ObmeRix.Tests
             Assert.AreEqual(life, player.CurrentLife);
             Assert.IsNotEmpty(SoliloquyTypes.LackOfPotion.GetString());
 
-            // Holding the crafting gauge spends the upgrade price in magic stones on the next
-            // potion, which comes full.
+            // At Monaxen's crafting table, holding the gauge spends the upgrade price in magic
+            // stones on the next potion, which comes full.
+            Object.Destroy(player.gameObject);
             Profile.Currency.Add(CurrencyNames.MagicStone, 50);
-            UIPotionCraftingGaugeGroup gauge = new GameObject("Potion Crafting").AddComponent<UIPotionCraftingGaugeGroup>();
-            AddChild<Image>(gauge, "LineGauge/Mask/Fill Image");
-            AddChild<Image>(AddChild<TSUIAnimationImage>(gauge, "Potion Image"), "Animation Image");
-            AddChild<TMPro.TextMeshProUGUI>(gauge, "Upgrade Price Value");
-            UIClickable clickable = AddChild<UIClickable>(gauge, "Gauge Button");
-            UIPotionCraftingButton button = clickable.gameObject.AddComponent<UIPotionCraftingButton>();
-            button.Clickable = clickable;
-            AddChild<Image>(button, "Currency/Fillamount Image");
-            AddChild<TMPro.TextMeshProUGUI>(button, "Currency/Price Text");
-            foreach (XBehaviour part in gauge.GetComponentsInChildren<XBehaviour>())
-            {
-                part.AutoGetComponents();
-            }
+            UIPotionCraftingPopup crafting = OpenThroughNPC(NPCNames.Monaxen, BuildPotionCrafting());
             PointerEventData press = new PointerEventData(EventSystem.current) { button = PointerEventData.InputButton.Left };
-            ExecuteEvents.Execute(button.gameObject, press, ExecuteEvents.pointerDownHandler);
+            ExecuteEvents.Execute(crafting.GaugeGruop.GagugeButton.gameObject, press, ExecuteEvents.pointerDownHandler);
             Engine.RunFor(3f);
 
             Assert.AreEqual(PotionNames.LowQualityHealingPotion, Profile.Potion.Potion1Name);
             Assert.AreEqual(4, Profile.Potion.Potion1Count);
             Assert.AreEqual(0, Profile.Currency.Find(CurrencyNames.MagicStone));
+
+            // Held on with stones to spare, it pays each next price (100 to 450) up to the last
+            // potion, which comes full from its row.
+            Profile.Currency.Add(CurrencyNames.MagicStone, 3000);
+            Engine.RunFor(10f);
+
+            Assert.AreEqual(PotionNames.PerfectHealingPotion, Profile.Potion.Potion1Name);
+            Assert.AreEqual(JsonDataManager.FindPotionDataClone(PotionNames.PerfectHealingPotion).MaxCount, Profile.Potion.Potion1Count);
+            Assert.AreEqual(3000 - 2200, Profile.Currency.Find(CurrencyNames.MagicStone));
+            Assert.AreEqual("10/10", crafting.PotionInfo.LevelValueText.text);
         }
 
         [Test]
@@ -163,6 +162,36 @@ namespace ObmeRix.Tests
             // The restored elixir comes off when another replaces it.
             Character.Elixir.AddElixir(JsonDataManager.FindElixirDataClone(ElixirNames.ElixirOfThrift));
             Assert.AreEqual(strength + 23f, player.Stat.FindValue(StatNames.Strength), 0.001f);
+        }
+
+        /// <summary>
+        /// The potion crafting popup prefab, inactive: the potion's info panel and the gauge with
+        /// its hold button, with the references that the prefab holds.
+        /// </summary>
+        private static UIPotionCraftingPopup BuildPotionCrafting()
+        {
+            UIPotionCraftingPopup popup = BuildPopupPrefab<UIPotionCraftingPopup>(UIPopupNames.PotionCrafting);
+            popup.PotionInfo = AddChild<UIPotionCraftingInfo>(popup, "Rect/Potion Info");
+            AddChild<TMPro.TextMeshProUGUI>(popup.PotionInfo, "Level Value Text");
+            AddChild<Image>(popup.PotionInfo, "Potion Icon");
+            foreach (string text in new[] { "Potion Name Text", "Current Potion Value Text", "Next Upgrade Text", "Next Potion Value Text" })
+            {
+                AddChild<UILocalizedText>(popup.PotionInfo, text);
+            }
+            UIPotionCraftingGaugeGroup gauge = AddChild<UIPotionCraftingGaugeGroup>(popup, "Rect/Potion Crafting");
+            gauge.LineFillAmount = AddChild<Image>(gauge, "LineGauge/Mask/Fill Image");
+            gauge.PotionAnimtion = AddChild<TSUIAnimationImage>(gauge, "Potion Image");
+            gauge.PotionAnimtion.AnimationImage = AddChild<Image>(gauge.PotionAnimtion, "Animation Image");
+            gauge.UpgradePriceValue = AddChild<TMPro.TextMeshProUGUI>(gauge, "Upgrade Price Value");
+            UIClickable clickable = AddChild<UIClickable>(gauge, "Gauge Button");
+            gauge.GagugeButton = clickable.gameObject.AddComponent<UIPotionCraftingButton>();
+            gauge.GagugeButton.Clickable = clickable;
+            gauge.GagugeButton.Group = gauge;
+            gauge.GagugeButton.FillamountImage = AddChild<Image>(clickable, "Currency/Fillamount Image");
+            gauge.GagugeButton.PriceText = AddChild<TMPro.TextMeshProUGUI>(clickable, "Currency/Price Text");
+            popup.PotionInfo.AutoGetComponents();
+            popup.GaugeGruop = gauge;
+            return popup;
         }
     }
 }

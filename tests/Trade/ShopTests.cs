@@ -14,7 +14,7 @@ namespace ObmeRix.Tests
     /// P13: each shopkeeper opens his shop, which stocks its slots on open; a slot sells for its
     /// price; an item sold pays magic stones and can be bought back; a gamble gives equipment of a
     /// gamble grade; what the player cannot pay for is refused. At the highest treasure class the
-    /// shops fill with its equipment for both classes.
+    /// shops fill with its equipment for both classes and the gamble takes its price.
     /// </summary>
     public class ShopTests : TradeTest
     {
@@ -119,6 +119,14 @@ namespace ObmeRix.Tests
             AssertLevels9And10(OpenThroughNPC(NPCNames.Morgan, BuildShop<UIEquipmentShopPopup>(UIPopupNames.EquipmentShop, 3)).ShopGroup.ShopItems, 3);
             CloseLeftPopup();
             AssertLevels9And10(OpenThroughNPC(NPCNames.Vargas, BuildShop<UIAccessoryShopPopup>(UIPopupNames.AccessoryShop, 3)).ShopGroup.ShopItems, 3);
+
+            // The gamble charges the level-11 row's 220 stones for a weapon of level 9 or 10.
+            CloseLeftPopup();
+            UIGambleItem gamble = OpenThroughNPC(NPCNames.Geoffrey, BuildGamble()).GambleItems.GambleItems[0];
+            Profile.Currency.Add(CurrencyNames.MagicStone, 1000);
+            RightClick(gamble);
+            Assert.AreEqual(1000 - 220, Profile.Currency.Find(CurrencyNames.MagicStone));
+            CollectionAssert.Contains(new[] { 9, 10 }, Profile.Inventory.GetItems()[Profile.Inventory.GetItems().Count - 1].Level);
         }
 
         private static void AssertLevels9And10(UIShopItem[] slots, int equipmentSlots)
