@@ -45,7 +45,8 @@ namespace ObmeRix.Tests
             Assert.IsNotEmpty(SoliloquyTypes.LackOfPotion.GetString());
 
             // At Monaxen's crafting table, holding the gauge spends the upgrade price in magic
-            // stones on the next potion, which comes full.
+            // stones on the next potion, which comes full. The camp's player, who can interact,
+            // takes the drinking player's place.
             Object.Destroy(player.gameObject);
             Profile.Currency.Add(CurrencyNames.MagicStone, 50);
             UIPotionCraftingPopup crafting = OpenThroughNPC(NPCNames.Monaxen, BuildPotionCrafting());
