@@ -22,6 +22,7 @@ namespace ObmeRix
 
             // Makes sure a profile exists and is selected before stage and interaction setup run.
             AutoCreateSlot();
+            Singleton<RelicCollectionManager>.Instance.RegisterAllCandidates();
             AutoSetStage();
             InitializeInteractionObjects();
         }

@@ -24,6 +24,8 @@ namespace ObmeRix
         {
             Log.MethodName();
 
+            // The relic pool that every relic pick draws from; it is rebuilt only when empty.
+            Singleton<RelicCollectionManager>.Instance.RegisterAllCandidates();
             SpawnStage();
         }
 

@@ -60,6 +60,12 @@ namespace ObmeRix
 		{
 			DeadBodies = GetComponentsInChildren<SkillDeadBody>();
 
+			// A stall that does not stand under its NPC finds him in the stage by his row's type.
+			if (RerollNPC == null)
+			{
+				RerollNPC = FindRerollNPCInStage();
+			}
+
 			// The skills found here are replaced by the freshly spawned ones in SpawnSellingSkills
 			// on Initialize.
 			_sellingSkills = GetComponentsInChildren<SellingSkill>();

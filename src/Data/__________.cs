@@ -737,8 +737,8 @@ namespace ObmeRix.Data
         #region Skill
 
         /// <summary>
-        /// Unlike the other Contains methods this does not reject "None" or empty slots. The result
-        /// depends only on whether the converted array passes IsValidArray.
+        /// True once any slot holds a skill: a fresh or cleared stock (empty slots) is not saved
+        /// stock, while a saved stock may keep "None" in the slots that it locked.
         /// </summary>
         public bool ContainsSellingSkill()
         {
@@ -748,7 +748,7 @@ namespace ObmeRix.Data
             }
 
             SkillNames[] skillNames = SkillsForSale.Names.ConvertTo<SkillNames>();
-            if (skillNames.IsValidArray())
+            if (Array.Exists(skillNames, skillName => skillName != SkillNames.None))
             {
                 return true;
             }

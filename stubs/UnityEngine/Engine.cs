@@ -2,8 +2,9 @@
 // One Frame, in order: Time advanced; Input rolls its key state; FrameStarted; pending scene loads; Start for
 // every live behaviour not yet started; fixed steps while the fixed clock is behind (FixedUpdate,
 // Physics2D.Simulate(Time.fixedDeltaTime), WaitForFixedUpdate coroutines); Update; coroutines (null,
-// WaitForSeconds, WaitUntil ...); AfterUpdate; LateUpdate; OnGUI; WaitForEndOfFrame coroutines; deferred Destroy;
-// FrameEnded; then, if Application.Quit was called during the frame, the quit messages.
+// WaitForSeconds, WaitUntil ...); await continuations (UnitySynchronizationContext); AfterUpdate; LateUpdate;
+// OnGUI; WaitForEndOfFrame coroutines; deferred Destroy; FrameEnded; then, if Application.Quit was called during
+// the frame, the quit messages.
 using System;
 using System.Collections.Generic;
 using UnityEngine.SceneManagement;
@@ -31,6 +32,7 @@ namespace UnityEngine
             s_InFrame = true;
             try
             {
+                UnitySynchronizationContext.Install();
                 Time.BeginFrame(deltaTime);
                 Input.RollFrame();
                 Raise(FrameStarted);
@@ -51,6 +53,7 @@ namespace UnityEngine
                 }
                 World.RunPhase(m => m.Update);
                 Coroutines.ResumeAfterUpdate();
+                UnitySynchronizationContext.ExecuteTasks();
                 Raise(AfterUpdate);
                 World.RunPhase(m => m.LateUpdate);
                 World.RunPhase(m => m.OnGUI);
@@ -89,6 +92,7 @@ namespace UnityEngine
             }
             World.DestroyAll();
             Coroutines.Reset();
+            UnitySynchronizationContext.Reset();
             Time.Reset();
             Input.ResetState();
             GUI.ResetState();

@@ -26,9 +26,16 @@ namespace ObmeRix.Tests
             get { return GameApp.GetSelectedCharacter(); }
         }
 
-        protected void StartProfile(CharacterNames characterName = CharacterNames.MagicSwordman)
+        protected void StartProfile(CharacterNames characterName = CharacterNames.MagicSwordman, bool mainScene = false)
         {
             GameScene.NewProfile(characterName);
+            if (mainScene)
+            {
+                // The main scene, with its GameManager, as the title's continue loads it.
+                Start.Program.RegisterScenes();
+                UnityEngine.SceneManagement.SceneManager.LoadScene("GameMain");
+                Engine.Frame();
+            }
             BuildUIManager();
         }
 
