@@ -74,34 +74,49 @@ namespace ObmeRix.Tests
         {
             StartProfile();
             PlayerCharacter player = SpawnPlayer();
-            float strength = player.Stat.FindValue(StatNames.Strength);
-            float dexterity = player.Stat.FindValue(StatNames.Dexterity);
-            Profile.Currency.Add(CurrencyNames.Gold, 100);
+            Profile.Currency.Add(CurrencyNames.Gold, 200);
 
-            // The cook Bertio knows one recipe: a meat skewer for 20 gold lasting two stages.
+            // The cook Bertio knows the ten dishes of the recipes every character knows and offers
+            // one of them; it lasts its stages.
             NPC cook = BuildInteractionObject<NPC>("Bertio");
             cook.NPCName = NPCNames.Bertio;
             cook.Initialization();
             SellingFood food = BuildInteractionObject<SellingFood>("SellingFood");
             food.RerollNPC = cook;
             food.Initialization();
+            Engine.Frame();
 
-            Assert.IsTrue(Character.Recipe.Contains(RecipeNames.MeatSkewer));
-            Assert.AreEqual(20, food.Price);
+            FoodData dish = JsonDataManager.FindFoodDataClone(Character.ItemCandidates.FoodForSale.FindNameAt<FoodNames>(0));
+            float[] before = System.Array.ConvertAll(dish.Stats, player.Stat.FindValue);
+            Assert.AreEqual(dish.Price, food.Price);
             Assert.IsTrue(food.TryOperate());
             food.Operate();
 
-            Assert.AreEqual(80, Profile.Currency.Find(CurrencyNames.Gold));
-            Assert.AreEqual(2, Character.Food.GetDurationStage(FoodNames.MeatSkewer));
-            Assert.AreEqual(strength + 3f, player.Stat.FindValue(StatNames.Strength), 0.001f);
+            int gold = 200 - dish.Price;
+            Assert.AreEqual(gold, Profile.Currency.Find(CurrencyNames.Gold));
+            Assert.AreEqual(dish.DurationStage, Character.Food.GetDurationStage(dish.Name));
+            for (int i = 0; i < dish.Stats.Length; i++)
+            {
+                Assert.AreEqual(before[i] + dish.StatValues[i], player.Stat.FindValue(dish.Stats[i]), 0.001f);
+            }
 
-            // A cleared battle stage counts one stage down.
-            Character.Food.RefreshDurationStage();
-            Assert.AreEqual(1, Character.Food.GetDurationStage(FoodNames.MeatSkewer));
-            Character.Food.RefreshDurationStage();
+            // Each cleared battle stage counts one stage down.
+            for (int i = 0; i < dish.DurationStage; i++)
+            {
+                Character.Food.RefreshDurationStage();
+            }
             Assert.IsNull(Character.Food.EatingFood);
 
-            // The alchemist Lippa sells one of two elixirs at a time; a reroll shows the other.
+            // Talking to Bertio charges his price (5 gold) and the stand offers another dish.
+            Assert.IsTrue(cook.TryOperate());
+            cook.Operate();
+            gold -= 5;
+            Assert.AreEqual(gold, Profile.Currency.Find(CurrencyNames.Gold));
+            Assert.AreNotEqual(dish.Name, Character.ItemCandidates.FoodForSale.FindNameAt<FoodNames>(0));
+            Assert.IsTrue(food.TryOperate());
+
+            // The alchemist Lippa sells one of his eight elixirs at a time; a reroll shows another,
+            // whose stats take the place of the held one's.
             NPC alchemist = BuildInteractionObject<NPC>("Lippa");
             alchemist.NPCName = NPCNames.Lippa;
             alchemist.Initialization();
@@ -112,17 +127,28 @@ namespace ObmeRix.Tests
 
             Assert.IsTrue(elixir.TryOperate());
             elixir.Operate();
-            ElixirNames first = Character.Elixir.EatingElixir.Name;
+            ElixirData first = JsonDataManager.FindElixirDataClone(Character.Elixir.EatingElixir.Name);
             GlobalEvent<int>.Send(GlobalEventType.NPC_INTERACTION_ELIXIR_REROLL, 5);
+            ElixirData second = JsonDataManager.FindElixirDataClone(Character.ItemCandidates.ElixirForSale.FindNameAt<ElixirNames>(0));
+            StatNames[] stats = { first.Stats[0], second.Stats[0] };
+            float[] held = System.Array.ConvertAll(stats, stat => player.Stat.FindValue(stat) - ValueOf(first, stat));
             Assert.IsTrue(elixir.TryOperate());
             elixir.Operate();
 
-            ElixirNames second = Character.Elixir.EatingElixir.Name;
-            Assert.AreNotEqual(first, second);
-            Assert.AreEqual(100 - 20 - 30 - 5 - 30, Profile.Currency.Find(CurrencyNames.Gold));
-            bool will = second == ElixirNames.ElixirOfWill;
-            Assert.AreEqual(strength + 3f + (will ? 5f : 0f), player.Stat.FindValue(StatNames.Strength), 0.001f);
-            Assert.AreEqual(dexterity + (will ? 0f : 5f), player.Stat.FindValue(StatNames.Dexterity), 0.001f);
+            Assert.AreNotEqual(first.Name, second.Name);
+            Assert.AreEqual(second.Name, Character.Elixir.EatingElixir.Name);
+            Assert.AreEqual(gold - first.Price - 5 - second.Price, Profile.Currency.Find(CurrencyNames.Gold));
+            for (int i = 0; i < stats.Length; i++)
+            {
+                Assert.AreEqual(held[i] + ValueOf(second, stats[i]), player.Stat.FindValue(stats[i]), 0.001f);
+            }
+        }
+
+        /// <summary> The elixir's value for the stat, 0 when it gives none. </summary>
+        private static float ValueOf(ElixirData elixir, StatNames stat)
+        {
+            int index = System.Array.IndexOf(elixir.Stats, stat);
+            return index < 0 ? 0f : elixir.StatValues[index];
         }
 
         /// <summary>
