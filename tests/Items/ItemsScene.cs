@@ -82,23 +82,45 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The drop object prefab of an equipment item (layer DropObject, tag Interaction, a body
-        /// and a collider), at the path where ResourcesManager.SpawnDropEquipment finds it.
+        /// The drop object prefab of an equipment item, at the path where
+        /// ResourcesManager.SpawnDropEquipment finds it (BuildDropPrefab).
         /// </summary>
         public static void BuildDropEquipmentPrefab()
         {
-            GameObject prefab = new GameObject("DropEquipment");
+            BuildDropPrefab<DropEquipment>("DropEquipment");
+        }
+
+        /// <summary>
+        /// A drop object prefab (tag Interaction, the drop layer its AutoSetting gives, a kinematic
+        /// body and a trigger collider) named as the ResourcesManager spawn of its kind loads it
+        /// ("DropEquipment", "DropCurrency", "DropQuestItem" ...), registered at that path; with
+        /// its mover (its flight ends when it stops rising or falling) when the prefab holds one.
+        /// </summary>
+        public static T BuildDropPrefab<T>(string prefabName, bool mover = false) where T : DropObject
+        {
+            GameObject prefab = new GameObject(prefabName);
             prefab.SetActive(false);
             prefab.tag = GameTags.Interaction.ToString();
-            prefab.AddComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Kinematic;
+            Rigidbody2D body = prefab.AddComponent<Rigidbody2D>();
+            body.bodyType = RigidbodyType2D.Kinematic;
             BoxCollider2D collider = prefab.AddComponent<BoxCollider2D>();
             collider.size = new Vector2(0.5f, 0.5f);
             collider.isTrigger = true;
-            DropEquipment dropPrefab = prefab.AddComponent<DropEquipment>();
+            if (mover)
+            {
+                prefab.AddComponent<DropObjectMover>().StopOnVelocityZero = true;
+            }
+            T dropPrefab = prefab.AddComponent<T>();
             dropPrefab.AutoGetComponents();
             dropPrefab.AutoSetting();
+            if (mover)
+            {
+                dropPrefab.Mover.AutoGetComponents();
+            }
+            dropPrefab.Rigidbody = body;
             dropPrefab.Collider = collider;
-            Engine.RegisterPrefab(PathManager.FindPrefabPath("DropEquipment"), prefab);
+            Engine.RegisterPrefab(PathManager.FindPrefabPath(prefabName), prefab);
+            return dropPrefab;
         }
 
         /// <summary>
@@ -121,6 +143,59 @@ namespace ObmeRix.Tests
             box.Collider = collider;
             box.Initialization();
             return box;
+        }
+
+        /// <summary>
+        /// The reward box prefab (inactive, layer InteractionObject, tag Interaction) at the path
+        /// where ResourcesManager.SpawnRewardBox finds it: a body and a trigger collider, its sprite
+        /// with three item points on "Renderer", the preview sprite on "Preview Renderer" and, on a
+        /// child, its drop spawner with the RewardBox table; it turns advanced by no chance.
+        /// </summary>
+        public static void BuildRewardBoxPrefab()
+        {
+            GameObject root = new GameObject("RewardBox");
+            root.SetActive(false);
+            root.layer = TSLayers.InteractionObject;
+            root.tag = GameTags.Interaction.ToString();
+            Rigidbody2D body = root.AddComponent<Rigidbody2D>();
+            BoxCollider2D collider = root.AddComponent<BoxCollider2D>();
+            collider.isTrigger = true;
+            GameObject renderer = GameScene.Child(root, "Renderer");
+            SpriteRenderer sprite = renderer.AddComponent<SpriteRenderer>();
+            for (int i = 0; i < 3; i++)
+            {
+                GameScene.Child(renderer, "Item Point " + i).transform.localPosition = new Vector3(i - 1f, 1.5f, 0f);
+            }
+            GameScene.Child(root, "Preview Renderer").AddComponent<SpriteRenderer>();
+            TSDropObjectSpawner spawner = GameScene.Child(root, "DropObjectSpawner").AddComponent<TSDropObjectSpawner>();
+            spawner.Name = DropSpawnerNames.RewardBox;
+            RewardBox box = root.AddComponent<RewardBox>();
+            box.AutoGetComponents();
+            box.AutoSetting();
+            box.Rigidbody = body;
+            box.Collider = collider;
+            box.Renderer = sprite;
+            box.DropObjectSpawner = spawner;
+            Engine.RegisterPrefab(PathManager.FindPrefabPath("RewardBox"), root);
+        }
+
+        /// <summary>
+        /// The prefab of a reward box's soul gem (inactive, tag Interaction): a trigger collider and
+        /// its sprite on "Renderer", at the path where the box spawns it.
+        /// </summary>
+        public static void BuildRewardSoulGemPrefab()
+        {
+            GameObject root = new GameObject("RewardSoulGem");
+            root.SetActive(false);
+            root.tag = GameTags.Interaction.ToString();
+            BoxCollider2D collider = root.AddComponent<BoxCollider2D>();
+            collider.isTrigger = true;
+            SpriteRenderer sprite = GameScene.Child(root, "Renderer").AddComponent<SpriteRenderer>();
+            sprite.sharedMaterial = new Material(Shader.Find("Sprites/Default"));
+            RewardSoulGem gem = root.AddComponent<RewardSoulGem>();
+            gem.Collider = collider;
+            gem.Renderer = sprite;
+            Engine.RegisterPrefab(PathManager.FindPrefabPath("RewardSoulGem"), root);
         }
 
         /// <summary>

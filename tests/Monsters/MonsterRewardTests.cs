@@ -1,5 +1,6 @@
 using NUnit.Framework;
 using ObmeRix.Data;
+using ObmeRix.Data.Game;
 using ObmeRix.Stage;
 using UnityEngine;
 
@@ -52,6 +53,44 @@ namespace ObmeRix.Tests
             Engine.RunFor(1.2f);
             Assert.AreEqual(1, GameApp.GetSelectedProfile().Statistics.GetKillCount(CharacterNames.SkeletonWarrior));
             Assert.AreEqual(0, GameApp.GetSelectedCharacter().Experience);
+        }
+
+        /// <summary>
+        /// Longmore falls in the Gallatin forest while the purified horn's quest is open: its drop
+        /// spawner leaves its core, the player opens it and the core's open clip drops what it
+        /// holds: the fallen horn, taken into the bag, and the core's own loot.
+        /// </summary>
+        [Test]
+        public void LongmoresCoreGivesTheFallenHornAndItsLoot()
+        {
+            CombatScene.StartGame();
+            // The boss's gauges, the Notice canvas and the popup manager that the bag's refresh reaches.
+            GameScene.BuildUI(new[] { CanvasOrderNames.HUD, CanvasOrderNames.Notice }, gauges: true);
+            VProfile profile = GameApp.GetSelectedProfile();
+            profile.Stage.CurrentAreaName = AreaNames.GallatinForest;
+            GameApp.Instance.gameManager.SetStage(new GameObject("Stage").AddComponent<StageSystem>());
+            ItemsScene.BuildDropPrefab<DropQuest>("DropQuestItem", mover: true);
+            ItemsScene.BuildDropPrefab<DropCurrency>("DropCurrency", mover: true);
+            MonsterScene.BuildBossCorePrefab();
+            _player = MonsterScene.SpawnPlayer(0f);
+            BossCharacter longmore = MonsterScene.BuildMonster<BossCharacter>(CharacterNames.Longmore, 2f, HitmarkNames.LongmoreAttack1);
+            longmore.LootItemDelayTime = 0.5f;
+            GameScene.Child(longmore.gameObject, "DropObjectSpawner").AddComponent<TSDropObjectSpawner>().Name = DropSpawnerNames.BossMonster;
+            GameScene.Spawn(longmore);
+            Assert.IsFalse(profile.Quest.IsCompleted(QuestNames.PurifiedTreeSpiritHorn));
+
+            Assert.IsTrue(GameScene.StrikeToDeath(_player, longmore, HitmarkNames.WeaponAttack1, 500));
+            Engine.RunFor(2f);
+            BossCore core = Object.FindObjectOfType<BossCore>();
+            int gold = profile.Currency.Find(CurrencyNames.Gold);
+            Assert.IsTrue(core.TryOperate());
+            core.Operate();
+            // The core's open clip calls its drop event.
+            core.GetComponentInChildren<DropBossAnimationEvent>().CallDropAnimationEvent();
+            Engine.RunFor(1.5f);
+
+            Assert.IsTrue(profile.Inventory.Contains(ItemNames.FallenLongmoresHorn));
+            Assert.Greater(profile.Currency.Find(CurrencyNames.Gold), gold, "the core's own drop");
         }
 
         /// <summary> The run is in the Gallatin cave, whose stage is the game manager's; the player stands next to a skeleton. </summary>

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BeldeRen;
 using ObmeRix.AI;
 using UnityEngine;
 
@@ -40,6 +41,46 @@ namespace ObmeRix.Tests
             T monster = GameScene.BuildCharacter<T>(name, new Vector3(x, 0f, 0f), new Vector2(1f, 2f));
             GameScene.AddAttack(monster, attack, new Vector2(2f, 2f));
             return monster;
+        }
+
+        /// <summary>
+        /// The boss core prefab (inactive, layer InteractionObject, tag Interaction) at the path where
+        /// ResourcesManager.SpawnBossCore finds it: a body and a trigger collider, its sprite,
+        /// animator and drop animation event with three item points on "Renderer", its particle, and
+        /// on a child its drop spawner with the BossCore table.
+        /// </summary>
+        public static void BuildBossCorePrefab()
+        {
+            GameObject root = new GameObject("BossCore");
+            root.SetActive(false);
+            root.layer = TSLayers.InteractionObject;
+            root.tag = GameTags.Interaction.ToString();
+            Rigidbody2D body = root.AddComponent<Rigidbody2D>();
+            BoxCollider2D collider = root.AddComponent<BoxCollider2D>();
+            collider.isTrigger = true;
+            GameObject renderer = GameScene.Child(root, "Renderer");
+            SpriteRenderer sprite = renderer.AddComponent<SpriteRenderer>();
+            Animator animator = renderer.AddComponent<Animator>();
+            DropBossAnimationEvent dropEvent = renderer.AddComponent<DropBossAnimationEvent>();
+            for (int i = 0; i < 3; i++)
+            {
+                GameScene.Child(renderer, "Item Point " + i);
+            }
+            ParticleEffect2D particle = GameScene.Child(root, "Particle").AddComponent<ParticleEffect2D>();
+            TSDropObjectSpawner spawner = GameScene.Child(root, "DropObjectSpawner").AddComponent<TSDropObjectSpawner>();
+            spawner.Name = DropSpawnerNames.BossCore;
+            BossCore core = root.AddComponent<BossCore>();
+            core.AutoGetComponents();
+            core.AutoSetting();
+            core.Rigidbody = body;
+            core.Collider = collider;
+            core.Renderer = sprite;
+            core.Animator = animator;
+            core.Particle = particle;
+            core.DropObjectSpawner = spawner;
+            core.DropDelayTime = 0.5f;
+            dropEvent.BossCore = core;
+            Engine.RegisterPrefab(PathManager.FindPrefabPath("BossCore"), root);
         }
 
         /// <summary> Declares animator triggers, as the character's animator controller asset holds them. </summary>
