@@ -1,6 +1,8 @@
 using BeldeRen;
 using NUnit.Framework;
 using ObmeRix.Data;
+using ObmeRix.Resource;
+using UnityEngine;
 
 namespace ObmeRix.Tests
 {
@@ -55,6 +57,31 @@ namespace ObmeRix.Tests
             Assert.IsNull(Character.Relic.Find(RelicNames.DwarfKingsWhetstone));
             Assert.AreEqual(1, Character.Relic.GetSynergyCount(RelicSynergyNames.Vulnerability));
             Assert.IsFalse(Character.Skill.Contains(SkillNames.VulnerabilityBaseSkillToVulnerable));
+        }
+
+        /// <summary>
+        /// A Relic reward box spawned after the main scene entered, opened by the player, offers
+        /// three relics from the pool that the scene filled.
+        /// </summary>
+        [Test]
+        public void RelicRewardBoxInTheMainScene_OffersThreeRelics()
+        {
+            StartProfile(mainScene: true);
+            GameScene.BuildFloor(-5f, 5f);
+            PlayerCharacter player = ItemsScene.BuildPlayer(Character.Name);
+            ItemsScene.BuildRewardBoxPrefab();
+            BuildPrefab<RewardBoxRelic>("RewardBoxRelic");
+            RewardBox box = ResourcesManager.SpawnRewardBox(RewardTypes.Relic, player.transform.position + Vector3.right);
+            Engine.RunFor(1.1f);
+
+            Assert.IsTrue(box.TryOperate());
+            box.Operate();
+            Engine.RunFor(0.5f);
+
+            RewardBoxRelic[] offered = box.GetComponentsInChildren<RewardBoxRelic>();
+            Assert.AreEqual(3, offered.Length);
+            CollectionAssert.AllItemsAreUnique(System.Array.ConvertAll(offered, relic => relic.RelicName));
+            CollectionAssert.DoesNotContain(System.Array.ConvertAll(offered, relic => relic.RelicName), RelicNames.None);
         }
     }
 }

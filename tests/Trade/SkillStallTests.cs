@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using BeldeRen;
 using NUnit.Framework;
 using ObmeRix.Data;
 using Rewired;
@@ -44,11 +43,9 @@ namespace ObmeRix.Tests
             GameScene.BuildFloor(-5f, 40f);
             PlayerCharacter player = ItemsScene.BuildPlayer(Character.Name);
             GameObject stage = new GameObject("Stage");
-            GameObject prefabs = new GameObject("Prefabs");
-            prefabs.SetActive(false);
-            RegisterPrefab(BuildInteractionObject<SellingSkill>("SellingSkill", prefabs.transform));
-            RegisterPrefab(BuildInteractionObject<SellingRelic>("SellingRelic", prefabs.transform));
-            RegisterPrefab(BuildInteractionObject<PrayerObject>("PrayerObject", prefabs.transform));
+            BuildPrefab<SellingSkill>("SellingSkill");
+            BuildPrefab<SellingRelic>("SellingRelic");
+            BuildPrefab<PrayerObject>("PrayerObject");
             BuildStall<SellingSkillGroup>(stage, InteractionObjectUseTypes.RerollSkill, 10f);
             BuildStall<SellingRelicGroup>(stage, InteractionObjectUseTypes.RerollRelic, 20f);
             SellingPrayerGroup prayers = BuildStall<SellingPrayerGroup>(stage, InteractionObjectUseTypes.RerollPrayer, 30f);
@@ -83,11 +80,6 @@ namespace ObmeRix.Tests
             Interact();
             Assert.AreEqual(0, prayers.GetComponentsInChildren<PrayerObject>().Length);
             Assert.IsTrue(prayers.RerollNPC.IsLocked);
-        }
-
-        private static void RegisterPrefab(InteractionObject prefab)
-        {
-            Engine.RegisterPrefab(PathManager.FindPrefabPath(prefab.name), prefab.gameObject);
         }
 
         /// <summary>

@@ -141,6 +141,19 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
+        /// An interaction object's prefab (BuildInteractionObject, kept out of the scene), at the path
+        /// where ResourcesManager.SpawnPrefab finds it by the given name.
+        /// </summary>
+        protected static T BuildPrefab<T>(string name) where T : InteractionObject
+        {
+            GameObject prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            T prefab = BuildInteractionObject<T>(name, prefabs.transform);
+            Engine.RegisterPrefab(PathManager.FindPrefabPath(name), prefab.gameObject);
+            return prefab;
+        }
+
+        /// <summary>
         /// Adds a T on a new object at the given path below the parent ("Name Layout/Name Text"),
         /// as the screen's prefab holds it; a text gets its TextMeshPro first.
         /// </summary>
