@@ -146,14 +146,14 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The reward box prefab (inactive, layer InteractionObject, tag Interaction) at the path
-        /// where ResourcesManager.SpawnRewardBox finds it: a body and a trigger collider, its sprite
-        /// with three item points on "Renderer", the preview sprite on "Preview Renderer" and, on a
-        /// child, its drop spawner with the RewardBox table; it turns advanced by no chance.
+        /// A map object's prefab (inactive, layer InteractionObject, tag Interaction) at the path
+        /// where ResourcesManager spawns it by its name: a body and a trigger collider, its sprite
+        /// with three item points on "Renderer" and, on a child, its drop spawner with the given
+        /// table; the caller sets what else the prefab holds.
         /// </summary>
-        public static void BuildRewardBoxPrefab()
+        public static T BuildMapObjectPrefab<T>(string name, DropSpawnerNames table) where T : MapObject
         {
-            GameObject root = new GameObject("RewardBox");
+            GameObject root = new GameObject(name);
             root.SetActive(false);
             root.layer = TSLayers.InteractionObject;
             root.tag = GameTags.Interaction.ToString();
@@ -166,17 +166,26 @@ namespace ObmeRix.Tests
             {
                 GameScene.Child(renderer, "Item Point " + i).transform.localPosition = new Vector3(i - 1f, 1.5f, 0f);
             }
-            GameScene.Child(root, "Preview Renderer").AddComponent<SpriteRenderer>();
-            TSDropObjectSpawner spawner = GameScene.Child(root, "DropObjectSpawner").AddComponent<TSDropObjectSpawner>();
-            spawner.Name = DropSpawnerNames.RewardBox;
-            RewardBox box = root.AddComponent<RewardBox>();
-            box.AutoGetComponents();
-            box.AutoSetting();
-            box.Rigidbody = body;
-            box.Collider = collider;
-            box.Renderer = sprite;
-            box.DropObjectSpawner = spawner;
-            Engine.RegisterPrefab(PathManager.FindPrefabPath("RewardBox"), root);
+            GameScene.Child(root, "DropObjectSpawner").AddComponent<TSDropObjectSpawner>().Name = table;
+            T mapObject = root.AddComponent<T>();
+            mapObject.AutoGetComponents();
+            mapObject.AutoSetting();
+            mapObject.Rigidbody = body;
+            mapObject.Collider = collider;
+            mapObject.Renderer = sprite;
+            Engine.RegisterPrefab(PathManager.FindPrefabPath(name), root);
+            return mapObject;
+        }
+
+        /// <summary>
+        /// The reward box prefab (BuildMapObjectPrefab, the RewardBox table), with its preview
+        /// sprite on "Preview Renderer"; it turns advanced by no chance.
+        /// </summary>
+        public static void BuildRewardBoxPrefab()
+        {
+            RewardBox box = BuildMapObjectPrefab<RewardBox>("RewardBox", DropSpawnerNames.RewardBox);
+            box.PreviewRenderer = GameScene.Child(box.gameObject, "Preview Renderer").AddComponent<SpriteRenderer>();
+            box.DropObjectSpawner = box.GetComponentInChildren<TSDropObjectSpawner>(true);
         }
 
         /// <summary>

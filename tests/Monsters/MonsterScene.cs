@@ -44,43 +44,18 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
-        /// The boss core prefab (inactive, layer InteractionObject, tag Interaction) at the path where
-        /// ResourcesManager.SpawnBossCore finds it: a body and a trigger collider, its sprite,
-        /// animator and drop animation event with three item points on "Renderer", its particle, and
-        /// on a child its drop spawner with the BossCore table.
+        /// The boss core prefab (ItemsScene.BuildMapObjectPrefab, the BossCore table) with its
+        /// animator and drop animation event on "Renderer" and its particle.
         /// </summary>
         public static void BuildBossCorePrefab()
         {
-            GameObject root = new GameObject("BossCore");
-            root.SetActive(false);
-            root.layer = TSLayers.InteractionObject;
-            root.tag = GameTags.Interaction.ToString();
-            Rigidbody2D body = root.AddComponent<Rigidbody2D>();
-            BoxCollider2D collider = root.AddComponent<BoxCollider2D>();
-            collider.isTrigger = true;
-            GameObject renderer = GameScene.Child(root, "Renderer");
-            SpriteRenderer sprite = renderer.AddComponent<SpriteRenderer>();
-            Animator animator = renderer.AddComponent<Animator>();
-            DropBossAnimationEvent dropEvent = renderer.AddComponent<DropBossAnimationEvent>();
-            for (int i = 0; i < 3; i++)
-            {
-                GameScene.Child(renderer, "Item Point " + i);
-            }
-            ParticleEffect2D particle = GameScene.Child(root, "Particle").AddComponent<ParticleEffect2D>();
-            TSDropObjectSpawner spawner = GameScene.Child(root, "DropObjectSpawner").AddComponent<TSDropObjectSpawner>();
-            spawner.Name = DropSpawnerNames.BossCore;
-            BossCore core = root.AddComponent<BossCore>();
-            core.AutoGetComponents();
-            core.AutoSetting();
-            core.Rigidbody = body;
-            core.Collider = collider;
-            core.Renderer = sprite;
-            core.Animator = animator;
-            core.Particle = particle;
-            core.DropObjectSpawner = spawner;
+            BossCore core = ItemsScene.BuildMapObjectPrefab<BossCore>("BossCore", DropSpawnerNames.BossCore);
+            GameObject renderer = core.Renderer.gameObject;
+            core.Animator = renderer.AddComponent<Animator>();
+            renderer.AddComponent<DropBossAnimationEvent>().BossCore = core;
+            core.Particle = GameScene.Child(core.gameObject, "Particle").AddComponent<ParticleEffect2D>();
+            core.DropObjectSpawner = core.GetComponentInChildren<TSDropObjectSpawner>(true);
             core.DropDelayTime = 0.5f;
-            dropEvent.BossCore = core;
-            Engine.RegisterPrefab(PathManager.FindPrefabPath("BossCore"), root);
         }
 
         /// <summary> Declares animator triggers, as the character's animator controller asset holds them. </summary>
