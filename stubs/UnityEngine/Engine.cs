@@ -53,7 +53,7 @@ namespace UnityEngine
                 }
                 World.RunPhase(m => m.Update);
                 Coroutines.ResumeAfterUpdate();
-                UnitySynchronizationContext.ExecuteTasks();
+                UnitySynchronizationContext.ExecuteTasks(deltaTime);
                 Raise(AfterUpdate);
                 World.RunPhase(m => m.LateUpdate);
                 World.RunPhase(m => m.OnGUI);
