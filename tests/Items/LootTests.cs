@@ -20,9 +20,7 @@ namespace ObmeRix.Tests
         public void TreasureBoxDropIsPickedUpIntoTheBag()
         {
             VProfile profile = GameScene.StartGame(CharacterNames.MagicSwordman);
-            ItemsScene.BuildHUD();
-            GameScene.BuildFloor(-5f, 5f);
-            PlayerCharacter player = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
+            PlayerCharacter player = BuildField();
             ItemsScene.BuildDropEquipmentPrefab();
             ItemsScene.BuildTreasureBox(player.transform.position + Vector3.right);
             Engine.Frames(2);
@@ -48,9 +46,7 @@ namespace ObmeRix.Tests
         public void SoulGemRewardBoxesGiveTheTakenGemsStat()
         {
             VProfile profile = GameScene.StartGame(CharacterNames.MagicSwordman);
-            ItemsScene.BuildHUD();
-            GameScene.BuildFloor(-5f, 5f);
-            PlayerCharacter player = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
+            PlayerCharacter player = BuildField();
             ItemsScene.BuildRewardBoxPrefab();
             ItemsScene.BuildRewardSoulGemPrefab();
 
@@ -86,9 +82,7 @@ namespace ObmeRix.Tests
         {
             VProfile profile = GameScene.StartGame(CharacterNames.MagicSwordman);
             profile.Stage.CurrentAreaName = AreaNames.GallatinForest;
-            ItemsScene.BuildHUD();
-            GameScene.BuildFloor(-5f, 5f);
-            PlayerCharacter player = ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
+            PlayerCharacter player = BuildField();
             ItemsScene.BuildRewardBoxPrefab();
             ItemsScene.BuildDropPrefab<DropCurrency>("DropCurrency", mover: true);
             RewardBox box = ResourcesManager.SpawnRewardBox(RewardTypes.Currency, player.transform.position + Vector3.right);
@@ -99,6 +93,14 @@ namespace ObmeRix.Tests
 
             Assert.Greater(profile.Currency.Find(CurrencyNames.Gold), 0);
             Assert.Greater(profile.Currency.Find(CurrencyNames.MagicStone), 0);
+        }
+
+        /// <summary> The HUD, a floor and the swordman's player on it. </summary>
+        private static PlayerCharacter BuildField()
+        {
+            ItemsScene.BuildHUD();
+            GameScene.BuildFloor(-5f, 5f);
+            return ItemsScene.BuildPlayer(CharacterNames.MagicSwordman);
         }
 
         /// <summary> What the player's interaction does with the nearest object. </summary>
