@@ -239,8 +239,10 @@ namespace ObmeRix.Data {
 					// passives and item-granted skills survive a reset.
 					if (skillData.IsValid() && !string.IsNullOrEmpty(skillData.Index) &&
 					    skillData.Index != "P" && string.IsNullOrEmpty(skillData.LinkedItemName)) {
-						int level = Skills[x].GetTotalLevel();
-						LevelDown(Skills[x], level);
+						// Bought levels are dropped first, so that LevelDown takes the learned ones
+						// to a total of zero.
+						Skills[x].PurchasedLevel = 0;
+						LevelDown(Skills[x], Skills[x].Level);
 					}
 				}
 			}

@@ -93,6 +93,33 @@ namespace ObmeRix.Tests
             Assert.Greater(profile.Currency.Find(CurrencyNames.Gold), gold, "the core's own drop");
         }
 
+        /// <summary>
+        /// Each grade that a monster's, an elite's, a boss's or a boss core's loot table weighs
+        /// finds equipment in the table's slots for both classes at every item level.
+        /// </summary>
+        [Test]
+        public void EveryWeightedLootGradeFindsEquipment()
+        {
+            foreach (CharacterNames characterName in new[] { CharacterNames.MagicSwordman, CharacterNames.Berserker })
+            {
+                GameScene.NewProfile(characterName);
+                foreach (DropSpawnerNames table in new[] { DropSpawnerNames.Monster, DropSpawnerNames.EliteMonster, DropSpawnerNames.BossMonster, DropSpawnerNames.BossCore })
+                {
+                    DropItemData data = JsonDataManager.FindItemDropDataClone(table);
+                    float[] weights = { data.Normal, data.Magic, data.Rare, data.Legendary };
+                    for (int level = 1; level <= 10; level++)
+                    {
+                        for (int i = 0; i < weights.Length; i++)
+                        {
+                            GradeNames grade = (GradeNames)(i + 1);
+                            Assert.IsTrue(weights[i] == 0f || VItemGenerator.PickEquipment(grade, level, data.EquipmentSlots) != ItemNames.None,
+                                $"{characterName} {table} {grade} {level}");
+                        }
+                    }
+                }
+            }
+        }
+
         /// <summary> The run is in the Gallatin cave, whose stage is the game manager's; the player stands next to a skeleton. </summary>
         private void SpawnInCave()
         {

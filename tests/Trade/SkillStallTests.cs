@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using NUnit.Framework;
 using ObmeRix.Data;
+using ObmeRix.UserInterface;
 using Rewired;
 using UnityEngine;
 
@@ -28,6 +29,36 @@ namespace ObmeRix.Tests
 
             Assert.AreEqual(150, Profile.Currency.Find(CurrencyNames.Gold));
             Assert.IsTrue(Character.Skill.Contains(SkillNames.OrbOfFire));
+        }
+
+        /// <summary>
+        /// Two skills bought at the stall, then the censer of oblivion: it costs 500, gives back
+        /// half of what the levels cost, and neither bought skill stays learned.
+        /// </summary>
+        [Test]
+        public void CenserOfOblivion_ForgetsTheBoughtSkills()
+        {
+            StartProfile();
+            SpawnPlayer();
+            Profile.Currency.Add(CurrencyNames.Gold, 1300);
+            SellingSkill stall = BuildInteractionObject<SellingSkill>("SellingSkill");
+            stall.Initialization();
+            foreach (SkillNames skillName in new[] { SkillNames.SwordOfFire, SkillNames.SwordOfFire, SkillNames.OrbOfFire })
+            {
+                stall.Setup(null, skillName);
+                Assert.IsTrue(stall.TryOperate());
+                stall.Operate();
+            }
+            CenserOfOblivion censer = BuildInteractionObject<CenserOfOblivion>("CenserOfOblivion");
+            censer.Initialization();
+
+            Assert.IsTrue(censer.TryOperate());
+            censer.Operate();
+
+            Assert.AreEqual(1000 - 500 + 150, Profile.Currency.Find(CurrencyNames.Gold));
+            Assert.IsFalse(Character.Skill.Contains(SkillNames.SwordOfFire));
+            Assert.IsFalse(Character.Skill.Contains(SkillNames.OrbOfFire));
+            Assert.AreEqual(0, Character.Skill.ExchangePaidSkills());
         }
 
         /// <summary>
