@@ -103,7 +103,7 @@ namespace ObmeRix
             {
                 // Stands are filled only while picks remain. For example, with 3 points and 2
                 // cards left, the third stand is hidden.
-                if (_candidateDeck.Count > i)
+                if (_candidateDeck.Count > 0)
                 {
                     _sellingPrayers[i].Setup(_candidateDeck.Pick());
                 }

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using BeldeRen;
 using NUnit.Framework;
 using ObmeRix.Data;
 using ObmeRix.UserInterface;
@@ -9,7 +10,8 @@ namespace ObmeRix.Tests
 {
     /// <summary>
     /// P13: a skill bought at the skill stall is learned and costs its price once; the skill, relic
-    /// and prayer stalls stock when their NPC is selected and restock when he is asked to.
+    /// and prayer stalls stock when their NPC is selected and restock when he is asked to; each
+    /// class finds skills and a runeword of his own.
     /// </summary>
     public class SkillStallTests : TradeTest
     {
@@ -105,12 +107,60 @@ namespace ObmeRix.Tests
                 CollectionAssert.DoesNotContain(relics, Character.ItemCandidates.FindSellingRelic(i));
             }
 
-            // The one prayer's stand; the reroll draws again from the emptied deck and locks him.
+            // Three prayers; the reroll draws the deck's three others and locks him. The one taken
+            // adds to its synergy.
             WalkTo(player, 30f);
-            Assert.AreEqual(1, prayers.GetComponentsInChildren<PrayerObject>().Length);
+            Assert.AreEqual(3, prayers.GetComponentsInChildren<PrayerObject>().Length);
             Interact();
-            Assert.AreEqual(0, prayers.GetComponentsInChildren<PrayerObject>().Length);
+            PrayerObject[] stands = prayers.GetComponentsInChildren<PrayerObject>();
+            Assert.AreEqual(3, stands.Length);
             Assert.IsTrue(prayers.RerollNPC.IsLocked);
+            Assert.IsTrue(stands[0].TryOperate());
+            stands[0].Operate();
+            PrayersNames taken = System.Array.Find((PrayersNames[])System.Enum.GetValues(typeof(PrayersNames)),
+                name => name != PrayersNames.None && Profile.Inventory.FindItem(name.ToString().ConvertTo<ItemNames>()) != null);
+            Assert.AreEqual(1, Character.Relic.GetSynergyCount(JsonDataManager.FindPrayersDataClone(taken).Synergy));
+        }
+
+        /// <summary>
+        /// Each playable class as a new profile starts him: the skill stall offers skills of his own,
+        /// and the Book of Runes lists a runeword of his class for the kind of weapon he holds.
+        /// </summary>
+        [TestCase(CharacterNames.MagicSwordman)]
+        [TestCase(CharacterNames.Berserker)]
+        public void EachClass_FindsHisSkillsAtTheStall_AndARunewordForHisWeapon(CharacterNames characterName)
+        {
+            StartProfile(characterName, mainScene: true);
+            WorldScene.BuildCameraRig();
+            GameScene.BuildFloor(-5f, 20f);
+            PlayerCharacter player = ItemsScene.BuildPlayer(characterName);
+            BuildPrefab<SellingSkill>("SellingSkill");
+            BuildStall<SellingSkillGroup>(new GameObject("Stage"), InteractionObjectUseTypes.RerollSkill, 10f);
+            WalkTo(player, 10f);
+            for (int i = 0; i < 2; i++)
+            {
+                CollectionAssert.Contains(JsonDataManager.FindSkillDataClone(Character.ItemCandidates.FindSellingSkill(i)).Owners, characterName);
+            }
+
+            // The book's rows as its prefab holds them.
+            GameObject prefabs = new GameObject("Prefabs");
+            prefabs.SetActive(false);
+            UIRunewordElement row = AddChild<UIRunewordElement>(prefabs.transform, "UIRunewordElement");
+            row.NumberText = AddChild<TMPro.TextMeshProUGUI>(row, "Number Text");
+            row.NameText = AddChild<UILocalizedText>(row, "Name Text");
+            row.CraftableIcon = AddChild<UnityEngine.UI.Image>(row, "Craftable Icon");
+            Engine.RegisterPrefab(PathManager.FindPrefabPath(row.name), row.gameObject);
+            UIBookOfRunesScroll book = new GameObject("Scroll").AddComponent<UIBookOfRunesScroll>();
+            book.Content = AddChild<RectTransform>(book, "Viewport/Content");
+            book.SpawnLegendaryElement();
+
+            ItemData weapon = JsonDataManager.FindItemDataClone(Profile.Inventory.FindEquiped(characterName, EquipmentSlotTypes.Weapons).Name);
+            CharacterClasses characterClass = JsonDataManager.FindCharacterDataClone(characterName).Class;
+            Assert.IsTrue(System.Array.Exists(book.Content.GetComponentsInChildren<UIRunewordElement>(), element =>
+            {
+                RunewordData runeword = JsonDataManager.FindRunewordData(element.Name);
+                return runeword.UseableClass == characterClass && runeword.SubCategory == weapon.SubCategory;
+            }));
         }
 
         /// <summary>
