@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using NUnit.Framework;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
@@ -35,6 +36,31 @@ namespace ObmeRix.Tests
             ItemOption[] subOptions = taken.GetTypeInOptions(ItemOptionTypes.Sub);
             Assert.AreEqual(2, subOptions.Length);
             Assert.AreNotEqual(subOptions[0].Name, subOptions[1].Name);
+        }
+
+        /// <summary>
+        /// A Rare item of each equipment sub-category that the item sheets give the Rare grade, made
+        /// as a drop, a shop or the gamble makes it, rolls two or more different sub options.
+        /// </summary>
+        [Test]
+        public void RareEquipmentOfEachSubCategoryRollsTwoSubOptions()
+        {
+            GameScene.StartGame(CharacterNames.Berserker);
+            HashSet<ItemSubCategories> tried = new HashSet<ItemSubCategories>();
+            foreach (ItemData data in JsonDataManager.GetItemDatas(ItemTypes.Equipment))
+            {
+                if (!data.IsValid() || !data.ContainsGrade(GradeNames.Rare) || !tried.Add(data.SubCategory))
+                {
+                    continue;
+                }
+                VEquipment item = VItemGenerator.CreateEquipment(data.Name, data.Level, GradeNames.Rare);
+                ItemOption[] subOptions = item.GetTypeInOptions(ItemOptionTypes.Sub);
+                HashSet<StatNames> stats = new HashSet<StatNames>(System.Array.ConvertAll(subOptions, option => option.Name));
+                // Accessories roll one more than their grade gives.
+                Assert.That(stats.Count, Is.GreaterThanOrEqualTo(2).And.EqualTo(subOptions.Length), data.SubCategory.ToString());
+                Assert.IsFalse(stats.Contains(StatNames.None), data.SubCategory.ToString());
+            }
+            Assert.AreEqual(6, tried.Count);
         }
 
         /// <summary>
