@@ -135,6 +135,7 @@ namespace ObmeRix.AI
 		public override void OnEnterState()
 		{
 			base.OnEnterState();
+			SetTargetPosition();
 			// The previous multiplier is saved here and restored on exit, when both movement
 			// inputs are also zeroed.
 			_defaultSpeedMultiplier = _characterFly.MovementSpeedMultiplier;

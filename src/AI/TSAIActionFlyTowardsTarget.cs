@@ -32,8 +32,8 @@ namespace ObmeRix.AI
         }
 
         /// <summary>
-        /// Fly steers toward the last stored point before the refresh below. Until the first
-        /// refresh that point is its default or the one left from an earlier state.
+        /// Fly steers toward the last stored point before the refresh below. OnEnterState stores
+        /// the first one.
         /// </summary>
         public override void PerformAction()
         {
@@ -120,6 +120,7 @@ namespace ObmeRix.AI
         public override void OnEnterState()
         {
             base.OnEnterState();
+            SetTargetPosition();
 
             _defaultSpeedMultiplier = _characterFly.MovementSpeedMultiplier;
             _characterFly.SetMovementSpeedMultiplier(SpeedMultiplier);
