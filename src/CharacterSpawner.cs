@@ -458,7 +458,7 @@ namespace ObmeRix
                     // Half the collider width gives a symmetric range; for example a width of 8
                     // yields -4 to 4 around the area's x.
                     float boundsExtents = patrolAreaOfCharacterSpawner.AreaCollider.size.x * 0.5f;
-                    aiActionPatrolOnGround.RefreshBoundary(patrolAreaOfCharacterSpawner.position.x, -boundsExtents, boundsExtents);
+                    aiActionPatrolOnGround.RefreshBoundary(patrolAreaOfCharacterSpawner.position.x, boundsExtents, boundsExtents);
                     LogInfo(SpawnedCharacter.Name.ToLogString() + "의 미리 설정한 PatrolArea 클래스를 찾아 캐릭터의 순찰 영역을 설정합니다.");
                 }
                 else

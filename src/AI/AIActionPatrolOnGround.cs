@@ -130,7 +130,7 @@ namespace ObmeRix.AI {
                             TSLayers.Mask.Obstacles);
 
                         if (hit) {
-                            float boundsRight = hit.point.x + Owner.Controller.BoxCollider.size.x;
+                            float boundsRight = hit.point.x - Owner.Controller.BoxCollider.size.x - position.x;
                             RefreshBoundary(position.x, BoundsExtentsLeft, boundsRight);
                         }
                     } else if (_direction.x < 0f &&
@@ -142,7 +142,7 @@ namespace ObmeRix.AI {
                             TSLayers.Mask.Obstacles);
 
                         if (hit) {
-                            float boundsLeft = hit.point.x - Owner.Controller.BoxCollider.size.x;
+                            float boundsLeft = position.x - hit.point.x - Owner.Controller.BoxCollider.size.x;
                             RefreshBoundary(position.x, boundsLeft, BoundsExtentsRight);
                         }
                     } else {
@@ -172,6 +172,7 @@ namespace ObmeRix.AI {
                 // _isWaiting blocks TryPatrol until OnWait runs after PatrolWaitTime.
                 CoroutineNextTimer(PatrolWaitTime, OnWait);
             } else {
+                _startTime = Time.time;
                 RefreshTargetPosition();
             }
         }
