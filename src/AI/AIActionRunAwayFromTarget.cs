@@ -113,7 +113,7 @@ namespace ObmeRix.AI {
                 _raycastOrigin += Owner.Controller.ColliderOffset.y * transform.up;
             } else {
                 _raycastOrigin -= ((Owner.Controller.Bounds.x * 0.5f) + Owner.Controller.ColliderOffset.x) * transform.right;
-                _raycastOrigin -= Owner.Controller.ColliderOffset.y * transform.up;
+                _raycastOrigin += Owner.Controller.ColliderOffset.y * transform.up;
             }
 
             _raycastOrigin += Offset;
