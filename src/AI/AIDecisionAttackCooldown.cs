@@ -209,11 +209,10 @@ namespace ObmeRix.AI
             }
             else
             {
-                // The stat-scaled _cooldownTime is replaced by the plain CooldownTime here, so the
-                // stat scaling only lasts until the next refresh.
-                _cooldownTime = CooldownTime;
+                // The attack interval rate stat scales CooldownTime on every refresh.
+                _cooldownTime = CooldownTime * (Owner.Stat?.FindValue(StatNames.AttackIntervalRate) ?? 1f);
                 _endTime = Time.time + _cooldownTime;
-                LogInfo("재사용 대기시간을 설정합니다. 대기 시간:{0}", CooldownTime);
+                LogInfo("재사용 대기시간을 설정합니다. 대기 시간:{0}", _cooldownTime);
             }
         }
 
