@@ -62,7 +62,10 @@ namespace ObmeRix.AI
 					DetectCharacterCamp == component.Camp)
 				{
 					_detectionCollider = collider;
-					DetectTarget();
+					if (!DetectTarget())
+					{
+						_detectionCollider = null;
+					}
 				}
 			}
 		}
