@@ -33,7 +33,7 @@ namespace ObmeRix
 
         public void Update()
         {
-            _currentTime += UnityEngine.Time.fixedDeltaTime;
+            _currentTime += UnityEngine.Time.deltaTime;
         }
 
         public override bool Decide(out int index)
