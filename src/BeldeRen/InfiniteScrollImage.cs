@@ -76,9 +76,9 @@ namespace BeldeRen
                 images[i].rectTransform.anchoredPosition = new Vector2(startPosition + offsets[i], 0);
 
                 // 이미지가 오른쪽 끝을 벗어나면 왼쪽 끝으로 이동
-                if (offsets[i] >= rectTransform.sizeDelta.x * imageCount * 0.5f)
+                if (offsets[i] >= images[i].rectTransform.sizeDelta.x * imageCount * 0.5f)
                 {
-                    offsets[i] -= rectTransform.sizeDelta.x * imageCount;
+                    offsets[i] -= images[i].rectTransform.sizeDelta.x * imageCount;
                 }
             }
         }
