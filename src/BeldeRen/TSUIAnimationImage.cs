@@ -331,7 +331,7 @@ namespace BeldeRen
                 // Wrapping skips the intro: after the last frame, playback resumes at loopCount,
                 // never at 0. Example: 3 intro and 5 loop frames play 0..7, then 3..7 repeatedly.
                 _currentIndex = (_currentIndex + 1) % sprites.Length;
-                if (_currentIndex == 0)
+                if (_currentIndex == 0 && loopCount < sprites.Length)
                 {
                     _currentIndex = loopCount;
                 }
