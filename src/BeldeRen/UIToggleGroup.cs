@@ -68,11 +68,20 @@ namespace BeldeRen
 
                 if (ToggleList.Contains(toggle))
                 {
+                    int removedIndex = ToggleList.IndexOf(toggle);
                     ToggleList.Remove(toggle);
-                    // Clamps the selection to the shorter list without calling Select or Deselect.
-                    // With three toggles and index 2, removing any toggle leaves index 1, and
-                    // emptying the list gives -1. The remaining toggles keep their old Index.
-                    _selectedIndex = Mathf.Min(_selectedIndex, ToggleList.Count - 1);
+                    // Keeps the selection on the same toggle without calling Select or Deselect.
+                    // Removing the selected toggle leaves none selected, and the remaining
+                    // toggles are re-indexed to their new positions.
+                    if (removedIndex < _selectedIndex)
+                    {
+                        _selectedIndex--;
+                    }
+                    else if (removedIndex == _selectedIndex)
+                    {
+                        _selectedIndex = -1;
+                    }
+                    IndexToggle();
                 }
             }
         }
