@@ -257,7 +257,7 @@ namespace ObmeRix
             }
 
             Vector3 targetPosition = Owner.Target.position;
-            Vector3 offset = TargetPointOffset + TSRandomEx.GetVector2Value(TargetPointOffsetArea);
+            Vector3 offset = (BlinkAcrossTarget ? GetAcrossDirection(targetPosition) : TargetPointOffset) + TSRandomEx.GetVector2Value(TargetPointOffsetArea);
             if (GroundTargetPointX == false)
             {
                 return targetPosition + offset;
@@ -300,7 +300,7 @@ namespace ObmeRix
                 }
             }
 
-            Vector3 offset = TargetPointOffset;
+            Vector3 offset = BlinkAcrossTarget ? GetAcrossDirection(targetPosition) : TargetPointOffset;
             if (GroundTargetPointX == false)
             {
                 return targetPosition + offset;
