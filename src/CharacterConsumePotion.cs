@@ -366,6 +366,11 @@ namespace ObmeRix
                     yield return null;
                 }
             }
+            else
+            {
+                // Wait one frame so the returned handle is stored before it is cleared below.
+                yield return null;
+            }
 
             PlayerHUD.DeactivatePotion1Cooldown();
             // Clearing this is what lets TryConsumePotion accept the next press.
