@@ -158,7 +158,10 @@ namespace ObmeRix
 			}
 
 			_isCrouching = true;
-			Owner.ChangeMovementState(MovementStates.Crouching);
+			if (currentState != MovementStates.Crawling)
+			{
+				Owner.ChangeMovementState(MovementStates.Crouching);
+			}
 
 			// 콜라이더를 변경합니다.
 			if (ResizeColliderWhenCrouched)
@@ -198,8 +201,8 @@ namespace ObmeRix
 			PlayAbilityStopFeedbacks();
 			ResetColliderSize();
 
-			// Climbing a ladder keeps its state instead of being forced to Idle.
-			if (_movement.CurrentState != MovementStates.LadderClimbing)
+			// A state set by another ability (such as ladder climbing) is kept instead of being forced to Idle.
+			if (_movement.Or(MovementStates.Crouching, MovementStates.Crawling))
 			{
 				Owner.ChangeMovementState(MovementStates.Idle);
 			}
