@@ -91,7 +91,7 @@ namespace ObmeRix
             // A landing or take-off only restarts a rest that is already running, so it never
             // blocks an attack that is not resting. For example, an attack at t=0 rests until 0.3;
             // landing at 0.25 pushes that to 0.45.
-            if (!CheckIfSkillRested(SkillNames.MagicalWeaponAttack))
+            if (CheckIfSkillRested(SkillNames.MagicalWeaponAttack))
             {
                 if (Controller.State.JustGotGrounded)
                 {
@@ -104,7 +104,7 @@ namespace ObmeRix
                 }
             }
 
-            if (!CheckIfSkillRested(SkillNames.WeaponAttack))
+            if (CheckIfSkillRested(SkillNames.WeaponAttack))
             {
                 if (Controller.State.JustGotGrounded)
                 {
