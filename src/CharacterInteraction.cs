@@ -196,6 +196,7 @@ namespace ObmeRix
             {
                 this.InteractDetector.NearestInteraction.Operate();
                 this.InteractDetector.OnOpeate();
+                this._lastActivatedAt = Time.time;
             }
 
             // Start feedbacks play even when TryOperate returns false.
