@@ -26,6 +26,24 @@ namespace ObmeRix
 			_ownerCharacter = BeldeRen.TSComponentEx.FindFirstParentComponent<TSCharacter>(this);
 		}
 
+		// Unity stops running coroutines on disable, so clear their runtime state here.
+		private void OnDisable()
+		{
+			if (TrailDatas == null)
+			{
+				return;
+			}
+
+			foreach (TrailData trailData in TrailDatas)
+			{
+				if (trailData != null && trailData.Coroutine != null)
+				{
+					trailData.Trail.enabled = false;
+					trailData.Coroutine = null;
+				}
+			}
+		}
+
 		/// <summary>
 		/// 해당 인덱스에 해당하는 Trail을 킨다.
 		/// </summary>
