@@ -1767,9 +1767,9 @@ namespace ObmeRix
             }
 
             var gameDefineAsset = ScriptableDataManager.GetGameDefine();
-            // When the combined factor falls below MAX_DAMAGE_REDUCTION_RATE, it is replaced by 1
-            // minus that rate. The replacement is the value the rest of the method uses.
-            if (damageReduction < gameDefineAsset.MAX_DAMAGE_REDUCTION_RATE)
+            // When the combined factor falls below 1 minus MAX_DAMAGE_REDUCTION_RATE, it is
+            // replaced by that value. The replacement is the value the rest of the method uses.
+            if (damageReduction < 1f - gameDefineAsset.MAX_DAMAGE_REDUCTION_RATE)
             {
                 damageReduction = 1f - gameDefineAsset.MAX_DAMAGE_REDUCTION_RATE;
             }
@@ -1851,7 +1851,7 @@ namespace ObmeRix
             }
 
             var gameDefineAsset = ScriptableDataManager.GetGameDefine();
-            if (damageReduction < gameDefineAsset.MAX_DAMAGE_REDUCTION_RATE)
+            if (damageReduction < 1f - gameDefineAsset.MAX_DAMAGE_REDUCTION_RATE)
             {
                 damageReduction = 1f - gameDefineAsset.MAX_DAMAGE_REDUCTION_RATE;
             }
@@ -3376,9 +3376,9 @@ namespace ObmeRix
                 prefix = "물리 피해량 계산을 시작합니다. {0} → {1}, {8}.\n 계산식: [ ((물리 피해량({2})) * 물리 피해량 배율({3})) + 추가 물리 피해량({4}) ] * 피해 감소({5}) * 피해량 증폭({6}) * 취약 피해량 배율({7})\n";
             }
 
-            // Building this log line assumes both Attacker and TargetVital are set.
+            // Building this log line assumes Attacker is set.
             string suffix = string.Format(prefix, Attacker.Name.ToLogString(),
-                                            TargetVital.GetHierarchyName(),
+                                            TargetVital?.GetHierarchyName(),
                                             tempDamageValue.ToColorString(TSColors.Physical),
                                             damageMultiplier.GetPercentString(1f),
                                             finalFixedDamage.GetValueString(0f),
@@ -3468,7 +3468,7 @@ namespace ObmeRix
             }
 
             _stringBuilder.Insert(0, string.Format(prefix, Attacker.Name.ToLogString(),
-                                            TargetVital.GetHierarchyName(),
+                                            TargetVital?.GetHierarchyName(),
                                             tempDamageValue.ToColorString(TSColors.Physical),
                                             damageMultiplier.GetPercentString(1f),
                                             finalFixedDamage.GetValueString(0f),
@@ -3547,7 +3547,7 @@ namespace ObmeRix
             }
 
             string suffix = string.Format(prefix, Attacker.Name.ToLogString(),
-                                            TargetVital.GetHierarchyName(),
+                                            TargetVital?.GetHierarchyName(),
                                             tempDamageValue.ToColorString(TSColors.Magical),
                                             damageMultiplier.GetPercentString(1f),
                                             finalFixedDamage.GetValueString(1f),
@@ -3631,7 +3631,7 @@ namespace ObmeRix
             }
 
             _stringBuilder.Insert(0, string.Format(prefix, Attacker.Name.ToLogString(),
-                                            TargetVital.GetHierarchyName(),
+                                            TargetVital?.GetHierarchyName(),
                                             tempDamageValue.ToColorString(TSColors.Magical),
                                             damageMultiplier.GetPercentString(1f),
                                             finalFixedDamage.GetValueString(1f),
