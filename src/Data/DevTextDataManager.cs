@@ -48,6 +48,7 @@ namespace ObmeRix.Data
         private void LoadItemName()
         {
             var names = Enum.GetNames(typeof(ItemNames));
+            ItemNameList.Clear();
 
             for (var i = 0; i < names.Length; i++)
             {
