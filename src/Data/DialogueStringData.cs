@@ -27,7 +27,7 @@ namespace ObmeRix.Data
 
 
         public bool IsValid()
-        { return NPC == NPCNames.None; }
+        { return NPC != NPCNames.None; }
 
         public int GetKey()
         {
