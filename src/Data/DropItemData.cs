@@ -147,6 +147,7 @@ namespace ObmeRix.Data
             if (dropChanceCorrection != null)
             {
                 float correctionPercentage = dropChanceCorrection.GetIncreaseChance(dropType);
+                percentage += correctionPercentage;
             }
 
             switch (dropType)
