@@ -121,6 +121,7 @@ namespace ObmeRix.Data
                 Motion = Motion,
                 Destination = Destination,
                 Direction = Direction,
+                DestinationOffset = DestinationOffset,
                 Priority = Priority,
                 ForceDuration = ForceDuration,
                 IsRequireHorizontalInput = IsRequireHorizontalInput,
@@ -135,9 +136,12 @@ namespace ObmeRix.Data
                 VFXOnStop = VFXOnStop,
 
                 IsStopOnArrive = IsStopOnArrive,
+                IsStopOnArriveX = IsStopOnArriveX,
                 ArriveDistance = ArriveDistance,
                 ApplyGravity = ApplyGravity,
                 FlyingCharacterIgnoreGravity = FlyingCharacterIgnoreGravity,
+                IsApplyForceProportionalToDistanceFromTarget = IsApplyForceProportionalToDistanceFromTarget,
+                ApplyDirectionXByHorizontalInput = ApplyDirectionXByHorizontalInput,
 
                 GravityMultiplier = GravityMultiplier,
                 InvincibleWhileFV = InvincibleWhileFV,
