@@ -211,7 +211,7 @@ namespace ObmeRix.Data.Game
                 {
                     if (!itemData.IsBlock &&
                         itemData.Type == ItemTypes.Equipment &&
-                        itemData.Level == itemLevel % 11 &&
+                        itemData.Level == itemLevel &&
                         itemData.ContainsGrade(gradeName) &&
                         itemData.ContainsEquipmentSlot(equipmentSlots) &&
                         itemData.ContainsWearable(playerCharacter.Name))
