@@ -672,7 +672,7 @@ namespace ObmeRix.Data {
                 int maxLevelTC = areaAsset.Data.TreasureClass;
 
                 // 난이도 보상 비율
-                int newAdditionalTC = userData.GetAdditionalTreasureClassCurrentDifficulty();
+                int newAdditionalTC = userData != null ? userData.GetAdditionalTreasureClassCurrentDifficulty() : 0;
                 int max = maxLevelTC + newAdditionalTC;
                 if (MaxReachedTreasureClass < max) {
                     MaxReachedTreasureClass = max;
