@@ -667,8 +667,8 @@ namespace ObmeRix.Data {
 		// * : Clone
 		public PassiveAssetData Clone() {
 			// The string fields, IsChangingAsset, TriggerMessege, TriggerIgnoreDamgeTypes' string
-			// form, UseRemoveBuffStackSequentially and a few others such as TriggerMonsterCount's
-			// text are not listed, so the clone keeps their defaults.
+			// form and a few others such as TriggerMonsterCount's text are not listed, so the
+			// clone keeps their defaults.
 			PassiveAssetData assetData = new PassiveAssetData {
 				Name = Name,
 				MaxLevel = MaxLevel,
@@ -763,6 +763,8 @@ namespace ObmeRix.Data {
 				ApplyOneTime = ApplyOneTime,
 				ApplyMaxCount = ApplyMaxCount,
 				ResetTimeApplyMaxCount = ResetTimeApplyMaxCount,
+
+				UseRemoveBuffStackSequentially = UseRemoveBuffStackSequentially,
 
 				// Float
 				RestTime = RestTime,
