@@ -161,7 +161,7 @@ namespace ObmeRix.Data
                     var info = MyRelics[i];
                     if (info == null)
                     {
-                        break;
+                        continue;
                     }
 
                     // A name is removed once per equipped relic. Because names are unique among
@@ -406,7 +406,7 @@ namespace ObmeRix.Data
                     RelicSynergyNames name = array[i].ToEnum<RelicSynergyNames>();
                     // Add is safe here because the keys come from one dictionary. Two strings that
                     // parse to the same enum value would still throw.
-                    synergyCountDic.Add(name, 1);
+                    synergyCountDic.Add(name, AdditionalSynergyCounts[array[i]]);
                 }
             }
 
@@ -450,8 +450,8 @@ namespace ObmeRix.Data
                 RelicSynergyData relicSynergyData = JsonDataManager.FindRelicSynergyDataClone(relicSynergyNameArray[i]);
                 if (relicSynergyData.IsValid())
                 {
-                    // The value for a synergy that comes only from AdditionalSynergyCounts starts
-                    // at 1 here, whatever count is stored for it.
+                    // The value for a synergy includes the count stored for it in
+                    // AdditionalSynergyCounts.
                     if (relicSynergyData.CheckActive(synergyCountDic[relicSynergyNameArray[i]]))
                     {
                         activeCount++;
@@ -878,7 +878,7 @@ namespace ObmeRix.Data
                     // Skills already at MaxLevel in total are not learned again.
                     if (character.Skill.FindTotalLevel(skillName) >= data.MaxLevel)
                     {
-                        return;
+                        continue;
                     }
 
                     Log.Info(LogTags.Relic, "[GameData] 유물(" + relicInfo.Name.ToLogString() + ")의 기술(" + skillName.ToLogString() + ")을 추가합니다.");
