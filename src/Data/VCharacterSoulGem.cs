@@ -103,8 +103,7 @@ namespace ObmeRix.Data
                     SoulGemData soulGemData = JsonDataManager.FindSoulGemDataClone(soulGemName);
                     if (DataValidator.IsValid(soulGemData))
                     {
-                        // The removal below uses the base StatValues without multiplying by Count,
-                        // while ApplyEffectsOfSoulGems adds them multiplied by Count.
+                        // The removal below takes off all Count levels the gem added.
                         RemoveSoulGemStats(soulGemData);
                         RemoveSoulGemSkill(soulGemData);
                     }
@@ -183,12 +182,25 @@ namespace ObmeRix.Data
 
         private void RemoveSoulGemStats(SoulGemData soulGemData)
         {
+            int count = FindCount(soulGemData.Name.ToString(), 1);
             // Goes over every stat entry, with no stop at a zero name, unlike AddSoulGemStats.
             for (int i = 0; i < soulGemData.Stats.Length; i++)
             {
                 if (Singleton<CharacterManager>.Instance.Player != null)
                 {
-                    Singleton<CharacterManager>.Instance.Player.Stat.Remove(soulGemData.Stats[i], soulGemData.StatValues[i]);
+                    // Each pickup since the player was made added one level (Register); the levels
+                    // before it came as one modifier of StatValues * level (ApplyEffectsOfSoulGems).
+                    StatSystem stat = Singleton<CharacterManager>.Instance.Player.Stat;
+                    for (int level = count; level > 0; level--)
+                    {
+                        float value = stat.FindValue(soulGemData.Stats[i]);
+                        stat.Remove(soulGemData.Stats[i], soulGemData.StatValues[i]);
+                        if (value == stat.FindValue(soulGemData.Stats[i]))
+                        {
+                            stat.Remove(soulGemData.Stats[i], soulGemData.StatValues[i] * level);
+                            break;
+                        }
+                    }
                     Log.Info(
                         LogTags.SoulGem,
                         $"획득한 영혼 보석({StringGetter.GetString(soulGemData.Name)})의 능력치({soulGemData.Stats[i]})를 삭제합니다.");
