@@ -402,8 +402,9 @@ namespace ObmeRix.Data
         public string GetTotalPlayTimeString()
         {
             System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.InvariantCulture;
-            // "hh" shows only the hours part of the span, e.g. 1 day 2 h 5 min prints "02:05".
-            return GetTotalPlayTime().ToString("hh\\:mm", culture);
+            // Whole days are folded into the hours, e.g. 1 day 2 h 5 min prints "26:05".
+            TimeSpan totalPlayTime = GetTotalPlayTime();
+            return string.Format(culture, "{0:00}:{1:00}", (int)totalPlayTime.TotalHours, totalPlayTime.Minutes);
         }
 
         public string GetSpeedrunClearTimeString()
@@ -414,8 +415,8 @@ namespace ObmeRix.Data
             }
 
             System.Globalization.CultureInfo culture = System.Globalization.CultureInfo.InvariantCulture;
-            // Same "hh:mm" form as play time, so clears of 24 hours or more lose the days part.
-            return SpeedrunClearTime.ToString("hh\\:mm", culture);
+            // Same form as play time, with whole days folded into the hours.
+            return string.Format(culture, "{0:00}:{1:00}", (int)SpeedrunClearTime.TotalHours, SpeedrunClearTime.Minutes);
         }
 
         //================================================================================
