@@ -52,9 +52,9 @@ namespace ObmeRix.Data
                 return;
             }
 
-            // Only an item not already in this tab is pulled out of the inventory and appended;
-            // one already here just moves to the new slot.
-            if (Contains(itemInfo.SID, toggleSlot) == false)
+            // Only an item not already in storage is pulled out of the inventory and appended;
+            // one already stored just moves to the new slot in this tab.
+            if (Contains(itemInfo.SID) == false)
             {
                 // 보관하려는 아이템을 현재 인벤토리에서 제거한다.
                 GameApp.GetSelectedProfile().Inventory.RemoveItem(itemInfo);
@@ -71,6 +71,7 @@ namespace ObmeRix.Data
             {
                 if (slotIndex >= 0)
                 {
+                    itemInfo.SetToggleSlot(toggleSlot);
                     itemInfo.SetSlotIndex(slotIndex); // 슬롯을 갱신
                     itemInfo.SetAssingedSlot(ItemAssingedSlots.StorageSlot);
 
