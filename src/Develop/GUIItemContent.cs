@@ -185,9 +185,9 @@ namespace ObmeRix.Develop
                 case ItemTypes.Prayers:
                     {
                         PrayersNames prayersName = Name.ToString().ConvertTo<PrayersNames>();
-                        // This branch writes Description rather than StatDescription, so the
-                        // colour pass below runs on whatever StatDescription held before.
-                        Description = StringGetter.GetStatStringForEditor(prayersName);
+                        // This branch uses the editor stat string, which the colour pass below
+                        // then converts.
+                        StatDescription = StringGetter.GetStatStringForEditor(prayersName);
                     }
                     break;
             }
