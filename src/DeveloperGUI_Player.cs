@@ -648,7 +648,7 @@ namespace ObmeRix
             for(int i = 0; i < _legendarySkillDatas.Count; i++)
             {
                 if(CharacterInfo.Skill.Contains(_legendarySkillDatas[i].Name) == false
-                    && _legendarySkillDatas[i].ContainsCharacter(CharacterInfo.Name) == true)
+                    && _legendarySkillDatas[i].ContainsCharacter(CharacterInfo.Name) == false)
                 {
                     CharacterInfo.Skill.Learn(_legendarySkillDatas[i]);
                 }
