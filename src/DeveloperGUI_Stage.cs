@@ -21,6 +21,7 @@ namespace ObmeRix
         private bool _isInitializedStage;
 
         private string[] _areaNames;
+        private AreaNames[] _areaValues;
         private string[] _stageNames;
         private ListMultiMap<AreaNames, GUIStageContent> _stageContents;
         private string[] _difficultyContents;
@@ -32,8 +33,8 @@ namespace ObmeRix
         private string _currentStageTitle;
 
         /// <summary>
-        /// Area indices assume the area grid lists enum values from 1 upward with no gaps; a
-        /// blocked area removed in SetupAreaString shifts the mapping.
+        /// Area indices are positions in the area grid; _areaValues maps each position to its
+        /// area, since SetupAreaString leaves blocked areas out.
         /// </summary>
         private void InitializeStage()
         {
@@ -42,8 +43,8 @@ namespace ObmeRix
             SetupDifficulties();
 
             _areaName = ProfileInfo.Stage.CurrentAreaName;
-            // The grid is zero-based while the enum starts at 1, hence the -1.
-            _areaIndex = _areaName.ToInt() - 1;
+            // The grid position of the current area.
+            _areaIndex = Array.IndexOf(_areaValues, _areaName);
             _stageNames = GetStageNamesInArea(_areaName);
             _isInitializedStage = true;
         }
@@ -75,6 +76,7 @@ namespace ObmeRix
         {
             AreaNames[] areaName = TSEnumEx.GetValues<AreaNames>(true);
             List<string> areaNamesList = new List<string>();
+            List<AreaNames> areaValuesList = new List<AreaNames>();
 
             for(int i = 0; i < areaName.Length; i++)
             {
@@ -82,10 +84,12 @@ namespace ObmeRix
                 if(DataValidator.IsValid(area) && area.Data.IsBlock == false)
                 {
                     areaNamesList.Add(StringGetter.GetNotStyleString(areaName[i]));
+                    areaValuesList.Add(areaName[i]);
                 }
             }
 
             _areaNames = areaNamesList.ToArray();
+            _areaValues = areaValuesList.ToArray();
         }
         private void SetupStageString()
         {
@@ -243,8 +247,8 @@ namespace ObmeRix
                 int next = TSGUIEx.SelectionGrid(Data, _areaIndex, _areaNames, 4);
                 if(next != _areaIndex)
                 {
-                    // next + 1 assumes the area list has no gaps; see InitializeStage.
-                    _areaName = (next + 1).ToEnum<AreaNames>();
+                    // The grid position maps to its area through _areaValues; see InitializeStage.
+                    _areaName = _areaValues[next];
                     _stageNames = GetStageNamesInArea(_areaName);
                     _stageIndex = 0;
                     _areaIndex = next;
