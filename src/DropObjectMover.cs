@@ -179,7 +179,7 @@ namespace ObmeRix
             }
             else if (CircleCollider != null)
             {
-                position = Vector3.up * CircleCollider.radius * 0.5f + (hitPosition - (Vector3)CircleCollider.offset);
+                position = Vector3.up * CircleCollider.radius + (hitPosition - (Vector3)CircleCollider.offset);
             }
         }
 
