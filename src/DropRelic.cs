@@ -111,6 +111,8 @@ namespace ObmeRix
             if (Singleton<RelicCollectionManager>.Instance.TryTakeRelic(_relicName) == true)
             {
                 Singleton<RelicCollectionManager>.Instance.UnregisterDropRelic(_relicName);
+                // The relic is owned now, so it does not go back to the pool of relics that drop.
+                Singleton<RelicCollectionManager>.Instance.UnregisterCandidate(_relicName);
                 Despawn();
             }
             else
@@ -146,6 +148,9 @@ namespace ObmeRix
         {
             if (isSwappedRelic == true)
             {
+                Singleton<RelicCollectionManager>.Instance.UnregisterDropRelic(_relicName);
+                // The relic is owned now, so it does not go back to the pool of relics that drop.
+                Singleton<RelicCollectionManager>.Instance.UnregisterCandidate(_relicName);
                 Despawn();
             }
         }
