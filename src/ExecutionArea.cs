@@ -96,7 +96,7 @@ namespace ObmeRix
 
             float width = TSValueEx.GetDifference(minX, maxX);
             TriggerCollider.size = new Vector2(width, 3f);
-            position = new Vector2(width * 0.5f, minY + 1.5f);
+            position = new Vector2((minX + maxX) * 0.5f, minY + 1.5f);
         }
     }
 }
