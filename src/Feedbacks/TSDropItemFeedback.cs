@@ -210,7 +210,7 @@ namespace ObmeRix.Feedbacks
             {
                 int itemLevel = GameApp.GetSelectedProfile().GetItemLevelByCurrentDifficulty();
                 Data.Game.VEquipment equipment = Data.Game.VItemGenerator.CreateEquipment(itemName, itemLevel, gradeName);
-                ResourcesManager.SpawnDropEquipment(equipment, position);
+                ResourcesManager.SpawnDropEquipment(equipment, _feedbackPosition);
             }
         }
 
@@ -249,7 +249,7 @@ namespace ObmeRix.Feedbacks
 
                     if (i == result.Count - 1)
                     {
-                        i = 0;
+                        break;
                     }
                 }
             }
