@@ -130,8 +130,8 @@ namespace ObmeRix
             if (SpecialIdleMaxIndex > 0)
             {
                 // With SpecialIdleMaxIndex 2, the upper bound passed is 3.
-                int newCycleOffset = TSRandomEx.Range(0, SpecialIdleMaxIndex + 1);
-                TSAnimatorEx.UpdateAnimatorFloat(_animator, ANIMATOR_CYCLE_OFFSET_PARAMETER_ID, newCycleOffset, AnimatorParameters);
+                int newSpecialIdleIndex = TSRandomEx.Range(0, SpecialIdleMaxIndex + 1);
+                TSAnimatorEx.UpdateAnimatorFloat(_animator, ANIMATOR_SPECIAL_IDLE_INDEX_PARAMETER_ID, newSpecialIdleIndex, AnimatorParameters);
             }
 
             base.PlaySpecialIdleAnimation();
