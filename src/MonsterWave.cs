@@ -297,7 +297,7 @@ namespace ObmeRix
 				// 정예 스포너를 찾아 우선적으로 생성
 				if (CurrentWave.SpawnEliteCount > 0)
 				{
-					for (int j = 0; j < CurrentWave.Spawners.Length; j++)
+					for (int j = 0; spawnEliteCount > 0 && j < CurrentWave.Spawners.Length; j++)
 					{
 						if (CurrentWave.Spawners[j].UseEliteSpawn)
 						{
@@ -335,7 +335,7 @@ namespace ObmeRix
 				}
 
 				// 일반 스포너 생성
-				for (int j = 0; j < CurrentWave.Spawners.Length; ++j)
+				for (int j = 0; spawnCount > 0 && j < CurrentWave.Spawners.Length; ++j)
 				{
 					if (!CurrentWave.Spawners[j].UseEliteSpawn)
 					{
