@@ -1,4 +1,5 @@
 using System.Collections;
+using System.Collections.Generic;
 using BeldeRen;
 using UnityEngine;
 
@@ -41,11 +42,13 @@ namespace ObmeRix
 				yield return new WaitForSeconds(FirstWaveStartDelayTime);
 			}
 
+			IList<CharacterWave> waveOrder = Waves;
 			if (UseShuffle)
 			{
-				// The shuffled deck is never read back; spawning still walks Waves in list order.
+				// Spawning walks the shuffled deck when UseShuffle is set.
 				_waveDeck.Set(Waves);
 				_waveDeck.Shuffle();
+				waveOrder = _waveDeck.deck;
 			}
 
 			LastTime = SurviveDuration;
@@ -55,7 +58,7 @@ namespace ObmeRix
 			float elapsedTimeForInterval = 0;
 
 			// Assumes at least one wave exists.
-			var currentWave = Waves[WaveIndex];
+			var currentWave = waveOrder[WaveIndex];
 			int spawnCount = currentWave.SpawnCountAtOnce;
 
 			while (LastTime > 0)
@@ -87,7 +90,7 @@ namespace ObmeRix
 					{
 						WaveIndex = 0;
 					}
-					currentWave = Waves[WaveIndex];
+					currentWave = waveOrder[WaveIndex];
 					elapsedTimeForInterval = 0;
 				}
 
