@@ -282,15 +282,18 @@ namespace ObmeRix
                             Singleton<CharacterManager>.Instance.Player.HorizontalMovement.SetMovementSpeedMultiplier(0.6f);
                         }
                     }
+                }
 
-                    if (Vector3.Distance(transform.position, target) < 0.1f)
+                if (Vector3.Distance(transform.position, target) < 0.1f)
+                {
+                    // The trip ends here: ProcessTriggerStop clears _isStarted, so the
+                    // platform stays at this point until StartProcess runs again.
+                    _isMoveable = false;
+                    if (!_isExit)
                     {
-                        // The trip ends here: ProcessTriggerStop clears _isStarted, so the
-                        // platform stays at this point until StartProcess runs again.
-                        _isMoveable = false;
                         Singleton<CharacterManager>.Instance.Player.HorizontalMovement.ResetMovementSpeedMultiplier();
-                        StartXCoroutine(ProcessTriggerStop());
                     }
+                    StartXCoroutine(ProcessTriggerStop());
                 }
             }
         }
@@ -381,7 +384,9 @@ namespace ObmeRix
                 {
                     if (Points[i].Index == _currentPoint.Index + 1)
                     {
+                        Points[i].Direction = Points[i].Index < Points.Length - 1 ? MoveDirections.Next : MoveDirections.Previous;
                         _currentPoint = Points[i];
+                        break;
                     }
                 }
             }
@@ -391,7 +396,9 @@ namespace ObmeRix
                 {
                     if (Points[i].Index == _currentPoint.Index - 1)
                     {
+                        Points[i].Direction = Points[i].Index > 0 ? MoveDirections.Previous : MoveDirections.Next;
                         _currentPoint = Points[i];
+                        break;
                     }
                 }
             }
