@@ -338,7 +338,7 @@ namespace ObmeRix
                         {
                             // An unlock NPC stays visible until the dialogue at its current order
                             // is completed.
-                            if (!ProfileInfo.Dialogue.IsCompleted(NPCName.ToString(), CurrentDialogueOrder))
+                            if (CurrentDialogueOrder >= 0 && !ProfileInfo.Dialogue.IsCompleted(NPCName.ToString(), CurrentDialogueOrder))
                             {
                                 LogInfo("해금되지 않은 상태에 해금 NPC라면 가시화합니다.");
                                 return true;
