@@ -25,6 +25,7 @@ namespace ObmeRix
         private PixelPerfectCamera _pixelPerfectCamera;
         private Transform _cameraPoint;
         private Vector3 _lastCameraPosiiton;
+        private Vector3 _pixelRemainder;
 
         private void Awake()
         {
@@ -82,10 +83,14 @@ namespace ObmeRix
         {
             if (_cameraPoint != null)
             {
-                var targetPosition = GetTargetPosition();
+                var targetPosition = GetTargetPosition() + _pixelRemainder;
                 if (_pixelPerfectCamera != null)
                 {
-                    PixelPerfectClamp(targetPosition, _pixelPerfectCamera.assetsPPU);
+                    // The part cut off by the snap is carried to the next move, so snapping never
+                    // adds up to drift.
+                    var snappedPosition = PixelPerfectClamp(targetPosition, _pixelPerfectCamera.assetsPPU);
+                    _pixelRemainder = targetPosition - snappedPosition;
+                    targetPosition = snappedPosition;
                 }
                 transform.position += targetPosition;
                 _lastCameraPosiiton = _cameraPoint.position;
