@@ -85,7 +85,7 @@ namespace ObmeRix
         {
             base.OnRecovery();
 
-            if (UIManager.Instance == null)
+            if (UIManager.Instance == null || UIManager.Instance.HUDPlayerCharacter == null)
             {
                 return;
             }
@@ -96,8 +96,7 @@ namespace ObmeRix
             {
                 if (Life != null)
                 {
-                    // This line checks the UI manager but not HUDPlayerCharacter, so it relies on
-                    // the HUD existing once the manager does.
+                    // The UI manager and HUDPlayerCharacter are both checked above.
                     UIManager.Instance.HUDPlayerCharacter.SetAddLifeBackGauge(LifeRecoveryPoint, this.Life.Max);
                 }
             }
@@ -208,8 +207,8 @@ namespace ObmeRix
             // AddCurrentValue is used for the leftover amount, not Heal as in the loop.
             Life?.AddCurrentValue(restoreAmount);
 
-            // The handle stays set after the loop ends, so CheckConsumingPotion keeps reporting
-            // true until StopPotionRecovery clears it.
+            // The handle is cleared once the heal ends, so CheckConsumingPotion reports false.
+            _potionCoroutine = null;
             RefreshLifeGauge();
         }
     }
