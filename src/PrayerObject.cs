@@ -16,6 +16,7 @@ namespace ObmeRix
         private ItemNames _itemName;
         private VItem _itemInfo;
         private bool _isItemLoaded;
+        private bool _isObtained;
 
         private PrayersData _prayersData;
 
@@ -92,6 +93,10 @@ namespace ObmeRix
             // Obtain runs before Group.Deactivate, so this object keeps its renderer while the
             // siblings are hidden.
             Obtain();
+            if (!_isObtained)
+            {
+                return;
+            }
             Group?.Deactivate(this);
 
             // Only a prayer that maps to a real item clears every registered prayer candidate and
@@ -114,6 +119,7 @@ namespace ObmeRix
 
         private void Obtain()
         {
+            _isObtained = false;
             if (_itemInfo == null)
             {
                 Log.Warning("보상으로 얻는 유물 조화 기도({0}, {1})의 아이템 정보를 불러오지도, 생성하지도 못했습니다.", _prayersData.Name.GetString(), _itemName.ToLogString());
@@ -126,6 +132,7 @@ namespace ObmeRix
             if (_isItemLoaded)
             {
                 _itemInfo.AddLevel(1);
+                _isObtained = true;
                 CharacterInfo.Relic.AddSynergyCount(_prayersData.Synergy);
                 OnOperate();
             }
@@ -137,6 +144,7 @@ namespace ObmeRix
                 if (isObtainSuccess)
                 {
                     UIInventoryHandler.TakeItem(_itemInfo);
+                    _isObtained = true;
                     CharacterInfo.Relic.AddSynergyCount(_prayersData.Synergy);
                     OnOperate();
                 }
