@@ -78,7 +78,7 @@ namespace ObmeRix.Projectiles
 		//=====================================================================
 		public override void Movement()
 		{
-			if (!_owner.IsFacingRight)
+			if (_endDeg < _startDeg)
 			{
 				// A StopDuration of zero skips the half-way pause entirely.
 				if (_stopDuration == 0)
