@@ -423,6 +423,7 @@ namespace ObmeRix.Projectiles
 			// A reused pooled instance can arrive with a stale coroutine handle. Clearing it here
 			// is what lets Despawn run again.
 			_despawnCoroutine = null;
+			Stack = 0;
 		}
 
 		//소멸 후 다시 풀로 돌아갈 경우.
@@ -631,12 +632,12 @@ namespace ObmeRix.Projectiles
 
                 if (atLeastOne)
                 {
-                    ProjectileAnimator.PlayAttackAnimation();
+                    ProjectileAnimator?.PlayAttackAnimation();
                     return;
                 }
 			}
 
-            ProjectileAnimator.PlayDamageAnimation();
+            ProjectileAnimator?.PlayDamageAnimation();
 		}
 
 		private void SendAttackGlobalEvent(DamageResult damageResult)
