@@ -270,7 +270,10 @@ namespace ObmeRix.Projectiles
 					for (int i = 0; i < _targetColliders.Count; ++i)
 					{
 						vital = Singleton<VitalManager>.Instance.FindDamagable(_targetColliders[i]);
-						Attack(vital);
+						if (vital != null && vital.IsAlive)
+						{
+							Attack(vital);
+						}
 					}
 				}
 			}
