@@ -6,7 +6,7 @@ namespace ObmeRix.Projectiles
 {
 	/// <summary>
 	/// Flies straight out to MaxDistance, waits StopDuration, then returns horizontally and
-	/// despawns within MinDistance.
+	/// despawns within MinDistance or once it has passed its return point.
 	/// </summary>
 	public class HorizontalBoomerangProjectile : Projectile
 	{
@@ -120,7 +120,7 @@ namespace ObmeRix.Projectiles
 				}
 				else
 				{
-					if (_distanceToTarget > MinDistance)
+					if (_distanceToTarget > MinDistance && Vector3.Dot((IsInitProjectilePoint ? _initPoint : Owner.position) - position, _directionToOwner) > 0f)
 					{
 						base.Movement();
 					}

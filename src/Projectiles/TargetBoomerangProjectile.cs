@@ -5,7 +5,7 @@ namespace ObmeRix.Projectiles
 {
     /// <summary>
     /// Flies out until MaxDistance from its owner, pauses StopDuration, then heads back and
-    /// despawns within MinDistance.
+    /// despawns within MinDistance or once it has passed the owner.
     /// </summary>
     public class TargetBoomerangProjectile : Projectile
     {
@@ -116,7 +116,7 @@ namespace ObmeRix.Projectiles
             }
             else if (_returnDirection)
             {
-                if (_distanceToTarget > MinDistance)
+                if (_distanceToTarget > MinDistance && Vector3.Dot(Owner.position - position, _directionToOwner) > 0f)
                 {
                     base.Movement();
                 }
