@@ -162,6 +162,7 @@ namespace ObmeRix.Projectiles
                     if (animationStep >= Textures.Length)
                     {
                         LineRenderer.enabled = false;
+                        Collider.enabled = false;
                         _activate = false;
                         return;
                     }
