@@ -149,8 +149,8 @@ namespace ObmeRix
         /// </summary>
         private void OnGlobalEventDestroyRelic(RelicNames soulGemName)
         {
-            // Index 0 still counts as unselected here, as it does in SelectItem.
-            if (_selectedIndex > 0)
+            // Only a relic of this box settles it, and only while nothing is picked.
+            if (_selectedIndex >= 0 || _rewardRelics.Exists(relic => relic.RelicName == soulGemName) == false)
             {
                 return;
             }
