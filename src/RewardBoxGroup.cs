@@ -46,7 +46,7 @@ namespace ObmeRix
         {
             if (Rigidbody == null)
             {
-                Rigidbody = gameObject.GetComponent<Rigidbody2D>();
+                Rigidbody = gameObject.AddComponent<Rigidbody2D>();
                 Rigidbody.bodyType = RigidbodyType2D.Dynamic;
                 Rigidbody.gravityScale = 5.2f;
             }
