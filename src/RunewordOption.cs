@@ -75,9 +75,9 @@ namespace ObmeRix
 
         private void SetDuration(BuffAssetData buffAssetData)
         {
-            // A zero minimum means the buff has no duration to roll, and Duration keeps its
-            // current value.
-            if (buffAssetData.MinDuration.IsZero())
+            // A zero or negative minimum means the buff has no duration to roll, and Duration
+            // keeps its current value.
+            if (buffAssetData.MinDuration.IsZero() || buffAssetData.MinDuration < 0)
             {
                 return;
             }
@@ -98,8 +98,12 @@ namespace ObmeRix
                 }
             }
 
-            // Picks one candidate with equal odds; an empty list, as when min is not below max,
-            // leaves nothing to pick.
+            // Picks one candidate with equal odds; when min is not below max, min is the only
+            // candidate.
+            if (durations.Count == 0)
+            {
+                durations.Add(min);
+            }
             var randomIndex = TSRandomEx.Range(0, durations.Count);
             Duration = durations[randomIndex];
 
@@ -145,6 +149,10 @@ namespace ObmeRix
                     }
                 }
 
+                if (statValues.Count == 0)
+                {
+                    statValues.Add(min);
+                }
                 var randomIndex = TSRandomEx.Range(0, statValues.Count);
                 StatValue = statValues[randomIndex];
 
@@ -179,6 +187,10 @@ namespace ObmeRix
                 }
             }
 
+            if (damageRatios.Count == 0)
+            {
+                damageRatios.Add(min);
+            }
             var randomIndex = TSRandomEx.Range(0, damageRatios.Count);
             DamageRatio = damageRatios[randomIndex];
 
@@ -213,6 +225,10 @@ namespace ObmeRix
                 }
             }
 
+            if (fixedDamages.Count == 0)
+            {
+                fixedDamages.Add(min);
+            }
             var randomIndex = TSRandomEx.Range(0, fixedDamages.Count);
             FixedDamage = fixedDamages[randomIndex];
 
@@ -246,6 +262,10 @@ namespace ObmeRix
                 }
             }
 
+            if (magnifications.Count == 0)
+            {
+                magnifications.Add(min);
+            }
             int randomIndex = TSRandomEx.Range(0, magnifications.Count);
             LinkedMagnification = magnifications[randomIndex];
 
@@ -286,6 +306,10 @@ namespace ObmeRix
                         }
                     }
 
+                    if (magnifications.Count == 0)
+                    {
+                        magnifications.Add(min);
+                    }
                     int randomIndex = TSRandomEx.Range(0, magnifications.Count);
                     AdditionalDamageMagnification = magnifications[randomIndex];
 
