@@ -160,10 +160,17 @@ namespace ObmeRix
 					continue;
 				}
 
+				if (pickedRelics[pickCount] == RelicNames.None || CharacterInfo.ItemCandidates.ContainsSellingRelic(pickedRelics[pickCount]))
+				{
+					pickCount++;
+					--i;
+					continue;
+				}
+
 				if (pickedRelics[pickCount] != RelicNames.None)
 				{
-					// A relic already saved in another slot is skipped, and pickCount does not
-					// advance, so the slot keeps whatever it held.
+					// A relic already saved in another slot was skipped above, and the next pick
+					// is tried for the same slot.
 					if (!CharacterInfo.ItemCandidates.ContainsSellingRelic(pickedRelics[pickCount]))
 					{
 						_sellingRelics[i].Setup(this, pickedRelics[pickCount]);
@@ -171,8 +178,7 @@ namespace ObmeRix
 					}
 				}
 
-				// Every slot is saved, including ones that kept an earlier relic, so the save
-				// always mirrors the display.
+				// Every slot is saved, so the save always mirrors the display.
 				CharacterInfo.ItemCandidates.RegisterSellingRelic(i, _sellingRelics[i].RelicName); // - 판매 아이템 등록
 			}
 		}
