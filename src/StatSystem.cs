@@ -135,9 +135,9 @@ namespace ObmeRix
 			if (ContainsKey(statName))
 			{
 				StatModifier modifier = _stats[statName].GetStatModifier(statValue);
-				// This overload removes only the modifier. It raises no OnRemove and no global
-				// event, so derived stats and listeners are not refreshed here.
-				RemoveModifier(statName, modifier);
+				// The StatModifier overload ignores a null modifier and raises OnRemove and the
+				// global event, so derived stats and listeners are refreshed.
+				Remove(statName, modifier);
 			}
 		}
 
@@ -416,9 +416,8 @@ namespace ObmeRix
 					break;
 
 				case StatNames.AllStats:
-					// These removals go through Remove(float), which matches by value and raises
-					// no further OnRemove, so the per-attribute derived stats are not recomputed
-					// from here.
+					// Each removal targets one modifier added by this component with a matching
+					// value and raises OnRemove, so the per-attribute derived stats are recomputed.
 					RemoveAllStats(removeStatValue);
 					break;
 
@@ -530,10 +529,31 @@ namespace ObmeRix
 
 		private void RemoveAllStats(float removeStatValue)
 		{
-			Remove(StatNames.Strength, removeStatValue);
-			Remove(StatNames.Dexterity, removeStatValue);
-			Remove(StatNames.Intelligence, removeStatValue);
-			Remove(StatNames.Vitality, removeStatValue);
+			RemoveOwnStat(StatNames.Strength, removeStatValue);
+			RemoveOwnStat(StatNames.Dexterity, removeStatValue);
+			RemoveOwnStat(StatNames.Intelligence, removeStatValue);
+			RemoveOwnStat(StatNames.Vitality, removeStatValue);
+		}
+
+		private void RemoveOwnStat(StatNames statName, float removeStatValue)
+		{
+			if (ContainsKey(statName) == false)
+			{
+				return;
+			}
+
+			List<StatModifier> modifiers = _stats[statName].GetModifiers(this);
+			if (modifiers.IsValid())
+			{
+				for (int i = 0; i < modifiers.Count; i++)
+				{
+					if (Mathf.Approximately(modifiers[i].Value, removeStatValue))
+					{
+						Remove(statName, modifiers[i]);
+						return;
+					}
+				}
+			}
 		}
 
 		private void RefreshLife()
