@@ -61,6 +61,14 @@ namespace ObmeRix
         {
             base.OnDisabled();
 
+            ResetNearestInteraction();
+            foreach (var target in _interactions)
+            {
+                if (target != null)
+                {
+                    target.Detector = null;
+                }
+            }
             _interactions.Clear();
             StopSorting();
         }
