@@ -211,8 +211,7 @@ namespace ObmeRix
                 {
                     var player = Singleton<CharacterManager>.Instance.Player.position;
                     var distanceToTarget = Vector3.Distance(this.position, player);
-                    // The radius is applied only to the player camp; monster and ally candidates
-                    // are returned whatever their distance.
+                    // The radius is measured to the character for every camp.
                     if (distanceToTarget <= this.Radius)
                     {
                         return new[] { Singleton<CharacterManager>.Instance.Player.MyVital.Collider };
@@ -243,6 +242,11 @@ namespace ObmeRix
                         return null;
                     }
 
+                    if (Vector3.Distance(this.position, monster.position) > this.Radius)
+                    {
+                        return null;
+                    }
+
                     return monster.MyVital.GetNearestColliders(this.position);
                 }
             }
@@ -263,6 +267,11 @@ namespace ObmeRix
                     if (alliance == null)
                     {
                         Singleton<CharacterManager>.Instance.Alliances.RemoveNull();
+                        return null;
+                    }
+
+                    if (Vector3.Distance(this.position, alliance.position) > this.Radius)
+                    {
                         return null;
                     }
 
