@@ -96,7 +96,7 @@ namespace ObmeRix
 
         /// <summary>
         /// Casts 3 units down from TeleportPoint, or from this object, and places the player half
-        /// its height above the hit. If nothing is hit, hit.point is the zero vector.
+        /// its height above the hit. If nothing is hit, the cast origin is used in place of the hit.
         /// </summary>
         private void Teleport()
         {
@@ -106,12 +106,12 @@ namespace ObmeRix
                 if (TeleportPoint != null)
                 {
                     RaycastHit2D hit = Physics2D.Raycast(TeleportPoint.position, Vector2.down, 3.0f, TSLayers.Mask.Obstacles);
-                    Singleton<CharacterManager>.Instance.Player.position = (Vector3)hit.point + offset;
+                    Singleton<CharacterManager>.Instance.Player.position = (hit ? (Vector3)hit.point : TeleportPoint.position) + offset;
                 }
                 else
                 {
                     RaycastHit2D hit = Physics2D.Raycast(position, Vector2.down, 3.0f, TSLayers.Mask.Obstacles);
-                    Singleton<CharacterManager>.Instance.Player.position = (Vector3)hit.point + offset;
+                    Singleton<CharacterManager>.Instance.Player.position = (hit ? (Vector3)hit.point : (Vector3)position) + offset;
                 }
             }
         }
