@@ -111,8 +111,9 @@ namespace ObmeRix
 
         private void OnGlobalEventDestroyRelic(RelicNames soulGemName)
         {
-            // Runs only once: a relic sale sets 999, which also blocks later selection.
-            if (_selectedIndex > 0)
+            // Only a relic of this box settles it, and only while nothing is picked; a relic sale
+            // sets 999, which also blocks later selection.
+            if (_selectedIndex >= 0 || !_rewardRelics.Exists(relic => relic.RelicName == soulGemName))
             {
                 return;
             }
@@ -508,7 +509,7 @@ namespace ObmeRix
 
         /// <summary>
         /// Every relic whose slot is not the selected index is released back into the candidate
-        /// pool, including the kept relic when slot 0 was chosen after a sale.
+        /// pool.
         /// </summary>
         private void RegisterDroppable()
         {
