@@ -183,6 +183,10 @@ namespace ObmeRix
 
         private void SpawnTutorialPopup()
         {
+            if (TutorialName == TutorialNames.None)
+            {
+                return;
+            }
             UIPopup popup = UIManager.Instance.PopupManager.SpawnCenterPopup(UIPopupNames.Tutorial, OnDespawnTutorialPopup);
             if (popup != null)
             {
