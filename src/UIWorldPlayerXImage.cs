@@ -27,6 +27,7 @@ namespace ObmeRix
         {
             // Killing the tweens on disable stops a new jump from stacking on an old one the next
             // time the object is enabled.
+            _ = rectTransform.DORewind();
             _ = rectTransform.DOKill();
         }
 

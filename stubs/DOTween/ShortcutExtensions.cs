@@ -1,6 +1,6 @@
 // Stand-in for DG.Tweening.ShortcutExtensions (DOTween plugin): tweens made straight from a Transform (move,
-// scale, punch, jump) with the Transform as target, and DOKill by target. Punch and local jumps work on
-// localPosition / localScale, the others on world position, as DOTween does.
+// scale, punch, jump) with the Transform as target, and DORewind and DOKill by target. Punch and local jumps
+// work on localPosition / localScale, the others on world position, as DOTween does.
 using UnityEngine;
 
 namespace DG.Tweening
@@ -39,6 +39,21 @@ namespace DG.Tweening
         {
             JumpTweener jump = new JumpTweener(() => target.localPosition, x => target.localPosition = x, endValue, jumpPower, numJumps, duration);
             return DOTween.Sequence().Insert(0f, jump).SetTarget(target);
+        }
+
+        /// <summary>Rewinds every tween with this target to its start values and pauses it. Returns how many.</summary>
+        public static int DORewind(this Component target)
+        {
+            int count = 0;
+            foreach (Tween tween in TweenManager.Snapshot())
+            {
+                if (tween.active && Equals(tween.target, target))
+                {
+                    tween.Rewind();
+                    count++;
+                }
+            }
+            return count;
         }
 
         /// <summary>Kills every tween with this target. Returns how many.</summary>

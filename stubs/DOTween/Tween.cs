@@ -1,5 +1,5 @@
 // Stand-in for DG.Tweening.Tween (DOTween plugin): the base of every tween and sequence. It keeps the play
-// state (delay, loops, ease, complete, killed) and moves its own time each frame when the
+// state (delay, loops, ease, complete, paused, killed) and moves its own time each frame when the
 // TweenManager ticks it from UnityEngine.Engine.AfterUpdate. Subclasses capture their start values when
 // the tween first starts (after its delay) and apply the eased ratio of the current loop.
 using System;
@@ -24,6 +24,7 @@ namespace DG.Tweening
         internal bool active = true;
         internal bool isComplete;
         internal bool isSequenced;
+        internal bool isPaused;
 
         private bool _startupDone;
         private float _elapsedDelay;
@@ -62,7 +63,7 @@ namespace DG.Tweening
         /// <summary>Advances the tween by deltaTime seconds (already chosen scaled or unscaled).</summary>
         internal void Tick(float deltaTime)
         {
-            if (!active || isComplete)
+            if (!active || isComplete || isPaused)
             {
                 return;
             }
@@ -152,6 +153,18 @@ namespace DG.Tweening
             EnsureStartup();
             Goto(FullDuration);
             Finish();
+        }
+
+        /// <summary>Goes back to the start values (if started) and to before the delay, and pauses.</summary>
+        internal void Rewind()
+        {
+            if (_startupDone)
+            {
+                Goto(0f);
+            }
+            _elapsedDelay = 0f;
+            isComplete = false;
+            isPaused = true;
         }
 
         internal void Kill()
