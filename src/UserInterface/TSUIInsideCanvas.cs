@@ -19,10 +19,11 @@ namespace ObmeRix.UserInterface
 
         protected void RepositionPositionInsideCanvas()
         {
-            if (Rect.anchoredPosition3D.y < 0)
+            RectTransform rect = Rect != null ? Rect : rectTransform;
+            if (rect.anchoredPosition3D.y < 0)
             {
                 // A negative Y is clamped to 0 and the top limit is not checked in the same step.
-                anchoredPosition3D = TSVectorEx.ApplyY(Rect.anchoredPosition3D, 0);
+                anchoredPosition3D = TSVectorEx.ApplyY(rect.anchoredPosition3D, 0);
                 return;
             }
 
@@ -40,9 +41,9 @@ namespace ObmeRix.UserInterface
                     limitY = 1080f - rectTransform.sizeDelta.y;
                 }
 
-                if (Rect.anchoredPosition3D.y > limitY)
+                if (rect.anchoredPosition3D.y > limitY)
                 {
-                    anchoredPosition3D = TSVectorEx.ApplyY(Rect.anchoredPosition3D, limitY);
+                    anchoredPosition3D = TSVectorEx.ApplyY(rect.anchoredPosition3D, limitY);
                     return;
                 }
             }
@@ -50,9 +51,9 @@ namespace ObmeRix.UserInterface
             {
                 // World-space canvases use a fixed 0.5 ceiling instead of the rect's size.
                 float limitY = 0.5f;
-                if (Rect.anchoredPosition3D.y > limitY)
+                if (rect.anchoredPosition3D.y > limitY)
                 {
-                    anchoredPosition3D = TSVectorEx.ApplyY(Rect.anchoredPosition3D, limitY);
+                    anchoredPosition3D = TSVectorEx.ApplyY(rect.anchoredPosition3D, limitY);
                     return;
                 }
             }
