@@ -248,7 +248,7 @@ namespace ObmeRix.UserInterface
                 {
                     // Relic icons keep their own size and are forced to 96 by 96 instead of taking
                     // the sprite's native size.
-                    if (SkillData.RelicName != RelicNames.None)
+                    if (SkillData.IsValid() && SkillData.RelicName != RelicNames.None)
                     {
                         BuffImage.SetSprite(_iconSprite, false);
                         BuffImage.rectTransform.sizeDelta = Vector2.one * 96f;
