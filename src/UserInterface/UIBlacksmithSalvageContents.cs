@@ -48,7 +48,7 @@ namespace ObmeRix.UserInterface
 					base.Popup.Activate();
 				}
 			}
-			else if (cursorState == CursorStates.Salvage)
+			if (cursorState == CursorStates.Salvage)
 			{
 				BeldeRen.XStaticBehaiour<UIManager>.Instance.PopupManager.LeftPopup.Deactivate();
 				BeldeRen.XStaticBehaiour<UIManager>.Instance.PopupManager.RightPopup.Activate();
