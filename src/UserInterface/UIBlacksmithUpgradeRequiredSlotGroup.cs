@@ -22,6 +22,10 @@ namespace ObmeRix.UserInterface
 		{
 			Clear();
 			RectTransform[] slotPoints = SlotPoints.GetSlotPoints(GradeName);
+			if (slotPoints == null)
+			{
+				return;
+			}
 			for (int i = 0; i < slotPoints.Length; i++)
 			{
 				Slots[i].SetActive(true);
