@@ -31,7 +31,7 @@ namespace ObmeRix.UserInterface
 			if( Singleton<TSInputManager>.Instance.CurrentControllerType == ControllerType.Joystick ) {
 				// Set by RegisterSpawnDetails in the crafting Refresh; it is null until a valid
 				// runeword has been shown.
-				_showDetails();
+				_showDetails?.Invoke();
 			}
 			SpawnSelectSlotFrame(UISelectFrameTypes.BlacksmithSalvage);
 		}
