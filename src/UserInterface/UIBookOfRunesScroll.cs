@@ -53,6 +53,7 @@ namespace ObmeRix.UserInterface
             else
                 Refresh();
 
+            _maxElementsIndex = _elements.Count - 1;
             _selectIndex = -1;
             Select(0);
         }
