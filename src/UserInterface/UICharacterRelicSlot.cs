@@ -211,6 +211,7 @@ namespace ObmeRix.UserInterface
         {
             base.Unassign();
 
+            RelicInfo = null;
             DataRelic = null;
             FillImage.SetActive(false);
             ResetBackgroundSprite();
