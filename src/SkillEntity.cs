@@ -346,12 +346,13 @@ namespace ObmeRix
                 CooldownTime = GetCooldownTime();
                 RemainingCooldownTime = CooldownTime;
 
-                while (RemainingCooldownTime > 0f)
+                // Waits at least one frame, so a zero cooldown still stores its handle first.
+                do
                 {
                     yield return null;
                     RemainingCooldownTime -= Time.deltaTime;
                     RefreshCooldownOfHUD();
-                }
+                } while (RemainingCooldownTime > 0f);
 
                 RemainingCooldownTime = 0f;
                 _count += 1;

@@ -29,7 +29,7 @@ namespace ObmeRix.UserInterface
             SetFrontColor(Color.gray);
 
             float lastTime = _cooldownTime;
-            while (lastTime > 0.0f)
+            do
             {
                 // 최대 쿨타임 시간에 도달하기 전까지 쿨타임 시전 처리
                 lastTime = _endTime - Time.time;
@@ -48,7 +48,7 @@ namespace ObmeRix.UserInterface
                 }
 
                 yield return new WaitForEndOfFrame(); // 프레임 대기
-            }
+            } while (lastTime > 0.0f);
 
             // Cleared so that StartCooldown can begin a new cooldown once this one ends.
             _coroutine = null;

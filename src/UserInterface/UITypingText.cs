@@ -102,7 +102,11 @@ namespace ObmeRix.UserInterface {
             _currentIndex = 0;
             _displayedText = string.Empty;
 
-            // _originalText must not be null here.
+            // _originalText must not be null here. Empty text still waits a frame, so the handle is
+            // stored before it is cleared.
+            if (_originalText.Length == 0) {
+                yield return null;
+            }
             while (_currentIndex < _originalText.Length) {
                 char currentChar = _originalText[_currentIndex];
                 TypeStyleTextAllAtOnce(currentChar);
