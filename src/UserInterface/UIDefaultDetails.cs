@@ -20,7 +20,7 @@ namespace ObmeRix.UserInterface
         {
             IconImage = this.FindComponent<Image>("Rect/First Line/Icon Image");
             NameText = this.FindComponent<TextMeshProUGUI>("Rect/First Line/Name Text");
-            CountText = this.FindComponent<TextMeshProUGUI>("Rect/First LIne/Count Text");
+            CountText = this.FindComponent<TextMeshProUGUI>("Rect/First Line/Count Text");
             DescriptionText = this.FindComponent<TextMeshProUGUI>("Rect/Description Text");
         }
 
