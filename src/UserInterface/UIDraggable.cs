@@ -108,13 +108,14 @@ namespace ObmeRix.UserInterface
         {
             if (Rect != null)
             {
-                // The screen-space pointer position plus Offset becomes the anchored position. z
-                // is zeroed so the item stays on the canvas plane.
-                Rect.anchoredPosition3D = new Vector3() {
-                    x = eventData.position.x + Offset.x,
-                    y = eventData.position.y + Offset.y,
-                    z = 0f
-                };
+                // The screen-space pointer position plus Offset is projected onto the item's
+                // plane, so the item stays on the canvas plane.
+                Vector3 worldPoint;
+                if (RectTransformUtility.ScreenPointToWorldPointInRectangle(Rect,
+                    eventData.position + (Vector2)Offset, eventData.pressEventCamera, out worldPoint))
+                {
+                    Rect.position = worldPoint;
+                }
             }
         }
 

@@ -1,5 +1,6 @@
 // Stand-in for UnityEngine.EventSystems.PointerEventData (Unity UI package): the pointer state
-// (position, movement, button, the object it drags) carried by pointer events.
+// (position, movement, button, the object it drags, the camera that took the press) carried by pointer
+// events.
 namespace UnityEngine.EventSystems
 {
     public class PointerEventData : BaseEventData
@@ -20,6 +21,9 @@ namespace UnityEngine.EventSystems
         public GameObject pointerDrag { get; set; }
 
         public Vector2 position { get; set; }
+
+        /// <summary>Camera of the canvas that took the press; null on an overlay canvas.</summary>
+        public Camera pressEventCamera { get; set; }
 
         public Vector2 delta { get; set; }
 
