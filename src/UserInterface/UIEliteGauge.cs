@@ -61,6 +61,7 @@ namespace ObmeRix.UserInterface
 
             // All icons are hidden first, and each castable skill then takes the next slot.
             DeactivateElements();
+            _eliteSkills.Clear();
             List<SkillNames> skills = eliteCharacter.Skill.GetCastableSkills();
             if (skills.IsValid())
             {
