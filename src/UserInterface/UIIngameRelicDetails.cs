@@ -172,7 +172,7 @@ namespace ObmeRix.UserInterface {
 					if (character != null) {
 						for (int i = 0; i < _relicData.RegisterSkills.Length; i++) {
 							SkillNames skillName = _relicData.RegisterSkills[i];
-							if (skillName == SkillNames.None && character.Skill.Find(skillName) != null) {
+							if (skillName != SkillNames.None && character.Skill.Find(skillName) != null) {
 								descriptionString = _relicData.Name.GetSubDescString();
 							}
 						}
