@@ -13,10 +13,11 @@ namespace ObmeRix.UserInterface
 
         /// <summary>
         /// These paths must match the prefab hierarchy under "Rect". The base components are not
-        /// fetched here.
+        /// fetched first.
         /// </summary>
         public override void AutoGetComponents()
         {
+            base.AutoGetComponents();
             Background = this.FindComponent<Image>("Rect/Background");
             CanvasGroup = GetComponent<CanvasGroup>();
             NameText = this.FindComponent<UILocalizedText>("Rect/TopPoint/Name Text");
