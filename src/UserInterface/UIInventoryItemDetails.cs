@@ -47,7 +47,7 @@ namespace ObmeRix.UserInterface
         public bool LockInput { get; set; } = false;
 
         /// <summary>
-        /// Set once the fixed position is applied; the compare coroutine waits on it so the
+        /// Set once this panel's position is applied; the compare coroutine waits on it so the
         /// companion panel is placed from this panel's final position.
         /// </summary>
         private bool IsSetPosition = false;
@@ -140,6 +140,9 @@ namespace ObmeRix.UserInterface
             ResetOffset();
             RefreshShortcut(ItemInfo, shortcutType);
 
+            // Cleared here; SetPositionProcess marks the position as ready once it has run, so a
+            // compare panel is spawned from this panel's placed position.
+            IsSetPosition = false;
             SetupPosition();
 
             if (!LockInput)
@@ -153,10 +156,6 @@ namespace ObmeRix.UserInterface
                     HideCompareItems();
                 }
             }
-
-            // Marks the position as ready right away, since this variant does not wait for
-            // SetFixedPosition before a compare panel may be spawned.
-            IsSetPosition = true;
         }
 
         /// <summary>
@@ -222,7 +221,7 @@ namespace ObmeRix.UserInterface
 
         /// <summary>
         /// The range button flips the global ShowItemOptionRange setting, so every open panel uses
-        /// the new value on its next stat refresh; the companion panel always hides ranges.
+        /// the new value on its next stat refresh; the companion panel leaves the setting alone.
         /// </summary>
         public void Update()
         {
@@ -231,7 +230,7 @@ namespace ObmeRix.UserInterface
 
             if (Singleton<TSInputManager>.Instance.RangeButton.CheckState(ButtonStates.ButtonDown))
             {
-                if (CheckRangeLogic())
+                if (!IsEquipDetails && CheckRangeLogic())
                 {
                     if (IsEquipDetails || Singleton<GameSetting>.Instance.Play.ShowItemOptionRange)
                     {
@@ -293,6 +292,7 @@ namespace ObmeRix.UserInterface
             IsTradeItem = false;
             LockInput = false;
             CustomPosition = false;
+            IsSetPosition = false;
         }
 
         /// <summary>
@@ -412,6 +412,8 @@ namespace ObmeRix.UserInterface
                     }
                 }
             }
+
+            IsSetPosition = true;
         }
 
         // 상세 정보 위치를 조정합니다.
