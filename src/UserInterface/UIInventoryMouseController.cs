@@ -96,10 +96,10 @@ namespace ObmeRix.UserInterface
             if (results.Count == 0 &&
                 Inventory.DragTargetItem != null )
             {
-                // This is set before ThrowGroundItem, which returns right after DragOff when the
-                // flag is true, so this path clears the drag without calling
+                // This is cleared before ThrowGroundItem, which returns right after DragOff when the
+                // flag is true, so this path goes on to call
                 // UIInventoryHandler.ThrowGroundItem.
-                Inventory.IsExitInventory = true;
+                Inventory.IsExitInventory = false;
                 ThrowGroundItem(Inventory.DragTargetItem.ItemInfo);
             }
         }
