@@ -306,7 +306,7 @@ namespace ObmeRix.UserInterface {
             ActionNames[] actionNames = new[]{
                 ActionNames.Equip,
                 ActionNames.Discard,
-                ActionNames.Control,
+                ActionNames.Comparison,
                 ActionNames.Range
             };
 
