@@ -424,7 +424,8 @@ namespace ObmeRix.UserInterface
                 // The popup is placed relative to this tile's anchored position plus the inspector
                 // offset.
                 Vector3 offset = rectTransform.anchoredPosition3D + DetailsPopupOffset;
-                (newDetails as UIInventoryItemDetails).Setup(AssignedItemInfo, Inventory.IsComparisonMode, offset);
+                UIInventoryPopup inventory = Inventory;
+                (newDetails as UIInventoryItemDetails).Setup(AssignedItemInfo, inventory != null && inventory.IsComparisonMode, offset);
             }
         }
 
