@@ -199,7 +199,7 @@ namespace ObmeRix.UserInterface
                 minimapIcon.rectTransform.anchorMax = anchorMax;
 
                 // Determine if the icon's position is fixed based on its clamped position
-                IsIconPositionFixed = (anchorMin == anchorMax) && ((anchorMin.x == FixedAnchorMinX) || (anchorMin.x == FixedAnchorMaxX) || (anchorMin.y == FixedAnchorMinY) || (anchorMin.y == FixedAnchorMaxY));
+                IsIconPositionFixed = (anchorMin.x == FixedAnchorMinX) || (anchorMin.x == FixedAnchorMaxX) || (anchorMin.y == FixedAnchorMinY) || (anchorMin.y == FixedAnchorMaxY);
 
                 if (IsIconPositionFixed)
                 {
