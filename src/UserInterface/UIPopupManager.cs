@@ -1104,7 +1104,7 @@ namespace ObmeRix.UserInterface {
                 UIPopup spawnPopup = ResourcesManager.SpawnPopup(popupName);
                 if (spawnPopup != null) {
                     // While this popup is open, cancel and the shortcuts are ignored. The lock is
-                    // lifted in OnCloseUnclosablePopup only once no main popup remains.
+                    // lifted in OnCloseUnclosablePopup unless the pause popup still holds it.
                     IsLockPopup = true;
                     BlockSpawnPopup = true;
 
@@ -1366,10 +1366,9 @@ namespace ObmeRix.UserInterface {
                 Log.Info(LogTags.UI_Popup, "[Popup-Manager] 닫을 수 없는 팝업을 등록해제합니다. {0}", UnclosablePopup.GetHierarchyName());
                 UnclosablePopup = null;
 
-                // The input lock stays on while any main popup is still open. When this returns
-                // false, IsLockPopup and BlockSpawnPopup remain set after the unclosable popup has
-                // gone.
-                if (TryAllClosePopup()) {
+                // The input lock stays on only while the pause popup, which also holds it, is
+                // still open.
+                if (PausePopup == null) {
                     IsLockPopup = false;
                     BlockSpawnPopup = false;
                 }
