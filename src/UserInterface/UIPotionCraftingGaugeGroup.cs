@@ -84,6 +84,12 @@ namespace ObmeRix.UserInterface
 
 		private void RefreshUpgradeFillamount(float currentValue)
         {
+			if (ProfileInfo == null)
+			{
+				UpgradePriceValue.SetText(string.Empty);
+				return;
+			}
+
 			var potionData = JsonDataManager.FindPotionDataClone(ProfileInfo.Potion.Potion1Name);
 
 			// Turns the rate back into an amount of stones. For example, a rate of 0.25 with a
