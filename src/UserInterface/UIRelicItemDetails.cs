@@ -252,12 +252,19 @@ namespace ObmeRix.UserInterface
 
         private void SetSynergy()
         {
-            // Loops over the relic's synergies with no bound check, so a relic needs no more
-            // synergies than the number of icon slots. Slots beyond its count keep their previous
-            // icons.
-            for (int i = 0; i < _relicData.Synergies.Length; i++)
+            // Loops over the icon slots; slots beyond the relic's synergy count are hidden, and
+            // synergies beyond the slot count are not shown.
+            for (int i = 0; i < Synergies.Length; i++)
             {
-                Synergies[i].Refresh(_relicData.Synergies[i]);
+                if (_relicData.Synergies.Length > i)
+                {
+                    Synergies[i].gameObject.SetActive(true);
+                    Synergies[i].Refresh(_relicData.Synergies[i]);
+                }
+                else
+                {
+                    Synergies[i].gameObject.SetActive(false);
+                }
             }
         }
 
