@@ -61,6 +61,7 @@ namespace ObmeRix.UserInterface
 
                     Inventory.DragOn();
                     Unassign();
+                    RelicInfo = null;
                 }
             }
         }
