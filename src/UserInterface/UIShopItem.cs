@@ -152,6 +152,8 @@ namespace ObmeRix.UserInterface
             ItemInfo = itemInfo;
             // Clears any sold-out overlay from a previous item in this slot.
             SellOutImage.SetAlpha(0);
+            ItemImage.SetAlpha(1f);
+            _soldout = false;
 
             if (ItemInfo != null)
             {
