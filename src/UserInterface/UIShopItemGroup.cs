@@ -110,9 +110,10 @@ namespace ObmeRix.UserInterface
             {
                 if (_sellingItems.ContainsKey(i))
                 {
-                    // Slots holding null are skipped via Name; a null entry here would throw, so
-                    // cleared slots must not be checked after Setup(null).
-                    if (_sellingItems[i].Name == Name &&
+                    // Slots holding null are skipped, so slots cleared by Setup(null) are
+                    // ignored.
+                    if (_sellingItems[i] != null &&
+                        _sellingItems[i].Name == Name &&
                         _sellingItems[i].Grade == grade)
                     {
                         return true;
