@@ -118,7 +118,7 @@ namespace ObmeRix.UserInterface
                 // SkillInfo is null when the character doesn't have the skill. Level comes from
                 // the player's live skill set and can exceed the character's total level; that
                 // difference is shown as bonus levels.
-                SkillInfo = CharacterInfo.Skill.Find(skillName);
+                SkillInfo = CharacterInfo?.Skill.Find(skillName);
                 Level = Singleton<CharacterManager>.Instance.Player.Skill.FindLevel(skillName);
                 // Must run after Data is assigned. If there is no selected character, State keeps
                 // the value from the previous skill.
