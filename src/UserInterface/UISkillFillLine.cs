@@ -58,6 +58,10 @@ namespace ObmeRix.UserInterface
             }
             else
             {
+                if (_fillCoroutine != null)
+                {
+                    StopXCoroutine(ref _fillCoroutine);
+                }
                 FillImage.SetFillAmount(0.0f);
             }
         }
