@@ -14,6 +14,7 @@ namespace ObmeRix.UserInterface
         /// Register skips duplicates.
         /// </summary>
         private Dictionary<SkillNames, UISkillTreeLine> _skillLines = new Dictionary<SkillNames, UISkillTreeLine>();
+        private List<UISkillTreeLine> _extraSkillLines = new List<UISkillTreeLine>();
         private VCharacterSkill _characterSkillInfo;
 
 
@@ -57,6 +58,11 @@ namespace ObmeRix.UserInterface
                 pair.Value.Despawn();
             }
             _skillLines.Clear();
+            for (int i = 0; i < _extraSkillLines.Count; i++)
+            {
+                _extraSkillLines[i].Despawn();
+            }
+            _extraSkillLines.Clear();
             Log.Info(LogTags.UI_Skill, "모든 기술 선을 등록 해제합니다.");
         }
 
@@ -79,8 +85,8 @@ namespace ObmeRix.UserInterface
                     if (skillData.Conditions.IsValidArray())
                     {
                         // Each condition gets its own line. Register keeps only the first one for
-                        // this skill, so the lines that follow are spawned and shown but are
-                        // neither filled nor despawned through the map.
+                        // this skill in the map, so the lines that follow are spawned and shown but
+                        // are not filled; they are kept in a separate list for despawning.
                         for (int j = 0; j < skillData.Conditions.Length; j++)
                         {
                             // 이 선이 연결하고 이어주는 조건(매개채)의 슬롯
@@ -269,6 +275,10 @@ namespace ObmeRix.UserInterface
                 {
                     _skillLines.Add(line.MySlot.SkillName, line);
                     Log.Info(LogTags.UI_Skill, "기술 선을 등록합니다. {0}, {1}", line.MySlot.SkillName, line.GetHierarchyName());
+                }
+                else
+                {
+                    _extraSkillLines.Add(line);
                 }
             }
         }
