@@ -44,7 +44,8 @@ namespace ObmeRix.UserInterface
         private VCharacter _characterInfo;
 
         /// <summary>
-        /// Cached on first use. A pooled instance keeps the character it first resolved.
+        /// Cached on first use. The cache is cleared in Setup so a pooled instance resolves the
+        /// currently selected character again.
         /// </summary>
         private VCharacter CharacterInfo
         {
@@ -210,6 +211,7 @@ namespace ObmeRix.UserInterface
             SkillData = skillData;
             SlotPosition = _slotHandler.GetSlotConvertPannel(skillSlot.Row, skillSlot.Column);
             _skillSlot = skillSlot;
+            _characterInfo = null;
 
             _skillInfo = CharacterInfo.Skill.Find(SkillData.Name);
             _skillState = CharacterInfo.Skill.GetSkillState(SkillData);

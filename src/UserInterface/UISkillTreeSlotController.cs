@@ -83,6 +83,8 @@ namespace ObmeRix.UserInterface
 
         public void Setup(List<SkillData> skillList)
         {
+            // A pooled controller resolves the currently selected character again.
+            _characterInfo = null;
             // Registration only adds missing entries, so calling Setup again does not duplicate
             // slots. Each slot keeps the index and type it had at first registration.
             RegisterSlots();
