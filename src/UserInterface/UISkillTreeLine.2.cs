@@ -44,6 +44,7 @@ namespace ObmeRix.UserInterface
         protected override void OnEnabled()
         {
             base.OnEnabled();
+            _fillCoroutine = null;
             DeactivateLine();
         }
 
