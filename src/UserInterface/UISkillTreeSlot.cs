@@ -147,6 +147,7 @@ namespace ObmeRix.UserInterface
                 }
 
                 Type = SlotTypes.None;
+                SkillData = null;
             }
 
             ResetSkillText();
