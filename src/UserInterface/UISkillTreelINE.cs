@@ -102,6 +102,10 @@ namespace ObmeRix.UserInterface
         {
             float fillAmountPerFrame = 0.05f;   // 프레임당 채우기 양
 
+            // Waits a frame first, so a target already reached still stores the handle before it
+            // is cleared.
+            yield return null;
+
             // The fill only grows. A lower target is applied at once after the loop, and the last
             // step may overshoot before it snaps to the target.
             while (_targetFillAmount > LineFillImage.fillAmount)
@@ -142,6 +146,12 @@ namespace ObmeRix.UserInterface
             base.OnEnabled();
             // Each enable restarts from empty, so the fill animation plays again.
             LineFillImage.fillAmount = 0f;
+        }
+
+        protected override void OnDisabled()
+        {
+            base.OnDisabled();
+            StopXCoroutine(ref _fillCoroutine);
         }
 
         public void Setup(bool isLearned)
