@@ -69,12 +69,12 @@ namespace ObmeRix.UserInterface
 		private float _currentInputWaitTime = 0f;
 
 		/// <summary>
-		/// Input runs even while hidden; the world map popup skips its own input only while
+		/// Input runs only while IsOpened is true; the world map popup skips its own input only while
 		/// IsOpened is true.
 		/// </summary>
 		private void LateUpdate()
 		{
-			if (DifficultyToggleGroup != null) {
+			if (DifficultyToggleGroup != null && IsOpened) {
 				// Held sticks repeat every 0.15 s, faster than the tutorial pages.
 				if (_currentInputWaitTime > 0.15f) {
 					Singleton<TSInputManager>.Instance.GetInputState();
