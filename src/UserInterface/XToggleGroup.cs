@@ -53,9 +53,17 @@ namespace ObmeRix.UserInterface {
 
         public void DespawnToggle(int toggleIndex) {
             if (Toggles.Count > toggleIndex) {
-                // Only drops the list entry; the object stays alive, and later toggles keep their
-                // old ToggleIndex while their list positions shift down by one.
+                // Drops the list entry (the caller returns the object to the pool) and renumbers
+                // later toggles so their ToggleIndex matches their new list position.
                 Toggles.RemoveAt(toggleIndex);
+                for (int i = toggleIndex; i < Toggles.Count; i++) {
+                    Toggles[i].Setup(this, i);
+                }
+                if (SelectedIndex == toggleIndex) {
+                    SelectedIndex = -1;
+                } else if (SelectedIndex > toggleIndex) {
+                    SelectedIndex--;
+                }
             }
         }
 
