@@ -108,6 +108,8 @@ namespace ObmeRix
                 // The wait follows each attempt, so the first spawn is immediate.
                 yield return new WaitForSeconds(IntervalTime);
             }
+
+            _loopCoroutine = null;
         }
     }
 }
