@@ -70,6 +70,34 @@ namespace ObmeRix.Tests
         }
 
         [Test]
+        public void Potion1Input_AfterTheLastChargeIsDrunkAndRefilled_DrinksAgain()
+        {
+            StartProfile();
+            PlayerCharacter player = SpawnPlayer();
+            Engine.Frames(2);
+
+            // Every charge is drunk, each after the heal of the one before has run out.
+            int charges = Profile.Potion.Potion1Count;
+            for (int i = 0; i < charges; i++)
+            {
+                player.MyVital.Life.SetCurrentValueByPercentage(0.5f);
+                ReInput.players.GetPlayer(0).PressButton("Potion1");
+                Engine.RunFor(2.5f);
+            }
+            Assert.AreEqual(0, Profile.Potion.Potion1Count);
+
+            // Refilled (as the FillUpPotionCount stat does), the next press drinks again.
+            Profile.Potion.FillUpPotion1();
+            player.MyVital.Life.SetCurrentValueByPercentage(0.5f);
+            float life = player.CurrentLife;
+            ReInput.players.GetPlayer(0).PressButton("Potion1");
+            Engine.RunFor(2.5f);
+
+            Assert.AreEqual(charges - 1, Profile.Potion.Potion1Count);
+            Assert.Greater(player.CurrentLife, life);
+        }
+
+        [Test]
         public void FoodFromKnownRecipe_LastsItsStages_ElixirReplacesTheHeldOne()
         {
             StartProfile();
