@@ -1,3 +1,4 @@
+using BeldeRen;
 using NUnit.Framework;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
@@ -100,6 +101,36 @@ namespace ObmeRix.Tests
 
             Assert.IsFalse(pause.OptionGroup.activeSelf);
             Assert.AreSame(pause, _ui.PopupManager.PausePopup);
+        }
+
+        [Test]
+        public void CancelClosesTheMainPopupAgainOnceAnUnclosableDialogueOverItEnds()
+        {
+            // The credits and dialogue prefabs (inactive assets) where the popup spawns load them.
+            foreach (UIPopup prefab in new UIPopup[] { UIScreens.BuildCreditsPopup(), WorldScene.BuildDialoguePopup() })
+            {
+                prefab.gameObject.SetActive(false);
+                Engine.RegisterPrefab(PathManager.FindPrefabPath(prefab.name), prefab.gameObject);
+            }
+            UIPopupManager manager = _ui.PopupManager;
+            Assert.IsNotNull(manager.SpawnCenterPopup(UIPopupNames.Credits, null));
+            Assert.IsNotNull(manager.SpawnUnclosablePopup(UIPopupNames.Dialogue));
+            Engine.RunFor(0.5f);
+
+            // A dialogue with no line left ends on submit; cancel alone leaves it open.
+            Player input = ReInput.players.GetPlayer(0);
+            input.PressButton("UICancel");
+            Engine.RunFor(0.2f);
+            Assert.IsNotNull(manager.UnclosablePopup);
+            input.PressButton("UISubmit");
+            Engine.RunFor(0.2f);
+            Assert.IsNull(manager.UnclosablePopup);
+
+            input.PressButton("UICancel");
+            Engine.RunFor(0.2f);
+            Assert.IsNull(manager.CenterPopup);
+            Assert.IsFalse(manager.IsLockPopup);
+            Assert.IsFalse(manager.BlockSpawnPopup);
         }
 
         [Test]
