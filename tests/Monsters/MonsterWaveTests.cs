@@ -76,6 +76,35 @@ namespace ObmeRix.Tests
             Assert.IsFalse(wave.IsProress);
         }
 
+        /// <summary>
+        /// A wave of two with at most one elite, over two elite spawners and a normal one: the first
+        /// elite spawner spawns, the elite limit skips the second, and the normal one spawns the last.
+        /// </summary>
+        [Test]
+        public void WaveSpawnsOnlyItsCountAndEliteCount()
+        {
+            CombatScene.StartGame();
+            MonsterScene.BuildUI();
+            MonsterScene.SpawnPlayer(0f);
+            GameObject waveObject = new GameObject("MonsterWave");
+            BossCharacter[] round = AddRound(waveObject, "Round 1", 4f, 5f, 6f);
+            round[0].GetComponentInParent<CharacterSpawner>().UseEliteSpawn = true;
+            round[1].GetComponentInParent<CharacterSpawner>().UseEliteSpawn = true;
+            MonsterWaveOfKill wave = waveObject.AddComponent<MonsterWaveOfKill>();
+            // The wave's inspector counts.
+            wave.Waves[0].SpawnCount = 2;
+            wave.Waves[0].SpawnEliteCount = 1;
+            Engine.Frames(2);
+
+            wave.Activate();
+            wave.StartSpawn();
+            Engine.RunFor(4f);
+            Assert.AreEqual(2, CharacterManager.Instance.MonsterCount);
+            Assert.IsTrue(round[0].IsAlive, "one elite spawns");
+            Assert.IsFalse(round[1].IsInitialized, "the elite limit is one");
+            Assert.IsTrue(round[2].IsAlive, "the normal spawner fills the count");
+        }
+
         /// <summary> A child group of the wave with one spawner per position, each holding its monster. </summary>
         private static BossCharacter[] AddRound(GameObject wave, string name, params float[] xs)
         {
