@@ -55,7 +55,8 @@ namespace ObmeRix.Tests
 
         /// <summary>
         /// The sword of fire rests 3 s after a cast; with NoCooldownTime the player casts it again
-        /// at once, the way CharacterHandleSkill tries and casts a bound skill.
+        /// at once, again and again (three casts a frame apart), the way CharacterHandleSkill tries
+        /// and casts a bound skill.
         /// </summary>
         [Test]
         public void NoCooldownTimeLetsTheSkillBeCastAgainAtOnce()
@@ -65,12 +66,14 @@ namespace ObmeRix.Tests
             Engine.Frames(3);
             Cheat.NoCooldownTime = true;
 
-            Assert.IsTrue(player.Skill.TryCast(SkillNames.SwordOfFire, true));
-            player.Skill.DoCast(SkillNames.SwordOfFire);
-            Engine.Frame();
+            for (int cast = 1; cast <= 3; cast++)
+            {
+                Assert.IsTrue(player.Skill.TryCast(SkillNames.SwordOfFire, true), "cast {0}", cast);
+                player.Skill.DoCast(SkillNames.SwordOfFire);
+                Engine.Frame();
 
-            Assert.IsFalse(player.Skill.Find(SkillNames.SwordOfFire).IsCooldown);
-            Assert.IsTrue(player.Skill.TryCast(SkillNames.SwordOfFire, true));
+                Assert.IsFalse(player.Skill.Find(SkillNames.SwordOfFire).IsCooldown, "after cast {0}", cast);
+            }
         }
 
         /// <summary>
