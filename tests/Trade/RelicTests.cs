@@ -1,7 +1,10 @@
 using BeldeRen;
 using NUnit.Framework;
 using ObmeRix.Data;
+using ObmeRix.Data.Game;
 using ObmeRix.Resource;
+using ObmeRix.UserInterface;
+using Rewired;
 using UnityEngine;
 
 namespace ObmeRix.Tests
@@ -82,6 +85,71 @@ namespace ObmeRix.Tests
             Assert.AreEqual(3, offered.Length);
             CollectionAssert.AllItemsAreUnique(System.Array.ConvertAll(offered, relic => relic.RelicName));
             CollectionAssert.DoesNotContain(System.Array.ConvertAll(offered, relic => relic.RelicName), RelicNames.None);
+        }
+
+        /// <summary>
+        /// A relic that a drop spawner picked and dropped, once the player picks it up, does not go
+        /// back to the pool: no later pick of its grade (or any other) gives it again.
+        /// </summary>
+        [Test]
+        public void RelicPickedUpFromTheGround_NeverDropsAgain()
+        {
+            StartProfile(mainScene: true);
+            GameScene.BuildFloor(-5f, 5f);
+            PlayerCharacter player = ItemsScene.BuildPlayer(Character.Name);
+            ItemsScene.BuildDropPrefab<DropRelic>("DropRelic");
+            RelicNames dropped = VItemGenerator.PickRelicItem(GradeNames.Rare);
+            ResourcesManager.SpawnDropRelic(dropped, player.transform.position + Vector3.right * 0.5f);
+            Engine.Frames(2);
+
+            ReInput.players.GetPlayer(0).PressButton("Interact");
+            Engine.Frames(2);
+            Assert.IsNotNull(Character.Relic.Find(dropped), "picked up");
+
+            RelicCollectionManager relics = Singleton<RelicCollectionManager>.Instance;
+            // Draws the pool dry; each pick leaves it, and an empty pool gives None.
+            for (RelicNames next = relics.PickDroppable(GradeNames.Rare); next != RelicNames.None;
+                next = relics.PickDroppable(GradeNames.Rare))
+            {
+                Assert.AreNotEqual(dropped, next, "an owned relic drops again");
+            }
+        }
+
+        /// <summary>
+        /// Selling a relic that lies on the ground does not settle an opened Relic reward box: the
+        /// player still takes the relic picked from it.
+        /// </summary>
+        [Test]
+        public void SellingAnotherDroppedRelic_LeavesTheRewardBoxPickable()
+        {
+            StartProfile(mainScene: true);
+            // The HUD's minimap, which the box's relics hide and show again.
+            GameScene.Child(UIManager.Instance.GetCanvas(CanvasOrderNames.HUD).gameObject, "Minimap").AddComponent<UIMinimap>();
+            UIManager.Instance.AutoGetComponents();
+            GameScene.BuildFloor(-5f, 5f);
+            PlayerCharacter player = ItemsScene.BuildPlayer(Character.Name);
+            ItemsScene.BuildRewardBoxPrefab();
+            BuildPrefab<RewardBoxRelic>("RewardBoxRelic");
+            // The drop relic prefab with the point its sale's gold text floats from.
+            DropRelic dropPrefab = ItemsScene.BuildDropPrefab<DropRelic>("DropRelic");
+            dropPrefab.UIFloatyPoint = GameScene.Child(GameScene.Child(dropPrefab.gameObject, "#Point"), "UIFloatyPoint").transform;
+            RewardBox box = ResourcesManager.SpawnRewardBox(RewardTypes.Relic, player.transform.position + Vector3.right);
+            Engine.RunFor(1.1f);
+            Assert.IsTrue(box.TryOperate());
+            box.Operate();
+            Engine.RunFor(0.6f);
+
+            DropRelic drop = ResourcesManager.SpawnDropRelic(VItemGenerator.PickRelicItem(GradeNames.Normal), player.transform.position + Vector3.left * 3f);
+            Engine.Frames(2);
+            Assert.IsTrue(drop.TryOperate());
+            drop.OrderOperate();
+            Engine.Frames(2);
+
+            RewardBoxRelic picked = box.GetComponentsInChildren<RewardBoxRelic>()[0];
+            Assert.IsTrue(picked.TryOperate());
+            picked.Operate();
+            Engine.Frames(2);
+            Assert.IsNotNull(Character.Relic.Find(picked.RelicName), "the box's relic is the player's");
         }
     }
 }
