@@ -242,8 +242,8 @@ namespace ObmeRix
 			// parent stage; returns null if none matches.
 			NPCNames useTypeNPCName = JsonDataManager.FindNPCNameByUseType(InteractionObjectUseTypes.RerollSkill);
 
-            var selling = this.FindFirstParentComponent<StageSystem>();
-			NPC[] npcComponents = selling.GetComponentsInChildren<NPC>();
+            var stageSystem = this.FindFirstParentComponent<StageSystem>();
+			NPC[] npcComponents = stageSystem.GetComponentsInChildren<NPC>();
 			if (DataValidator.IsValid(npcComponents))
 			{
 				for (int i = 0; i < npcComponents.Length; i++)

@@ -203,7 +203,7 @@ namespace ObmeRix
                     case ItemTypes.Equipment:
                         // Equipment named here always comes out at Normal grade and DropItemLevel,
                         // not a rolled level.
-                        if (Resource.ResourcesManager.TrySpawnDropItem(itemName))
+                        if (Resource.ResourcesManager.CanDropItem(itemName))
                         {
                             var item = Data.Game.VItemGenerator.CreateEquipment(itemName, DropItemLevel, GradeNames.Normal);
                             Resource.ResourcesManager.SpawnDropEquipment(item, position);
@@ -427,7 +427,7 @@ namespace ObmeRix
             // 장비 선정
             ItemNames itemName = Data.Game.VItemGenerator.PickEquipment(grade, itemLevel, slotTypes);
 
-            if (Resource.ResourcesManager.TrySpawnDropItem(itemName))
+            if (Resource.ResourcesManager.CanDropItem(itemName))
             {
                 var item = Data.Game.VItemGenerator.CreateEquipment(itemName, itemLevel, grade);
                 Resource.ResourcesManager.SpawnDropEquipment(item, position);
@@ -523,7 +523,7 @@ namespace ObmeRix
             if (DropItemLevel > 0)
             {
                 // 소모가능한 아이템 중 얻을 수 있는 아이템을 선정
-                if (Resource.ResourcesManager.TrySpawnDropItem(itemName))
+                if (Resource.ResourcesManager.CanDropItem(itemName))
                 {
                     Resource.ResourcesManager.SpawnDropConsumable(itemName, position);
                 }

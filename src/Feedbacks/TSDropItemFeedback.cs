@@ -206,7 +206,7 @@ namespace ObmeRix.Feedbacks
             GradeNames gradeName = _data.DetermineGrade();
             ItemNames itemName = PickEquipItemDropChance(itemNames, gradeName);
 
-            if (ResourcesManager.TrySpawnDropItem(itemName))
+            if (ResourcesManager.CanDropItem(itemName))
             {
                 int itemLevel = GameApp.GetSelectedProfile().GetItemLevelByCurrentDifficulty();
                 Data.Game.VEquipment equipment = Data.Game.VItemGenerator.CreateEquipment(itemName, itemLevel, gradeName);

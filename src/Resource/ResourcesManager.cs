@@ -1019,10 +1019,10 @@ namespace ObmeRix.Resource
         }
 
         /// <summary>
-        /// Despite the name, this spawns nothing. It returns true only when the item is not None,
+        /// Returns true only when the item is not None,
         /// its data is valid, and it is not blocked.
         /// </summary>
-        public static bool TrySpawnDropItem(ItemNames itemName)
+        public static bool CanDropItem(ItemNames itemName)
         {
             if (itemName == ItemNames.None)
             {
@@ -1046,7 +1046,7 @@ namespace ObmeRix.Resource
         /// <summary>
         /// The same check for runes: not None, valid data, and not blocked.
         /// </summary>
-        public static bool TrySpawnDropItem(RuneNames runeName)
+        public static bool CanDropItem(RuneNames runeName)
         {
             if (runeName == RuneNames.None)
             {

@@ -133,7 +133,7 @@ namespace ObmeRix.UserInterface {
             }
 
             // 타이핑을 시작합니다.
-            if (CheckReachMaxDialogue()) {
+            if (HasNextDialogue()) {
                 StartTyping();
             }
 
@@ -164,7 +164,7 @@ namespace ObmeRix.UserInterface {
             }
 
             // 타이핑을 시작합니다.
-            if (CheckReachMaxDialogue()) {
+            if (HasNextDialogue()) {
                 StartTyping();
             }
 
@@ -257,7 +257,7 @@ namespace ObmeRix.UserInterface {
                     return;
                 }
 
-                if (CheckReachMaxDialogue()) {
+                if (HasNextDialogue()) {
                     StartTyping();
                     DeactivateShortcut();
                     return;
@@ -276,10 +276,10 @@ namespace ObmeRix.UserInterface {
             }
         }
         /// <summary>
-        /// Despite the name, this is true while a line remains. With 3 lines it is true at indices
+        /// True while a line remains. With 3 lines it is true at indices
         /// 0 to 2 and false at 3.
         /// </summary>
-        private bool CheckReachMaxDialogue() {
+        private bool HasNextDialogue() {
             // 최대대사여부
             if (DataValidator.IsValid(_dialogueDatas)) {
                 if (_dialogueDatas.Length > _currentIndex) {

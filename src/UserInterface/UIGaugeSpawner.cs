@@ -15,7 +15,7 @@ namespace ObmeRix.UserInterface
         /// </summary>
         public static UIGauge SpawnLifeGauge(TSCharacter owner, Projectile ownerProjectile)
         {
-            UIGauge uligauge = null;
+            UIGauge uiGauge = null;
             if (owner != null)
             {
                 if (owner.Camp == CharacterCamps.Monster)
@@ -25,49 +25,49 @@ namespace ObmeRix.UserInterface
                         // Elite and Unique monsters share the elite gauge.
                         case MonsterGrades.Elite:
                         case MonsterGrades.Unique:
-                            uligauge = ResourcesManager.SpawnEliteGauge();
+                            uiGauge = ResourcesManager.SpawnEliteGauge();
 
                             Log.Info(LogTags.UI_Gauge, "정예 몬스터 캐릭터 ({0}) 생명력({1}/{2}) 게이지({3})를 생성합니다.",
                                                 owner.GetHierarchyName(),
                                                 owner.CurrentLife,
                                                 owner.MaxLife,
-                                                uligauge.GetHierarchyName());
+                                                uiGauge.GetHierarchyName());
                             break;
                         case MonsterGrades.Normal:
-                            uligauge = ResourcesManager.SpawnMonsterGauge();
+                            uiGauge = ResourcesManager.SpawnMonsterGauge();
 
                             Log.Info(LogTags.UI_Gauge, "몬스터 캐릭터({0}) 생명력({1}/{2}) 게이지({3})를 생성합니다.",
                                                 owner.GetHierarchyName(),
                                                 owner.CurrentLife,
                                                 owner.MaxLife,
-                                                uligauge.GetHierarchyName());
+                                                uiGauge.GetHierarchyName());
                             break;
                     }
                 }
                 else if (owner.Camp == CharacterCamps.Ally)
                 {
-                    uligauge = ResourcesManager.SpawnAllyGauge();
+                    uiGauge = ResourcesManager.SpawnAllyGauge();
 
                     Log.Info(LogTags.UI_Gauge, "동맹 캐릭터({0}) 생명력({1}/{2}) 게이지({3})를 생성합니다.",
                                         owner.GetHierarchyName(),
                                         owner.CurrentLife,
                                         owner.MaxLife,
-                                        uligauge.GetHierarchyName());
+                                        uiGauge.GetHierarchyName());
                 }
             }
             else if (ownerProjectile != null)
             {
                 // Projectiles reuse the regular monster gauge and report their own Vital values.
-                uligauge = ResourcesManager.SpawnMonsterGauge();
+                uiGauge = ResourcesManager.SpawnMonsterGauge();
 
                 Log.Info(LogTags.UI_Gauge, "발사체({0}) 생명력({1}/{2}) 게이지({3})를 생성합니다.",
                                    ownerProjectile.GetHierarchyName(),
                                    ownerProjectile.Vital.CurrentLife,
                                    ownerProjectile.Vital.MaxLife,
-                                   uligauge.GetHierarchyName());
+                                   uiGauge.GetHierarchyName());
             }
 
-            return uligauge;
+            return uiGauge;
         }
     }
 }

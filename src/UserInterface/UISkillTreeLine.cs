@@ -65,14 +65,14 @@ namespace ObmeRix.UserInterface
             ToSlot = toSlot;
 
             // 두 지점의 간격 구하기
-            Vector3 awardedPointV2 = fromSlot.anchoredPosition3D - toSlot.anchoredPosition3D;
-            float awardedPoint = awardedPointV2.magnitude;
+            Vector3 offset = fromSlot.anchoredPosition3D - toSlot.anchoredPosition3D;
+            float distance = offset.magnitude;
 
             // 두 지점의 각도 구하기
-            rectTransform.rotation = ((Vector2)awardedPointV2).ToQuaternion();
+            rectTransform.rotation = ((Vector2)offset).ToQuaternion();
 
             // 두 지점의 간격 만큼 선 늘이기
-            rectTransform.sizeDelta = rectTransform.sizeDelta.ApplyX(awardedPoint);
+            rectTransform.sizeDelta = rectTransform.sizeDelta.ApplyX(distance);
 
             // 두 지점의 방향 맞추기
             if (isFlipX)
