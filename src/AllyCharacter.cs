@@ -17,7 +17,7 @@ namespace ObmeRix
         {
             base.RefreshGameLayer();
 
-            Layer = (int)GameLayers.Ally.ToInt32();
+            Layer = GameLayers.Ally.ToInt32();
             TargetMask = GameLayerMasks.Monster;
 
             if (MyVital != null)

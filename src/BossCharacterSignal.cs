@@ -9,8 +9,7 @@ namespace ObmeRix
 
         public void SetPlayerAsTarget()
         {
-            // Explicit cast, so this throws if the player is not a TSCharacter.
-            BossCharacter.SetTarget((TSCharacter)CharacterManager.Instance.Player);
+            BossCharacter.SetTarget(CharacterManager.Instance.Player);
         }
     }
 }

@@ -182,7 +182,7 @@ namespace ObmeRix
             {
                 if (AssetData.Stats[i] != StatNames.None)
                 {
-                    Owner.Stat.Remove(AssetData.Stats[i], (Component)this);
+                    Owner.Stat.Remove(AssetData.Stats[i], this);
                 }
             }
         }

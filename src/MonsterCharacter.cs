@@ -59,7 +59,7 @@ namespace ObmeRix
         {
             base.RefreshGameLayer();
 
-            Layer = (int)GameLayers.Monster.ToInt32();
+            Layer = GameLayers.Monster.ToInt32();
             TargetMask = GameLayerMasks.Player.ConcatMask(GameLayerMasks.Ally);
 
             if (MyVital != null)
@@ -142,9 +142,9 @@ namespace ObmeRix
                 if (DataValidator.IsValid(data))
                 {
                     Log.Info(LogTags.Stat, "{0}, 몬스터 캐릭터의 레벨({1})에 따른 기본 능력치를 추가합니다. ", Name.ToLogString(), Level.ToSelectString());
-                    Stat.Add(StatNames.Life, (float)data.Life);
-                    Stat.Add(StatNames.PhysicalAttack, (float)data.Physical);
-                    Stat.Add(StatNames.MagicAttack, (float)data.Magical);
+                    Stat.Add(StatNames.Life, data.Life);
+                    Stat.Add(StatNames.PhysicalAttack, data.Physical);
+                    Stat.Add(StatNames.MagicAttack, data.Magical);
                 }
             }
 

@@ -111,7 +111,7 @@ namespace ObmeRix
                 else
                 {
                     RaycastHit2D hit = Physics2D.Raycast(position, Vector2.down, 3.0f, TSLayers.Mask.Obstacles);
-                    Singleton<CharacterManager>.Instance.Player.position = (hit ? (Vector3)hit.point : (Vector3)position) + offset;
+                    Singleton<CharacterManager>.Instance.Player.position = (hit ? (Vector3)hit.point : position) + offset;
                 }
             }
         }

@@ -59,7 +59,7 @@ namespace ObmeRix.UserInterface
                 }
                 else
                 {
-                    maxLine = (int)(_buffItems.Count / 7) + 1;
+                    maxLine = _buffItems.Count / 7 + 1;
                 }
 
                 // Moves the food panel below the buff lines; 0 when no buffs are shown.

@@ -478,7 +478,7 @@ namespace ObmeRix.UserInterface
 
         private void SwapClickInRelic(SlotTypes slotType, UIRelicSlotTileGroupController tileGroup)
         {
-            UIRelicSlotTile relicSlotTile = tileGroup.SelectTile as UIRelicSlotTile;
+            UIRelicSlotTile relicSlotTile = tileGroup.SelectTile;
             if (relicSlotTile == null)
             {
                 return;
