@@ -215,8 +215,8 @@ namespace ObmeRix
                     return;
 
                 case FaceTypes.FaceWall:
-                    RaycastHit2D hitLeft = Physics2D.Raycast(Owner.position, Vector2.left, FaceWallDistance, 256);
-                    RaycastHit2D hitRight = Physics2D.Raycast(Owner.position, Vector2.right, FaceWallDistance, 256);
+                    RaycastHit2D hitLeft = Physics2D.Raycast(Owner.position, Vector2.left, FaceWallDistance, TSLayers.Mask.Platforms);
+                    RaycastHit2D hitRight = Physics2D.Raycast(Owner.position, Vector2.right, FaceWallDistance, TSLayers.Mask.Platforms);
                     // The left wall is checked first. With walls on both sides the owner faces
                     // left here and right in UnfaceWall.
                     if (hitLeft)
@@ -230,8 +230,8 @@ namespace ObmeRix
                     return;
 
                 case FaceTypes.UnfaceWall:
-                    RaycastHit2D hitLeft2 = Physics2D.Raycast((Vector2)Owner.position, Vector2.left, FaceWallDistance, 256);
-                    RaycastHit2D hitRight2 = Physics2D.Raycast((Vector2)Owner.position, Vector2.right, FaceWallDistance, 256);
+                    RaycastHit2D hitLeft2 = Physics2D.Raycast((Vector2)Owner.position, Vector2.left, FaceWallDistance, TSLayers.Mask.Platforms);
+                    RaycastHit2D hitRight2 = Physics2D.Raycast((Vector2)Owner.position, Vector2.right, FaceWallDistance, TSLayers.Mask.Platforms);
                     if (hitLeft2)
                     {
                         Owner.Face(TSCharacter.FacingDirections.Right);

@@ -26,7 +26,7 @@ namespace ObmeRix
 
         public override void AutoSetting()
         {
-            Layer = 8;
+            Layer = TSLayers.Platforms;
             GetComponent<Rigidbody2D>().bodyType = RigidbodyType2D.Static;
 
             // Turn this on for walls placed by hand, so AutoSetting leaves their position alone.

@@ -71,8 +71,8 @@ namespace ObmeRix
 
         private void OnTriggerEnter2D(Collider2D collision)
         {
-            // Reacts only to Character-tagged colliders that match the 1 << 19 mask.
-            if (GameTagComparer.CompareTag(collision, GameTags.Character) && collision.IsInMask(1 << 19))
+            // Reacts only to Character-tagged colliders that match the Player mask.
+            if (GameTagComparer.CompareTag(collision, GameTags.Character) && collision.IsInMask(TSLayers.Mask.Player))
             {
                 StartXCoroutine(ProcessSpawn());
                 // Disabled after the first entry so the spawners start only once.

@@ -25,24 +25,24 @@ namespace ObmeRix
                 switch (Type)
                 {
                     case TileTypes.Platform:
-                        // Platform and Platform2 both use layer 8 and differ only in draw order,
-                        // -100 against -99. Oneway uses layer 9 and Ladder uses layer 16.
-                        this.Layer = 8;
+                        // Platform and Platform2 both use the Platforms layer and differ only in draw order,
+                        // -100 against -99. Oneway uses OneWayPlatforms and Ladder uses Ladders.
+                        this.Layer = TSLayers.Platforms;
                         renderer.sortingLayerName = SortingLayerNames.Default.ToString();
                         renderer.sortingOrder = -100;
                         break;
                     case TileTypes.Platform2:
-                        this.Layer = 8;
+                        this.Layer = TSLayers.Platforms;
                         renderer.sortingLayerName = SortingLayerNames.Default.ToString();
                         renderer.sortingOrder = -99;
                         break;
                     case TileTypes.Oneway:
-                        this.Layer = 9;
+                        this.Layer = TSLayers.OneWayPlatforms;
                         renderer.sortingLayerName = SortingLayerNames.Default.ToString();
                         renderer.sortingOrder = -100;
                         break;
                     case TileTypes.Ladder:
-                        this.Layer = 16;
+                        this.Layer = TSLayers.Ladders;
                         renderer.sortingLayerName = SortingLayerNames.Default.ToString();
                         renderer.sortingOrder = -99;
                         break;

@@ -30,9 +30,9 @@ namespace ObmeRix
         /// </summary>
         private void Initialization()
         {
-            Layer = 25; // TS Dynamic Character
+            Layer = TSLayers.Detectable; // TS Dynamic Character
             TargetTag = GameTags.Character;
-            TargetLayerMask = 1 << 19;
+            TargetLayerMask = TSLayers.Mask.Player;
 
             if (TriggerCollider != null)
             {

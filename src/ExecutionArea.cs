@@ -17,11 +17,11 @@ namespace ObmeRix
         public override void AutoSetting()
         {
             TargetTag = GameTags.Character;
-            // Only layer 20 passes the mask check in OnTriggerEnter2D.
-            TargetLayerMask = 1 << 20;
+            // Only the Enemies layer passes the mask check in OnTriggerEnter2D.
+            TargetLayerMask = TSLayers.Mask.Enemies;
 
             gameObject.tag = GameTags.Untagged.ToString();
-            gameObject.layer = 25;
+            gameObject.layer = TSLayers.Detectable;
 
             SetPositionAndSize();
         }

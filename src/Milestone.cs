@@ -107,8 +107,8 @@ namespace ObmeRix
 
         private void OnCollisionEnter2D(Collision2D collision)
         {
-            // The mask value 256 is the single bit 1 << 8, so this matches layer 8 only.
-            if (collision.gameObject.layer.IsInMask(256))
+            // This matches the Platforms layer only.
+            if (collision.gameObject.layer.IsInMask(TSLayers.Mask.Platforms))
             {
                 // 땅에 충돌하면, 물리 계산을 비활성화해서 자연스러운 연출이 가능하도록.
                 Rigidbody.bodyType = RigidbodyType2D.Static;

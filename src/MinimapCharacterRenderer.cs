@@ -19,7 +19,7 @@ namespace ObmeRix
             }
 
             tag = GameTags.Untagged.ToString();
-            Layer = 28;
+            Layer = TSLayers.Minimap;
         }
 
         protected void Awake()
@@ -27,7 +27,7 @@ namespace ObmeRix
             // Tag and layer are set again at runtime, so instances not prepared through
             // AutoSetting still get them.
             tag = GameTags.Untagged.ToString();
-            Layer = 28;
+            Layer = TSLayers.Minimap;
             _spriteRenderer = GetComponent<SpriteRenderer>();
             _character = this.FindFirstParentComponent<TSCharacter>();
         }

@@ -561,7 +561,7 @@ namespace ObmeRix
         private bool IsPlayer(Collider2D collision)
         {
             // Both the Character tag and the layer mask must match.
-            if (collision.CompareTag(GameTags.Character) && TSLayerEx.IsInMask(collision, 524288))
+            if (collision.CompareTag(GameTags.Character) && TSLayerEx.IsInMask(collision, TSLayers.Mask.Player))
             {
                 return true;
             }

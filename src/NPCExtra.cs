@@ -61,7 +61,7 @@ namespace ObmeRix
             if (GameTagComparer.CompareTag(collision, GameTags.Character))
             {
                 // Both the tag and the layer mask must match before a speech is attempted.
-                if (collision.IsInMask(524288))
+                if (collision.IsInMask(TSLayers.Mask.Player))
                 {
                     if (TrySpawnSpeech())
                     {

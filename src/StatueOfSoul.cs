@@ -15,8 +15,8 @@ namespace ObmeRix
 
         public override void AutoSetting()
         {
-            // Sets the object to layer 23 in AutoSetting.
-            Layer = 23;
+            // Sets the object to the InteractionObject layer in AutoSetting.
+            Layer = TSLayers.InteractionObject;
         }
 
         public override void Operate()

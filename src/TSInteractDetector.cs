@@ -36,9 +36,9 @@ namespace ObmeRix
 
         public override void AutoSetting()
         {
-            Layer = 25;
+            Layer = TSLayers.Detectable;
             TargetTag = GameTags.Interaction;
-            TargetLayerMask = TSLayerEx.ConcatLayer(24, 21, 23);
+            TargetLayerMask = TSLayerEx.ConcatLayer(TSLayers.DropObject, TSLayers.Friendlies, TSLayers.InteractionObject);
         }
 
         public override void AutoNaming()

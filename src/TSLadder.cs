@@ -71,10 +71,10 @@ namespace ObmeRix
             }
 
             TargetTag = GameTags.Character;
-            TargetLayerMask = 1 << 19;
+            TargetLayerMask = TSLayers.Mask.Player;
 
             gameObject.tag = GameTags.Untagged.ToString();
-            gameObject.layer = 16;
+            gameObject.layer = TSLayers.Ladders;
 
             Initialization();
         }

@@ -37,10 +37,10 @@ namespace ObmeRix
         public override void AutoSetting()
         {
             TargetTag = GameTags.Character;
-            TargetLayerMask = 1 << 19;
+            TargetLayerMask = TSLayers.Mask.Player;
 
             gameObject.tag = GameTags.Untagged.ToString();
-            gameObject.layer = 18;
+            gameObject.layer = TSLayers.Ledge;
         }
 
         /// <summary>

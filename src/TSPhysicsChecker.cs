@@ -39,7 +39,7 @@ namespace ObmeRix
 
         public override void AutoSetting()
         {
-            CollisionLayerMask = 1 << 8;
+            CollisionLayerMask = TSLayers.Mask.Platforms;
         }
 
         #endregion 자동 설정

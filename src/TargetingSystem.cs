@@ -335,8 +335,8 @@ namespace ObmeRix
 
         private bool TryTargetBetweenWall(Vector3 targetDirection, float distance)
         {
-            // Layer mask 256 is bit 8, so only colliders on layer 8 block the ray.
-            var hit = Physics2D.Raycast(this.transform.position, targetDirection, distance, 256);
+            // Only colliders on the Platforms layer block the ray.
+            var hit = Physics2D.Raycast(this.transform.position, targetDirection, distance, TSLayers.Mask.Platforms);
             if (hit.collider != null)
             {
                 return true;

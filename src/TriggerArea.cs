@@ -27,11 +27,11 @@ namespace ObmeRix
         public override void AutoSetting()
         {
             TargetTag = GameTags.Character; // 캐릭터를 감지
-            // Bit 19 set means only colliders on layer index 19 pass the mask check. The area
-            // itself is moved to layer 25 and untagged.
-            TargetLayerMask = 1 << 19;
+            // Only colliders on the Player layer pass the mask check. The area
+            // itself is moved to the Detectable layer and untagged.
+            TargetLayerMask = TSLayers.Mask.Player;
             gameObject.tag = GameTags.Untagged.ToString();
-            gameObject.layer = 25;
+            gameObject.layer = TSLayers.Detectable;
         }
 
         /// <summary>

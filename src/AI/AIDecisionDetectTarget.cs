@@ -11,7 +11,7 @@ namespace ObmeRix.AI
 		/// <summary>
 		/// 감지된 목표물의 레이어 마스크입니다.
 		/// </summary>
-		public LayerMask TargetLayer = 1 << 19;
+		public LayerMask TargetLayer = TSLayers.Mask.Player;
 
 		/// <summary>
 		/// 특정 Camp에 속하는 캐릭터만 인식합니다.
@@ -31,7 +31,7 @@ namespace ObmeRix.AI
 
 		public override void AutoSetting()
 		{
-			Layer = 25;
+			Layer = TSLayers.Detectable;
 		}
 
 		protected void Awake()

@@ -97,9 +97,9 @@ namespace ObmeRix.AI
 
         private bool TryTargetBetweenWall(Vector3 targetDirection, float distance)
         {
-            // Layer mask 256 is layer 8 only. The ray starts at the transform, not at the shifted
+            // The mask is the Platforms layer only. The ray starts at the transform, not at the shifted
             // detection origin.
-            RaycastHit2D hit2D = Physics2D.Raycast(transform.position, targetDirection, distance, 256);
+            RaycastHit2D hit2D = Physics2D.Raycast(transform.position, targetDirection, distance, TSLayers.Mask.Platforms);
             if (hit2D.collider != null)
             {
                 return true;

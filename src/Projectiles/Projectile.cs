@@ -70,9 +70,9 @@ namespace ObmeRix.Projectiles
                 }
             }
 
-			// The projectile is always forced onto physics layer 22, whatever is set in the
+			// The projectile is always forced onto the Projectiles physics layer, whatever is set in the
 			// prefab.
-			Layer = 22;
+			Layer = TSLayers.Projectiles;
         }
 
 		public override void AutoNaming()

@@ -57,9 +57,9 @@ namespace ObmeRix.Projectiles
         //-- Methods
         private void OnTriggerEnter2D(Collider2D collision)
         {
-            // Only objects on layer 22 are considered; the mask is built as a bit shift of that
+            // Only objects on the Projectiles layer are considered; the mask is built as a bit shift of that
             // layer index.
-            if (!collision.IsInMask(1 << 22))
+            if (!collision.IsInMask(TSLayers.Mask.Projectiles))
             {
                 return;
             }
