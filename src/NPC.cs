@@ -160,7 +160,6 @@ namespace ObmeRix
 
         public override void AutoNaming()
         {
-            bool contain_name = name.Contains(NPCName.ToString());
         }
 
         protected override void OnValidate()

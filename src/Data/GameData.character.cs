@@ -621,7 +621,6 @@ namespace ObmeRix.Data {
                 && CurrentStageName == GetFirstStageName()) {
                 Log.Info(LogTags.Stage, "[GameData] 갈라틴 숲의 첫번째 스테이지에 진입하면 도전 횟수를 더합니다.");
                 VProfile userData = GameApp.GetSelectedProfile();
-                VCharacter character = GameApp.GetSelectedCharacter();
 
                 if (userData == null) {
                     return;

@@ -97,7 +97,6 @@ namespace ObmeRix.Projectiles
             }
             else
             {
-                var playerPosition = Singleton<CharacterManager>.Instance.Player.position;
                 var dir = (Singleton<CharacterManager>.Instance.Player.position - transform.position).normalized;
                 // Aims at the player but stops at the first obstacle within 30 units; with no hit
                 // the target point is left unchanged.

@@ -1669,8 +1669,7 @@ namespace ObmeRix.Resource
         public static UIFader SpawnUIFader()
         {
             CanvasOrder canvasOrder = UIManager.Instance.GetCanvas(CanvasOrderNames.Ingame);
-            var worldMap = SpawnPrefab<UIFader>("UIFader", canvasOrder.transform);
-            return worldMap;
+            return SpawnPrefab<UIFader>("UIFader", canvasOrder.transform);
         }
 
         #endregion
