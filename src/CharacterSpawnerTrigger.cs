@@ -29,7 +29,7 @@ namespace ObmeRix
 
         public override void AutoSetting()
         {
-            gameObject.SetLayer(25);
+            gameObject.SetLayer(TSLayers.Detectable);
 
             // Collider2D           
             Collider2D collider = GetComponent<Collider2D>();

@@ -71,8 +71,8 @@ namespace ObmeRix
                 Collider.isTrigger = false;
             }
 
-            // Layer 23 while falling; on landing it drops to layer 0 and becomes a trigger.
-            gameObject.SetLayer(23);
+            // InteractionObject while falling; on landing it drops to Default and becomes a trigger.
+            gameObject.SetLayer(TSLayers.InteractionObject);
 
             // 보상 위치 설정
             if (RewardPoints != null)
@@ -217,7 +217,7 @@ namespace ObmeRix
                 Collider.isTrigger = true;
             }
 
-            gameObject.SetLayer(0);
+            gameObject.SetLayer(TSLayers.Default);
         }
     }
 }

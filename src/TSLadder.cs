@@ -67,7 +67,7 @@ namespace ObmeRix
 
             if (tilemap != null)
             {
-                tilemap.gameObject.SetLayer(16);
+                tilemap.gameObject.SetLayer(TSLayers.Ladders);
             }
 
             TargetTag = GameTags.Character;
@@ -91,7 +91,7 @@ namespace ObmeRix
                 LadderCollider = GetComponent<UnityEngine.BoxCollider2D>();
             }
 
-            gameObject.SetLayer(16);
+            gameObject.SetLayer(TSLayers.Ladders);
         }
 
         protected override void OnStart()
