@@ -5,8 +5,8 @@ using UnityEngine;
 namespace ObmeRix.Tests
 {
     /// <summary>
-    /// Issue 3: an XBehaviour receives the global events it registers in RegisterGlobalEvent (at
-    /// Start) and no longer once it is destroyed (UnregisterGlobalEvent).
+    /// An XBehaviour receives the global events it registers in RegisterGlobalEvent (at Start)
+    /// and no longer once it is destroyed (UnregisterGlobalEvent).
     /// </summary>
     public class GlobalEventTests : GameTest
     {
