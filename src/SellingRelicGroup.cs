@@ -160,6 +160,8 @@ namespace ObmeRix
 					continue;
 				}
 
+				// None, or a relic already saved in another slot, is skipped, and the next pick is
+				// tried for the same slot.
 				if (pickedRelics[pickCount] == RelicNames.None || CharacterInfo.ItemCandidates.ContainsSellingRelic(pickedRelics[pickCount]))
 				{
 					pickCount++;
@@ -167,16 +169,8 @@ namespace ObmeRix
 					continue;
 				}
 
-				if (pickedRelics[pickCount] != RelicNames.None)
-				{
-					// A relic already saved in another slot was skipped above, and the next pick
-					// is tried for the same slot.
-					if (!CharacterInfo.ItemCandidates.ContainsSellingRelic(pickedRelics[pickCount]))
-					{
-						_sellingRelics[i].Setup(this, pickedRelics[pickCount]);
-						pickCount++;
-					}
-				}
+				_sellingRelics[i].Setup(this, pickedRelics[pickCount]);
+				pickCount++;
 
 				// Every slot is saved, so the save always mirrors the display.
 				CharacterInfo.ItemCandidates.RegisterSellingRelic(i, _sellingRelics[i].RelicName); // - 판매 아이템 등록

@@ -232,7 +232,7 @@ namespace ObmeRix.UserInterface
             {
                 if (!IsEquipDetails && CheckRangeLogic())
                 {
-                    if (IsEquipDetails || Singleton<GameSetting>.Instance.Play.ShowItemOptionRange)
+                    if (Singleton<GameSetting>.Instance.Play.ShowItemOptionRange)
                     {
                         HideStatRange();
                     }
