@@ -146,12 +146,8 @@ namespace BeldeRen
         {
             if (ToggleGroup != null)
             {
+                // The group plays the selected toggle's ExecuteFeedbacks, honouring OnlyOneSound.
                 ToggleGroup.Execute();
-
-                if (ExecuteFeedbacks != null)
-                {
-                    ExecuteFeedbacks.PlayFeedbacks();
-                }
             }
         }
 
