@@ -170,17 +170,18 @@ namespace ObmeRix.Data
         /// </summary>
         public void OnLoadGameData()
         {
-            // Must run first, so every part exists before the load calls below use it. A save
+            // The names come first, so a default skill part is built for this character.
+            Name.ConvertTo(NameString);
+            Class.ConvertTo(ClassString);
+
+            // Runs before the load calls below, so every part exists when they use it. A save
             // missing a part gets a default for it.
             CreateEmptyData();
 
-            Name.ConvertTo(NameString);
-            Class.ConvertTo(ClassString);
             Recipe.OnLoadGameData();
             Food.OnLoadGameData();
             Elixir.OnLoadGameData();
             Essence.OnLoadGameData();
-            SoulGem.OnLoadGameData();
             SoulGem.OnLoadGameData();
             ItemCandidates.OnLoadGameData();
             Relic.OnLoadGameData();

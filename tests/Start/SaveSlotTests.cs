@@ -1,5 +1,6 @@
 using System.IO;
 using NUnit.Framework;
+using Newtonsoft.Json.Linq;
 using ObmeRix.Data;
 using ObmeRix.Data.Game;
 using UnityEngine;
@@ -47,6 +48,25 @@ namespace ObmeRix.Tests
             data = Reboot();
             Assert.IsNull(data.FindProfile(1));
             Assert.IsNull(GameApp.GetSelectedProfile());
+        }
+
+        [Test]
+        public void ASaveMissingACharactersSkillsGivesTheCharacterItsOwnFreeSkills()
+        {
+            GameScene.NewProfile(CharacterNames.MagicSwordman);
+            int freeSkills = GameApp.GetSelectedCharacter().Skill.Skills.Count;
+            GameApp.Instance.SaveGameData();
+            JObject save = JObject.Parse(File.ReadAllText(GameData.SaveFilePath));
+            foreach (JObject character in save.SelectTokens("$..Characters[*]"))
+            {
+                character.Remove("Skill");
+            }
+            File.WriteAllText(GameData.SaveFilePath, save.ToString());
+
+            Reboot();
+
+            Assert.AreEqual(CharacterNames.MagicSwordman, GameApp.GetSelectedCharacter().Name);
+            Assert.AreEqual(freeSkills, GameApp.GetSelectedCharacter().Skill.Skills.Count);
         }
     }
 }
