@@ -91,8 +91,9 @@ namespace ObmeRix.Feedbacks
                 return;
             }
 
-            // With OnlyOneFeedBack, nothing new plays while any tracked audio object remains in
-            // the list.
+            // Sounds that have ended leave the list first. With OnlyOneFeedBack, nothing new plays
+            // while a tracked sound still plays.
+            _audioObjects.RemoveAll(sound => sound == null || !sound.IsPlaying);
             if (OnlyOneFeedBack && _audioObjects.IsValid())
             {
                 Log.Warning(LogTags.Audio, "단일 효과음({0})입니다. 재생 중인 효과음이 있어 재생할 수 없습니다.", soundName);
