@@ -49,10 +49,10 @@ namespace ObmeRix.UserInterface {
 		}
 
 		/// <summary>
-		/// The frame comes from _grade, not from itemData, and _grade is never assigned in this
-		/// class.
+		/// Takes the item's first grade, which the name colour then uses too.
 		/// </summary>
 		private void SetGradeFrame(ItemData itemData) {
+			_grade = itemData.Grades[0];
 			GradeFrameIcon.SetSprite(_grade.GetGradeDesignFrameName(), false);
 		}
 
