@@ -224,7 +224,7 @@ namespace ObmeRix.Data
 
         /// <summary>
         /// Unlocks tabs strictly in order, Storage2 then Storage3; once both are open further calls
-        /// do nothing.
+        /// unlock nothing. Either way the open storage's tabs are told to refresh.
         /// </summary>
         public void UnlockTab()
         {
@@ -236,6 +236,8 @@ namespace ObmeRix.Data
             {
                 UnlockedTabs.Add(ToggleSlotTypes.Storage3.ToString());
             }
+
+            GlobalEvent.Send(GlobalEventType.ITEM_STORAGE_EXTENSIONS);
         }
     }
 }

@@ -49,7 +49,7 @@ namespace ObmeRix.UserInterface
         {
             for (var i = 0; i < Tabs.Length; i++)
             {
-                if (ProfileInfo.Storage.CheckUnlocked(Tabs[i].Type))
+                if (!ProfileInfo.Storage.CheckUnlocked(Tabs[i].Type))
                 {
                     Tabs[i].Lock();
                 }

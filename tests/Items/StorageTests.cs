@@ -44,6 +44,7 @@ namespace ObmeRix.Tests
         [Test]
         public void ExtensionUnlocksNextTabFor500MagicStones()
         {
+            UIStorageTabGroupController tabs = BuildStorageTabs();
             _profile.Currency.Add(CurrencyNames.MagicStone, 499);
             UIStorageExtensionsConfirmPopup popup = OpenExtensionPopup();
             UIScreens.Click(popup.Button);
@@ -56,6 +57,29 @@ namespace ObmeRix.Tests
             Assert.IsTrue(_profile.Storage.CheckUnlocked(ToggleSlotTypes.Storage2));
             Assert.IsFalse(_profile.Storage.CheckUnlocked(ToggleSlotTypes.Storage3));
             Assert.AreEqual(0, _profile.Currency.Find(CurrencyNames.MagicStone));
+            // The open storage's tabs follow: the bought tab switches, the next one still sells.
+            Assert.IsFalse(tabs.Tabs[0].LockClick);
+            Assert.IsFalse(tabs.Tabs[1].LockClick);
+            Assert.IsTrue(tabs.Tabs[2].LockClick);
+        }
+
+        /// <summary>
+        /// The storage popup's tab row: a tab per storage page under its group controller.
+        /// </summary>
+        private static UIStorageTabGroupController BuildStorageTabs()
+        {
+            GameObject root = new GameObject("Tab Group");
+            root.SetActive(false);
+            UIStorageTabGroupController group = root.AddComponent<UIStorageTabGroupController>();
+            ToggleSlotTypes[] types = { ToggleSlotTypes.Storage1, ToggleSlotTypes.Storage2, ToggleSlotTypes.Storage3 };
+            foreach (ToggleSlotTypes type in types)
+            {
+                GameScene.Child(root, type.ToString()).AddComponent<UIStorageTab>().Type = type;
+            }
+            group.Tabs = root.GetComponentsInChildren<UIStorageTab>(true);
+            root.SetActive(true);
+            Engine.Frames(1);
+            return group;
         }
 
         /// <summary>
