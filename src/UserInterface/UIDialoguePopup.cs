@@ -312,11 +312,11 @@ namespace ObmeRix.UserInterface {
 
             TypingText.Setup(content);
 
-            // Only a non-empty line starts typing and advances the index.
+            // Only a non-empty line starts typing; the index moves on either way.
             if (!string.IsNullOrEmpty(content)) {
                 TypingText.StartTyping();
-                _currentIndex++;
             }
+            _currentIndex++;
         }
         private void ActivateShortcut() {
             if (Shortcut != null) {

@@ -83,5 +83,29 @@ namespace ObmeRix.Tests
             // With nothing more to say and no shop, she is done with.
             Assert.IsTrue(clara.IsLocked);
         }
+
+        [Test]
+        public void AnEmptyLineIsPassedOverAndTheDialogueStillEnds()
+        {
+            Singleton<GameSetting>.Instance.Language.SetLanguage(LanguageNames.Korean);
+            UIDialoguePopup popup = WorldScene.BuildDialoguePopup();
+            bool closed = false;
+            popup.RegisterCloseCallback(result => closed = true);
+            _ui.PopupManager.UnclosablePopup = popup;
+            popup.Open();
+            popup.Setup(NPCNames.Clara, false, new[]
+            {
+                new DialogueStringData { NPC = NPCNames.Clara, Speaker = NPCNames.Clara, Korean = "" },
+                new DialogueStringData { NPC = NPCNames.Clara, Speaker = NPCNames.Clara, Korean = "안녕하세요." },
+            });
+            Engine.RunFor(0.3f);
+
+            PressSubmit();
+            PressSubmit();
+            Assert.AreEqual("안녕하세요.", popup.TypingText.TextPro.text);
+            PressSubmit();
+
+            Assert.IsTrue(closed);
+        }
     }
 }
