@@ -227,10 +227,11 @@ namespace ObmeRix.UserInterface {
 
 		/// <summary>
 		/// There is no bound check here, so a relic with more synergies than Synergies slots
-		/// throws; slots past the relic's count keep their previous content.
+		/// throws; Clear has hidden the slots past the relic's count.
 		/// </summary>
 		private void SetSynergy() {
 			for (var i = 0; i < _relicData.Synergies.Length; ++i) {
+				Synergies[i].SetActive(true);
 				Synergies[i].Refresh(_relicData.Synergies[i]);
 			}
 		}
@@ -241,6 +242,9 @@ namespace ObmeRix.UserInterface {
 			}
 			for (var i = 0; i < BaseSkills.Length; ++i) {
 				BaseSkills[i].SetActive(false);
+			}
+			for (var i = 0; i < Synergies.Length; ++i) {
+				Synergies[i].SetActive(false);
 			}
 		}
 
