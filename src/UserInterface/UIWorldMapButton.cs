@@ -179,14 +179,13 @@ namespace ObmeRix.UserInterface {
                 }
 
                 AreaNameText.SetText(text);
-            }
 
-            // The next area is shown in green. The accessor here runs even when AreaNameText is
-            // null, unlike the guarded block above.
-            if (AreaName == ProfileInfo.Stage.GetNextAreaName()) {
-                AreaNameText.SetTextColor(TSColors.Green);
-            } else {
-                AreaNameText.ResetTextColor();
+                // The next area is shown in green.
+                if (AreaName == ProfileInfo.Stage.GetNextAreaName()) {
+                    AreaNameText.SetTextColor(TSColors.Green);
+                } else {
+                    AreaNameText.ResetTextColor();
+                }
             }
         }
 
