@@ -57,7 +57,8 @@ namespace ObmeRix
         }
 
         /// <summary>
-        /// The loop coroutine is stopped on every disable, even when DespawnOnDisabled is off.
+        /// The loop coroutine is stopped and the spawned effects forgotten on every disable, even
+        /// when DespawnOnDisabled is off.
         /// </summary>
         private void OnDisable()
         {
@@ -68,6 +69,7 @@ namespace ObmeRix
                     _spawnedVFXs[i].ForceDespawn();
                 }
             }
+            _spawnedVFXs.Clear();
 
             StopXCoroutine(ref _loopCoroutine);
         }
@@ -77,7 +79,7 @@ namespace ObmeRix
             // An index at or past the array length is ignored. The index must not be negative.
             if (SpawnDatas.Length > index && SpawnDatas[index].TrySpawnVisualEffect())
             {
-                SpawnDatas[index].SpawnVisualEffects(transform);
+                SpawnDatas[index].SpawnVisualEffects(transform, _spawnedVFXs);
             }
         }
 
@@ -101,7 +103,7 @@ namespace ObmeRix
             {
                 if (spawnData.TrySpawnVisualEffect())
                 {
-                    spawnData.SpawnVisualEffects(transform);
+                    spawnData.SpawnVisualEffects(transform, _spawnedVFXs);
                 }
 
                 ++count;

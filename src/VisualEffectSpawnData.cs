@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using BeldeRen;
 using ObmeRix.Projectiles;
 using UnityEngine;
@@ -66,7 +67,10 @@ namespace ObmeRix
             return TSRandomEx.Range(0f, 1f) < _spawnChance;
         }
 
-        public void SpawnVisualEffects(Transform point)
+        /// <summary>
+        /// Each effect spawned is added to spawnedVFXs, so the caller can despawn it later.
+        /// </summary>
+        public void SpawnVisualEffects(Transform point, List<VFX> spawnedVFXs)
         {
             if (!DataValidator.IsValidArray(Effects))
             {
@@ -78,18 +82,18 @@ namespace ObmeRix
                 case EffectSpawnTypes.Sequentially:
                     for (int i = 0; i < Effects.Length; i++)
                     {
-                        SpawnVisualEffect(Effects[i], point);
+                        SpawnVisualEffect(Effects[i], point, spawnedVFXs);
                     }
                     break;
 
                 case EffectSpawnTypes.Randomly:
-                    SpawnVisualEffect(Effects[TSRandomEx.Range(0, Effects.Length)], point);
+                    SpawnVisualEffect(Effects[TSRandomEx.Range(0, Effects.Length)], point, spawnedVFXs);
                     break;
 
                 case EffectSpawnTypes.Designated:
                     if (DesignatedIndex >= 0 && DesignatedIndex < Effects.Length)
                     {
-                        SpawnVisualEffect(Effects[DesignatedIndex], point);
+                        SpawnVisualEffect(Effects[DesignatedIndex], point, spawnedVFXs);
                     }
                     else
                     {
@@ -99,7 +103,7 @@ namespace ObmeRix
             }
         }
 
-        private void SpawnVisualEffect(VisualEffectData data, Transform point)
+        private void SpawnVisualEffect(VisualEffectData data, Transform point, List<VFX> spawnedVFXs)
         {
             if (data.Prefab == null)
             {
@@ -123,6 +127,7 @@ namespace ObmeRix
                 Vector3 scale = vfx.transform.localScale;
                 scale.x = isFacingLeft ? -Mathf.Abs(scale.x) : Mathf.Abs(scale.x);
                 vfx.transform.localScale = scale;
+                spawnedVFXs.Add(vfx);
             }
         }
 

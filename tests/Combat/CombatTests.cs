@@ -40,6 +40,32 @@ namespace ObmeRix.Tests
         }
 
         /// <summary>
+        /// An effect that the character's animation event spawns is taken back when the event's
+        /// object is switched off, with DespawnOnDisabled set.
+        /// </summary>
+        [Test]
+        public void AnimationEventEffectDespawnsWhenItsObjectIsSwitchedOff()
+        {
+            CombatScene.StartGame();
+            PlayerCharacter player = CombatScene.SpawnPlayer(0f, HitmarkNames.WeaponAttack1);
+            GameObject aura = new GameObject("fx_aura");
+            aura.SetActive(false);
+            aura.AddComponent<VFX>();
+            GameObject effects = new GameObject("VFX Animation Event");
+            effects.transform.SetParent(player.transform, false);
+            VFXAnimationEvent animationEvent = effects.AddComponent<VFXAnimationEvent>();
+            animationEvent.DespawnOnDisabled = true;
+            animationEvent.SpawnDatas = new[] { new VisualEffectSpawnData { Effects = new[] { new VisualEffectData { Prefab = aura } } } };
+            Engine.Frames(2);
+
+            animationEvent.CallSpawnVisualEffectEvent(0);
+            Assert.AreEqual(1, Object.FindObjectsOfType<VFX>().Length);
+
+            effects.SetActive(false);
+            Assert.AreEqual(0, Object.FindObjectsOfType<VFX>().Length);
+        }
+
+        /// <summary>
         /// The frost arrow's animation event launches the projectile; it flies toward the
         /// skeleton, hits it with its cold hitmark (magic attack 30, half the armor reduction for
         /// a magical hit) and despawns.
