@@ -227,11 +227,11 @@ namespace ObmeRix.UserInterface {
 
 		/// <summary>
 		/// There is no bound check here, so a relic with more synergies than Synergies slots
-		/// throws; Clear has hidden the slots past the relic's count.
+		/// throws; a None synergy's slot is hidden, as Clear hides the slots past the relic's count.
 		/// </summary>
 		private void SetSynergy() {
 			for (var i = 0; i < _relicData.Synergies.Length; ++i) {
-				Synergies[i].SetActive(true);
+				Synergies[i].SetActive(_relicData.Synergies[i] != RelicSynergyNames.None);
 				Synergies[i].Refresh(_relicData.Synergies[i]);
 			}
 		}

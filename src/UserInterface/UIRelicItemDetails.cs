@@ -252,11 +252,11 @@ namespace ObmeRix.UserInterface
 
         private void SetSynergy()
         {
-            // Loops over the icon slots; slots beyond the relic's synergy count are hidden, and
-            // synergies beyond the slot count are not shown.
+            // Loops over the icon slots; slots beyond the relic's synergy count or holding None
+            // are hidden, and synergies beyond the slot count are not shown.
             for (int i = 0; i < Synergies.Length; i++)
             {
-                if (_relicData.Synergies.Length > i)
+                if (_relicData.Synergies.Length > i && _relicData.Synergies[i] != RelicSynergyNames.None)
                 {
                     Synergies[i].gameObject.SetActive(true);
                     Synergies[i].Refresh(_relicData.Synergies[i]);

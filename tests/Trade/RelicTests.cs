@@ -6,6 +6,7 @@ using ObmeRix.Resource;
 using ObmeRix.UserInterface;
 using Rewired;
 using UnityEngine;
+using UnityEngine.UI;
 
 namespace ObmeRix.Tests
 {
@@ -150,6 +151,53 @@ namespace ObmeRix.Tests
             picked.Operate();
             Engine.Frames(2);
             Assert.IsNotNull(Character.Relic.Find(picked.RelicName), "the box's relic is the player's");
+        }
+
+        /// <summary>
+        /// The in-game relic details, reused from the pool for the next relic shown, show only that
+        /// relic's synergies: one with none keeps no icon of the relic before it.
+        /// </summary>
+        [Test]
+        public void RelicDetailsShowOnlyTheShownRelicsSynergies()
+        {
+            StartProfile();
+            UIIngameRelicDetails details = BuildRelicDetails();
+
+            details.Setup(RelicNames.AsceticsVow);
+            Assert.IsTrue(details.Synergies[0].gameObject.activeSelf, "Vulnerability");
+            Assert.IsFalse(details.Synergies[1].gameObject.activeSelf);
+
+            details.Setup(RelicNames.WyvernsWingLeather);
+            Assert.IsFalse(details.Synergies[0].gameObject.activeSelf);
+            Assert.IsFalse(details.Synergies[1].gameObject.activeSelf);
+        }
+
+        /// <summary>
+        /// The relic details prefab: its texts, shortcut row, state effect list and two synergy
+        /// icons under "Rect", faded through its canvas group and following the relic it describes.
+        /// </summary>
+        private static UIIngameRelicDetails BuildRelicDetails()
+        {
+            GameObject root = new GameObject("UIIngameRelicDetails");
+            root.SetActive(false);
+            root.AddComponent<CanvasGroup>();
+            root.AddComponent<XCanvasGroup>().AutoGetComponents();
+            root.AddComponent<UIFollowObject>();
+            UIIngameRelicDetails details = root.AddComponent<UIIngameRelicDetails>();
+            AddChild<RectTransform>(details, "Rect");
+            AddChild<UILocalizedText>(details, "Rect/Name Text");
+            AddChild<UILocalizedText>(details, "Rect/Grade and SubCategorie Text");
+            AddChild<UILocalizedText>(details, "Rect/SubDescription Text");
+            AddChild<UIShortcutElement>(details, "Rect/#Shortcuts/Shortcut");
+            AddChild<UIStateEffectDetailsLayout>(details, "Rect/State Effect Details");
+            for (int i = 1; i <= 2; i++)
+            {
+                AddChild<Image>(details, "Rect/Synergy " + i).gameObject.AddComponent<UIRelicItemDetailsSynergy>().AutoGetComponents();
+            }
+            root.SetActive(true);
+            details.AutoGetComponents();
+            Engine.Frame();
+            return details;
         }
     }
 }
