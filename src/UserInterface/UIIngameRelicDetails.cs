@@ -227,7 +227,7 @@ namespace ObmeRix.UserInterface {
 
 		/// <summary>
 		/// There is no bound check here, so a relic with more synergies than Synergies slots
-		/// throws; a None synergy's slot is hidden, as Clear hides the slots past the relic's count.
+		/// throws; the slot of a None synergy is hidden.
 		/// </summary>
 		private void SetSynergy() {
 			for (var i = 0; i < _relicData.Synergies.Length; ++i) {
@@ -242,9 +242,6 @@ namespace ObmeRix.UserInterface {
 			}
 			for (var i = 0; i < BaseSkills.Length; ++i) {
 				BaseSkills[i].SetActive(false);
-			}
-			for (var i = 0; i < Synergies.Length; ++i) {
-				Synergies[i].SetActive(false);
 			}
 		}
 
